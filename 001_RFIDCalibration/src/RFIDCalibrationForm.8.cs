@@ -1,0 +1,169 @@
+using System;
+using System.Data;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Windows.Forms;
+using dTAca9wpnoQ6gAK728;
+
+namespace RFIDCalibration
+{
+  public partial class RFIDCalibrationForm : Form
+  {
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void btnPrintAdj_Click(object sender, EventArgs e)
+    {
+      // VekyFhTAc must return true before any parsing or sending happens.
+      if (!this.VekyFhTAc())
+        return;
+      try
+      {
+        // int.Parse throws on empty or non-numeric text; the catch below shows that message
+        // instead of sending anything.
+        int count = int.Parse(this.MW9OvJibUD.Text);
+        string message;
+        if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
+          message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28766) + count.ToString() + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26962);
+        else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
+          message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28794) + count.ToString() + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26962);
+        else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
+          message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28822) + count.ToString() + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(27016);
+        else
+          message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28840) + count.ToString() + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28920);
+        // Anything other than Yes, including closing the dialog, cancels without touching the
+        // printer.
+        if (MessageBox.Show(message, DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) != DialogResult.Yes)
+          return;
+        // The count goes into the command through a format string, so its printed width and sign
+        // follow that format rather than the raw text the user typed.
+        string command = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28930) + count.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28946)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+        bool sent = false;
+        // Encoding.Default is the system ANSI code page, so the bytes sent depend on the machine's
+        // regional settings.
+        byte[] bytes = Encoding.Default.GetBytes(command);
+        // The local printer name takes priority; the network address is used only when no local
+        // name is set. If both are empty, nothing is sent and sent stays false, so the failure
+        // path runs.
+        if (!string.IsNullOrEmpty(this.cgVZoHooAs))
+          sent = PrinterClass.SendBytestoPrinterNoDriver(this.cgVZoHooAs, bytes, false);
+        else if (!string.IsNullOrEmpty(this.mDwZC88lNr))
+          sent = new ZMNetClass().SendBytestoPrinterByNet(this.mDwZC88lNr, bytes, 5000);
+        // A send that returns false reports through DBZ78H79Q and skips the success message.
+        if (!sent)
+        {
+          this.DBZ78H79Q();
+          return;
+        }
+        if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
+          message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(10028);
+        else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
+          message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(10106);
+        else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
+          message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(10184);
+        else
+          message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(10312);
+        MessageBox.Show(message, DGMV4bMhMPCwIDqekF.JpFhAV4OD2(10574), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+      }
+      catch (Exception ex)
+      {
+        MessageBox.Show(ex.Message, DGMV4bMhMPCwIDqekF.JpFhAV4OD2(9170), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+      }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void cbbPrinterSpeed_SelectedIndexChanged(object sender, EventArgs e)
+    {
+      // Every item in the speed list must parse as an integer; a null SelectedItem or a
+      // non-numeric entry throws here, and this handler has no catch.
+      int speed = int.Parse(this.JaMO7j6WWt.SelectedItem.ToString());
+      string message;
+      if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
+        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28958) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28982);
+      else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
+        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28990) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28982);
+      else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
+        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29014) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29036);
+      else
+        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29058) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29122);
+      // Only Yes sends the speed command; the else branch puts the previous selection back.
+      if (MessageBox.Show(message, DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
+      {
+        string command = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29128) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+        byte[] bytes = Encoding.Default.GetBytes(command);
+        bool sent = false;
+        if (!string.IsNullOrEmpty(this.cgVZoHooAs))
+          sent = PrinterClass.SendBytestoPrinterNoDriver(this.cgVZoHooAs, bytes, false);
+        else if (!string.IsNullOrEmpty(this.mDwZC88lNr))
+          sent = new ZMNetClass().SendBytestoPrinterByNet(this.mDwZC88lNr, bytes, 5000);
+        // Unlike the adjustment button, this handler builds its own localized failure message
+        // instead of calling a helper.
+        if (!sent)
+        {
+          if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
+            message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29144);
+          else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
+            message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29172);
+          else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
+            message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29200);
+          else
+            message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29252);
+          MessageBox.Show(message, DGMV4bMhMPCwIDqekF.JpFhAV4OD2(9170), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        }
+        else
+        {
+          if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
+            message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29324);
+          else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
+            message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29370);
+          else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
+            message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29416);
+          else
+            message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29486);
+          MessageBox.Show(message, DGMV4bMhMPCwIDqekF.JpFhAV4OD2(10574), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+      }
+      else
+      {
+        // Detach the handler before restoring the old selection: setting SelectedItem raises
+        // SelectedIndexChanged again, which would otherwise reopen the confirmation dialog for the
+        // restored value.
+        this.JaMO7j6WWt.SelectedIndexChanged -= new EventHandler(this.cbbPrinterSpeed_SelectedIndexChanged);
+        // Reverts the combo box to the stored speed so the display matches what the printer was
+        // last told. If that string is not among the items, SelectedItem is left unchanged.
+        this.JaMO7j6WWt.SelectedItem = this.SHwZhT6ZGY.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908));
+        this.JaMO7j6WWt.SelectedIndexChanged += new EventHandler(this.cbbPrinterSpeed_SelectedIndexChanged);
+      }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void cbbPrintType_SelectedIndexChanged(object sender, EventArgs e)
+    {
+      // Index 0 shows the two speed controls; every other index, including -1 for no selection,
+      // hides them.
+      if (this.ImTONvgvi3.SelectedIndex == 0)
+      {
+        this.P8MOjUKl5h.Visible = true;
+        this.HPwOWGavOi.Visible = true;
+      }
+      else if (this.ImTONvgvi3.SelectedIndex == 1)
+      {
+        this.P8MOjUKl5h.Visible = false;
+        this.HPwOWGavOi.Visible = false;
+      }
+      else
+      {
+        this.P8MOjUKl5h.Visible = false;
+        this.HPwOWGavOi.Visible = false;
+      }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    protected override void Dispose(bool disposing)
+    {
+      // XHeZH0eie9 is disposed only on an explicit Dispose, not from the finalizer path, and only
+      // when it was created.
+      if (disposing && this.XHeZH0eie9 != null)
+        this.XHeZH0eie9.Dispose();
+      base.Dispose(disposing);
+    }
+  }
+}
