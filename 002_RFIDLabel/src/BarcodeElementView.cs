@@ -45,7 +45,7 @@ namespace RFIDLabel
                 // With a caption, the font is shrunk to the new width first, then the bar height
                 // is derived from the total height left after the text; the order matters because
                 // the height depends on the fitted font.
-                if (barcode.TextPosition != BarcodeTextPosition.Off)
+                if (barcode.TextPosition != BarcodeTextPosition.None)
                 {
                     // A 1x1 bitmap gives a Graphics for text measurement only; nothing is drawn to
                     // it.

@@ -1,4 +1,3 @@
-using RFIDLabel.Log;
 using RFIDLabel.Utils;
 using System;
 using System.Collections.Generic;

@@ -27,7 +27,7 @@ namespace RFIDLabel
             set { SetProperty(ref _Hexdata, value); }
         }
         public string EncoderType { get; set; } = "UHF EPC Gen 2/ISO 18000-6C";
-        public RFIDWriteDataTypeent WriteDataType { get; set; } = RFIDWriteDataTypeent.HEXString;
+        public RFIDWriteDataTypeent WriteDataType { get; set; } = RFIDWriteDataTypeent.Hex;
         public string TextEncoding { get; set; } = "ASCII";
         public RFIDAlignmentent Alignment { get; set; } = RFIDAlignmentent.after0;
         public bool IsDoubleWord { get; set; } = false;

@@ -242,7 +242,7 @@ namespace RFIDLabel
                     else
                     {
                         //自适应类型
-                        if (Element.AutoFitMode == TextElement.AutoFitModeType.AutoHeight)
+                        if (Element.AutoFitMode == TextElement.AutoFitModeType.WordWrap)
                         {
                             // Width stays fixed and only the height follows the wrapped text.
                             _charRects = TextLayoutHelper.CalculateCharRects(Element, g, _font, _stringFormat);
@@ -384,7 +384,7 @@ namespace RFIDLabel
             }
             else if(Element.TextFormatType == TextElement.TextType.MultiLine)
             {
-                if (Element.AutoFitMode == TextElement.AutoFitModeType.AutoHeight)
+                if (Element.AutoFitMode == TextElement.AutoFitModeType.WordWrap)
                 {
                     return true;
                 }

@@ -86,7 +86,7 @@ namespace RFIDLabel.Services
 
             switch (document.PrinterType)
             {
-                case PrinterType.Windows:
+                case PrinterType.WindowsGDI:
                     if (string.IsNullOrEmpty(document.Printer))
                         throw new InvalidOperationException("A printer name must be specified for Windows GDI printing.");
                     ExecuteWindowsPrint(document);
@@ -139,7 +139,7 @@ namespace RFIDLabel.Services
                 string cacheKey = !string.IsNullOrEmpty(segment.Name) ? "NAME_" + segment.Name : segmentId;
 
                 // 1. Check if already in this job's session cache
-                if ((segment.Type == DataSourceType.Input || segment.Type == DataSourceType.InputFirst) && _inputCache.TryGetValue(cacheKey, out string cachedResult))
+                if ((segment.Type == DataSourceType.InputEvery || segment.Type == DataSourceType.InputFirst) && _inputCache.TryGetValue(cacheKey, out string cachedResult))
                 {
                     return cachedResult;
                 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using RFIDLabel.Data;
 
 namespace RFIDLabel.Utils
 {
@@ -30,7 +29,7 @@ namespace RFIDLabel.Utils
             float availableHeightPx = UnitConverter.MmToPx(element.SizeInMm.Height, g.DpiY);
 
             float wrapWidthPx = float.MaxValue;
-            if (element.TextFormatType == TextElement.TextType.MultiLine && element.AutoFitMode == TextElement.AutoFitModeType.Manual)
+            if (element.TextFormatType == TextElement.TextType.MultiLine && element.AutoFitMode == TextElement.AutoFitModeType.WordWrap)
             {
                 // Wrapping only applies to multi-line text in Manual fit mode; every other mode
                 // lays out on one unbroken run per line.

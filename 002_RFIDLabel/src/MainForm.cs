@@ -1,0 +1,287 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ExcelDataReader;
+using RFIDLabel.Commands;
+using RFIDLabel.Forms;
+using RFIDLabel.Services;
+
+namespace RFIDLabel
+{
+    /// <summary>
+    /// The MDI parent: menus for the document windows' public entry points, and a status bar with
+    /// the mouse position, the zoom and the current record.
+    /// </summary>
+    public class MainForm : Form
+    {
+        private readonly MenuStrip menuStrip = new MenuStrip();
+        private readonly StatusStrip statusStrip = new StatusStrip();
+        private readonly ToolStripStatusLabel statusPosition = new ToolStripStatusLabel { Spring = true, TextAlign = ContentAlignment.MiddleLeft };
+        private readonly ToolStripStatusLabel statusRecord = new ToolStripStatusLabel();
+        private readonly ToolStripStatusLabel statusZoom = new ToolStripStatusLabel();
+        private readonly List<ToolStripItem> documentItems = new List<ToolStripItem>();
+        private ToolStripMenuItem menuUndo, menuRedo, menuCut, menuCopy, menuPaste, menuDelete;
+        private readonly List<ToolStripMenuItem> alignItems = new List<ToolStripMenuItem>();
+        private readonly List<ToolStripMenuItem> distributeItems = new List<ToolStripMenuItem>();
+        private readonly List<ToolStripMenuItem> recordItems = new List<ToolStripMenuItem>();
+
+        private LabelDocumentForm Doc => ActiveMdiChild as LabelDocumentForm;
+
+        public MainForm()
+        {
+            Text = "RFIDLabel";
+            IsMdiContainer = true;
+            ClientSize = new Size(1100, 720);
+            StartPosition = FormStartPosition.CenterScreen;
+
+            var file = AddMenu("Main_File");
+            Item(file, "Main_New", (s, e) => NewDocument(), Keys.Control | Keys.N, false);
+            Item(file, "Main_Open", (s, e) => OpenDocument(), Keys.Control | Keys.O, false);
+            Item(file, "Main_Save", (s, e) => Doc.SaveDocument(), Keys.Control | Keys.S);
+            Item(file, "Main_SaveAs", (s, e) => Doc.SaveDocumentAs());
+            Item(file, "Main_Close", (s, e) => Doc.Close());
+            file.DropDownItems.Add(new ToolStripSeparator());
+            Item(file, "Main_LabelSetup", (s, e) => LabelSetup());
+            Item(file, "Main_Print", (s, e) => PrintDocument(), Keys.Control | Keys.P);
+            file.DropDownItems.Add(new ToolStripSeparator());
+            Item(file, "Main_Exit", (s, e) => Close(), Keys.None, false);
+
+            var edit = AddMenu("Main_Edit");
+            menuUndo = Item(edit, "Main_Undo", (s, e) => { Doc.UndoManager.Undo(); Doc.labelCanvas.Invalidate(); UpdateEditButtonsState(); }, Keys.Control | Keys.Z);
+            menuRedo = Item(edit, "Main_Redo", (s, e) => { Doc.UndoManager.Redo(); Doc.labelCanvas.Invalidate(); UpdateEditButtonsState(); }, Keys.Control | Keys.Y);
+            edit.DropDownItems.Add(new ToolStripSeparator());
+            menuCut = Item(edit, "Main_Cut", (s, e) => Doc.Cut(), Keys.Control | Keys.X);
+            menuCopy = Item(edit, "Main_Copy", (s, e) => Doc.Copy(), Keys.Control | Keys.C);
+            menuPaste = Item(edit, "Main_Paste", (s, e) => Doc.Paste(), Keys.Control | Keys.V);
+            menuDelete = Item(edit, "Main_Delete", (s, e) => Doc.Delete(), Keys.Delete);
+
+            var insert = AddMenu("Main_Insert");
+            foreach (LabelDocumentForm.ToolType tool in Enum.GetValues(typeof(LabelDocumentForm.ToolType)))
+            {
+                var t = tool;
+                Item(insert, "Main_Tool" + t, (s, e) =>
+                {
+                    if (t == LabelDocumentForm.ToolType.RFID) AddRfidElement();
+                    else Doc.CurrentTool = t;
+                });
+            }
+
+            var arrange = AddMenu("Main_Arrange");
+            alignItems.Add(Item(arrange, "Main_AlignLeft", (s, e) => Doc.AlignLeft()));
+            alignItems.Add(Item(arrange, "Main_AlignCenterHorizontal", (s, e) => Doc.AlignCenterHorizontal()));
+            alignItems.Add(Item(arrange, "Main_AlignRight", (s, e) => Doc.AlignRight()));
+            alignItems.Add(Item(arrange, "Main_AlignTop", (s, e) => Doc.AlignTop()));
+            alignItems.Add(Item(arrange, "Main_AlignMiddle", (s, e) => Doc.AlignMiddle()));
+            alignItems.Add(Item(arrange, "Main_AlignBottom", (s, e) => Doc.AlignBottom()));
+            arrange.DropDownItems.Add(new ToolStripSeparator());
+            distributeItems.Add(Item(arrange, "Main_DistributeHorizontal", (s, e) => Doc.DistributeHorizontal()));
+            distributeItems.Add(Item(arrange, "Main_DistributeVertical", (s, e) => Doc.DistributeVertical()));
+            arrange.DropDownItems.Add(new ToolStripSeparator());
+            Item(arrange, "Main_CenterHorizontally", (s, e) => Doc.CenterHorizontallyOnLabel());
+            Item(arrange, "Main_CenterVertically", (s, e) => Doc.CenterVerticallyOnLabel());
+            arrange.DropDownItems.Add(new ToolStripSeparator());
+            Item(arrange, "Main_RotateRight", (s, e) => Doc.RotateLabel(90));
+            Item(arrange, "Main_RotateLeft", (s, e) => Doc.RotateLabel(-90));
+
+            var data = AddMenu("Main_Data");
+            Item(data, "Main_BindSpreadsheet", (s, e) => BindSpreadsheet());
+            Item(data, "Main_Unbind", (s, e) => { Doc.LoadDatabase("", ""); UpdateEditButtonsState(); });
+            data.DropDownItems.Add(new ToolStripSeparator());
+            recordItems.Add(Item(data, "Main_FirstRecord", (s, e) => Doc.FirstRecord()));
+            recordItems.Add(Item(data, "Main_PrevRecord", (s, e) => Doc.PrevRecord()));
+            recordItems.Add(Item(data, "Main_NextRecord", (s, e) => Doc.NextRecord()));
+            recordItems.Add(Item(data, "Main_LastRecord", (s, e) => Doc.LastRecord()));
+            recordItems.Add(Item(data, "Main_ChooseRecords", (s, e) => { using (var d = new DataSelectDialog(Doc)) d.ShowDialog(this); UpdateEditButtonsState(); }));
+            data.DropDownItems.Add(new ToolStripSeparator());
+            recordItems.Add(Item(data, "Main_VerifyTags", (s, e) => VerifyTags()));
+
+            var window = AddMenu("Main_Window");
+            menuStrip.MdiWindowListItem = window;
+
+            statusStrip.Items.AddRange(new ToolStripItem[] { statusPosition, statusRecord, statusZoom });
+            Controls.Add(statusStrip);
+            Controls.Add(menuStrip);
+            MainMenuStrip = menuStrip;
+            MdiChildActivate += (s, e) => { UpdateEditButtonsState(); UpdateStatusBar(); };
+            UpdateEditButtonsState();
+        }
+
+        private ToolStripMenuItem AddMenu(string key)
+        {
+            var menu = new ToolStripMenuItem(LocalMsgManager.Instance.Get(key));
+            menuStrip.Items.Add(menu);
+            return menu;
+        }
+
+        private ToolStripMenuItem Item(ToolStripMenuItem menu, string key, EventHandler onClick, Keys keys = Keys.None, bool needsDocument = true)
+        {
+            var item = new ToolStripMenuItem(LocalMsgManager.Instance.Get(key), null, onClick) { ShortcutKeys = keys };
+            menu.DropDownItems.Add(item);
+            if (needsDocument) documentItems.Add(item);
+            return item;
+        }
+
+        /// <summary>
+        /// Enables the menu items that fit the active document and its selection.
+        /// </summary>
+        public void UpdateEditButtonsState()
+        {
+            var doc = Doc;
+            foreach (var item in documentItems) item.Enabled = doc != null;
+            if (doc == null) return;
+            int selected = doc.labelCanvas?.GetSelectedElements().Count ?? 0;
+            menuUndo.Enabled = doc.UndoManager.CanUndo;
+            menuRedo.Enabled = doc.UndoManager.CanRedo;
+            menuCut.Enabled = menuCopy.Enabled = menuDelete.Enabled = selected > 0;
+            menuPaste.Enabled = LabelDocumentForm.HasClipboardContent();
+            foreach (var item in alignItems) item.Enabled = selected >= 2;
+            foreach (var item in distributeItems) item.Enabled = selected >= 3;
+            foreach (var item in recordItems) item.Enabled = doc.DatabaseTable != null;
+            UpdateStatusBar();
+        }
+
+        /// <summary>
+        /// Shows the given text (the mouse position) and the zoom and record of the active document.
+        /// </summary>
+        public void UpdateStatusBar(string text = null)
+        {
+            if (text != null) statusPosition.Text = text;
+            var doc = Doc;
+            statusZoom.Text = doc?.labelCanvas != null ? $"{doc.labelCanvas.Zoom * 100:0}%" : "";
+            statusRecord.Text = doc?.DatabaseTable != null
+                ? string.Format(LocalMsgManager.Instance.Get("Main_RecordOf"), doc.CurrentRecordIndex + 1, doc.DatabaseTable.Rows.Count)
+                : "";
+        }
+
+        private void ShowDocument(LabelDocumentForm form)
+        {
+            form.MdiParent = this;
+            form.WindowState = FormWindowState.Maximized;
+            form.Show();
+        }
+
+        private void NewDocument()
+        {
+            var document = new LabelDocument { Title = LocalMsgManager.Instance.Get("Main_Untitled") + (MdiChildren.Length + 1) };
+            using (var dialog = new LabelFormatDialog(document, true))
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK) return;
+            }
+            ShowDocument(new LabelDocumentForm(document));
+        }
+
+        private void OpenDocument()
+        {
+            using (var dialog = new OpenFileDialog { Filter = LocalMsgManager.Instance.Get("LabelDocument_03") })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK) return;
+                var form = LabelDocumentForm.OpenDocument(dialog.FileName);
+                if (form == null)
+                    MessageBox.Show(this, LocalMsgManager.Instance.Get("Main_OpenFailed"), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                else
+                    ShowDocument(form);
+            }
+        }
+
+        /// <summary>
+        /// Edits a copy of the label settings and applies them as one undoable step.
+        /// </summary>
+        private void LabelSetup()
+        {
+            var copy = Doc.Document.Clone() as LabelDocument;
+            using (var dialog = new LabelFormatDialog(copy, false))
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    Doc.UpdateDocument(copy);
+            }
+        }
+
+        /// <summary>
+        /// RFID elements have no canvas tool: a new one is placed left of the label, below the
+        /// existing RFID elements, and added when its dialog is confirmed.
+        /// </summary>
+        private void AddRfidElement()
+        {
+            var document = Doc.Document;
+            var element = new RFIDElement { ParentDocument = document };
+            float y = 0f;
+            var existing = document.Elements.OfType<RFIDElement>().ToList();
+            if (existing.Any())
+                y = existing.Max(el => el.LocationInMm.Y) + existing.Last().SizeInMm.Height * (1f + RFIDElement.DefaultRfidMargin);
+            element.LocationInMm = new PointF(-element.SizeInMm.Width * (1f + RFIDElement.DefaultRfidMargin), y);
+            using (var dialog = new RFIDSettingsDialog(element))
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK) return;
+            }
+            Doc.UndoManager.ExecuteCommand(new AddElementCommand(document, element));
+            Doc.labelCanvas.Invalidate();
+            UpdateEditButtonsState();
+        }
+
+        private void BindSpreadsheet()
+        {
+            string path;
+            using (var dialog = new OpenFileDialog { Filter = LocalMsgManager.Instance.Get("Main_SpreadsheetFilter") })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK) return;
+                path = dialog.FileName;
+            }
+            var sheets = new List<string>();
+            using (var stream = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = ExcelReaderFactory.CreateReader(stream))
+            {
+                do sheets.Add(reader.Name); while (reader.NextResult());
+            }
+            string sheet = sheets[0];
+            if (sheets.Count > 1)
+            {
+                using (var dialog = new SimpleInputDialog(LocalMsgManager.Instance.Get("Main_ChooseSheet") + " " + string.Join(", ", sheets), sheet))
+                {
+                    if (dialog.ShowDialog(this) != DialogResult.OK) return;
+                    sheet = dialog.InputValue;
+                }
+            }
+            bool hasHeaderRow = MessageBox.Show(this, LocalMsgManager.Instance.Get("Main_HeaderRow"), Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
+            Doc.LoadDatabase(path, sheet, hasHeaderRow);
+            UpdateEditButtonsState();
+        }
+
+        private void VerifyTags()
+        {
+            bool isAscii = MessageBox.Show(this, LocalMsgManager.Instance.Get("Main_VerifyAscii"), Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
+            var form = new DS322VerifyFrm(Doc, false, isAscii);
+            if (!form.IsDisposed) form.Show(this);
+        }
+
+        /// <summary>
+        /// Prints the document's default quantity and copies on its printer; each printed label
+        /// moves serial numbers and the record pointer on.
+        /// </summary>
+        private void PrintDocument()
+        {
+            var document = Doc.Document;
+            var service = new PrintService
+            {
+                Quantity = document.DefaultPrintQuantity,
+                Copies = document.DefaultPrintCopies,
+                CopiesFromField = document.DefaultCopiesFromField,
+                CopiesFieldName = document.DefaultCopiesFieldName
+            };
+            service.PrinterSettings.PrinterName = document.Printer;
+            service.PagePrinted += (s, e) => document.SyncState(1, e.RfidReadData);
+            try
+            {
+                service.Print(document);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            Doc.labelCanvas.Invalidate();
+            UpdateStatusBar();
+        }
+    }
+}
