@@ -1,0 +1,39 @@
+using System.Drawing;
+using System.IO;
+using Newtonsoft.Json.Linq;
+using RFIDLabel;
+using RFIDLabel.Commands;
+using Xunit;
+
+namespace Tests.Label
+{
+    public class DocumentFileTests
+    {
+        [Fact]
+        public void SavedDocumentReopensWithTheSameContent()
+        {
+            var document = new LabelDocument { Title = "Round trip", WidthInMm = 60, HeightInMm = 30 };
+            var text = new TextElement { Text = "Lot 42", LocationInMm = new PointF(5, 6), Rotation = 90 };
+            text.DataSource.Segments.Add(new DataSourceSegment { Type = DataSourceType.SerialNumber, Value = "007", Step = 2 });
+            new UndoRedoManager().ExecuteCommand(new AddElementCommand(document, text));
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".lbl");
+            try
+            {
+                Assert.True(document.SaveToFile(path));
+                using (var form = LabelDocumentForm.OpenDocument(path))
+                {
+                    Assert.NotNull(form);
+                    Assert.False(form.UndoManager.IsDirty);
+                    Assert.True(JToken.DeepEquals(document.Serialize(), form.Document.Serialize()));
+                    var reopened = Assert.IsType<TextElement>(Assert.Single(form.Document.Elements));
+                    Assert.Equal("Lot 42", reopened.Text);
+                    Assert.Equal(DataSourceType.SerialNumber, reopened.DataSource.Segments[0].Type);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
