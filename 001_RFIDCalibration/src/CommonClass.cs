@@ -19,6 +19,11 @@ namespace RFIDCalibration
 	{
 		public static string LabelSoftLanguage="zh";
 		public static bool rfidshowchipname = true;
+        // Message box captions: warning (questions before a test print), information (after a
+        // test print) and error.
+        public static string sSqwXBDvO7Wi = "Warning";
+        public static string sTAebdNosm = "Information";
+        public static string b4qeYQCZRIbss = "ERROR";
         public static Encoding softwareEncoding = Encoding.UTF8;
 		public static List<PrinterUSBINFO> usbprinterslist;
         public static DataTable PrinterDpiTable = new DataTable("PrinterDpiTable");
@@ -175,7 +180,7 @@ namespace RFIDCalibration
                     StructPrinterInfo=new PrinterClass.PRINTER_INFO_2[pcreturned];
                     // The PRINTER_INFO_2 records are packed one after another, so each step moves
                     // the pointer by one structure size.
-                    int pos=pPrinterEnumBuffer.ToInt32();
+                    long pos=pPrinterEnumBuffer.ToInt64();
                     for( int i=0; i<pcreturned; i++){
                         StructPrinterInfo[i]=(PrinterClass.PRINTER_INFO_2)Marshal.PtrToStructure( new IntPtr(pos), typeof(PrinterClass.PRINTER_INFO_2));
                         pos+=Marshal.SizeOf(typeof(PrinterClass.PRINTER_INFO_2));

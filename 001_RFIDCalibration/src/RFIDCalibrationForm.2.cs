@@ -44,28 +44,28 @@ namespace RFIDCalibration
         #region "Constructor"
         public RFIDCalibrationForm()
         {
-            SHwZhT6ZGY = 12;//界面右边折叠的初始值
-            ESWZQvjAKF = -1;
-            jLhZUY1wto = new List<CommonClass.PrinterDriverINFO>();//获取已经安装的驱动
-            lTcZMogSj7 = 203;
-            cgVZoHooAs = "";
-            I2VZLtVglG = -1;
-            mDwZC88lNr = "";
-            ytvZPKns1o = 9100;
-            clUZ9mfxPr = "";
-            KvFZb4gLU0 = 9210;
-            A5xZcUeron = "";
-            p69ZTqWgIM = true;
+            sensorGain = 12;//界面右边折叠的初始值
+            thresholdValue = -1;
+            driverPrinters = new List<CommonClass.PrinterDriverINFO>();//获取已经安装的驱动
+            printerDpi = 203;
+            usbPath = "";
+            usbIndex = -1;
+            netAddress = "";
+            netPort = 9100;
+            driverName = "";
+            driverIndex = 9210;
+            lastChipName = "";
+            isReading = true;
             // The event starts unsignaled, so any wait on it blocks until Set is called.
-            cncZnVbucu = new ManualResetEvent(false);
-            vIdZVRyi3a = new List<byte>();
-            DxgZgcHoCl = new byte[1024];
-            UXLZIw7rEN = 22;//标签宽度mm
-            N9nZJiZsvX = 22;//标签长度mm
-            oLxZkeYJXJ = 1;//第一个标签格式
-            CQRZs9PBhE = 9;//第9个标签模板
-            y7RZiW1w9f = 12;//标签长:12mm
-            initializeComponent();
+            readEvent = new ManualResetEvent(false);
+            receivedBytes = new List<byte>();
+            receiveBuffer = new byte[1024];
+            readPower = 22;//标签宽度mm
+            writePower = 22;//标签长度mm
+            rfidOffset = 1;//第一个标签格式
+            offsetDirection = 9;//第9个标签模板
+            rfidRetries = 12;//标签长:12mm
+            InitializeComponent();
         }
         #endregion
 
@@ -329,14 +329,14 @@ namespace RFIDCalibration
 
 
 
-            // When CheckConfig fails, the default command setup is skipped.
-            if (!CheckConfig())
+            // When InitPrinterInfo fails, the default command setup is skipped.
+            if (!InitPrinterInfo())
             {
 
                 return;
             }
 
-            SetDefaultCommand();
+            WriteI2CRegister();
         }
 
 
@@ -345,37 +345,37 @@ namespace RFIDCalibration
         {
             // The port check runs before the inputs are validated, so a port failure is reported
             // even when the numbers are wrong.
-            if (!CheckPortAvailable())
+            if (!GetPrinterStatus())
             {
                 return;
             }
             
             // Fields are validated feed, down, right, and the first bad one gets focus. Only the
             // first error is shown.
-            if (!checkNum(so4hU8dSoM.Text))
+            if (!checkNum(infoTextBox3.Text))
             {
-                so4hU8dSoM.Focus();
-                so4hU8dSoM.SelectAll();
+                infoTextBox3.Focus();
+                infoTextBox3.SelectAll();
                 MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("zh") ? "请输入数字！" : "Please enter a number!", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            if (!checkNum(qrwhQlBeCm.Text))
+            if (!checkNum(infoTextBox4.Text))
             {
-                qrwhQlBeCm.Focus();
-                qrwhQlBeCm.SelectAll();
+                infoTextBox4.Focus();
+                infoTextBox4.SelectAll();
                 MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("zh") ? "请输入数字！" : "Please enter a number!", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            if (!checkNum(OY4ht2sF8R.Text))
+            if (!checkNum(infoTextBox5.Text))
             {
-                OY4ht2sF8R.Focus();
-                OY4ht2sF8R.SelectAll();
+                infoTextBox5.Focus();
+                infoTextBox5.SelectAll();
                 MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("zh") ? "请输入数字！" : "Please enter a number!", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            string numberValue_Lines = so4hU8dSoM.Text;
-            string numberValue_right = OY4ht2sF8R.Text;
-            string numberValue_Down = qrwhQlBeCm.Text;
+            string numberValue_Lines = infoTextBox3.Text;
+            string numberValue_right = infoTextBox5.Text;
+            string numberValue_Down = infoTextBox4.Text;
 
             // The inputs are inserted verbatim into the command text. For example, feed 5, right
             // 3, down 2 yields "FEED 5", "CALRIGHT 3" and "CALDOWN 2" lines. Each command ends
@@ -402,21 +402,21 @@ namespace RFIDCalibration
 
             // The local port takes precedence. The network address is used only when no port name
             // is set.
-            if (!string.IsNullOrEmpty(cgVZoHooAs))
+            if (!string.IsNullOrEmpty(usbPath))
             {
                 //直接发送给打印机
-                _resultPrintData = PrinterClass.SendBytestoPrinterNoDriver(cgVZoHooAs, _databyte, false);
+                _resultPrintData = PrinterClass.SendBytestoPrinterNoDriver(usbPath, _databyte, false);
             }
-            else if (!string.IsNullOrEmpty(mDwZC88lNr))
+            else if (!string.IsNullOrEmpty(netAddress))
             {
-                _resultPrintData = PrinterClass.SendBytestoPrinterByNet(mDwZC88lNr, _databyte);
+                _resultPrintData = PrinterClass.SendBytestoPrinterByNet(netAddress, _databyte);
             }
 
             // If neither a port nor an address is set, no send happens and _resultPrintData stays
             // false, so the failure path runs.
             if (!_resultPrintData)
             {
-                PrintFail();
+                ShowPrinterNotConnected();
                 return;
             }
 

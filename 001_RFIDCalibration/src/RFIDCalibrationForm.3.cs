@@ -31,21 +31,21 @@ namespace RFIDCalibration
 			{
 				// Every RFID-dependent control starts hidden or disabled. The later branches turn
 				// back on only those the firmware and module replies justify.
-				modeLabel.Visible = false;
-				modeComboBox.Visible = false;
-				modeOptionCheckBox.Visible = false;
-				readPowerLabel.Enabled = false;
-				readPowerNumeric.Enabled = false;
-				readPowerUnitLabel.Enabled = false;
-				writePowerLabel.Enabled = false;
-				writePowerNumeric.Enabled = false;
-				writePowerUnitLabel.Enabled = false;
-				powerModeLabel.Enabled = false;
-				powerModeNumeric.Enabled = false;
+				typeLabel.Visible = false;
+				typeComboBox.Visible = false;
+				settingsCheckBox.Visible = false;
+				settingsLabel3.Enabled = false;
+				numericUpDown3.Enabled = false;
+				settingsLabel5.Enabled = false;
+				settingsLabel2.Enabled = false;
+				numericUpDown2.Enabled = false;
+				settingsLabel4.Enabled = false;
+				settingsLabel1.Enabled = false;
+				numericUpDown1.Enabled = false;
 				applyRfidSettingsButton.Enabled = false;
-				tagTypeLabel.Visible = false;
-				tagTypeComboBox.Visible = false;
-				calibrateButton.Enabled = false;
+				optionLabel.Visible = false;
+				optionComboBox.Visible = false;
+				calibrationButton.Enabled = false;
 				altPositionLabel.Enabled = false;
 				altPositionComboBox.Enabled = false;
 				altPositionUnitLabel.Enabled = false;
@@ -55,7 +55,7 @@ namespace RFIDCalibration
 				readButton.Enabled = false;
 				saveButton.Enabled = false;
 				applyButton.Enabled = false;
-				chipNameLabel.Visible = false;
+				dataLabel7.Visible = false;
 				advancedLabel.Visible = false;
 				advancedNumeric.Visible = false;
 				advancedUnitLabel.Visible = false;
@@ -69,8 +69,8 @@ namespace RFIDCalibration
 				// reselected below. Otherwise setting SelectedIndex would fire them and start a
 				// second query in the middle of this one. They are reattached before
 				// InitCustomerFunction runs.
-				printerComboBox.SelectedIndexChanged -= new System.EventHandler(printerComboBox_SelectedIndexChanged);
-				printerComboBox2.SelectedIndexChanged -= new System.EventHandler(printerComboBox2_SelectedIndexChanged);
+				printerComboBox.SelectedIndexChanged -= new System.EventHandler(comboBoxI2CReg_SelectedIndexChanged);
+				calibrationPrinterComboBox.SelectedIndexChanged -= new System.EventHandler(comboBoxI2CReg_SelectedIndexChanged);
 
 				string strMessage = "";
 
@@ -125,7 +125,7 @@ namespace RFIDCalibration
 				}
 
 				printerComboBox.Items.Clear();
-				printerComboBox2.Items.Clear();
+				calibrationPrinterComboBox.Items.Clear();
 
 				if (usbPrinters.Count > 0)
 				{
@@ -135,7 +135,7 @@ namespace RFIDCalibration
 						string pname = pInfo.printername;
 						// Names that contain the separator are trimmed to the part after it, or to
 						// the only part if there is just one. The same trimming is applied to
-						// currentPrinter below so that the two names can be compared.
+						// printerInfo below so that the two names can be compared.
 						if (pname.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1096)) != -1)
 						{
 							string[] pnames = pname.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1096) }, StringSplitOptions.RemoveEmptyEntries);
@@ -153,10 +153,10 @@ namespace RFIDCalibration
 						// that would otherwise lose the trimmed name.
 						usbPrinters[i1] = pInfo;
 						// Both combo boxes get identical items in the same order as usbPrinters or
-						// driverPrinters. selectedPrinterIndex is used as an index into all of
+						// driverPrinters. usbIndex is used as an index into all of
 						// these lists, so their order must stay in step.
 						printerComboBox.Items.Add(pInfo.printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printerport + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printermbsn);
-						printerComboBox2.Items.Add(pInfo.printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printerport + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printermbsn);
+						calibrationPrinterComboBox.Items.Add(pInfo.printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printerport + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printermbsn);
 					}
 				}
 				else if (driverPrinters.Count > 0)
@@ -165,23 +165,23 @@ namespace RFIDCalibration
 					{
 						CommonClass.PrinterDriverINFO pdInfo = driverPrinters[i1];
 						printerComboBox.Items.Add(pdInfo.printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pdInfo.printerport);
-						printerComboBox2.Items.Add(pdInfo.printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pdInfo.printerport);
+						calibrationPrinterComboBox.Items.Add(pdInfo.printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pdInfo.printerport);
 					}
 				}
-				usbDevicePath = "";
-				printerIpAddress = "";
+				usbPath = "";
+				netAddress = "";
 
 				// The previously used printer is looked up by name only on the first pass, when no
 				// index has been chosen yet. After that, the index the user chose is kept.
-				if (currentPrinter != null && selectedPrinterIndex == (-1))
+				if (printerInfo != null && usbIndex == (-1))
 				{
 					if (usbPrinters.Count > 0)
 					{
 						for (int i1 = 0; i1 < usbPrinters.Count; i1++)
 						{
-							if (currentPrinter.printername.Length > 0)
+							if (printerInfo.printername.Length > 0)
 							{
-								string lqname = currentPrinter.printername;
+								string lqname = printerInfo.printername;
 								if (lqname.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1096)) != -1)
 								{
 									string[] names = lqname.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1096) }, StringSplitOptions.RemoveEmptyEntries);
@@ -196,7 +196,7 @@ namespace RFIDCalibration
 								}
 								if (string.Compare(usbPrinters[i1].printername, lqname) == 0)
 								{
-									selectedPrinterIndex = i1;
+									usbIndex = i1;
 									break;
 								}
 							}
@@ -206,9 +206,9 @@ namespace RFIDCalibration
 					{
 						for (int i1 = 0; i1 < driverPrinters.Count; i1++)
 						{
-							if (currentPrinter.printername.Length > 0 && string.Compare(driverPrinters[i1].printername, currentPrinter.printername) == 0)
+							if (printerInfo.printername.Length > 0 && string.Compare(driverPrinters[i1].printername, printerInfo.printername) == 0)
 							{
-								selectedPrinterIndex = i1;
+								usbIndex = i1;
 								break;
 							}
 						}
@@ -216,45 +216,45 @@ namespace RFIDCalibration
 				}
 				// An index that was never found, or that is out of range after a printer
 				// disappeared, falls back to the first entry.
-				if (selectedPrinterIndex == (-1) || selectedPrinterIndex >= printerComboBox.Items.Count)
+				if (usbIndex == (-1) || usbIndex >= printerComboBox.Items.Count)
 				{
-					selectedPrinterIndex = 0;
+					usbIndex = 0;
 				}
-				printerComboBox.SelectedIndex = selectedPrinterIndex;
-				printerComboBox2.SelectedIndex = selectedPrinterIndex;
+				printerComboBox.SelectedIndex = usbIndex;
+				calibrationPrinterComboBox.SelectedIndex = usbIndex;
 
 				// USB takes precedence over the network. Each query below uses the device path
 				// when it is set and the IP address only otherwise, and sends nothing if both are
 				// empty.
 				if (usbPrinters.Count > 0)
 				{
-					usbDevicePath = usbPrinters[selectedPrinterIndex].printerdevpath;
+					usbPath = usbPrinters[usbIndex].printerdevpath;
 				}
 				else if (driverPrinters.Count > 0)
 				{
 					// For a port with the prefix, the address is the port name with the prefix
 					// removed. For any other port, the address comes from the port configuration,
 					// and an empty result leaves the printer unreachable.
-					if (driverPrinters[selectedPrinterIndex].printerport.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660)))
+					if (driverPrinters[usbIndex].printerport.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660)))
 					{
-						printerIpAddress = driverPrinters[selectedPrinterIndex].printerport.Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660), "").Trim();
+						netAddress = driverPrinters[usbIndex].printerport.Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660), "").Trim();
 					}
 					else
 					{
-						string pp = CommonClass.GetPortIPaddress(driverPrinters[selectedPrinterIndex].printerport);
+						string pp = CommonClass.GetPortIPaddress(driverPrinters[usbIndex].printerport);
 						if (string.IsNullOrEmpty(pp))
 						{
-							printerIpAddress = "";
+							netAddress = "";
 						}
 						else
 						{
-							printerIpAddress = pp;
+							netAddress = pp;
 						}
 					}
 				}
 
-				printerComboBox.SelectedIndexChanged += new System.EventHandler(printerComboBox_SelectedIndexChanged);
-				printerComboBox2.SelectedIndexChanged += new System.EventHandler(printerComboBox2_SelectedIndexChanged);
+				printerComboBox.SelectedIndexChanged += new System.EventHandler(comboBoxI2CReg_SelectedIndexChanged);
+				calibrationPrinterComboBox.SelectedIndexChanged += new System.EventHandler(comboBoxI2CReg_SelectedIndexChanged);
 
 				// Runs only after the handlers are reattached. A failure here aborts with no
 				// printer query sent.
@@ -264,13 +264,13 @@ namespace RFIDCalibration
 				}
 
 				string res = "";
-				if (!string.IsNullOrEmpty(usbDevicePath))
+				if (!string.IsNullOrEmpty(usbPath))
 				{
-					res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbDevicePath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11130), 256, 3000);
+					res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11130), 256, 3000);
 				}
-				else if (!string.IsNullOrEmpty(printerIpAddress))
+				else if (!string.IsNullOrEmpty(netAddress))
 				{
-					res = ReadFeedbackFromNetwork(printerIpAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11148), 5000);
+					res = QueryPrinterByNetCallBack(netAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11148), 5000);
 				}
 
 				// The first reply must hold at least four fields. Field 1 is the firmware string
@@ -309,13 +309,13 @@ namespace RFIDCalibration
 						rfidSupported = true;
 						extendedFeatures = true;
 						string cresult = "";
-						if (!string.IsNullOrEmpty(usbDevicePath))
+						if (!string.IsNullOrEmpty(usbPath))
 						{
-							cresult = PrinterClass.ReadFeedbackFromUSBNoDriver(usbDevicePath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11434), 256, 3000);
+							cresult = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11434), 256, 3000);
 						}
-						else if (!string.IsNullOrEmpty(printerIpAddress))
+						else if (!string.IsNullOrEmpty(netAddress))
 						{
-							cresult = ReadFeedbackFromNetwork(printerIpAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11454), 5000);
+							cresult = QueryPrinterByNetCallBack(netAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11454), 5000);
 						}
 
 						if (!string.IsNullOrEmpty(cresult))
@@ -323,29 +323,29 @@ namespace RFIDCalibration
 							string[] cresult_array = cresult.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.RemoveEmptyEntries);
 							if (cresult_array.Length > 0)
 							{
-								modeLabel.Visible = true;
-								modeComboBox.Visible = true;
+								typeLabel.Visible = true;
+								typeComboBox.Visible = true;
 								if (cresult_array[0].Equals(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474)))
 								{
-									modeComboBox.SelectedIndex = 0;
+									typeComboBox.SelectedIndex = 0;
 								}
 								else if (cresult_array[0].Equals(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11480)))
 								{
-									modeComboBox.SelectedIndex = 2;
+									typeComboBox.SelectedIndex = 2;
 								}
 								else
 								{
-									modeComboBox.SelectedIndex = 1;
+									typeComboBox.SelectedIndex = 1;
 									if (cresult_array.Length >= 5)
 									{
-										modeOptionCheckBox.Visible = true;
+										settingsCheckBox.Visible = true;
 										if (cresult_array[4].Equals(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11486)))
 										{
-											modeOptionCheckBox.Checked = false;
+											settingsCheckBox.Checked = false;
 										}
 										else
 										{
-											modeOptionCheckBox.Checked = true;
+											settingsCheckBox.Checked = true;
 										}
 									}
 								}
@@ -353,8 +353,8 @@ namespace RFIDCalibration
 						}
 					}
 
-					firmwareLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11492) + res_array[1].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11516), "").Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11530), "");
-					firmwareLabel2.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11492) + res_array[1].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11516), "").Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11530), "");
+					settingsLabel6.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11492) + res_array[1].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11516), "").Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11530), "");
+					calibrationLabel4.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11492) + res_array[1].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11516), "").Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11530), "");
 					// Convert.ToInt32 throws on a resolution that is not numeric. The outer catch
 					// then shows the message and returns false.
 					printerDpi = Convert.ToInt32(res_array[3].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(908), ""));
@@ -401,13 +401,13 @@ namespace RFIDCalibration
 						if (firmwareVersion >= 2.38f)
 						{
 							string tcheckresult = "";
-							if (!string.IsNullOrEmpty(usbDevicePath))
+							if (!string.IsNullOrEmpty(usbPath))
 							{
-								tcheckresult = PrinterClass.ReadFeedbackFromUSBNoDriver(usbDevicePath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11624), 256, 5000);
+								tcheckresult = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11624), 256, 5000);
 							}
-							else if (!string.IsNullOrEmpty(printerIpAddress))
+							else if (!string.IsNullOrEmpty(netAddress))
 							{
-								tcheckresult = ReadFeedbackFromNetwork(printerIpAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11644), 5000);
+								tcheckresult = QueryPrinterByNetCallBack(netAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11644), 5000);
 							}
 							if (!string.IsNullOrEmpty(tcheckresult))
 							{
@@ -417,8 +417,8 @@ namespace RFIDCalibration
 									// shows millimetres. Example: 300 dpi gives 11.81 dots/mm, so
 									// 236 dots becomes 19 mm after truncation. A reply that will
 									// not parse leaves the tag distance controls hidden.
-									tagDistanceMm = (int)(float.Parse(tcheckresult) / (float)(printerDpi / 25.4f));
-									tagDistanceTextBox.Text = tagDistanceMm.ToString();
+									rfidRetries = (int)(float.Parse(tcheckresult) / (float)(printerDpi / 25.4f));
+									tagDistanceTextBox.Text = rfidRetries.ToString();
 									tagDistanceLabel.Visible = true;
 									tagDistanceUnitLabel.Visible = true;
 									tagDistanceTextBox.Visible = true;
@@ -433,23 +433,23 @@ namespace RFIDCalibration
 
 					if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
 					{
-						dpiLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11664) + res_array[3];
-						dpiLabel2.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11664) + res_array[3];
+						settingsLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11664) + res_array[3];
+						calibrationLabel5.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11664) + res_array[3];
 					}
 					else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
 					{
-						dpiLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11682) + res_array[3];
-						dpiLabel2.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11682) + res_array[3];
+						settingsLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11682) + res_array[3];
+						calibrationLabel5.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11682) + res_array[3];
 					}
 					else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
 					{
-						dpiLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11700) + res_array[3];
-						dpiLabel2.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11700) + res_array[3];
+						settingsLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11700) + res_array[3];
+						calibrationLabel5.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11700) + res_array[3];
 					}
 					else
 					{
-						dpiLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11722) + res_array[3];
-						dpiLabel2.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11722) + res_array[3];
+						settingsLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11722) + res_array[3];
+						calibrationLabel5.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11722) + res_array[3];
 					}
 				}
 				else
@@ -476,13 +476,13 @@ namespace RFIDCalibration
 
 				// Second query: RFID installed and state. From here on, splits drop empty entries,
 				// so field indexes count only the non-empty fields.
-				if (!string.IsNullOrEmpty(usbDevicePath))
+				if (!string.IsNullOrEmpty(usbPath))
 				{
-					res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbDevicePath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12214), 256, 3000);
+					res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12214), 256, 3000);
 				}
-				else if (!string.IsNullOrEmpty(printerIpAddress))
+				else if (!string.IsNullOrEmpty(netAddress))
 				{
-					res = ReadFeedbackFromNetwork(printerIpAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12232), 5000);
+					res = QueryPrinterByNetCallBack(netAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12232), 5000);
 				}
 
 				if (!string.IsNullOrEmpty(res) && res.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624)) != -1)
@@ -493,31 +493,31 @@ namespace RFIDCalibration
 					rfidModuleState = int.Parse(res_array[1]);
 					if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
 					{
-						rfidInstalledLabel.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12268) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12250);
-						rfidInstalledLabel2.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12268) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12250);
-						rfidStateLabel.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12310) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12288);
-						rfidStateLabel2.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12310) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12288);
+						settingsLabel9.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12268) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12250);
+						calibrationLabel6.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12268) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12250);
+						settingsLabel10.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12310) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12288);
+						calibrationLabel7.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12310) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12288);
 					}
 					else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
 					{
-						rfidInstalledLabel.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12350) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12332);
-						rfidInstalledLabel2.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12350) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12332);
-						rfidStateLabel.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12392) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12370);
-						rfidStateLabel2.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12392) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12370);
+						settingsLabel9.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12350) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12332);
+						calibrationLabel6.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12350) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12332);
+						settingsLabel10.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12392) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12370);
+						calibrationLabel7.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12392) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12370);
 					}
 					else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
 					{
-						rfidInstalledLabel.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12438) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12414);
-						rfidInstalledLabel2.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12438) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12414);
-						rfidStateLabel.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12486) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12460);
-						rfidStateLabel2.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12486) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12460);
+						settingsLabel9.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12438) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12414);
+						calibrationLabel6.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12438) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12414);
+						settingsLabel10.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12486) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12460);
+						calibrationLabel7.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12486) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12460);
 					}
 					else
 					{
-						rfidInstalledLabel.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12574) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12518);
-						rfidInstalledLabel2.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12574) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12518);
-						rfidStateLabel.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12690) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12634);
-						rfidStateLabel2.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12690) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12634);
+						settingsLabel9.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12574) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12518);
+						calibrationLabel6.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12574) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12518);
+						settingsLabel10.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12690) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12634);
+						calibrationLabel7.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12690) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12634);
 					}
 				}
 				else
@@ -544,21 +544,21 @@ namespace RFIDCalibration
 
 				// Module type, version, region and frequency. A missing or malformed reply is
 				// skipped without an error, and the labels keep their previous text.
-				if (!string.IsNullOrEmpty(usbDevicePath))
+				if (!string.IsNullOrEmpty(usbPath))
 				{
-					res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbDevicePath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12982), 256, 3000);
+					res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12982), 256, 3000);
 				}
-				else if (!string.IsNullOrEmpty(printerIpAddress))
+				else if (!string.IsNullOrEmpty(netAddress))
 				{
-					res = ReadFeedbackFromNetwork(printerIpAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13000), 5000);
+					res = QueryPrinterByNetCallBack(netAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13000), 5000);
 				}
 
 				if (!string.IsNullOrEmpty(res) && res.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624)) != -1)
 				{
 					string[] res_array = res.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.RemoveEmptyEntries);
-					rfidModuleTypeLabel.Text = res_array[0];
-					rfidModuleVersionLabel.Text = res_array[1];
-					rfidRegionLabel.Text = res_array[2];
+					dataLabel2.Text = res_array[0];
+					dataLabel3.Text = res_array[1];
+					dataLabel4.Text = res_array[2];
 					// The frequency list is displayed with its separator replaced, and one
 					// trailing copy of the new separator is removed.
 					string frequency = res_array[4].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1096), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13018));
@@ -566,16 +566,16 @@ namespace RFIDCalibration
 					{
 						frequency = frequency.Substring(0, frequency.Length - 1);
 					}
-					rfidFrequencyLabel.Text = frequency;
+					dataLabel5.Text = frequency;
 				}
 
-				if (!string.IsNullOrEmpty(usbDevicePath))
+				if (!string.IsNullOrEmpty(usbPath))
 				{
-					res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbDevicePath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13024), 256, 3000);
+					res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13024), 256, 3000);
 				}
-				else if (!string.IsNullOrEmpty(printerIpAddress))
+				else if (!string.IsNullOrEmpty(netAddress))
 				{
-					res = ReadFeedbackFromNetwork(printerIpAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13042), 5000);
+					res = QueryPrinterByNetCallBack(netAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13042), 5000);
 				}
 
 				// A successful settings reply alone marks RFID as supported, even if the firmware
@@ -584,11 +584,11 @@ namespace RFIDCalibration
 				{
 					rfidSupported = true;
 					string[] res_array = res.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.RemoveEmptyEntries);
-					rfidSettings = res.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.RemoveEmptyEntries);
+					settingLines = res.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.RemoveEmptyEntries);
 					// Firmware with this suffix uses the alternate position and power combo boxes
 					// instead of the read and write power numerics. Negative positions are clamped
 					// to 0.
-					if (firmwareLabel2.Text.EndsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13060)))
+					if (calibrationLabel4.Text.EndsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13060)))
 					{
 						int indleft = int.Parse(res_array[1]);
 						if (indleft < 0)
@@ -597,14 +597,14 @@ namespace RFIDCalibration
 						}
 						altPositionComboBox.SelectedIndex = indleft;
 						altPowerComboBox.SelectedIndex = 0;
-						if (!string.IsNullOrEmpty(usbDevicePath))
+						if (!string.IsNullOrEmpty(usbPath))
 						{
-							res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbDevicePath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13068), 256, 3000);
+							res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13068), 256, 3000);
 						}
-						else if (!string.IsNullOrEmpty(printerIpAddress))
+						else if (!string.IsNullOrEmpty(netAddress))
 						{
-							CommonClass.saveToDebugFile(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13086) + printerIpAddress);
-							res = ReadFeedbackFromNetwork(printerIpAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13146), 5000);
+							CommonClass.saveToDebugFile(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13086) + netAddress);
+							res = QueryPrinterByNetCallBack(netAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13146), 5000);
 							CommonClass.saveToDebugFile(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13164) + res);
 						}
 
@@ -647,7 +647,7 @@ namespace RFIDCalibration
 						{
 							writePower = 0;
 						}
-						writePowerNumeric.Value = writePower;
+						numericUpDown2.Value = writePower;
 						if (res_array.Length > 4)
 						{
 							readPower = int.Parse(res_array[4]);
@@ -658,29 +658,29 @@ namespace RFIDCalibration
 						}
 						if (res_array.Length > 7)
 						{
-							powerMode = int.Parse(res_array[7]);
-							if (powerMode == 2)
+							rfidOffset = int.Parse(res_array[7]);
+							if (rfidOffset == 2)
 							{
 								readPower = int.Parse(res_array[5]);
 								writePower = int.Parse(res_array[6]);
 							}
 						}
-						readPowerNumeric.Value = readPower;
-						writePowerNumeric.Value = writePower;
-						powerModeNumeric.Value = powerMode;
+						numericUpDown3.Value = readPower;
+						numericUpDown2.Value = writePower;
+						numericUpDown1.Value = rfidOffset;
 
 						// The tag type query exists only from firmware 2.366 on. It accepts a
 						// two-field reply, or a five-field reply whose first field matches. Any
 						// other shape or parse error hides the tag type controls.
 						if (firmwareVersion >= 2.366f)
 						{
-							if (!string.IsNullOrEmpty(usbDevicePath))
+							if (!string.IsNullOrEmpty(usbPath))
 							{
-								res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbDevicePath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11434), 256, 3000);
+								res = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11434), 256, 3000);
 							}
-							else if (!string.IsNullOrEmpty(printerIpAddress))
+							else if (!string.IsNullOrEmpty(netAddress))
 							{
-								res = ReadFeedbackFromNetwork(printerIpAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11454), 5000);
+								res = QueryPrinterByNetCallBack(netAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11454), 5000);
 							}
 
 							if (!string.IsNullOrEmpty(res) && res.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624)) != -1)
@@ -692,38 +692,38 @@ namespace RFIDCalibration
 									{
 										if (res_array.Length == 2)
 										{
-											tagTypeLabel.Visible = true;
-											tagTypeComboBox.Visible = true;
-											tagTypeValue = int.Parse(res_array[0]);
+											optionLabel.Visible = true;
+											optionComboBox.Visible = true;
+											offsetDirection = int.Parse(res_array[0]);
 										}
 										else if (res_array.Length == 5 && res_array[0].Equals(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474)))
 										{
-											tagTypeLabel.Visible = true;
-											tagTypeComboBox.Visible = true;
-											tagTypeValue = int.Parse(res_array[1]);
+											optionLabel.Visible = true;
+											optionComboBox.Visible = true;
+											offsetDirection = int.Parse(res_array[1]);
 										}
 										else
 										{
-											tagTypeLabel.Visible = false;
-											tagTypeComboBox.Visible = false;
+											optionLabel.Visible = false;
+											optionComboBox.Visible = false;
 										}
-										// tagTypeValue is not reset first, so when the reply shape
+										// offsetDirection is not reset first, so when the reply shape
 										// is not accepted, the selection is made from the previous
 										// value.
-										if (tagTypeValue == 1)
+										if (offsetDirection == 1)
 										{
-											tagTypeComboBox.SelectedItem = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7152);
+											optionComboBox.SelectedItem = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7152);
 										}
 										else
 										{
-											tagTypeComboBox.SelectedItem = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7166);
+											optionComboBox.SelectedItem = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7166);
 										}
 									}
 								}
 								catch (Exception)
 								{
-									tagTypeLabel.Visible = false;
-									tagTypeComboBox.Visible = false;
+									optionLabel.Visible = false;
+									optionComboBox.Visible = false;
 								}
 							}
 						}
@@ -735,13 +735,13 @@ namespace RFIDCalibration
 				applyButton.Enabled = true;
 				// The firmware suffix decides which module panel is active. This must agree with
 				// the branch taken in the settings parse above.
-				if (firmwareLabel2.Text.EndsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13060)))
+				if (calibrationLabel4.Text.EndsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13060)))
 				{
 					rfidModuleKind = 1;
 					rfidModuleComboBox.SelectedIndex = 1;
 					uhfPanel.Enabled = false;
 					hfPanel.Enabled = true;
-					chipNameLabel.Visible = false;
+					dataLabel7.Visible = false;
 					altPositionLabel.Enabled = true;
 					altPositionComboBox.Enabled = true;
 					altPositionUnitLabel.Enabled = true;
@@ -757,23 +757,23 @@ namespace RFIDCalibration
 					hfPanel.Enabled = false;
 					if (rfidSupported)
 					{
-						readPowerLabel.Enabled = true;
-						readPowerNumeric.Enabled = true;
-						readPowerUnitLabel.Enabled = true;
-						writePowerLabel.Enabled = true;
-						writePowerNumeric.Enabled = true;
-						writePowerUnitLabel.Enabled = true;
-						powerModeLabel.Enabled = true;
-						powerModeNumeric.Enabled = true;
+						settingsLabel3.Enabled = true;
+						numericUpDown3.Enabled = true;
+						settingsLabel5.Enabled = true;
+						settingsLabel2.Enabled = true;
+						numericUpDown2.Enabled = true;
+						settingsLabel4.Enabled = true;
+						settingsLabel1.Enabled = true;
+						numericUpDown1.Enabled = true;
 						applyRfidSettingsButton.Enabled = true;
-						calibrateButton.Enabled = true;
+						calibrationButton.Enabled = true;
 						if (!CommonClass.rfidshowchipname)
 						{
-							chipNameLabel.Visible = false;
+							dataLabel7.Visible = false;
 						}
 						else
 						{
-							chipNameLabel.Visible = true;
+							dataLabel7.Visible = true;
 						}
 					}
 					else
@@ -795,6 +795,21 @@ namespace RFIDCalibration
 			{
 				this.Enabled = true;
 			}
+		}
+	
+		/// <summary>
+		/// Checked once the printer lists are built and before any query: a printer must have been
+		/// found on USB or on the network, else the user is told and nothing is sent.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private bool InitCustomerFunction()
+		{
+			if (!string.IsNullOrEmpty(usbPath) || !string.IsNullOrEmpty(netAddress))
+			{
+				return true;
+			}
+			ShowPrinterNotConnected();
+			return false;
 		}
 	}
 }

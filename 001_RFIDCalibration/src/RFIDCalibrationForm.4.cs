@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using ResourceStrings;
+using dTAca9wpnoQ6gAK728;
 
 namespace RFIDCalibration
 {
@@ -20,7 +20,7 @@ namespace RFIDCalibration
         {
             // With neither a device path nor an address configured, the printer is reported as not
             // ready with no message at all. Callers see the same false as a real printer fault.
-            if (string.IsNullOrEmpty(printerDevPath) && string.IsNullOrEmpty(printerAddress))
+            if (string.IsNullOrEmpty(usbPath) && string.IsNullOrEmpty(netAddress))
             {
                 return false;
             }
@@ -29,16 +29,16 @@ namespace RFIDCalibration
             int status = -1;
             // The device path wins when both settings are filled in. The network address is only
             // used when the path is empty.
-            if (!string.IsNullOrEmpty(printerDevPath))
+            if (!string.IsNullOrEmpty(usbPath))
             {
-                status = PrinterClass.GetPrinterStatusNoDriver(printerDevPath);
+                status = PrinterClass.GetPrinterStatusNoDriver(usbPath);
             }
-            else if (!string.IsNullOrEmpty(printerAddress))
+            else if (!string.IsNullOrEmpty(netAddress))
             {
                 var m = new ZMNetClass();
                 // The 5000 is passed through as given. Both query routes are expected to return
                 // codes on the same scale, because a single switch below interprets them.
-                status = m.GetPrinterStatusByNet(printerAddress, 5000);
+                status = m.GetPrinterStatusByNet(netAddress, 5000);
             }
             // Any positive code is treated as a blocking printer condition. Each known code gets
             // its own text. Unknown positive codes fall through to a generic message that appends
@@ -313,23 +313,23 @@ namespace RFIDCalibration
                 }
                 else if (status == -202)
                 {
-                    // The text names printerAddress even when the query went through
-                    // printerDevPath. On that route the address shown may be empty.
+                    // The text names netAddress even when the query went through
+                    // usbPath. On that route the address shown may be empty.
                     if (CommonClass.LabelSoftLanguage.StartsWith("CHN"))
                     {
-                        MessageBox.Show("不能检测打印机状态,请检查打印机名称: " + printerAddress, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show("不能检测打印机状态,请检查打印机名称: " + netAddress, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else if (CommonClass.LabelSoftLanguage.StartsWith("TW"))
                     {
-                        MessageBox.Show("不能檢測印表機狀態,請檢查印表機名稱: " + printerAddress, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show("不能檢測印表機狀態,請檢查印表機名稱: " + netAddress, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else if (CommonClass.LabelSoftLanguage.StartsWith("HK"))
                     {
-                        MessageBox.Show("不能檢測印表機狀態,請檢查印表機名稱: " + printerAddress, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show("不能檢測印表機狀態,請檢查印表機名稱: " + netAddress, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else
                     {
-                        MessageBox.Show("Cannot detect printer status, please check printer name: " + printerAddress, "Warning",
+                        MessageBox.Show("Cannot detect printer status, please check printer name: " + netAddress, "Warning",
                             MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }

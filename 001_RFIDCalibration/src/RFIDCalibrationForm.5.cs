@@ -24,10 +24,10 @@ namespace RFIDCalibration
                 string info = "";
                 // The callback address and port are looked up once and kept in fields, so later
                 // queries reuse them without searching again.
-                if (string.IsNullOrEmpty(this.clUZ9mfxPr))
+                if (string.IsNullOrEmpty(this.driverName))
                 {
-                    this.clUZ9mfxPr = CommonClass.getHostIPaddress(printerIP);
-                    if (string.IsNullOrEmpty(this.clUZ9mfxPr))
+                    this.driverName = CommonClass.getHostIPaddress(printerIP);
+                    if (string.IsNullOrEmpty(this.driverName))
                     {
                         if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                         {
@@ -54,27 +54,27 @@ namespace RFIDCalibration
                     }
 
                     //look for a free port for the printer call back
-                    while (CommonClass.isPortOccuped(this.KvFZb4gLU0))
+                    while (CommonClass.isPortOccuped(this.driverIndex))
                     {
-                        this.KvFZb4gLU0++;
-                        if (this.KvFZb4gLU0 > 65535)
+                        this.driverIndex++;
+                        if (this.driverIndex > 65535)
                         {
-                            this.clUZ9mfxPr = "";
+                            this.driverName = "";
                             if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                             {
-                                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19374) + this.ytvZPKns1o;
+                                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19374) + this.netPort;
                             }
                             else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                             {
-                                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19398) + this.ytvZPKns1o;
+                                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19398) + this.netPort;
                             }
                             else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
                             {
-                                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19422) + this.ytvZPKns1o;
+                                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19422) + this.netPort;
                             }
                             else
                             {
-                                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19464) + this.ytvZPKns1o;
+                                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19464) + this.netPort;
                             }
                             MessageBox.Show(info, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(9170),
                                 MessageBoxButtons.OK,
@@ -87,9 +87,9 @@ namespace RFIDCalibration
                 ZMNetClass netClass = new ZMNetClass();
                 // The listener must be started before the printer is told where to call back, or
                 // the printer's connection could arrive with nobody listening.
-                TcpListener listener = new TcpListener(IPAddress.Parse(this.clUZ9mfxPr), this.KvFZb4gLU0);
+                TcpListener listener = new TcpListener(IPAddress.Parse(this.driverName), this.driverIndex);
                 listener.Start();
-                string callBackCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19512) + this.KvFZb4gLU0 + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.clUZ9mfxPr + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19520);
+                string callBackCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19512) + this.driverIndex + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.driverName + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19520);
                 // The callback target is sent first, then the query, so the printer already knows
                 // the port to answer on when the query arrives.
                 if (!netClass.SendBytestoPrinterByNet(printerIP, CommonClass.softwareEncoding.GetBytes(callBackCommand), timeOut))
@@ -107,19 +107,19 @@ namespace RFIDCalibration
                 // leaves the UI thread hung here.
                 Socket socket = listener.AcceptSocket();
                 // The received buffer and the wait handle are reset before BeginReceive, so that
-                // AcceptBytesCallBack fills them for this query only.
-                this.vIdZVRyi3a.Clear();
-                this.cncZnVbucu.Reset();
-                socket.BeginReceive(this.DxgZgcHoCl, 0, this.DxgZgcHoCl.Length, SocketFlags.None,
-                    new AsyncCallback(this.AcceptBytesCallBack), socket);
+                // ReceiveCallback fills them for this query only.
+                this.receivedBytes.Clear();
+                this.readEvent.Reset();
+                socket.BeginReceive(this.receiveBuffer, 0, this.receiveBuffer.Length, SocketFlags.None,
+                    new AsyncCallback(this.ReceiveCallback), socket);
                 // The wait is bounded by timeOut; whatever arrived by then is used, even if the
                 // reply is only partial.
-                this.cncZnVbucu.WaitOne(timeOut, false);
-                if (this.vIdZVRyi3a.Count > 0)
+                this.readEvent.WaitOne(timeOut, false);
+                if (this.receivedBytes.Count > 0)
                 {
                     // The reply is decoded as UTF-8, while commands go out in
                     // CommonClass.softwareEncoding.
-                    string received = Encoding.UTF8.GetString(this.vIdZVRyi3a.ToArray());
+                    string received = Encoding.UTF8.GetString(this.receivedBytes.ToArray());
                     if (!string.IsNullOrEmpty(received))
                     {
                         result = received;
@@ -150,8 +150,8 @@ namespace RFIDCalibration
         {
             string info = "";
             // Calibration refuses to start unless at least one of the two collections has entries.
-            if(this.QXUZXlPgOJ.Count ==0 &&
-                this.jLhZUY1wto.Count == 0)
+            if(this.usbPrinters.Count ==0 &&
+                this.driverPrinters.Count == 0)
             {
                 if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                 {
@@ -177,11 +177,11 @@ namespace RFIDCalibration
 
             // The button is disabled so the operation cannot be started twice. It is enabled again
             // on every exit path below, either directly or through the finally block.
-            this.P8iOiB5ind.Enabled = false;
+            this.calibrationButton.Enabled = false;
             if (!this.SendSetCommand())
             {
-                this.P8iOiB5ind.Enabled = true;
-                this.ShowPrinterConnectErrorMessages();
+                this.calibrationButton.Enabled = true;
+                this.ShowPrinterNotConnected();
                 return;
             }
 
@@ -190,7 +190,7 @@ namespace RFIDCalibration
             
             // This value is stored again here even though SendSetCommand already stores it from
             // the same control.
-            this.oLxZkeYJXJ = System.Convert.ToInt32(this.geFZj7Zq4B.Value);
+            this.rfidOffset = System.Convert.ToInt32(this.numericUpDown1.Value);
             try
             {
                 if (!this.fillcalibrationUseLabelBitmap())
@@ -202,27 +202,27 @@ namespace RFIDCalibration
 
                 byte[] command = Encoding.Default.GetBytes(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19532));
                 bool sendFlag = false;
-                if (!string.IsNullOrEmpty(this.cgVZoHooAs))
+                if (!string.IsNullOrEmpty(this.usbPath))
                 {
                     // A USB name takes priority; the network address is used only when no USB name
                     // is set. If neither is set, sendFlag stays false and a connection error is
                     // reported.
-                    sendFlag = PrinterClass.SendBytestoPrinterNoDriver(this.cgVZoHooAs, command, false);
+                    sendFlag = PrinterClass.SendBytestoPrinterNoDriver(this.usbPath, command, false);
                 }
-                else if (!string.IsNullOrEmpty(this.mDwZC88lNr))
+                else if (!string.IsNullOrEmpty(this.netAddress))
                 {
-                    sendFlag = PrinterClass.SendBytestoPrinterByNet(this.mDwZC88lNr, command);
+                    sendFlag = PrinterClass.SendBytestoPrinterByNet(this.netAddress, command);
                 }
 
                 if (!sendFlag)
                 {
-                    this.ShowPrinterConnectErrorMessages();
+                    this.ShowPrinterNotConnected();
                     return;
                 }
             }
             finally
             {
-                this.P8iOiB5ind.Enabled = true;
+                this.calibrationButton.Enabled = true;
             }
         }
 
@@ -402,15 +402,15 @@ namespace RFIDCalibration
             }
 
             // The grey overlay is drawn only when both fields are above 2. Its height is the share
-            // QWpZtVZUBm / (GI7Z2TPyIY + QWpZtVZUBm) of the image height, measured from the top.
+            // gapLength / (labelLength + gapLength) of the image height, measured from the top.
             // Example: values 30 and 10 on a 400-pixel image give 10 * 400 / 40 = 100 pixels. This
             // is integer arithmetic, and the multiplication is done before the division.
-            if (this.GI7Z2TPyIY > 2 && this.QWpZtVZUBm > 2)
+            if (this.labelLength > 2 && this.gapLength > 2)
             {
                 // Alpha 80 keeps the bands drawn earlier visible through the grey.
                 SolidBrush blueBrush =new SolidBrush(Color.FromArgb(80, 150, 150, 150));
                 g.FillRectangle(blueBrush, 0, 0,
-                  bitmap2.Width, this.QWpZtVZUBm * bitmap.Height / (this.GI7Z2TPyIY + this.QWpZtVZUBm));
+                  bitmap2.Width, this.gapLength * bitmap.Height / (this.labelLength + this.gapLength));
             }
 
             // The final entry carries the ink error position rather than a band value, which is
@@ -424,7 +424,7 @@ namespace RFIDCalibration
                 int lestInkErrorDots = int.Parse(lastPoint);
                 g.FillRectangle(new SolidBrush(Color.Red), 0, (byteLength - lestInkErrorDots) * stepLength,
                    bitmap2.Width, stepLength);
-                this.A4bO9XeJZf.Text = lestInkErrorDots.ToString();
+                this.dataInputTextBox1.Text = lestInkErrorDots.ToString();
                 if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                 {
                     info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19990);
@@ -441,16 +441,16 @@ namespace RFIDCalibration
                 {
                     info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20046);
                 }
-                this.EabOIqYhif.Text = info + lestInkErrorDots.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                this.dataLabel12.Text = info + lestInkErrorDots.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
             }
 
             // The pink marker is drawn after the red one, so it covers the red one where they
-            // overlap. It also overwrites A4bO9XeJZf whenever calibratedLength is positive.
+            // overlap. It also overwrites dataInputTextBox1 whenever calibratedLength is positive.
             if(calibratedLength > 0)
             {
                  g.FillRectangle(new SolidBrush(Color.Pink), 0, (byteLength - calibratedLength) * stepLength,
                    bitmap2.Width, stepLength);
-                this.A4bO9XeJZf.Text = calibratedLength.ToString();
+                this.dataInputTextBox1.Text = calibratedLength.ToString();
             }
             g.Dispose();
             return bitmap2;
@@ -469,25 +469,25 @@ namespace RFIDCalibration
         [MethodImpl(MethodImplOptions.NoInlining)] 
         private bool SendSetCommand()
         {
-            string setCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20092) + this.YgYZxLyOhb.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.EdeZBmlBbl.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+            string setCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20092) + this.numericUpDown3.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.numericUpDown2.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
 
-            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20100) + this.YgYZxLyOhb.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.EdeZBmlBbl.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20100) + this.numericUpDown3.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.numericUpDown2.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
 
-            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20108) + this.geFZj7Zq4B.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
-            this.oLxZkeYJXJ = System.Convert.ToInt32(this.geFZj7Zq4B.Value);
+            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20108) + this.numericUpDown1.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+            this.rfidOffset = System.Convert.ToInt32(this.numericUpDown1.Value);
 
             // Mode settings are added only while this control is visible. An index outside 0..2
             // adds nothing.
-            if (this.ImTONvgvi3.Visible)
+            if (this.typeComboBox.Visible)
             {
-                switch (this.ImTONvgvi3.SelectedIndex)
+                switch (this.typeComboBox.SelectedIndex)
                 {
                     case 0:
                         setCommand += dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20124);
                         break;
                     case 1:
                         setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20146);
-                        if (this.ul2OdcsBRv.Checked)
+                        if (this.settingsCheckBox.Checked)
                         {
                             setCommand += dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20168);
                         }
@@ -501,13 +501,13 @@ namespace RFIDCalibration
                         break;
                 }
             }
-            // The extra setting depends on the selected item and on whether CQRZs9PBhE is exactly
+            // The extra setting depends on the selected item and on whether offsetDirection is exactly
             // 860000 or 910000; any other value takes the other branch.
-            if(this.HPwOWGavOi.Visible && this.HPwOWGavOi.SelectedIndex >-1)
+            if(this.optionComboBox.Visible && this.optionComboBox.SelectedIndex >-1)
             {
-                if(this.HPwOWGavOi.SelectedItem.ToString().Equals(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7152)))
+                if(this.optionComboBox.SelectedItem.ToString().Equals(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7152)))
                 {
-                    if (this.CQRZs9PBhE == 860000 || this.CQRZs9PBhE == 910000)
+                    if (this.offsetDirection == 860000 || this.offsetDirection == 910000)
                     {
                         setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20234);
                     }
@@ -518,7 +518,7 @@ namespace RFIDCalibration
                 }
                 else
                 {
-                    if (this.CQRZs9PBhE == 860000 || this.CQRZs9PBhE == 910000)
+                    if (this.offsetDirection == 860000 || this.offsetDirection == 910000)
                     {
                         setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20308);
                     }
@@ -532,13 +532,13 @@ namespace RFIDCalibration
             // Encoding.Default uses the system ANSI code page, so non-ASCII text in the command
             // depends on the machine's locale.
             byte[] inputCommand = Encoding.Default.GetBytes(setCommand);
-            if (!string.IsNullOrEmpty(this.cgVZoHooAs))
+            if (!string.IsNullOrEmpty(this.usbPath))
             {
-                sendFlag = PrinterClass.SendBytestoPrinterNoDriver(this.cgVZoHooAs, inputCommand, false);
+                sendFlag = PrinterClass.SendBytestoPrinterNoDriver(this.usbPath, inputCommand, false);
             }
-            else if (!string.IsNullOrEmpty(this.mDwZC88lNr))
+            else if (!string.IsNullOrEmpty(this.netAddress))
             {
-                sendFlag = PrinterClass.SendBytestoPrinterByNet(this.mDwZC88lNr, inputCommand);
+                sendFlag = PrinterClass.SendBytestoPrinterByNet(this.netAddress, inputCommand);
             }
             return  sendFlag;
         }
@@ -576,7 +576,7 @@ namespace RFIDCalibration
                 // appears only when the send succeeded.
                 if (!this.SendSetCommand())
                 {
-                    this.ShowPrinterConnectErrorMessages();
+                    this.ShowPrinterNotConnected();
                     return;
                 }
                 if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
@@ -605,17 +605,17 @@ namespace RFIDCalibration
         private void SaveTextButton_Click(object sender, EventArgs e)
         {
             // Nothing happens, and no dialog is shown, when the text box is empty.
-            if (this.MA2OTDumS3.TextLength>0)
+            if (this.dataTextBox.TextLength>0)
             {
                 try
                 {
-                    this.kMcOFMCNtM.FileName = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20952);
-                    this.kMcOFMCNtM.Filter = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20980);
-                    if (this.kMcOFMCNtM.ShowDialog() == DialogResult.OK)
+                    this.saveFileDialog.FileName = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20952);
+                    this.saveFileDialog.Filter = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20980);
+                    if (this.saveFileDialog.ShowDialog() == DialogResult.OK)
                     {
                         // The chosen path is lowercased before it is used, so the file name is
                         // saved in lowercase.
-                        string fileName = this.kMcOFMCNtM.FileName.ToLower();
+                        string fileName = this.saveFileDialog.FileName.ToLower();
                         if (fileName.Length != 0)
                         {
                             // FileMode.Create replaces any existing file. The stream is not in a
@@ -623,7 +623,7 @@ namespace RFIDCalibration
                             // close.
                             System.IO.FileStream fileObject = new System.IO.FileStream(fileName,
                                 System.IO.FileMode.Create, System.IO.FileAccess.Write);
-                            byte[] bWrite = Encoding.Default.GetBytes(this.MA2OTDumS3.Text);
+                            byte[] bWrite = Encoding.Default.GetBytes(this.dataTextBox.Text);
                             fileObject.Write(bWrite, 0, bWrite.Length);
                             fileObject.Dispose();
                         }
@@ -674,6 +674,75 @@ namespace RFIDCalibration
         }
 
 
+
+    
+        /// <summary>
+        /// Before a calibration or a settings write: the printer must be ready (GetPrinterStatus
+        /// shows its own message) and the label's sensor curve must have been read, which is
+        /// done now when it has not.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool fillcalibrationUseLabelBitmap()
+        {
+            if (!this.GetPrinterStatus())
+            {
+                return false;
+            }
+            if (this.sensorBitmap == null)
+            {
+                this.WriteI2CRegister();
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Before the settings go to flash: the printer must be ready and its RFID settings must
+        /// have been read, which is done now when they have not.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool fillsettingUseLabelBitmap()
+        {
+            if (!this.GetPrinterStatus())
+            {
+                return false;
+            }
+            if (this.settingLines == null)
+            {
+                this.InitPrinterInfo();
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Writes the settings shown in the window to the printer, which keeps them in its flash.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void DownloadBitmapTobuildinFlash()
+        {
+            if (!this.SendSetCommand())
+            {
+                this.ShowPrinterNotConnected();
+                return;
+            }
+            string info = "";
+            if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
+            {
+                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20656);
+            }
+            else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
+            {
+                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20714);
+            }
+            else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
+            {
+                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20772);
+            }
+            else
+            {
+                info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20860);
+            }
+            MessageBox.Show(info, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(10574), MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
 
     }
 }

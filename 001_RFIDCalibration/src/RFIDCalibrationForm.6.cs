@@ -16,7 +16,7 @@ namespace RFIDCalibration
         /// </summary>
         private void PrintCalibrationSettings(object sender, EventArgs e)
         {
-            if (!this.isVaildLable())
+            if (!this.GetPrinterStatus())
             {
                 return;
             }
@@ -26,22 +26,22 @@ namespace RFIDCalibration
             // prefixes uses the last branch.
             if (CommonClass.LabelSoftLanguage.StartsWith("简体")) 
             {
-                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(22588);
+                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(22588);
             }
             else if (CommonClass.LabelSoftLanguage.StartsWith("繁体"))
             {
-                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(22638);
+                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(22638);
             }
             else if (CommonClass.LabelSoftLanguage.StartsWith("日本"))
             {
-                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(22688);
+                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(22688);
             }
             else
             {
-                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(22746);
+                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(22746);
             }
 
-            DialogResult mr = MessageBox.Show(msg, ResourceStrings.LocalizedStrings.JpFhAV4OD2(7254), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+            DialogResult mr = MessageBox.Show(msg, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
             // Any answer other than Yes leaves the printer untouched.
             if (mr == DialogResult.Yes)
             {
@@ -52,21 +52,21 @@ namespace RFIDCalibration
                 {
                     if (CommonClass.LabelSoftLanguage.StartsWith("简体")) 
                     {
-                        msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(22842);
+                        msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(22842);
                     }
                     else if (CommonClass.LabelSoftLanguage.StartsWith("繁体"))
                     {
-                        msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(22870);
+                        msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(22870);
                     }
                     else if (CommonClass.LabelSoftLanguage.StartsWith("日本"))
                     {
-                        msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(22898);
+                        msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(22898);
                     }
                     else
                     {
-                        msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(22950);
+                        msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(22950);
                     }
-                    MessageBox.Show(msg, ResourceStrings.LocalizedStrings.JpFhAV4OD2(9170), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(msg, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(9170), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     modeComboBox.Focus();
                     return;
                 }
@@ -79,40 +79,40 @@ namespace RFIDCalibration
                 byte[] startcmdbyte = Encoding.Default.GetBytes(sendstr);
                 // When both are set, the USB device path takes precedence over the network
                 // address. When neither is set, issend stays false and the failure path runs.
-                if (!String.IsNullOrEmpty(printerDevPath))//如果连接USB
+                if (!String.IsNullOrEmpty(usbPath))//如果连接USB
                 {
-                    issend = PrinterClass.SendBytestoPrinterNoDriver(printerDevPath, startcmdbyte, false);
+                    issend = PrinterClass.SendBytestoPrinterNoDriver(usbPath, startcmdbyte, false);
                 }
-                else if (!String.IsNullOrEmpty(printerAddress))
+                else if (!String.IsNullOrEmpty(netAddress))
                 {
-                    issend = PrinterClass.SendBytestoPrinterByNet(printerAddress, startcmdbyte);
+                    issend = PrinterClass.SendBytestoPrinterByNet(netAddress, startcmdbyte);
                 }
                 // The success message below is shown only after the command was handed off without
                 // failure.
                 if (!issend)//如果发送数据失败
                 {
-                    SendCommandFail();
+                    ShowPrinterNotConnected();
                     return;
                 }
 
                 if (CommonClass.LabelSoftLanguage.StartsWith("简体"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(20656);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20656);
                 }
                 else if (CommonClass.LabelSoftLanguage.StartsWith("繁体"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(20714);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20714);
                 }
                 else if (CommonClass.LabelSoftLanguage.StartsWith("日本"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(20772);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20772);
                 }
                 else
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(20860);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20860);
                 }
 
-                MessageBox.Show(msg, ResourceStrings.LocalizedStrings.JpFhAV4OD2(10574), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(msg, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(10574), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 
@@ -122,7 +122,7 @@ namespace RFIDCalibration
         private void PrintTestPage(object sender, EventArgs e)
         {
 
-            if (!this.isVaildLable())
+            if (!this.GetPrinterStatus())
             {
                 return;
             }
@@ -131,47 +131,47 @@ namespace RFIDCalibration
 
             if (CommonClass.LabelSoftLanguage.StartsWith("简体"))
             {
-                if (!String.IsNullOrEmpty(printerDevPath))//如果连接USB
+                if (!String.IsNullOrEmpty(usbPath))//如果连接USB
                 {
                     // The printer name comes from usbPrinters for USB and from driverPrinters for
                     // the network, both indexed by printerComboBox.SelectedIndex. If neither
                     // connection is set, msg stays empty for the three Chinese and Japanese
                     // branches.
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(23072) + usbPrinters[printerComboBox.SelectedIndex].printername + ResourceStrings.LocalizedStrings.JpFhAV4OD2(23094);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23072) + usbPrinters[printerComboBox.SelectedIndex].printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23094);
                 }
-                else if (!String.IsNullOrEmpty(printerAddress))//如果是连接网络
+                else if (!String.IsNullOrEmpty(netAddress))//如果是连接网络
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(23072) + driverPrinters[printerComboBox.SelectedIndex].printername + ResourceStrings.LocalizedStrings.JpFhAV4OD2(23094);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23072) + driverPrinters[printerComboBox.SelectedIndex].printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23094);
                 }
             }
             else if (CommonClass.LabelSoftLanguage.StartsWith("繁体"))
             {
-                if (!String.IsNullOrEmpty(printerDevPath))//如果连接USB
+                if (!String.IsNullOrEmpty(usbPath))//如果连接USB
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(23174) + usbPrinters[printerComboBox.SelectedIndex].printername + ResourceStrings.LocalizedStrings.JpFhAV4OD2(23196);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23174) + usbPrinters[printerComboBox.SelectedIndex].printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23196);
                 }
-                else if (!String.IsNullOrEmpty(printerAddress))//如果是连接网络
+                else if (!String.IsNullOrEmpty(netAddress))//如果是连接网络
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(23174) + driverPrinters[printerComboBox.SelectedIndex].printername + ResourceStrings.LocalizedStrings.JpFhAV4OD2(23196);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23174) + driverPrinters[printerComboBox.SelectedIndex].printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23196);
                 }
             }
             else if (CommonClass.LabelSoftLanguage.StartsWith("日本"))
             {
-                if (!String.IsNullOrEmpty(printerDevPath))//如果连接USB
+                if (!String.IsNullOrEmpty(usbPath))//如果连接USB
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(23276) + usbPrinters[printerComboBox.SelectedIndex].printername + ResourceStrings.LocalizedStrings.JpFhAV4OD2(23306);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23276) + usbPrinters[printerComboBox.SelectedIndex].printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23306);
                 }
-                else if (!String.IsNullOrEmpty(printerAddress))//如果是连接网络
+                else if (!String.IsNullOrEmpty(netAddress))//如果是连接网络
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(23276) + driverPrinters[printerComboBox.SelectedIndex].printername + ResourceStrings.LocalizedStrings.JpFhAV4OD2(23306);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23276) + driverPrinters[printerComboBox.SelectedIndex].printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23306);
                 }
             }
             else
             {
                 // The last branch uses a single string with no printer name.
-                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(23390);
+                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23390);
             }
-            DialogResult mr = MessageBox.Show(msg, ResourceStrings.LocalizedStrings.JpFhAV4OD2(7254), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+            DialogResult mr = MessageBox.Show(msg, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
             if (mr == DialogResult.Yes)
             {
                 // This is the first of the two commands in this handler. Like the command text, it
@@ -180,94 +180,94 @@ namespace RFIDCalibration
                         0x23,0x55,0x4D,0x3E,0x49,0x46,(byte)0x0D,(byte)0x0A};
 
                 bool issend = false;
-                if (!String.IsNullOrEmpty(printerDevPath))//如果连接USB
+                if (!String.IsNullOrEmpty(usbPath))//如果连接USB
                 {
-                    issend = PrinterClass.SendBytestoPrinterNoDriver(printerDevPath, sendbytes, false);
+                    issend = PrinterClass.SendBytestoPrinterNoDriver(usbPath, sendbytes, false);
                 }
-                else if (!String.IsNullOrEmpty(printerAddress))
+                else if (!String.IsNullOrEmpty(netAddress))
                 {
-                    issend = PrinterClass.SendBytestoPrinterByNet(printerAddress, sendbytes);
+                    issend = PrinterClass.SendBytestoPrinterByNet(netAddress, sendbytes);
                 }
                 if (!issend)//如果发送数据失败
                 {
-                    SendCommandFail();
+                    ShowPrinterNotConnected();
                 }
 
 
                 if (CommonClass.LabelSoftLanguage.StartsWith("简体"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(23656);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23656);
                 }
                 else if (CommonClass.LabelSoftLanguage.StartsWith("繁体"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(23720);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23720);
                 }
                 else if (CommonClass.LabelSoftLanguage.StartsWith("日本"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(23784);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23784);
                 }
                 else
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(23880);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(23880);
                 }
-                MessageBox.Show(msg, ResourceStrings.LocalizedStrings.JpFhAV4OD2(22562), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(msg, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(22562), MessageBoxButtons.OK, MessageBoxIcon.Information);
 
 
 
                 if (CommonClass.LabelSoftLanguage.StartsWith("简体"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24116);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24116);
                 }
                 else if (CommonClass.LabelSoftLanguage.StartsWith("繁体"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24142);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24142);
                 }
                 else if (CommonClass.LabelSoftLanguage.StartsWith("日本"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24168);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24168);
                 }
                 else
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24200);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24200);
                 }
                 // This is a second confirmation. Yes sends the next command and returns early. Any
                 // other answer falls through to the closing warning below.
-                DialogResult mr1 = MessageBox.Show(msg, ResourceStrings.LocalizedStrings.JpFhAV4OD2(7254), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+                DialogResult mr1 = MessageBox.Show(msg, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                 if (mr1 == DialogResult.Yes)
                 {
                     byte[] printbytes = new byte[]{
                         0x5E,0x40,(byte)0x0D,(byte)0x0A};
                     issend = false;
-                    if (!String.IsNullOrEmpty(printerDevPath))//如果连接USB
+                    if (!String.IsNullOrEmpty(usbPath))//如果连接USB
                     {
-                        issend = PrinterClass.SendBytestoPrinterNoDriver(printerDevPath, printbytes, false);
+                        issend = PrinterClass.SendBytestoPrinterNoDriver(usbPath, printbytes, false);
                     }
-                    else if (!String.IsNullOrEmpty(printerAddress))
+                    else if (!String.IsNullOrEmpty(netAddress))
                     {
-                        issend = PrinterClass.SendBytestoPrinterByNet(printerAddress, printbytes);
+                        issend = PrinterClass.SendBytestoPrinterByNet(netAddress, printbytes);
                     }
                     if (!issend)//如果发送数据失败
                     {
-                        SendCommandFail();
+                        ShowPrinterNotConnected();
                     }
 
                     if (CommonClass.LabelSoftLanguage.StartsWith("简体"))
                     {
-                        msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24266);
+                        msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24266);
                     }
                     else if (CommonClass.LabelSoftLanguage.StartsWith("繁体"))
                     {
-                        msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24304);
+                        msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24304);
                     }
                     else if (CommonClass.LabelSoftLanguage.StartsWith("日本"))
                     {
-                        msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24342);
+                        msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24342);
                     }
                     else
                     {
-                        msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24408);
+                        msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24408);
                     }
-                    MessageBox.Show(msg, ResourceStrings.LocalizedStrings.JpFhAV4OD2(22562), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(msg, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(22562), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     // Returning here skips the closing warning, which is shown only when the
                     // second prompt was declined.
                     return;
@@ -276,21 +276,21 @@ namespace RFIDCalibration
                 // This is reached only when the user did not answer Yes to the second prompt.
                 if (CommonClass.LabelSoftLanguage.StartsWith("简体"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24528);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24528);
                 }
                 else if (CommonClass.LabelSoftLanguage.StartsWith("繁体"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24606);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24606);
                 }
                 else if (CommonClass.LabelSoftLanguage.StartsWith("日本"))
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24684);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24684);
                 }
                 else
                 {
-                    msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(24804);
+                    msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(24804);
                 }
-                MessageBox.Show(msg, ResourceStrings.LocalizedStrings.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(msg, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 
@@ -301,7 +301,7 @@ namespace RFIDCalibration
 
         private void SendTextToPrinter(object sender, EventArgs e)
         {
-            if (!this.isVaildLable())
+            if (!this.GetPrinterStatus())
             {
                 return;
             }
@@ -313,7 +313,7 @@ namespace RFIDCalibration
                 // Only the simplified Chinese setting gets its own prompt here; every other
                 // language gets the second string. The check runs on the raw text, so
                 // whitespace-only input passes it.
-                MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("简体") ? ResourceStrings.LocalizedStrings.JpFhAV4OD2(25116) : ResourceStrings.LocalizedStrings.JpFhAV4OD2(25066), ResourceStrings.LocalizedStrings.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("简体") ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25116) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25066), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
@@ -334,35 +334,35 @@ namespace RFIDCalibration
             // Encoding.Default. Characters GB2312 cannot represent are replaced by the encoding's
             // fallback character, not rejected.
             byte[] zplstringbyte = Encoding.GetEncoding("gb2312").GetBytes(sendstr);
-            if (!String.IsNullOrEmpty(printerDevPath))//如果连接USB
+            if (!String.IsNullOrEmpty(usbPath))//如果连接USB
             {
-                issend = PrinterClass.SendBytestoPrinterNoDriver(printerDevPath, zplstringbyte, false);
+                issend = PrinterClass.SendBytestoPrinterNoDriver(usbPath, zplstringbyte, false);
             }
-            else if (!String.IsNullOrEmpty(printerAddress))
+            else if (!String.IsNullOrEmpty(netAddress))
             {
-                issend = PrinterClass.SendBytestoPrinterByNet(printerAddress, zplstringbyte);
+                issend = PrinterClass.SendBytestoPrinterByNet(netAddress, zplstringbyte);
             }
             if (!issend)//如果发送数据失败
             {
-                SendCommandFail();
+                ShowPrinterNotConnected();
                 return;
             }
 
             if (CommonClass.LabelSoftLanguage.StartsWith("简体"))
             {
-                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(25154);
+                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25154);
             }
             else if (CommonClass.LabelSoftLanguage.StartsWith("繁体"))
             {
-                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(25230);
+                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25230);
             }
             else if (CommonClass.LabelSoftLanguage.StartsWith("日本"))
             {
-                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(25306);
+                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25306);
             }
             else
             {
-                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(25412);
+                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25412);
             }
             // On success, only the status label changes; no dialog is shown.
             statusLabel.Text = msg;
@@ -370,12 +370,12 @@ namespace RFIDCalibration
 
         private void LoadAndSendFile(object sender, EventArgs e)
         {
-            if (!this.isVaildLable())
+            if (!this.GetPrinterStatus())
             {
                 return;
             }
-            openFileDialog.FileName = ResourceStrings.LocalizedStrings.JpFhAV4OD2(25654);
-            openFileDialog.Filter = ResourceStrings.LocalizedStrings.JpFhAV4OD2(25664);
+            openFileDialog.FileName = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25654);
+            openFileDialog.Filter = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25664);
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 string filename = openFileDialog.FileName;
@@ -398,16 +398,16 @@ namespace RFIDCalibration
                             // gets the default text.
                             if (filebytes.Length > 2048)
                             {
-                                string question = String.Concat(ResourceStrings.LocalizedStrings.JpFhAV4OD2(25682), filebytes.Length, ResourceStrings.LocalizedStrings.JpFhAV4OD2(25762));
+                                string question = String.Concat(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25682), filebytes.Length, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25762));
                                 if (CommonClass.LabelSoftLanguage.StartsWith("简体"))
                                 {
-                                    question = String.Concat(ResourceStrings.LocalizedStrings.JpFhAV4OD2(25964), filebytes.Length, ResourceStrings.LocalizedStrings.JpFhAV4OD2(25986));
+                                    question = String.Concat(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25964), filebytes.Length, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(25986));
                                 }
                                 else if (CommonClass.LabelSoftLanguage.StartsWith("繁体"))
                                 {
-                                    question = String.Concat(ResourceStrings.LocalizedStrings.JpFhAV4OD2(26044), filebytes.Length, ResourceStrings.LocalizedStrings.JpFhAV4OD2(26066));
+                                    question = String.Concat(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26044), filebytes.Length, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26066));
                                 }
-                                DialogResult mr = MessageBox.Show(question, ResourceStrings.LocalizedStrings.JpFhAV4OD2(7254), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+                                DialogResult mr = MessageBox.Show(question, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                                 if (mr != DialogResult.Yes)
                                 {
                                     return;
@@ -415,37 +415,37 @@ namespace RFIDCalibration
                             }
                             string msg = "";
                             bool issend = false;
-                            if (!String.IsNullOrEmpty(printerDevPath))//如果连接USB
+                            if (!String.IsNullOrEmpty(usbPath))//如果连接USB
                             {
-                                issend = PrinterClass.SendBytestoPrinterNoDriver(printerDevPath, filebytes, false);
+                                issend = PrinterClass.SendBytestoPrinterNoDriver(usbPath, filebytes, false);
                             }
-                            else if (!String.IsNullOrEmpty(printerAddress))
+                            else if (!String.IsNullOrEmpty(netAddress))
                             {
                                 // Network file sends go through a new ZMNetClass instance instead
                                 // of PrinterClass.
-                                issend = new ZMNetClass().SendBytestoPrinterByNet(printerAddress, filebytes, 5000);
+                                issend = new ZMNetClass().SendBytestoPrinterByNet(netAddress, filebytes, 5000);
                             }
                             if (!issend)//如果发送数据失败
                             {
-                                SendCommandFail();
+                                ShowPrinterNotConnected();
                                 return;
                             }
 
                             if (CommonClass.LabelSoftLanguage.StartsWith("简体"))
                             {
-                                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(26126);
+                                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26126);
                             }
                             else if (CommonClass.LabelSoftLanguage.StartsWith("繁体"))
                             {
-                                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(26210);
+                                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26210);
                             }
                             else if (CommonClass.LabelSoftLanguage.StartsWith("日本"))
                             {
-                                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(26294);
+                                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26294);
                             }
                             else
                             {
-                                msg = ResourceStrings.LocalizedStrings.JpFhAV4OD2(26452);
+                                msg = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26452);
                             }
                             // As with typed text, success is shown in the status label only.
                             statusLabel.Text = msg;
@@ -455,7 +455,7 @@ namespace RFIDCalibration
                     {
                         // Errors from opening, reading or sending the file all end here. No
                         // success text is set in that case.
-                        MessageBox.Show(ex.Message, ResourceStrings.LocalizedStrings.JpFhAV4OD2(9170), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(ex.Message, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(9170), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
             }
@@ -465,27 +465,27 @@ namespace RFIDCalibration
         private void ShowCalibrationPreview(object sender, EventArgs e)
         {
             // Preview is offered only once a calibration bitmap has been built.
-            if (calibrationBitmap != null)
+            if (sensorBitmap != null)
             {
                 RFIDCalibrationForm2 form2 = new RFIDCalibrationForm2();
-                form2.calibrationImage = calibrationBitmap;
-                form2.calibrationlevel = this.calibrationLevel;
+                form2.calibrationImage = sensorBitmap;
+                form2.calibrationlevel = this.sensorGain;
                 // Only one connection target is passed, with the USB path taking precedence as in
                 // the send handlers.
-                if (!string.IsNullOrEmpty(printerDevPath))
+                if (!string.IsNullOrEmpty(usbPath))
                 {
-                    form2.printerdevpath = printerDevPath;
+                    form2.printerdevpath = usbPath;
                 }
-                else if (!string.IsNullOrEmpty(printerAddress))
+                else if (!string.IsNullOrEmpty(netAddress))
                 {
-                    form2.printerip = printerAddress;
+                    form2.printerip = netAddress;
                 }
                 Rectangle ff = Screen.GetWorkingArea(this);
                 // The preview window is capped at the screen's working area. A 2400x1600 bitmap on
                 // a 1920x1040 area gives a 1920x1040 window, while an 800x600 bitmap keeps its own
                 // size.
-                form2.Width = ff.Width > calibrationBitmap.Width ? calibrationBitmap.Width : ff.Width;
-                form2.Height = ff.Height > calibrationBitmap.Height ? calibrationBitmap.Height : ff.Height;
+                form2.Width = ff.Width > sensorBitmap.Width ? sensorBitmap.Width : ff.Width;
+                form2.Height = ff.Height > sensorBitmap.Height ? sensorBitmap.Height : ff.Height;
                 form2.Show();
             }
         }
@@ -499,8 +499,8 @@ namespace RFIDCalibration
             {
                 try
                 {
-                    saveFileDialog.FileName = ResourceStrings.LocalizedStrings.JpFhAV4OD2(26728);
-                    saveFileDialog.Filter = ResourceStrings.LocalizedStrings.JpFhAV4OD2(26770);
+                    saveFileDialog.FileName = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26728);
+                    saveFileDialog.Filter = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26770);
                     if (saveFileDialog.ShowDialog() == DialogResult.OK)
                     {
                         // The chosen path is lowercased, so the created file name is in lower
@@ -519,7 +519,7 @@ namespace RFIDCalibration
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show(ex.Message, ResourceStrings.LocalizedStrings.JpFhAV4OD2(21014), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(ex.Message, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(21014), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
@@ -528,13 +528,13 @@ namespace RFIDCalibration
         #region 保存标定图片
         private void SaveCalibrationImage(object sender, EventArgs e)
         {
-            if (calibrationBitmap != null)
+            if (sensorBitmap != null)
             {
-                saveFileDialog.Title = ResourceStrings.LocalizedStrings.JpFhAV4OD2(26818);
+                saveFileDialog.Title = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26818);
                 // The default file name is fixed; the title and filter come from the localized
                 // resources.
                 saveFileDialog.FileName = "CalibrationLable";
-                saveFileDialog.Filter = ResourceStrings.LocalizedStrings.JpFhAV4OD2(26874);
+                saveFileDialog.Filter = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26874);
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     string filename = saveFileDialog.FileName;
@@ -550,7 +550,7 @@ namespace RFIDCalibration
                     // The loop keeps the last encoder whose MIME type matches the resource string.
                     foreach (var item in information)
                     {
-                        if (item.MimeType == ResourceStrings.LocalizedStrings.JpFhAV4OD2(26914))
+                        if (item.MimeType == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26914))
                         {
                             jpegInformation = item;
                         }
@@ -562,7 +562,7 @@ namespace RFIDCalibration
                     // The parameterless EncoderParameters constructor allocates one slot, so
                     // Param[0] exists.
                     encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)imgQuality);
-                    calibrationBitmap.Save(filename, jpegInformation, encoderParameters);
+                    sensorBitmap.Save(filename, jpegInformation, encoderParameters);
                 }
             }
         }
@@ -594,7 +594,7 @@ namespace RFIDCalibration
             Bitmap tempbmp = new Bitmap(previewPictureBox.Width, previewPictureBox.Height);
             // A new blank bitmap the size of the picture box is made on every mouse move. The
             // three ref counters start at zero each time.
-            previewPictureBox.Image = this.rotatebitmap(tempbmp, zplRowstr, ref tempH, ref tempW, ref tempnum, zplRowstri);
+            previewPictureBox.Image = this.ConvertTobinaryPicture(tempbmp, zplRowstr, ref tempH, ref tempW, ref tempnum, zplRowstri);
         }
         #endregion
 
@@ -607,6 +607,21 @@ namespace RFIDCalibration
                 return;
             }
             this.DrawPicture();
+        }
+
+    
+        /// <summary>
+        /// Redraws the RSSI chart from the data box without the row that a click marked.
+        /// </summary>
+        private void DrawPicture()
+        {
+            if (dataTextBox.TextLength == 0)
+            {
+                return;
+            }
+            string[] zplRowstr = dataTextBox.Text.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+            int tempH = 0; int tempW = 0; int tempnum = 0;
+            previewPictureBox.Image = this.ConvertTobinaryPicture(new Bitmap(previewPictureBox.Width, previewPictureBox.Height), zplRowstr, ref tempH, ref tempW, ref tempnum, 0);
         }
 
     }

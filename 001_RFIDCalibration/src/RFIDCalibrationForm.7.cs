@@ -14,8 +14,8 @@ namespace RFIDCalibration
         /// </summary>
         void PrintStartDot()
         {
-            // Stops here if VekyFhTAc rejects the state, before anything is parsed or sent.
-            if (!VekyFhTAc())
+            // Stops here if GetPrinterStatus rejects the state, before anything is parsed or sent.
+            if (!GetPrinterStatus())
             {
                 return;
             }
@@ -24,7 +24,7 @@ namespace RFIDCalibration
             {
                 // int.Parse throws on an empty or over-long entry, and the catch below shows the
                 // exception text. The key handler keeps the field to digits only.
-                int startDot = int.Parse(A4bO9XeJZf.Text);
+                int startDot = int.Parse(dataInputTextBox1.Text);
                 string message = "";
                 if (CommonClass.LabelSoftLanguage.StartsWith("System-Simplified"))
                 {
@@ -55,13 +55,13 @@ namespace RFIDCalibration
                     byte[] data = System.Text.Encoding.Default.GetBytes(command);
                     // USB is preferred over the network. If neither target is set, sent stays
                     // false and the "not connected" message is shown.
-                    if (!string.IsNullOrEmpty(cgVZoHooAs))
+                    if (!string.IsNullOrEmpty(usbPath))
                     {
-                        sent = PrinterClass.SendBytestoPrinterNoDriver(cgVZoHooAs, data, false);
+                        sent = PrinterClass.SendBytestoPrinterNoDriver(usbPath, data, false);
                     }
-                    else if (!string.IsNullOrEmpty(mDwZC88lNr))
+                    else if (!string.IsNullOrEmpty(netAddress))
                     {
-                        sent = new ZMNetClass().SendBytestoPrinterByNet(mDwZC88lNr, data, 5000);
+                        sent = new ZMNetClass().SendBytestoPrinterByNet(netAddress, data, 5000);
                     }
 
                     // The paste instruction is shown only after the bytes went out. A failed send
@@ -111,14 +111,14 @@ namespace RFIDCalibration
         {
             // Same flow as PrintStartDot, but it uses the stop-dot field; the command layout is
             // identical.
-            if (!VekyFhTAc())
+            if (!GetPrinterStatus())
             {
                 return;
             }
 
             try
             {
-                int stopDot = int.Parse(TiAOefvb7Z.Text);
+                int stopDot = int.Parse(dataInputTextBox2.Text);
                 string message = "";
                 if (CommonClass.LabelSoftLanguage.StartsWith("System-Simplified"))
                 {
@@ -143,13 +143,13 @@ namespace RFIDCalibration
                     string command = "~S,ECHO,1\r\nM,177,D1," + stopDot.ToString("0000000") + "\r\n^01\r\nQ,0\r\nq203\r\nZB\r\nE\r\n";
                     bool sent = false;
                     byte[] data = System.Text.Encoding.Default.GetBytes(command);
-                    if (!string.IsNullOrEmpty(cgVZoHooAs))
+                    if (!string.IsNullOrEmpty(usbPath))
                     {
-                        sent = PrinterClass.SendBytestoPrinterNoDriver(cgVZoHooAs, data, false);
+                        sent = PrinterClass.SendBytestoPrinterNoDriver(usbPath, data, false);
                     }
-                    else if (!string.IsNullOrEmpty(mDwZC88lNr))
+                    else if (!string.IsNullOrEmpty(netAddress))
                     {
-                        sent = new ZMNetClass().SendBytestoPrinterByNet(mDwZC88lNr, data, 5000);
+                        sent = new ZMNetClass().SendBytestoPrinterByNet(netAddress, data, 5000);
                     }
 
                     if (!sent)
@@ -187,19 +187,19 @@ namespace RFIDCalibration
         /// </summary>
         void btnSetReg_Click(object sender, EventArgs e)
         {
-            // YQbZG2XMSi picks which combo box supplies the register index. This must be set
-            // before thMTPCwID runs, because the guard may depend on it.
-            if (YQbZG2XMSi == 0)
+            // calibrationMode picks which combo box supplies the register index. This must be set
+            // before InitPrinterInfo runs, because the guard may depend on it.
+            if (calibrationMode == 0)
             {
-                I2VZLtVglG = yl4O4PEL3f.SelectedIndex;
+                usbIndex = printerComboBox.SelectedIndex;
             }
             else
             {
-                I2VZLtVglG = qlrOaqP8un.SelectedIndex;
+                usbIndex = calibrationPrinterComboBox.SelectedIndex;
             }
 
-            // The register write is skipped when thMTPCwID returns false.
-            if (!thMTPCwID())
+            // The register write is skipped when InitPrinterInfo returns false.
+            if (!InitPrinterInfo())
             {
                 return;
             }
@@ -214,16 +214,16 @@ namespace RFIDCalibration
         {
             // Same index selection as the Set button, so changing the selection writes
             // immediately.
-            if (YQbZG2XMSi == 0)
+            if (calibrationMode == 0)
             {
-                I2VZLtVglG = yl4O4PEL3f.SelectedIndex;
+                usbIndex = printerComboBox.SelectedIndex;
             }
             else
             {
-                I2VZLtVglG = qlrOaqP8un.SelectedIndex;
+                usbIndex = calibrationPrinterComboBox.SelectedIndex;
             }
 
-            if (!thMTPCwID())
+            if (!InitPrinterInfo())
             {
                 return;
             }
@@ -240,29 +240,29 @@ namespace RFIDCalibration
             // These controls are disabled while the printer exchange runs, so the user cannot
             // start another command in the middle of it. The finally block re-enables them on
             // every exit path, including the early returns below.
-            this.QQQZFFn7mX.Enabled = false;
-            this.TafOwSibEm.Enabled = false;
-            this.P8iOiB5ind.Enabled = false;
-            this.FaoOMjZfrg.Enabled = false;
+            this.settingsButton1.Enabled = false;
+            this.settingsButton2.Enabled = false;
+            this.calibrationButton.Enabled = false;
+            this.settingsButton3.Enabled = false;
             try
             {
                 string feedback = "";
-                // USB is used when cgVZoHooAs is set; the network is tried only when it is empty.
+                // USB is used when usbPath is set; the network is tried only when it is empty.
                 // If neither is set, feedback stays empty and the error message is shown.
-                if (!string.IsNullOrEmpty(cgVZoHooAs))
+                if (!string.IsNullOrEmpty(usbPath))
                 {
-                    feedback = PrinterClass.ReadFeedbackFromUSBNoDriver(cgVZoHooAs, "~S,I2C,186,0,0\r\n~S,I2C,186,2,1\r\n", 50000, 5000);
+                    feedback = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, "~S,I2C,186,0,0\r\n~S,I2C,186,2,1\r\n", 50000, 5000);
                 }
-                else if (!string.IsNullOrEmpty(mDwZC88lNr))
+                else if (!string.IsNullOrEmpty(netAddress))
                 {
-                    feedback = H9pnnoQ6g(mDwZC88lNr, "~S,I2C,186,0,0\r\n~S,I2C,186,2,1\r\n", 10000);
+                    feedback = QueryPrinterByNetCallBack(netAddress, "~S,I2C,186,0,0\r\n~S,I2C,186,2,1\r\n", 10000);
                 }
 
                 if (!string.IsNullOrEmpty(feedback))
                 {
-                    VySZOMhXiG = feedback;
-                    // The raw reply is kept in VySZOMhXiG before NmNCGYdsi processes it.
-                    NmNCGYdsi(feedback);
+                    exportContent = feedback;
+                    // The raw reply is kept in exportContent before ShowSensorCurve processes it.
+                    ShowSensorCurve(feedback);
                 }
                 else
                 {
@@ -286,21 +286,21 @@ namespace RFIDCalibration
                     MessageBox.Show(message + feedback, CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
-                // The chip check and the RSSI read happen only when p69ZTqWgIM is true. That same
-                // flag decides whether K6YOLAJVoG is enabled afterwards.
-                if (p69ZTqWgIM)
+                // The chip check and the RSSI read happen only when isReading is true. That same
+                // flag decides whether dataButton3 is enabled afterwards.
+                if (isReading)
                 {
                     // The backscatter check runs only when the label text ends in "CHIP". Other
                     // types skip straight to the RSSI read.
-                    if (EwtZuYK40r.Text.EndsWith("CHIP"))
+                    if (dataLabel2.Text.EndsWith("CHIP"))
                     {
-                        if (!string.IsNullOrEmpty(cgVZoHooAs))
+                        if (!string.IsNullOrEmpty(usbPath))
                         {
-                            feedback = PrinterClass.ReadFeedbackFromUSBNoDriver(cgVZoHooAs, "~S,I2C,80,11,5\r\n", 256, 3000);
+                            feedback = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, "~S,I2C,80,11,5\r\n", 256, 3000);
                         }
-                        else if (!string.IsNullOrEmpty(mDwZC88lNr))
+                        else if (!string.IsNullOrEmpty(netAddress))
                         {
-                            feedback = H9pnnoQ6g(mDwZC88lNr, "~S,I2C,UH9C104A29,0,11,5\r\n", 5000);
+                            feedback = QueryPrinterByNetCallBack(netAddress, "~S,I2C,UH9C104A29,0,11,5\r\n", 5000);
                         }
 
                         // The reply is split on "SUCCESS". parts[1] is read as the current value
@@ -365,13 +365,13 @@ namespace RFIDCalibration
                         }
                     }
 
-                    if (!string.IsNullOrEmpty(cgVZoHooAs))
+                    if (!string.IsNullOrEmpty(usbPath))
                     {
-                        feedback = PrinterClass.ReadFeedbackFromUSBNoDriver(cgVZoHooAs, "~S,I2C,80,12,6\r\n", 20000, 5000);
+                        feedback = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, "~S,I2C,80,12,6\r\n", 20000, 5000);
                     }
-                    else if (!string.IsNullOrEmpty(mDwZC88lNr))
+                    else if (!string.IsNullOrEmpty(netAddress))
                     {
-                        feedback = H9pnnoQ6g(mDwZC88lNr, "~S,I2C,UH9C104A29,1,12,6\r\n", 10000);
+                        feedback = QueryPrinterByNetCallBack(netAddress, "~S,I2C,UH9C104A29,1,12,6\r\n", 10000);
                     }
 
                     // An empty RSSI reply ends the method without a message. A reply without
@@ -389,18 +389,18 @@ namespace RFIDCalibration
             }
             finally
             {
-                this.QQQZFFn7mX.Enabled = true;
-                this.TafOwSibEm.Enabled = true;
-                if (p69ZTqWgIM)
+                this.settingsButton1.Enabled = true;
+                this.settingsButton2.Enabled = true;
+                if (isReading)
                 {
-                    this.K6YOLAJVoG.Enabled = true;
+                    this.dataButton3.Enabled = true;
                 }
                 else
                 {
-                    this.K6YOLAJVoG.Enabled = false;
+                    this.dataButton3.Enabled = false;
                 }
-                this.P8iOiB5ind.Enabled = true;
-                this.FaoOMjZfrg.Enabled = true;
+                this.calibrationButton.Enabled = true;
+                this.settingsButton3.Enabled = true;
             }
         }
 
@@ -435,7 +435,7 @@ namespace RFIDCalibration
                 }
 
                 // Hysteresis margin: the min-to-max spread divided by 24, rounded to nearest. For
-                // example, min 100 and max 340 gives 240/24 = 10, so a sample must pass ESWZQvjAKF
+                // example, min 100 and max 340 gives 240/24 = 10, so a sample must pass thresholdValue
                 // by more than 10 to count as a crossing. Any spread below 12 rounds to 0.
                 step = (int)((1.0f * (maxValue - minValue)) / 24 + 0.5f);
                 // A flat reading cannot hold a crossing, so -1 is returned for both lengths. This
@@ -471,14 +471,14 @@ namespace RFIDCalibration
                 // it.
                 for (int i = 0; i < values.Length - 1; i++)
                 {
-                    // The first sample only sets the starting side. When WSEZwcDPvp is 1, "high"
-                    // means above ESWZQvjAKF; for any other value the sense is flipped and "high"
+                    // The first sample only sets the starting side. When signalPolarity is 1, "high"
+                    // means above thresholdValue; for any other value the sense is flipped and "high"
                     // means below it.
                     if (i == 0)
                     {
-                        if (WSEZwcDPvp == 1)
+                        if (signalPolarity == 1)
                         {
-                            if (int.Parse(values[i]) > ESWZQvjAKF)
+                            if (int.Parse(values[i]) > thresholdValue)
                             {
                                 highState = true;
                                 lowState = false;
@@ -491,7 +491,7 @@ namespace RFIDCalibration
                         }
                         else
                         {
-                            if (int.Parse(values[i]) < ESWZQvjAKF)
+                            if (int.Parse(values[i]) < thresholdValue)
                             {
                                 highState = true;
                                 lowState = false;
@@ -505,60 +505,60 @@ namespace RFIDCalibration
                     }
                     else
                     {
-                        if (WSEZwcDPvp == 1)
+                        if (signalPolarity == 1)
                         {
                             // This else-if chain lets each sample trigger at most one transition,
                             // so the branch order decides which event wins. A sample must land
-                            // outside ESWZQvjAKF ± step, so noise near the threshold does not flip
+                            // outside thresholdValue ± step, so noise near the threshold does not flip
                             // the state.
-                            if (!firstCross && !firstReturn && highState && int.Parse(values[i]) < ESWZQvjAKF - step)
+                            if (!firstCross && !firstReturn && highState && int.Parse(values[i]) < thresholdValue - step)
                             {
                                 highState = false;
                                 lowState = true;
                                 firstCrossIndex = i;
                                 firstCross = true;
                             }
-                            else if (!secondCross && !secondReturn && lowState && int.Parse(values[i]) > ESWZQvjAKF + step)
+                            else if (!secondCross && !secondReturn && lowState && int.Parse(values[i]) > thresholdValue + step)
                             {
                                 highState = true;
                                 lowState = false;
                                 secondCrossIndex = i;
                                 secondCross = true;
                             }
-                            else if (firstCross && !firstReturn && int.Parse(values[i]) > ESWZQvjAKF + step)
+                            else if (firstCross && !firstReturn && int.Parse(values[i]) > thresholdValue + step)
                             {
                                 firstReturnIndex = i;
                                 firstReturn = true;
                                 highState2 = true;
                                 lowState2 = false;
                             }
-                            else if (secondCross && !secondReturn && int.Parse(values[i]) < ESWZQvjAKF - step)
+                            else if (secondCross && !secondReturn && int.Parse(values[i]) < thresholdValue - step)
                             {
                                 secondReturnIndex = i;
                                 secondReturn = true;
                                 highState2 = false;
                                 lowState2 = true;
                             }
-                            else if (firstCross && firstReturn && !thirdCross && !thirdReturn && highState2 && int.Parse(values[i]) < ESWZQvjAKF - step)
+                            else if (firstCross && firstReturn && !thirdCross && !thirdReturn && highState2 && int.Parse(values[i]) < thresholdValue - step)
                             {
                                 highState2 = false;
                                 lowState2 = true;
                                 thirdCrossIndex = i;
                                 thirdCross = true;
                             }
-                            else if (firstCross && firstReturn && !fourthCross && !fourthReturn && lowState2 && int.Parse(values[i]) > ESWZQvjAKF + step)
+                            else if (firstCross && firstReturn && !fourthCross && !fourthReturn && lowState2 && int.Parse(values[i]) > thresholdValue + step)
                             {
                                 highState2 = true;
                                 lowState2 = false;
                                 fourthCrossIndex = i;
                                 fourthCross = true;
                             }
-                            else if (firstCross && firstReturn && thirdCross && !thirdReturn && int.Parse(values[i]) > ESWZQvjAKF + step)
+                            else if (firstCross && firstReturn && thirdCross && !thirdReturn && int.Parse(values[i]) > thresholdValue + step)
                             {
                                 thirdReturnIndex = i;
                                 thirdReturn = true;
                             }
-                            else if (firstCross && firstReturn && fourthCross && !fourthReturn && int.Parse(values[i]) < ESWZQvjAKF - step)
+                            else if (firstCross && firstReturn && fourthCross && !fourthReturn && int.Parse(values[i]) < thresholdValue - step)
                             {
                                 fourthReturnIndex = i;
                                 fourthReturn = true;
@@ -566,54 +566,54 @@ namespace RFIDCalibration
                         }
                         else
                         {
-                            if (!firstCross && !firstReturn && highState && int.Parse(values[i]) > ESWZQvjAKF + step)
+                            if (!firstCross && !firstReturn && highState && int.Parse(values[i]) > thresholdValue + step)
                             {
                                 highState = false;
                                 lowState = true;
                                 firstCrossIndex = i;
                                 firstCross = true;
                             }
-                            else if (!secondCross && !secondReturn && lowState && int.Parse(values[i]) < ESWZQvjAKF - step)
+                            else if (!secondCross && !secondReturn && lowState && int.Parse(values[i]) < thresholdValue - step)
                             {
                                 highState = true;
                                 lowState = false;
                                 secondCrossIndex = i;
                                 secondCross = true;
                             }
-                            else if (firstCross && !firstReturn && int.Parse(values[i]) < ESWZQvjAKF - step)
+                            else if (firstCross && !firstReturn && int.Parse(values[i]) < thresholdValue - step)
                             {
                                 firstReturnIndex = i;
                                 firstReturn = true;
                                 highState2 = true;
                                 lowState2 = false;
                             }
-                            else if (secondCross && !secondReturn && int.Parse(values[i]) > ESWZQvjAKF + step)
+                            else if (secondCross && !secondReturn && int.Parse(values[i]) > thresholdValue + step)
                             {
                                 secondReturnIndex = i;
                                 secondReturn = true;
                                 highState2 = false;
                                 lowState2 = true;
                             }
-                            else if (firstCross && firstReturn && !thirdCross && !thirdReturn && highState2 && int.Parse(values[i]) > ESWZQvjAKF + step)
+                            else if (firstCross && firstReturn && !thirdCross && !thirdReturn && highState2 && int.Parse(values[i]) > thresholdValue + step)
                             {
                                 highState2 = false;
                                 lowState2 = true;
                                 thirdCrossIndex = i;
                                 thirdCross = true;
                             }
-                            else if (firstCross && firstReturn && !fourthCross && !fourthReturn && lowState2 && int.Parse(values[i]) < ESWZQvjAKF - step)
+                            else if (firstCross && firstReturn && !fourthCross && !fourthReturn && lowState2 && int.Parse(values[i]) < thresholdValue - step)
                             {
                                 highState2 = true;
                                 lowState2 = false;
                                 fourthCrossIndex = i;
                                 fourthCross = true;
                             }
-                            else if (firstCross && firstReturn && thirdCross && !thirdReturn && int.Parse(values[i]) < ESWZQvjAKF - step)
+                            else if (firstCross && firstReturn && thirdCross && !thirdReturn && int.Parse(values[i]) < thresholdValue - step)
                             {
                                 thirdReturnIndex = i;
                                 thirdReturn = true;
                             }
-                            else if (firstCross && firstReturn && fourthCross && !fourthReturn && int.Parse(values[i]) > ESWZQvjAKF + step)
+                            else if (firstCross && firstReturn && fourthCross && !fourthReturn && int.Parse(values[i]) > thresholdValue + step)
                             {
                                 fourthReturnIndex = i;
                                 fourthReturn = true;
@@ -623,8 +623,8 @@ namespace RFIDCalibration
                 }
 
                 // Widths count samples inclusively. For example, a crossing at 5 and a return at
-                // 14 gives 10. Samples are turned into millimetres by dividing by lTcZMogSj7/25.4.
-                // If lTcZMogSj7 were 203, that is ≈ 7.99 per mm, so 40 samples ≈ 5.01 mm.
+                // 14 gives 10. Samples are turned into millimetres by dividing by printerDpi/25.4.
+                // If printerDpi were 203, that is ≈ 7.99 per mm, so 40 samples ≈ 5.01 mm.
                 if (secondReturn && firstReturn && fourthReturn && thirdReturn)
                 {
                     // Note the swap: firstLength comes from the second and fourth widths, and
@@ -653,16 +653,16 @@ namespace RFIDCalibration
                         // example, 10 and 13 give 11.5, which becomes 12.
                         int averageFirst = (int)((secondWidth + fourthWidth) / 2f + 0.5f);
                         int averageSecond = (int)((firstWidth + thirdWidth) / 2f + 0.5f);
-                        firstLength = (float)Math.Round((averageFirst / (lTcZMogSj7 / 25.4f)), 2);
-                        secondLength = (float)Math.Round((averageSecond / (lTcZMogSj7 / 25.4f)), 2);
+                        firstLength = (float)Math.Round((averageFirst / (printerDpi / 25.4f)), 2);
+                        secondLength = (float)Math.Round((averageSecond / (printerDpi / 25.4f)), 2);
                     }
                 }
                 else if (secondReturn && firstReturn)
                 {
                     int secondWidth = secondReturnIndex - secondCrossIndex + 1;
                     int firstWidth = firstReturnIndex - firstCrossIndex + 1;
-                    firstLength = (float)Math.Round((secondWidth / (lTcZMogSj7 / 25.4f)), 2);
-                    secondLength = (float)Math.Round((firstWidth / (lTcZMogSj7 / 25.4f)), 2);
+                    firstLength = (float)Math.Round((secondWidth / (printerDpi / 25.4f)), 2);
+                    secondLength = (float)Math.Round((firstWidth / (printerDpi / 25.4f)), 2);
                 }
                 else
                 {
@@ -685,47 +685,47 @@ namespace RFIDCalibration
             try
             {
                 Socket socket = (Socket)ar.AsyncState;
-                // Each callback adds this chunk to vIdZVRyi3a. The list is never cleared here, so
-                // it keeps growing across chained receives until cncZnVbucu is set.
+                // Each callback adds this chunk to receivedBytes. The list is never cleared here, so
+                // it keeps growing across chained receives until readEvent is set.
                 int received = socket.EndReceive(ar);
                 if (received > 0)
                 {
                     for (int index = 0; index < received; index++)
                     {
-                        vIdZVRyi3a.Add(DxgZgcHoCl[index]);
+                        receivedBytes.Add(receiveBuffer[index]);
                     }
 
                     //条码机返回结果没有结束，继续获取网口返回信息
-                    if (received == DxgZgcHoCl.Length)
+                    if (received == receiveBuffer.Length)
                     {
-                        socket.BeginReceive(DxgZgcHoCl, 0, DxgZgcHoCl.Length, SocketFlags.None, new AsyncCallback(ReceiveCallback), socket);
+                        socket.BeginReceive(receiveBuffer, 0, receiveBuffer.Length, SocketFlags.None, new AsyncCallback(ReceiveCallback), socket);
                         return;
                     }
 
                     // A reply is treated as complete only when the last byte of this chunk is one
                     // of these three values. Any other last byte starts another receive.
-                    if (DxgZgcHoCl[received - 1] == 36 || DxgZgcHoCl[received - 1] == 64 || DxgZgcHoCl[received - 1] == 10)
+                    if (receiveBuffer[received - 1] == 36 || receiveBuffer[received - 1] == 64 || receiveBuffer[received - 1] == 10)
                     {
-                        cncZnVbucu.Set();
+                        readEvent.Set();
                         return;
                     }
                     else
                     {
-                        socket.BeginReceive(DxgZgcHoCl, 0, DxgZgcHoCl.Length, SocketFlags.None, new AsyncCallback(ReceiveCallback), socket);
+                        socket.BeginReceive(receiveBuffer, 0, receiveBuffer.Length, SocketFlags.None, new AsyncCallback(ReceiveCallback), socket);
                     }
                 }
                 else
                 {
                     // Zero bytes means the remote side closed the connection. The event is set so
                     // a waiting caller does not block forever.
-                    cncZnVbucu.Set();
+                    readEvent.Set();
                 }
             }
             catch (Exception)
             {
                 // Errors, including a closed socket, also set the event. The caller then sees only
                 // what was collected before the failure.
-                cncZnVbucu.Set();
+                readEvent.Set();
             }
         }
 

@@ -12,14 +12,14 @@ namespace RFIDCalibration
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void btnPrintAdj_Click(object sender, EventArgs e)
     {
-      // VekyFhTAc must return true before any parsing or sending happens.
-      if (!this.VekyFhTAc())
+      // GetPrinterStatus must return true before any parsing or sending happens.
+      if (!this.GetPrinterStatus())
         return;
       try
       {
         // int.Parse throws on empty or non-numeric text; the catch below shows that message
         // instead of sending anything.
-        int count = int.Parse(this.MW9OvJibUD.Text);
+        int count = int.Parse(this.imageTextBox.Text);
         string message;
         if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
           message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28766) + count.ToString() + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26962);
@@ -43,14 +43,14 @@ namespace RFIDCalibration
         // The local printer name takes priority; the network address is used only when no local
         // name is set. If both are empty, nothing is sent and sent stays false, so the failure
         // path runs.
-        if (!string.IsNullOrEmpty(this.cgVZoHooAs))
-          sent = PrinterClass.SendBytestoPrinterNoDriver(this.cgVZoHooAs, bytes, false);
-        else if (!string.IsNullOrEmpty(this.mDwZC88lNr))
-          sent = new ZMNetClass().SendBytestoPrinterByNet(this.mDwZC88lNr, bytes, 5000);
-        // A send that returns false reports through DBZ78H79Q and skips the success message.
+        if (!string.IsNullOrEmpty(this.usbPath))
+          sent = PrinterClass.SendBytestoPrinterNoDriver(this.usbPath, bytes, false);
+        else if (!string.IsNullOrEmpty(this.netAddress))
+          sent = new ZMNetClass().SendBytestoPrinterByNet(this.netAddress, bytes, 5000);
+        // A send that returns false reports through ShowPrinterNotConnected and skips the success message.
         if (!sent)
         {
-          this.DBZ78H79Q();
+          this.ShowPrinterNotConnected();
           return;
         }
         if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
@@ -74,7 +74,7 @@ namespace RFIDCalibration
     {
       // Every item in the speed list must parse as an integer; a null SelectedItem or a
       // non-numeric entry throws here, and this handler has no catch.
-      int speed = int.Parse(this.JaMO7j6WWt.SelectedItem.ToString());
+      int speed = int.Parse(this.sizeComboBox.SelectedItem.ToString());
       string message;
       if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
         message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28958) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28982);
@@ -90,10 +90,10 @@ namespace RFIDCalibration
         string command = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29128) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
         byte[] bytes = Encoding.Default.GetBytes(command);
         bool sent = false;
-        if (!string.IsNullOrEmpty(this.cgVZoHooAs))
-          sent = PrinterClass.SendBytestoPrinterNoDriver(this.cgVZoHooAs, bytes, false);
-        else if (!string.IsNullOrEmpty(this.mDwZC88lNr))
-          sent = new ZMNetClass().SendBytestoPrinterByNet(this.mDwZC88lNr, bytes, 5000);
+        if (!string.IsNullOrEmpty(this.usbPath))
+          sent = PrinterClass.SendBytestoPrinterNoDriver(this.usbPath, bytes, false);
+        else if (!string.IsNullOrEmpty(this.netAddress))
+          sent = new ZMNetClass().SendBytestoPrinterByNet(this.netAddress, bytes, 5000);
         // Unlike the adjustment button, this handler builds its own localized failure message
         // instead of calling a helper.
         if (!sent)
@@ -126,11 +126,11 @@ namespace RFIDCalibration
         // Detach the handler before restoring the old selection: setting SelectedItem raises
         // SelectedIndexChanged again, which would otherwise reopen the confirmation dialog for the
         // restored value.
-        this.JaMO7j6WWt.SelectedIndexChanged -= new EventHandler(this.cbbPrinterSpeed_SelectedIndexChanged);
+        this.sizeComboBox.SelectedIndexChanged -= new EventHandler(this.cbbPrinterSpeed_SelectedIndexChanged);
         // Reverts the combo box to the stored speed so the display matches what the printer was
         // last told. If that string is not among the items, SelectedItem is left unchanged.
-        this.JaMO7j6WWt.SelectedItem = this.SHwZhT6ZGY.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908));
-        this.JaMO7j6WWt.SelectedIndexChanged += new EventHandler(this.cbbPrinterSpeed_SelectedIndexChanged);
+        this.sizeComboBox.SelectedItem = this.sensorGain.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908));
+        this.sizeComboBox.SelectedIndexChanged += new EventHandler(this.cbbPrinterSpeed_SelectedIndexChanged);
       }
     }
 
@@ -139,30 +139,30 @@ namespace RFIDCalibration
     {
       // Index 0 shows the two speed controls; every other index, including -1 for no selection,
       // hides them.
-      if (this.ImTONvgvi3.SelectedIndex == 0)
+      if (this.typeComboBox.SelectedIndex == 0)
       {
-        this.P8MOjUKl5h.Visible = true;
-        this.HPwOWGavOi.Visible = true;
+        this.optionLabel.Visible = true;
+        this.optionComboBox.Visible = true;
       }
-      else if (this.ImTONvgvi3.SelectedIndex == 1)
+      else if (this.typeComboBox.SelectedIndex == 1)
       {
-        this.P8MOjUKl5h.Visible = false;
-        this.HPwOWGavOi.Visible = false;
+        this.optionLabel.Visible = false;
+        this.optionComboBox.Visible = false;
       }
       else
       {
-        this.P8MOjUKl5h.Visible = false;
-        this.HPwOWGavOi.Visible = false;
+        this.optionLabel.Visible = false;
+        this.optionComboBox.Visible = false;
       }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected override void Dispose(bool disposing)
     {
-      // XHeZH0eie9 is disposed only on an explicit Dispose, not from the finalizer path, and only
+      // components is disposed only on an explicit Dispose, not from the finalizer path, and only
       // when it was created.
-      if (disposing && this.XHeZH0eie9 != null)
-        this.XHeZH0eie9.Dispose();
+      if (disposing && this.components != null)
+        this.components.Dispose();
       base.Dispose(disposing);
     }
   }

@@ -112,6 +112,27 @@ namespace RFIDCalibration
 			this.actionButton2 = new System.Windows.Forms.Button();
 			this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 			this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
+			this.uhfPanel = new System.Windows.Forms.Panel();
+			this.hfPanel = new System.Windows.Forms.Panel();
+			this.rfidModuleComboBox = new System.Windows.Forms.ComboBox();
+			this.altPositionLabel = new System.Windows.Forms.Label();
+			this.altPositionComboBox = new System.Windows.Forms.ComboBox();
+			this.altPositionUnitLabel = new System.Windows.Forms.Label();
+			this.altPowerLabel = new System.Windows.Forms.Label();
+			this.altPowerComboBox = new System.Windows.Forms.ComboBox();
+			this.altApplyButton = new System.Windows.Forms.Button();
+			this.advancedLabel = new System.Windows.Forms.Label();
+			this.advancedNumeric = new System.Windows.Forms.NumericUpDown();
+			this.advancedUnitLabel = new System.Windows.Forms.Label();
+			this.advancedButton = new System.Windows.Forms.Button();
+			this.tagDistanceLabel = new System.Windows.Forms.Label();
+			this.tagDistanceTextBox = new System.Windows.Forms.TextBox();
+			this.tagDistanceUnitLabel = new System.Windows.Forms.Label();
+			this.tagDistanceButton = new System.Windows.Forms.Button();
+			this.applyRfidSettingsButton = new System.Windows.Forms.Button();
+			this.readButton = new System.Windows.Forms.Button();
+			this.saveButton = new System.Windows.Forms.Button();
+			this.applyButton = new System.Windows.Forms.Button();
 			this.mainTabControl.SuspendLayout();
 			this.settingsTabPage.SuspendLayout();
 			this.settingsGroupBox.SuspendLayout();
@@ -136,15 +157,15 @@ namespace RFIDCalibration
 			this.mainTabControl.Controls.Add(this.calibrationTabPage);
 			this.mainTabControl.Controls.Add(this.infoTabPage);
 			this.mainTabControl.Controls.Add(this.commandTabPage);
-			componentResourceManager.ApplyResources(this.mainTabControl, ResourceStrings.LocalizedStrings.GetString(29582));
-			this.mainTabControl.Name = ResourceStrings.LocalizedStrings.GetString(29582);
+			componentResourceManager.ApplyResources(this.mainTabControl, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29582));
+			this.mainTabControl.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29582);
 			this.mainTabControl.SelectedIndex = 0;
 			// 
 			// settingsTabPage
 			// 
 			this.settingsTabPage.Controls.Add(this.settingsGroupBox);
-			componentResourceManager.ApplyResources(this.settingsTabPage, ResourceStrings.LocalizedStrings.GetString(29608));
-			this.settingsTabPage.Name = ResourceStrings.LocalizedStrings.GetString(29608);
+			componentResourceManager.ApplyResources(this.settingsTabPage, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29608));
+			this.settingsTabPage.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29608);
 			this.settingsTabPage.UseVisualStyleBackColor = true;
 			// 
 			// settingsGroupBox
@@ -171,14 +192,73 @@ namespace RFIDCalibration
 			this.settingsGroupBox.Controls.Add(this.settingsLabel8);
 			this.settingsGroupBox.Controls.Add(this.settingsLabel9);
 			this.settingsGroupBox.Controls.Add(this.settingsLabel10);
-			componentResourceManager.ApplyResources(this.settingsGroupBox, ResourceStrings.LocalizedStrings.GetString(29628));
-			this.settingsGroupBox.Name = ResourceStrings.LocalizedStrings.GetString(29628);
+			componentResourceManager.ApplyResources(this.settingsGroupBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29628));
+			this.settingsGroupBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29628);
 			this.settingsGroupBox.TabStop = false;
+			// 
+			// The module combo and the UHF and HF panels that InitPrinterInfo switches between
+			// 
+			this.settingsGroupBox.Controls.AddRange(new System.Windows.Forms.Control[] { this.rfidModuleComboBox, this.uhfPanel, this.hfPanel, this.applyRfidSettingsButton, this.readButton, this.saveButton, this.applyButton });
+			this.uhfPanel.Controls.AddRange(new System.Windows.Forms.Control[] { this.advancedLabel, this.advancedNumeric, this.advancedUnitLabel, this.advancedButton, this.tagDistanceLabel, this.tagDistanceTextBox, this.tagDistanceUnitLabel, this.tagDistanceButton });
+			this.hfPanel.Controls.AddRange(new System.Windows.Forms.Control[] { this.altPositionLabel, this.altPositionComboBox, this.altPositionUnitLabel, this.altPowerLabel, this.altPowerComboBox, this.altApplyButton });
+			this.rfidModuleComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.rfidModuleComboBox.Items.AddRange(new object[] {
+            componentResourceManager.GetString("rfidModuleComboBox.Items"),
+            componentResourceManager.GetString("rfidModuleComboBox.Items1")});
+			this.altPositionComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.altPowerComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			for (int i = 0; i <= 30; i++)
+			{
+				this.altPositionComboBox.Items.Add(i.ToString());
+				this.altPowerComboBox.Items.Add(i.ToString());
+			}
+			componentResourceManager.ApplyResources(this.uhfPanel, "uhfPanel");
+			this.uhfPanel.Name = "uhfPanel";
+			componentResourceManager.ApplyResources(this.hfPanel, "hfPanel");
+			this.hfPanel.Name = "hfPanel";
+			componentResourceManager.ApplyResources(this.rfidModuleComboBox, "rfidModuleComboBox");
+			this.rfidModuleComboBox.Name = "rfidModuleComboBox";
+			componentResourceManager.ApplyResources(this.altPositionLabel, "altPositionLabel");
+			this.altPositionLabel.Name = "altPositionLabel";
+			componentResourceManager.ApplyResources(this.altPositionComboBox, "altPositionComboBox");
+			this.altPositionComboBox.Name = "altPositionComboBox";
+			componentResourceManager.ApplyResources(this.altPositionUnitLabel, "altPositionUnitLabel");
+			this.altPositionUnitLabel.Name = "altPositionUnitLabel";
+			componentResourceManager.ApplyResources(this.altPowerLabel, "altPowerLabel");
+			this.altPowerLabel.Name = "altPowerLabel";
+			componentResourceManager.ApplyResources(this.altPowerComboBox, "altPowerComboBox");
+			this.altPowerComboBox.Name = "altPowerComboBox";
+			componentResourceManager.ApplyResources(this.altApplyButton, "altApplyButton");
+			this.altApplyButton.Name = "altApplyButton";
+			componentResourceManager.ApplyResources(this.advancedLabel, "advancedLabel");
+			this.advancedLabel.Name = "advancedLabel";
+			componentResourceManager.ApplyResources(this.advancedNumeric, "advancedNumeric");
+			this.advancedNumeric.Name = "advancedNumeric";
+			componentResourceManager.ApplyResources(this.advancedUnitLabel, "advancedUnitLabel");
+			this.advancedUnitLabel.Name = "advancedUnitLabel";
+			componentResourceManager.ApplyResources(this.advancedButton, "advancedButton");
+			this.advancedButton.Name = "advancedButton";
+			componentResourceManager.ApplyResources(this.tagDistanceLabel, "tagDistanceLabel");
+			this.tagDistanceLabel.Name = "tagDistanceLabel";
+			componentResourceManager.ApplyResources(this.tagDistanceTextBox, "tagDistanceTextBox");
+			this.tagDistanceTextBox.Name = "tagDistanceTextBox";
+			componentResourceManager.ApplyResources(this.tagDistanceUnitLabel, "tagDistanceUnitLabel");
+			this.tagDistanceUnitLabel.Name = "tagDistanceUnitLabel";
+			componentResourceManager.ApplyResources(this.tagDistanceButton, "tagDistanceButton");
+			this.tagDistanceButton.Name = "tagDistanceButton";
+			componentResourceManager.ApplyResources(this.applyRfidSettingsButton, "applyRfidSettingsButton");
+			this.applyRfidSettingsButton.Name = "applyRfidSettingsButton";
+			componentResourceManager.ApplyResources(this.readButton, "readButton");
+			this.readButton.Name = "readButton";
+			componentResourceManager.ApplyResources(this.saveButton, "saveButton");
+			this.saveButton.Name = "saveButton";
+			componentResourceManager.ApplyResources(this.applyButton, "applyButton");
+			this.applyButton.Name = "applyButton";
 			// 
 			// settingsCheckBox
 			// 
-			componentResourceManager.ApplyResources(this.settingsCheckBox, ResourceStrings.LocalizedStrings.GetString(29670));
-			this.settingsCheckBox.Name = ResourceStrings.LocalizedStrings.GetString(29670);
+			componentResourceManager.ApplyResources(this.settingsCheckBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29670));
+			this.settingsCheckBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29670);
 			this.settingsCheckBox.UseVisualStyleBackColor = true;
 			// 
 			// optionComboBox
@@ -186,148 +266,148 @@ namespace RFIDCalibration
 			this.optionComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.optionComboBox.FormattingEnabled = true;
 			this.optionComboBox.Items.AddRange(new object[] {
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(29702)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(29754))});
-			componentResourceManager.ApplyResources(this.optionComboBox, ResourceStrings.LocalizedStrings.GetString(29808));
-			this.optionComboBox.Name = ResourceStrings.LocalizedStrings.GetString(29808);
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29702)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29754))});
+			componentResourceManager.ApplyResources(this.optionComboBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29808));
+			this.optionComboBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29808);
 			// 
 			// optionLabel
 			// 
-			componentResourceManager.ApplyResources(this.optionLabel, ResourceStrings.LocalizedStrings.GetString(29848));
-			this.optionLabel.Name = ResourceStrings.LocalizedStrings.GetString(29848);
+			componentResourceManager.ApplyResources(this.optionLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29848));
+			this.optionLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29848);
 			// 
 			// printerComboBox
 			// 
 			this.printerComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.printerComboBox.FormattingEnabled = true;
-			componentResourceManager.ApplyResources(this.printerComboBox, ResourceStrings.LocalizedStrings.GetString(29882));
-			this.printerComboBox.Name = ResourceStrings.LocalizedStrings.GetString(29882);
-			this.printerComboBox.SelectedIndexChanged += new System.EventHandler(this.PrinterComboBox_SelectedIndexChanged);
+			componentResourceManager.ApplyResources(this.printerComboBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29882));
+			this.printerComboBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29882);
+			this.printerComboBox.SelectedIndexChanged += new System.EventHandler(this.comboBoxI2CReg_SelectedIndexChanged);
 			// 
 			// typeComboBox
 			// 
 			this.typeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.typeComboBox.FormattingEnabled = true;
 			this.typeComboBox.Items.AddRange(new object[] {
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(29920)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(29970)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(30022))});
-			componentResourceManager.ApplyResources(this.typeComboBox, ResourceStrings.LocalizedStrings.GetString(30074));
-			this.typeComboBox.Name = ResourceStrings.LocalizedStrings.GetString(30074);
-			this.typeComboBox.SelectedIndexChanged += new System.EventHandler(this.TypeComboBox_SelectedIndexChanged);
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29920)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29970)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30022))});
+			componentResourceManager.ApplyResources(this.typeComboBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30074));
+			this.typeComboBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30074);
+			this.typeComboBox.SelectedIndexChanged += new System.EventHandler(this.cbbPrintType_SelectedIndexChanged);
 			// 
 			// typeLabel
 			// 
-			componentResourceManager.ApplyResources(this.typeLabel, ResourceStrings.LocalizedStrings.GetString(30112));
-			this.typeLabel.Name = ResourceStrings.LocalizedStrings.GetString(30112);
+			componentResourceManager.ApplyResources(this.typeLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30112));
+			this.typeLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30112);
 			// 
 			// settingsButton1
 			// 
-			componentResourceManager.ApplyResources(this.settingsButton1, ResourceStrings.LocalizedStrings.GetString(30144));
-			this.settingsButton1.Name = ResourceStrings.LocalizedStrings.GetString(30144);
+			componentResourceManager.ApplyResources(this.settingsButton1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144));
+			this.settingsButton1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144);
 			this.settingsButton1.UseVisualStyleBackColor = true;
-			this.settingsButton1.Click += new System.EventHandler(this.SettingsButton1_Click);
+			this.settingsButton1.Click += new System.EventHandler(this.btnSetReg_Click);
 			// 
 			// settingsLabel1
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel1, ResourceStrings.LocalizedStrings.GetString(30192));
-			this.settingsLabel1.Name = ResourceStrings.LocalizedStrings.GetString(30192);
+			componentResourceManager.ApplyResources(this.settingsLabel1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192));
+			this.settingsLabel1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192);
 			// 
 			// settingsButton2
 			// 
-			componentResourceManager.ApplyResources(this.settingsButton2, ResourceStrings.LocalizedStrings.GetString(30228));
-			this.settingsButton2.Name = ResourceStrings.LocalizedStrings.GetString(30228);
+			componentResourceManager.ApplyResources(this.settingsButton2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30228));
+			this.settingsButton2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30228);
 			this.settingsButton2.UseVisualStyleBackColor = true;
-			this.settingsButton2.Click += new System.EventHandler(this.SettingsButton2_Click);
+			this.settingsButton2.Click += new System.EventHandler(this.QueryButton_Click);
 			// 
 			// numericUpDown1
 			// 
-			componentResourceManager.ApplyResources(this.numericUpDown1, ResourceStrings.LocalizedStrings.GetString(30266));
+			componentResourceManager.ApplyResources(this.numericUpDown1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30266));
 			this.numericUpDown1.Maximum = new decimal(new int[] {
             2,
             0,
             0,
             0});
-			this.numericUpDown1.Name = ResourceStrings.LocalizedStrings.GetString(30266);
+			this.numericUpDown1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30266);
 			this.numericUpDown1.ValueChanged += new System.EventHandler(this.IgnoreClick);
 			// 
 			// settingsLabel2
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel2, ResourceStrings.LocalizedStrings.GetString(30312));
-			this.settingsLabel2.Name = ResourceStrings.LocalizedStrings.GetString(30312);
+			componentResourceManager.ApplyResources(this.settingsLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30312));
+			this.settingsLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30312);
 			// 
 			// numericUpDown2
 			// 
-			componentResourceManager.ApplyResources(this.numericUpDown2, ResourceStrings.LocalizedStrings.GetString(30350));
+			componentResourceManager.ApplyResources(this.numericUpDown2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30350));
 			this.numericUpDown2.Maximum = new decimal(new int[] {
             33,
             0,
             0,
             0});
-			this.numericUpDown2.Name = ResourceStrings.LocalizedStrings.GetString(30350);
+			this.numericUpDown2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30350);
 			// 
 			// settingsLabel3
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel3, ResourceStrings.LocalizedStrings.GetString(30402));
-			this.settingsLabel3.Name = ResourceStrings.LocalizedStrings.GetString(30402);
+			componentResourceManager.ApplyResources(this.settingsLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30402));
+			this.settingsLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30402);
 			// 
 			// numericUpDown3
 			// 
-			componentResourceManager.ApplyResources(this.numericUpDown3, ResourceStrings.LocalizedStrings.GetString(30438));
+			componentResourceManager.ApplyResources(this.numericUpDown3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30438));
 			this.numericUpDown3.Maximum = new decimal(new int[] {
             33,
             0,
             0,
             0});
-			this.numericUpDown3.Name = ResourceStrings.LocalizedStrings.GetString(30438);
+			this.numericUpDown3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30438);
 			// 
 			// settingsButton3
 			// 
-			componentResourceManager.ApplyResources(this.settingsButton3, ResourceStrings.LocalizedStrings.GetString(30488));
-			this.settingsButton3.Name = ResourceStrings.LocalizedStrings.GetString(30488);
+			componentResourceManager.ApplyResources(this.settingsButton3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30488));
+			this.settingsButton3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30488);
 			this.settingsButton3.UseVisualStyleBackColor = true;
-			this.settingsButton3.Click += new System.EventHandler(this.SettingsButton3_Click);
+			this.settingsButton3.Click += new System.EventHandler(this.BurnButtonOnClick);
 			// 
 			// settingsLabel4
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel4, ResourceStrings.LocalizedStrings.GetString(30542));
-			this.settingsLabel4.Name = ResourceStrings.LocalizedStrings.GetString(30542);
+			componentResourceManager.ApplyResources(this.settingsLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30542));
+			this.settingsLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30542);
 			// 
 			// settingsLabel5
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel5, ResourceStrings.LocalizedStrings.GetString(30572));
-			this.settingsLabel5.Name = ResourceStrings.LocalizedStrings.GetString(30572);
+			componentResourceManager.ApplyResources(this.settingsLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572));
+			this.settingsLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572);
 			// 
 			// settingsLabel6
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel6, ResourceStrings.LocalizedStrings.GetString(30606));
-			this.settingsLabel6.Name = ResourceStrings.LocalizedStrings.GetString(30606);
+			componentResourceManager.ApplyResources(this.settingsLabel6, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30606));
+			this.settingsLabel6.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30606);
 			// 
 			// settingsLabel7
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel7, ResourceStrings.LocalizedStrings.GetString(30622));
-			this.settingsLabel7.Name = ResourceStrings.LocalizedStrings.GetString(30622);
+			componentResourceManager.ApplyResources(this.settingsLabel7, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30622));
+			this.settingsLabel7.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30622);
 			// 
 			// settingsLabel8
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel8, ResourceStrings.LocalizedStrings.GetString(30654));
-			this.settingsLabel8.Name = ResourceStrings.LocalizedStrings.GetString(30654);
+			componentResourceManager.ApplyResources(this.settingsLabel8, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30654));
+			this.settingsLabel8.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30654);
 			// 
 			// settingsLabel9
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel9, ResourceStrings.LocalizedStrings.GetString(30692));
-			this.settingsLabel9.Name = ResourceStrings.LocalizedStrings.GetString(30692);
+			componentResourceManager.ApplyResources(this.settingsLabel9, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30692));
+			this.settingsLabel9.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30692);
 			// 
 			// settingsLabel10
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel10, ResourceStrings.LocalizedStrings.GetString(30728));
-			this.settingsLabel10.Name = ResourceStrings.LocalizedStrings.GetString(30728);
+			componentResourceManager.ApplyResources(this.settingsLabel10, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30728));
+			this.settingsLabel10.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30728);
 			// 
 			// calibrationTabPage
 			// 
 			this.calibrationTabPage.Controls.Add(this.calibrationGroupBox);
-			componentResourceManager.ApplyResources(this.calibrationTabPage, ResourceStrings.LocalizedStrings.GetString(30766));
-			this.calibrationTabPage.Name = ResourceStrings.LocalizedStrings.GetString(30766);
+			componentResourceManager.ApplyResources(this.calibrationTabPage, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30766));
+			this.calibrationTabPage.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30766);
 			this.calibrationTabPage.UseVisualStyleBackColor = true;
 			// 
 			// calibrationGroupBox
@@ -345,8 +425,8 @@ namespace RFIDCalibration
 			this.calibrationGroupBox.Controls.Add(this.calibrationLabel6);
 			this.calibrationGroupBox.Controls.Add(this.calibrationLabel7);
 			this.calibrationGroupBox.Controls.Add(this.calibrationLabel8);
-			componentResourceManager.ApplyResources(this.calibrationGroupBox, ResourceStrings.LocalizedStrings.GetString(30786));
-			this.calibrationGroupBox.Name = ResourceStrings.LocalizedStrings.GetString(30786);
+			componentResourceManager.ApplyResources(this.calibrationGroupBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30786));
+			this.calibrationGroupBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30786);
 			this.calibrationGroupBox.TabStop = false;
 			// 
 			// modeComboBox
@@ -354,86 +434,86 @@ namespace RFIDCalibration
 			this.modeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.modeComboBox.FormattingEnabled = true;
 			this.modeComboBox.Items.AddRange(new object[] {
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(30826)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(30872)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(30920)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(30968))});
-			componentResourceManager.ApplyResources(this.modeComboBox, ResourceStrings.LocalizedStrings.GetString(31016));
-			this.modeComboBox.Name = ResourceStrings.LocalizedStrings.GetString(31016);
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30826)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30872)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30920)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30968))});
+			componentResourceManager.ApplyResources(this.modeComboBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31016));
+			this.modeComboBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31016);
 			// 
 			// calibrationPrinterComboBox
 			// 
 			this.calibrationPrinterComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.calibrationPrinterComboBox.FormattingEnabled = true;
-			componentResourceManager.ApplyResources(this.calibrationPrinterComboBox, ResourceStrings.LocalizedStrings.GetString(31050));
-			this.calibrationPrinterComboBox.Name = ResourceStrings.LocalizedStrings.GetString(31050);
-			this.calibrationPrinterComboBox.SelectedIndexChanged += new System.EventHandler(this.CalibrationPrinterComboBox_SelectedIndexChanged);
+			componentResourceManager.ApplyResources(this.calibrationPrinterComboBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31050));
+			this.calibrationPrinterComboBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31050);
+			this.calibrationPrinterComboBox.SelectedIndexChanged += new System.EventHandler(this.comboBoxI2CReg_SelectedIndexChanged);
 			// 
 			// calibrationLabel1
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel1, ResourceStrings.LocalizedStrings.GetString(31092));
-			this.calibrationLabel1.Name = ResourceStrings.LocalizedStrings.GetString(31092);
+			componentResourceManager.ApplyResources(this.calibrationLabel1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31092));
+			this.calibrationLabel1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31092);
 			// 
 			// calibrationLabel2
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel2, ResourceStrings.LocalizedStrings.GetString(31132));
-			this.calibrationLabel2.Name = ResourceStrings.LocalizedStrings.GetString(31132);
+			componentResourceManager.ApplyResources(this.calibrationLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31132));
+			this.calibrationLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31132);
 			// 
 			// speedComboBox
 			// 
 			this.speedComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.speedComboBox.FormattingEnabled = true;
 			this.speedComboBox.Items.AddRange(new object[] {
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(31160)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(31208)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(31258)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(31308))});
-			componentResourceManager.ApplyResources(this.speedComboBox, ResourceStrings.LocalizedStrings.GetString(31358));
-			this.speedComboBox.Name = ResourceStrings.LocalizedStrings.GetString(31358);
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31160)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31208)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31258)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31308))});
+			componentResourceManager.ApplyResources(this.speedComboBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31358));
+			this.speedComboBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31358);
 			// 
 			// printSettingsButton
 			// 
-			componentResourceManager.ApplyResources(this.printSettingsButton, ResourceStrings.LocalizedStrings.GetString(31394));
-			this.printSettingsButton.Name = ResourceStrings.LocalizedStrings.GetString(31394);
+			componentResourceManager.ApplyResources(this.printSettingsButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31394));
+			this.printSettingsButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31394);
 			this.printSettingsButton.UseVisualStyleBackColor = true;
 			this.printSettingsButton.Click += new System.EventHandler(this.PrintCalibrationSettings);
 			// 
 			// calibrationLabel3
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel3, ResourceStrings.LocalizedStrings.GetString(31436));
-			this.calibrationLabel3.Name = ResourceStrings.LocalizedStrings.GetString(31436);
+			componentResourceManager.ApplyResources(this.calibrationLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31436));
+			this.calibrationLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31436);
 			// 
 			// calibrationButton
 			// 
-			componentResourceManager.ApplyResources(this.calibrationButton, ResourceStrings.LocalizedStrings.GetString(31468));
-			this.calibrationButton.Name = ResourceStrings.LocalizedStrings.GetString(31468);
+			componentResourceManager.ApplyResources(this.calibrationButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31468));
+			this.calibrationButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31468);
 			this.calibrationButton.UseVisualStyleBackColor = true;
-			this.calibrationButton.Click += new System.EventHandler(this.CalibrationButton_Click);
+			this.calibrationButton.Click += new System.EventHandler(this.CalibrationButtonOnClick);
 			// 
 			// calibrationLabel4
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel4, ResourceStrings.LocalizedStrings.GetString(31526));
-			this.calibrationLabel4.Name = ResourceStrings.LocalizedStrings.GetString(31526);
+			componentResourceManager.ApplyResources(this.calibrationLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31526));
+			this.calibrationLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31526);
 			// 
 			// calibrationLabel5
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel5, ResourceStrings.LocalizedStrings.GetString(31564));
-			this.calibrationLabel5.Name = ResourceStrings.LocalizedStrings.GetString(31564);
+			componentResourceManager.ApplyResources(this.calibrationLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31564));
+			this.calibrationLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31564);
 			// 
 			// calibrationLabel6
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel6, ResourceStrings.LocalizedStrings.GetString(31582));
-			this.calibrationLabel6.Name = ResourceStrings.LocalizedStrings.GetString(31582);
+			componentResourceManager.ApplyResources(this.calibrationLabel6, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31582));
+			this.calibrationLabel6.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31582);
 			// 
 			// calibrationLabel7
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel7, ResourceStrings.LocalizedStrings.GetString(31618));
-			this.calibrationLabel7.Name = ResourceStrings.LocalizedStrings.GetString(31618);
+			componentResourceManager.ApplyResources(this.calibrationLabel7, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31618));
+			this.calibrationLabel7.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31618);
 			// 
 			// calibrationLabel8
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel8, ResourceStrings.LocalizedStrings.GetString(31660));
-			this.calibrationLabel8.Name = ResourceStrings.LocalizedStrings.GetString(31660);
+			componentResourceManager.ApplyResources(this.calibrationLabel8, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31660));
+			this.calibrationLabel8.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31660);
 			// 
 			// infoTabPage
 			// 
@@ -441,27 +521,27 @@ namespace RFIDCalibration
 			this.infoTabPage.Controls.Add(this.infoLabel);
 			this.infoTabPage.Controls.Add(this.infoButton);
 			this.infoTabPage.Controls.Add(this.infoGroupBox);
-			componentResourceManager.ApplyResources(this.infoTabPage, ResourceStrings.LocalizedStrings.GetString(31692));
-			this.infoTabPage.Name = ResourceStrings.LocalizedStrings.GetString(31692);
+			componentResourceManager.ApplyResources(this.infoTabPage, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31692));
+			this.infoTabPage.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31692);
 			this.infoTabPage.UseVisualStyleBackColor = true;
 			// 
 			// infoStatusLabel
 			// 
-			componentResourceManager.ApplyResources(this.infoStatusLabel, ResourceStrings.LocalizedStrings.GetString(31712));
+			componentResourceManager.ApplyResources(this.infoStatusLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31712));
 			this.infoStatusLabel.ForeColor = System.Drawing.Color.Blue;
-			this.infoStatusLabel.Name = ResourceStrings.LocalizedStrings.GetString(31712);
+			this.infoStatusLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31712);
 			// 
 			// infoLabel
 			// 
-			componentResourceManager.ApplyResources(this.infoLabel, ResourceStrings.LocalizedStrings.GetString(31730));
-			this.infoLabel.Name = ResourceStrings.LocalizedStrings.GetString(31730);
+			componentResourceManager.ApplyResources(this.infoLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31730));
+			this.infoLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31730);
 			// 
 			// infoButton
 			// 
-			componentResourceManager.ApplyResources(this.infoButton, ResourceStrings.LocalizedStrings.GetString(31748));
-			this.infoButton.Name = ResourceStrings.LocalizedStrings.GetString(31748);
+			componentResourceManager.ApplyResources(this.infoButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31748));
+			this.infoButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31748);
 			this.infoButton.UseVisualStyleBackColor = true;
-			this.infoButton.Click += new System.EventHandler(this.InfoButton_Click);
+			this.infoButton.Click += new System.EventHandler(this.nextBtn_Click);
 			// 
 			// infoGroupBox
 			// 
@@ -475,61 +555,61 @@ namespace RFIDCalibration
 			this.infoGroupBox.Controls.Add(this.infoTextBox4);
 			this.infoGroupBox.Controls.Add(this.infoLabel5);
 			this.infoGroupBox.Controls.Add(this.infoTextBox5);
-			componentResourceManager.ApplyResources(this.infoGroupBox, ResourceStrings.LocalizedStrings.GetString(31786));
-			this.infoGroupBox.Name = ResourceStrings.LocalizedStrings.GetString(31786);
+			componentResourceManager.ApplyResources(this.infoGroupBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31786));
+			this.infoGroupBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31786);
 			this.infoGroupBox.TabStop = false;
 			// 
 			// infoLabel1
 			// 
-			componentResourceManager.ApplyResources(this.infoLabel1, ResourceStrings.LocalizedStrings.GetString(31808));
-			this.infoLabel1.Name = ResourceStrings.LocalizedStrings.GetString(31808);
+			componentResourceManager.ApplyResources(this.infoLabel1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31808));
+			this.infoLabel1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31808);
 			// 
 			// infoTextBox1
 			// 
-			componentResourceManager.ApplyResources(this.infoTextBox1, ResourceStrings.LocalizedStrings.GetString(31826));
-			this.infoTextBox1.Name = ResourceStrings.LocalizedStrings.GetString(31826);
+			componentResourceManager.ApplyResources(this.infoTextBox1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31826));
+			this.infoTextBox1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31826);
 			this.infoTextBox1.ReadOnly = true;
 			// 
 			// infoLabel2
 			// 
-			componentResourceManager.ApplyResources(this.infoLabel2, ResourceStrings.LocalizedStrings.GetString(31874));
-			this.infoLabel2.Name = ResourceStrings.LocalizedStrings.GetString(31874);
+			componentResourceManager.ApplyResources(this.infoLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31874));
+			this.infoLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31874);
 			// 
 			// infoTextBox2
 			// 
-			componentResourceManager.ApplyResources(this.infoTextBox2, ResourceStrings.LocalizedStrings.GetString(31892));
-			this.infoTextBox2.Name = ResourceStrings.LocalizedStrings.GetString(31892);
+			componentResourceManager.ApplyResources(this.infoTextBox2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31892));
+			this.infoTextBox2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31892);
 			this.infoTextBox2.ReadOnly = true;
 			// 
 			// infoLabel3
 			// 
-			componentResourceManager.ApplyResources(this.infoLabel3, ResourceStrings.LocalizedStrings.GetString(31942));
-			this.infoLabel3.Name = ResourceStrings.LocalizedStrings.GetString(31942);
+			componentResourceManager.ApplyResources(this.infoLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31942));
+			this.infoLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31942);
 			// 
 			// infoTextBox3
 			// 
-			componentResourceManager.ApplyResources(this.infoTextBox3, ResourceStrings.LocalizedStrings.GetString(31960));
-			this.infoTextBox3.Name = ResourceStrings.LocalizedStrings.GetString(31960);
+			componentResourceManager.ApplyResources(this.infoTextBox3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31960));
+			this.infoTextBox3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31960);
 			// 
 			// infoLabel4
 			// 
-			componentResourceManager.ApplyResources(this.infoLabel4, ResourceStrings.LocalizedStrings.GetString(32010));
-			this.infoLabel4.Name = ResourceStrings.LocalizedStrings.GetString(32010);
+			componentResourceManager.ApplyResources(this.infoLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32010));
+			this.infoLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32010);
 			// 
 			// infoTextBox4
 			// 
-			componentResourceManager.ApplyResources(this.infoTextBox4, ResourceStrings.LocalizedStrings.GetString(32028));
-			this.infoTextBox4.Name = ResourceStrings.LocalizedStrings.GetString(32028);
+			componentResourceManager.ApplyResources(this.infoTextBox4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32028));
+			this.infoTextBox4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32028);
 			// 
 			// infoLabel5
 			// 
-			componentResourceManager.ApplyResources(this.infoLabel5, ResourceStrings.LocalizedStrings.GetString(32078));
-			this.infoLabel5.Name = ResourceStrings.LocalizedStrings.GetString(32078);
+			componentResourceManager.ApplyResources(this.infoLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32078));
+			this.infoLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32078);
 			// 
 			// infoTextBox5
 			// 
-			componentResourceManager.ApplyResources(this.infoTextBox5, ResourceStrings.LocalizedStrings.GetString(32096));
-			this.infoTextBox5.Name = ResourceStrings.LocalizedStrings.GetString(32096);
+			componentResourceManager.ApplyResources(this.infoTextBox5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32096));
+			this.infoTextBox5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32096);
 			// 
 			// commandTabPage
 			// 
@@ -539,60 +619,60 @@ namespace RFIDCalibration
 			this.commandTabPage.Controls.Add(this.testPageButton);
 			this.commandTabPage.Controls.Add(this.sendButton);
 			this.commandTabPage.Controls.Add(this.commandLabel);
-			componentResourceManager.ApplyResources(this.commandTabPage, ResourceStrings.LocalizedStrings.GetString(32142));
-			this.commandTabPage.Name = ResourceStrings.LocalizedStrings.GetString(32142);
+			componentResourceManager.ApplyResources(this.commandTabPage, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32142));
+			this.commandTabPage.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32142);
 			this.commandTabPage.UseVisualStyleBackColor = true;
 			// 
 			// loadFileButton
 			// 
-			componentResourceManager.ApplyResources(this.loadFileButton, ResourceStrings.LocalizedStrings.GetString(32162));
-			this.loadFileButton.Name = ResourceStrings.LocalizedStrings.GetString(32162);
+			componentResourceManager.ApplyResources(this.loadFileButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32162));
+			this.loadFileButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32162);
 			this.loadFileButton.UseVisualStyleBackColor = true;
 			this.loadFileButton.Click += new System.EventHandler(this.LoadAndSendFile);
 			// 
 			// statusLabel
 			// 
-			componentResourceManager.ApplyResources(this.statusLabel, ResourceStrings.LocalizedStrings.GetString(32196));
+			componentResourceManager.ApplyResources(this.statusLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32196));
 			this.statusLabel.ForeColor = System.Drawing.Color.Blue;
-			this.statusLabel.Name = ResourceStrings.LocalizedStrings.GetString(32196);
+			this.statusLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32196);
 			// 
 			// commandTextBox
 			// 
-			componentResourceManager.ApplyResources(this.commandTextBox, ResourceStrings.LocalizedStrings.GetString(32220));
-			this.commandTextBox.Name = ResourceStrings.LocalizedStrings.GetString(32220);
+			componentResourceManager.ApplyResources(this.commandTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32220));
+			this.commandTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32220);
 			// 
 			// testPageButton
 			// 
-			componentResourceManager.ApplyResources(this.testPageButton, ResourceStrings.LocalizedStrings.GetString(32254));
-			this.testPageButton.Name = ResourceStrings.LocalizedStrings.GetString(32254);
+			componentResourceManager.ApplyResources(this.testPageButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32254));
+			this.testPageButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32254);
 			this.testPageButton.UseVisualStyleBackColor = true;
 			this.testPageButton.Click += new System.EventHandler(this.PrintTestPage);
 			// 
 			// sendButton
 			// 
-			componentResourceManager.ApplyResources(this.sendButton, ResourceStrings.LocalizedStrings.GetString(32282));
-			this.sendButton.Name = ResourceStrings.LocalizedStrings.GetString(32282);
+			componentResourceManager.ApplyResources(this.sendButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32282));
+			this.sendButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32282);
 			this.sendButton.UseVisualStyleBackColor = true;
 			this.sendButton.Click += new System.EventHandler(this.SendTextToPrinter);
 			// 
 			// commandLabel
 			// 
-			componentResourceManager.ApplyResources(this.commandLabel, ResourceStrings.LocalizedStrings.GetString(32314));
-			this.commandLabel.Name = ResourceStrings.LocalizedStrings.GetString(32314);
+			componentResourceManager.ApplyResources(this.commandLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32314));
+			this.commandLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32314);
 			// 
 			// actionButton1
 			// 
-			componentResourceManager.ApplyResources(this.actionButton1, ResourceStrings.LocalizedStrings.GetString(32332));
-			this.actionButton1.Name = ResourceStrings.LocalizedStrings.GetString(32332);
+			componentResourceManager.ApplyResources(this.actionButton1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32332));
+			this.actionButton1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32332);
 			this.actionButton1.UseVisualStyleBackColor = true;
-			this.actionButton1.Click += new System.EventHandler(this.ActionButton1_Click);
+			this.actionButton1.Click += new System.EventHandler(this.ClearImageButton_Click);
 			// 
 			// previewGroupBox
 			// 
 			this.previewGroupBox.Controls.Add(this.imagePanel);
 			this.previewGroupBox.Controls.Add(this.dataPanel);
-			componentResourceManager.ApplyResources(this.previewGroupBox, ResourceStrings.LocalizedStrings.GetString(32390));
-			this.previewGroupBox.Name = ResourceStrings.LocalizedStrings.GetString(32390);
+			componentResourceManager.ApplyResources(this.previewGroupBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32390));
+			this.previewGroupBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32390);
 			this.previewGroupBox.TabStop = false;
 			// 
 			// imagePanel
@@ -608,91 +688,91 @@ namespace RFIDCalibration
 			this.imagePanel.Controls.Add(this.imageLabel5);
 			this.imagePanel.Controls.Add(this.saveImageButton);
 			this.imagePanel.Controls.Add(this.calibrationPictureBox);
-			componentResourceManager.ApplyResources(this.imagePanel, ResourceStrings.LocalizedStrings.GetString(32424));
-			this.imagePanel.Name = ResourceStrings.LocalizedStrings.GetString(32424);
+			componentResourceManager.ApplyResources(this.imagePanel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32424));
+			this.imagePanel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32424);
 			// 
 			// imageButton
 			// 
-			componentResourceManager.ApplyResources(this.imageButton, ResourceStrings.LocalizedStrings.GetString(32450));
-			this.imageButton.Name = ResourceStrings.LocalizedStrings.GetString(32450);
+			componentResourceManager.ApplyResources(this.imageButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32450));
+			this.imageButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32450);
 			this.imageButton.UseVisualStyleBackColor = true;
-			this.imageButton.Click += new System.EventHandler(this.ImageButton_Click);
+			this.imageButton.Click += new System.EventHandler(this.btnPrintAdj_Click);
 			// 
 			// imageLabel1
 			// 
-			componentResourceManager.ApplyResources(this.imageLabel1, ResourceStrings.LocalizedStrings.GetString(32486));
-			this.imageLabel1.Name = ResourceStrings.LocalizedStrings.GetString(32486);
+			componentResourceManager.ApplyResources(this.imageLabel1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32486));
+			this.imageLabel1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32486);
 			// 
 			// sizeComboBox
 			// 
 			this.sizeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			componentResourceManager.ApplyResources(this.sizeComboBox, ResourceStrings.LocalizedStrings.GetString(32502));
+			componentResourceManager.ApplyResources(this.sizeComboBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32502));
 			this.sizeComboBox.FormattingEnabled = true;
 			this.sizeComboBox.Items.AddRange(new object[] {
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(32546)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(32602)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(32660)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(32718)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(32776)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(32834)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(32892)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(32950)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33008)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33066)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33124)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33184)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33244)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33304)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33364)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33424)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33484)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33544)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33604)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33664)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33724)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33784)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33844)),
-            componentResourceManager.GetString(ResourceStrings.LocalizedStrings.GetString(33904))});
-			this.sizeComboBox.Name = ResourceStrings.LocalizedStrings.GetString(32502);
-			this.sizeComboBox.SelectedIndexChanged += new System.EventHandler(this.SizeComboBox_SelectedIndexChanged);
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32546)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32602)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32660)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32718)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32776)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32834)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32892)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32950)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33008)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33066)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33124)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33184)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33244)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33304)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33364)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33424)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33484)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33544)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33604)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33664)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33724)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33784)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33844)),
+            componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33904))});
+			this.sizeComboBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32502);
+			this.sizeComboBox.SelectedIndexChanged += new System.EventHandler(this.cbbPrinterSpeed_SelectedIndexChanged);
 			// 
 			// imageLabel2
 			// 
-			componentResourceManager.ApplyResources(this.imageLabel2, ResourceStrings.LocalizedStrings.GetString(33964));
-			this.imageLabel2.Name = ResourceStrings.LocalizedStrings.GetString(33964);
+			componentResourceManager.ApplyResources(this.imageLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33964));
+			this.imageLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33964);
 			// 
 			// imageTextBox
 			// 
-			componentResourceManager.ApplyResources(this.imageTextBox, ResourceStrings.LocalizedStrings.GetString(33980));
-			this.imageTextBox.Name = ResourceStrings.LocalizedStrings.GetString(33980);
-			this.imageTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.ImageTextBox_KeyPress);
+			componentResourceManager.ApplyResources(this.imageTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33980));
+			this.imageTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33980);
+			this.imageTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtNumber_KeyPress);
 			// 
 			// imageLabel3
 			// 
-			componentResourceManager.ApplyResources(this.imageLabel3, ResourceStrings.LocalizedStrings.GetString(34018));
-			this.imageLabel3.Name = ResourceStrings.LocalizedStrings.GetString(34018);
+			componentResourceManager.ApplyResources(this.imageLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34018));
+			this.imageLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34018);
 			// 
 			// imageLabel4
 			// 
-			componentResourceManager.ApplyResources(this.imageLabel4, ResourceStrings.LocalizedStrings.GetString(34034));
-			this.imageLabel4.Name = ResourceStrings.LocalizedStrings.GetString(34034);
+			componentResourceManager.ApplyResources(this.imageLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34034));
+			this.imageLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34034);
 			// 
 			// saveTextButton
 			// 
-			componentResourceManager.ApplyResources(this.saveTextButton, ResourceStrings.LocalizedStrings.GetString(34072));
-			this.saveTextButton.Name = ResourceStrings.LocalizedStrings.GetString(34072);
+			componentResourceManager.ApplyResources(this.saveTextButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34072));
+			this.saveTextButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34072);
 			this.saveTextButton.UseVisualStyleBackColor = true;
 			this.saveTextButton.Click += new System.EventHandler(this.SaveTextToFile);
 			// 
 			// imageLabel5
 			// 
-			componentResourceManager.ApplyResources(this.imageLabel5, ResourceStrings.LocalizedStrings.GetString(34116));
-			this.imageLabel5.Name = ResourceStrings.LocalizedStrings.GetString(34116);
+			componentResourceManager.ApplyResources(this.imageLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34116));
+			this.imageLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34116);
 			// 
 			// saveImageButton
 			// 
-			componentResourceManager.ApplyResources(this.saveImageButton, ResourceStrings.LocalizedStrings.GetString(34132));
-			this.saveImageButton.Name = ResourceStrings.LocalizedStrings.GetString(34132);
+			componentResourceManager.ApplyResources(this.saveImageButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34132));
+			this.saveImageButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34132);
 			this.saveImageButton.UseVisualStyleBackColor = true;
 			this.saveImageButton.Click += new System.EventHandler(this.SaveCalibrationImage);
 			// 
@@ -700,8 +780,8 @@ namespace RFIDCalibration
 			// 
 			this.calibrationPictureBox.BackColor = System.Drawing.Color.LightSteelBlue;
 			this.calibrationPictureBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-			componentResourceManager.ApplyResources(this.calibrationPictureBox, ResourceStrings.LocalizedStrings.GetString(34168));
-			this.calibrationPictureBox.Name = ResourceStrings.LocalizedStrings.GetString(34168);
+			componentResourceManager.ApplyResources(this.calibrationPictureBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34168));
+			this.calibrationPictureBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34168);
 			this.calibrationPictureBox.TabStop = false;
 			this.calibrationPictureBox.Click += new System.EventHandler(this.ShowCalibrationPreview);
 			// 
@@ -726,132 +806,132 @@ namespace RFIDCalibration
 			this.dataPanel.Controls.Add(this.dataLabel10);
 			this.dataPanel.Controls.Add(this.dataLabel11);
 			this.dataPanel.Controls.Add(this.dataLabel12);
-			componentResourceManager.ApplyResources(this.dataPanel, ResourceStrings.LocalizedStrings.GetString(34224));
-			this.dataPanel.Name = ResourceStrings.LocalizedStrings.GetString(34224);
+			componentResourceManager.ApplyResources(this.dataPanel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34224));
+			this.dataPanel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34224);
 			// 
 			// dataLabel1
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel1, ResourceStrings.LocalizedStrings.GetString(34248));
-			this.dataLabel1.Name = ResourceStrings.LocalizedStrings.GetString(34248);
+			componentResourceManager.ApplyResources(this.dataLabel1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34248));
+			this.dataLabel1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34248);
 			// 
 			// dataButton1
 			// 
-			componentResourceManager.ApplyResources(this.dataButton1, ResourceStrings.LocalizedStrings.GetString(34276));
-			this.dataButton1.Name = ResourceStrings.LocalizedStrings.GetString(34276);
+			componentResourceManager.ApplyResources(this.dataButton1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34276));
+			this.dataButton1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34276);
 			this.dataButton1.UseVisualStyleBackColor = true;
-			this.dataButton1.Click += new System.EventHandler(this.DataButton1_Click);
+			this.dataButton1.Click += new System.EventHandler(this.btnPrintStartDot_Click);
 			// 
 			// dataButton2
 			// 
-			componentResourceManager.ApplyResources(this.dataButton2, ResourceStrings.LocalizedStrings.GetString(34304));
-			this.dataButton2.Name = ResourceStrings.LocalizedStrings.GetString(34304);
+			componentResourceManager.ApplyResources(this.dataButton2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34304));
+			this.dataButton2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34304);
 			this.dataButton2.UseVisualStyleBackColor = true;
-			this.dataButton2.Click += new System.EventHandler(this.DataButton2_Click);
+			this.dataButton2.Click += new System.EventHandler(this.btnPrintStopDot_Click);
 			// 
 			// dataInputTextBox1
 			// 
-			componentResourceManager.ApplyResources(this.dataInputTextBox1, ResourceStrings.LocalizedStrings.GetString(34332));
-			this.dataInputTextBox1.Name = ResourceStrings.LocalizedStrings.GetString(34332);
-			this.dataInputTextBox1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.DataInputTextBox1_KeyPress);
+			componentResourceManager.ApplyResources(this.dataInputTextBox1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34332));
+			this.dataInputTextBox1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34332);
+			this.dataInputTextBox1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtStartDot_KeyPress);
 			// 
 			// dataInputTextBox2
 			// 
-			componentResourceManager.ApplyResources(this.dataInputTextBox2, ResourceStrings.LocalizedStrings.GetString(34362));
-			this.dataInputTextBox2.Name = ResourceStrings.LocalizedStrings.GetString(34362);
-			this.dataInputTextBox2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.DataInputTextBox2_KeyPress);
+			componentResourceManager.ApplyResources(this.dataInputTextBox2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34362));
+			this.dataInputTextBox2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34362);
+			this.dataInputTextBox2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtStopDot_KeyPress);
 			// 
 			// dataLabel2
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel2, ResourceStrings.LocalizedStrings.GetString(34392));
-			this.dataLabel2.Name = ResourceStrings.LocalizedStrings.GetString(34392);
+			componentResourceManager.ApplyResources(this.dataLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34392));
+			this.dataLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34392);
 			// 
 			// dataLabel3
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel3, ResourceStrings.LocalizedStrings.GetString(34420));
-			this.dataLabel3.Name = ResourceStrings.LocalizedStrings.GetString(34420);
+			componentResourceManager.ApplyResources(this.dataLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34420));
+			this.dataLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34420);
 			// 
 			// dataLabel4
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel4, ResourceStrings.LocalizedStrings.GetString(34448));
-			this.dataLabel4.Name = ResourceStrings.LocalizedStrings.GetString(34448);
+			componentResourceManager.ApplyResources(this.dataLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34448));
+			this.dataLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34448);
 			// 
 			// dataLabel5
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel5, ResourceStrings.LocalizedStrings.GetString(34476));
-			this.dataLabel5.Name = ResourceStrings.LocalizedStrings.GetString(34476);
+			componentResourceManager.ApplyResources(this.dataLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476));
+			this.dataLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476);
 			// 
 			// dataButton3
 			// 
-			componentResourceManager.ApplyResources(this.dataButton3, ResourceStrings.LocalizedStrings.GetString(34504));
-			this.dataButton3.Name = ResourceStrings.LocalizedStrings.GetString(34504);
+			componentResourceManager.ApplyResources(this.dataButton3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34504));
+			this.dataButton3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34504);
 			this.dataButton3.UseVisualStyleBackColor = true;
-			this.dataButton3.Click += new System.EventHandler(this.DataButton3_Click);
+			this.dataButton3.Click += new System.EventHandler(this.Data_Button_Click);
 			// 
 			// dataTextBox
 			// 
-			componentResourceManager.ApplyResources(this.dataTextBox, ResourceStrings.LocalizedStrings.GetString(34538));
-			this.dataTextBox.Name = ResourceStrings.LocalizedStrings.GetString(34538);
+			componentResourceManager.ApplyResources(this.dataTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34538));
+			this.dataTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34538);
 			this.dataTextBox.ReadOnly = true;
 			// 
 			// dataLabel6
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel6, ResourceStrings.LocalizedStrings.GetString(34574));
-			this.dataLabel6.Name = ResourceStrings.LocalizedStrings.GetString(34574);
+			componentResourceManager.ApplyResources(this.dataLabel6, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34574));
+			this.dataLabel6.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34574);
 			// 
 			// dataLabel7
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel7, ResourceStrings.LocalizedStrings.GetString(34592));
-			this.dataLabel7.Name = ResourceStrings.LocalizedStrings.GetString(34592);
+			componentResourceManager.ApplyResources(this.dataLabel7, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34592));
+			this.dataLabel7.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34592);
 			// 
 			// dataLabel8
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel8, ResourceStrings.LocalizedStrings.GetString(34624));
-			this.dataLabel8.Name = ResourceStrings.LocalizedStrings.GetString(34624);
+			componentResourceManager.ApplyResources(this.dataLabel8, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34624));
+			this.dataLabel8.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34624);
 			// 
 			// previewPictureBox
 			// 
 			this.previewPictureBox.BackColor = System.Drawing.Color.White;
 			this.previewPictureBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-			componentResourceManager.ApplyResources(this.previewPictureBox, ResourceStrings.LocalizedStrings.GetString(34640));
-			this.previewPictureBox.Name = ResourceStrings.LocalizedStrings.GetString(34640);
+			componentResourceManager.ApplyResources(this.previewPictureBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34640));
+			this.previewPictureBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34640);
 			this.previewPictureBox.TabStop = false;
 			this.previewPictureBox.MouseClick += new System.Windows.Forms.MouseEventHandler(this.PreviewLineFromMouse);
 			this.previewPictureBox.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.ClearPreviewOnMouse);
 			// 
 			// dataLabel9
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel9, ResourceStrings.LocalizedStrings.GetString(34682));
-			this.dataLabel9.Name = ResourceStrings.LocalizedStrings.GetString(34682);
+			componentResourceManager.ApplyResources(this.dataLabel9, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34682));
+			this.dataLabel9.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34682);
 			// 
 			// dataLabel10
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel10, ResourceStrings.LocalizedStrings.GetString(34724));
-			this.dataLabel10.Name = ResourceStrings.LocalizedStrings.GetString(34724);
+			componentResourceManager.ApplyResources(this.dataLabel10, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34724));
+			this.dataLabel10.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34724);
 			// 
 			// dataLabel11
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel11, ResourceStrings.LocalizedStrings.GetString(34762));
-			this.dataLabel11.Name = ResourceStrings.LocalizedStrings.GetString(34762);
+			componentResourceManager.ApplyResources(this.dataLabel11, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762));
+			this.dataLabel11.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762);
 			// 
 			// dataLabel12
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel12, ResourceStrings.LocalizedStrings.GetString(34798));
-			this.dataLabel12.Name = ResourceStrings.LocalizedStrings.GetString(34798);
+			componentResourceManager.ApplyResources(this.dataLabel12, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798));
+			this.dataLabel12.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798);
 			// 
 			// actionButton2
 			// 
-			componentResourceManager.ApplyResources(this.actionButton2, ResourceStrings.LocalizedStrings.GetString(34834));
-			this.actionButton2.Name = ResourceStrings.LocalizedStrings.GetString(34834);
+			componentResourceManager.ApplyResources(this.actionButton2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34834));
+			this.actionButton2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34834);
 			this.actionButton2.UseVisualStyleBackColor = true;
-			this.actionButton2.Click += new System.EventHandler(this.ActionButton2_Click);
+			this.actionButton2.Click += new System.EventHandler(this.ImportSettingButtonOnClick);
 			// 
 			// openFileDialog
 			// 
-			this.openFileDialog.FileName = ResourceStrings.LocalizedStrings.GetString(34884);
+			this.openFileDialog.FileName = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34884);
 			// 
 			// RFIDCalibrationForm
 			// 
-			componentResourceManager.ApplyResources(this, ResourceStrings.LocalizedStrings.GetString(8184));
+			componentResourceManager.ApplyResources(this, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8184));
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.Controls.Add(this.actionButton1);
 			this.Controls.Add(this.actionButton2);
@@ -859,7 +939,7 @@ namespace RFIDCalibration
 			this.Controls.Add(this.previewGroupBox);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
-			this.Name = ResourceStrings.LocalizedStrings.GetString(34918);
+			this.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34918);
 			this.Load += new System.EventHandler(this.RFIDCalibrationForm_Load);
 			this.mainTabControl.ResumeLayout(false);
 			this.settingsTabPage.ResumeLayout(false);

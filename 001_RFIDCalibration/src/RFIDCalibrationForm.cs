@@ -44,106 +44,135 @@ namespace RFIDCalibration
         private int rfidOffset;
         private int offsetDirection;
         private int rfidRetries;
+        private string exportContent;
+        private float firmwareVersion;
+        private bool rfidSupported;
+        private bool extendedFeatures;
+        private int rfidModuleKind;
+        private int rfidModuleState;
+        private int signalPolarity;
+        private float displayScale;
         private System.ComponentModel.IContainer components;
-        private TabControl tabControl;
-        private TabPage tabPage1;
-        private GroupBox groupBox1;
-        private Button button1;
-        private Label label1;
-        private Button button2;
-        private NumericUpDown numericRfidOffset;
-        private Label label2;
-        private NumericUpDown numericWritePower;
-        private Label label3;
-        private NumericUpDown numericReadPower;
-        private Button button3;
-        private Label label4;
-        private Label label5;
-        private Label label6;
-        private Label label7;
-        private Label labelSensorTitle;
-        private Label label8;
-        private Label label9;
-        private TabPage tabPage2;
-        private GroupBox groupBox2;
-        private Label label10;
-        private Label label11;
-        private ComboBox comboBox1;
-        private ComboBox comboBox2;
-        private Button button4;
-        private Label label12;
-        private Button button5;
-        private Label label13;
-        private Label label14;
-        private Label label15;
-        private Label label16;
-        private Label label17;
-        private TabPage tabPage3;
-        private Button button6;
-        private Button button7;
-        private TextBox textBox1;
-        private Label label18;
-        private Button button8;
-        private GroupBox groupBox3;
-        private Panel panel1;
-        private Button button9;
-        private Label label19;
-        private Button button10;
-        private PictureBox pictureBoxSensor;
-        private Panel panel2;
-        private Button button11;
-        private Label label20;
-        private TextBox textBox2;
-        private Label label21;
-        private Button button12;
-        private TextBox textBoxRssiData;
-        private Label label22;
-        private Label labelChipName;
-        private Label label23;
-        private PictureBox pictureBoxRssi;
-        private Label label24;
-        private Label labelMeasureResult;
-        private Label labelPassCount;
-        private Label labelFailCount;
-        private Button button13;
-        private Label label25;
+        private TabControl mainTabControl;
+        private TabPage settingsTabPage;
+        private GroupBox settingsGroupBox;
+        private Button settingsButton1;
+        private Label settingsLabel1;
+        private Button settingsButton2;
+        private NumericUpDown numericUpDown1;
+        private Label settingsLabel2;
+        private NumericUpDown numericUpDown2;
+        private Label settingsLabel3;
+        private NumericUpDown numericUpDown3;
+        private Button settingsButton3;
+        private Label settingsLabel4;
+        private Label settingsLabel5;
+        private Label settingsLabel6;
+        private Label settingsLabel7;
+        private Label settingsLabel8;
+        private Label settingsLabel9;
+        private Label settingsLabel10;
+        private TabPage calibrationTabPage;
+        private GroupBox calibrationGroupBox;
+        private Label calibrationLabel1;
+        private Label calibrationLabel2;
+        private ComboBox modeComboBox;
+        private ComboBox speedComboBox;
+        private Button printSettingsButton;
+        private Label calibrationLabel3;
+        private Button calibrationButton;
+        private Label calibrationLabel4;
+        private Label calibrationLabel5;
+        private Label calibrationLabel6;
+        private Label calibrationLabel7;
+        private Label calibrationLabel8;
+        private TabPage commandTabPage;
+        private Button loadFileButton;
+        private Button testPageButton;
+        private TextBox commandTextBox;
+        private Label statusLabel;
+        private Button sendButton;
+        private GroupBox previewGroupBox;
+        private Panel imagePanel;
+        private Button saveTextButton;
+        private Label imageLabel1;
+        private Button saveImageButton;
+        private PictureBox calibrationPictureBox;
+        private Panel dataPanel;
+        private Button dataButton1;
+        private Label dataLabel1;
+        private TextBox dataInputTextBox1;
+        private Label dataLabel2;
+        private Button dataButton2;
+        private TextBox dataTextBox;
+        private Label dataLabel3;
+        private Label dataLabel7;
+        private Label dataLabel4;
+        private PictureBox previewPictureBox;
+        private Label dataLabel5;
+        private Label dataLabel9;
+        private Label dataLabel10;
+        private Label dataLabel11;
+        private Button dataButton3;
+        private Label commandLabel;
         private SaveFileDialog saveFileDialog;
-        private ComboBox comboBox3;
-        private ComboBox comboBox4;
-        private Label label26;
-        private ComboBox comboBox5;
-        private ComboBox comboBoxOffsetDirection;
-        private Label label27;
-        private Button button14;
+        private ComboBox printerComboBox;
+        private ComboBox calibrationPrinterComboBox;
+        private Label dataLabel6;
+        private ComboBox typeComboBox;
+        private ComboBox optionComboBox;
+        private Label dataLabel8;
+        private Button actionButton1;
         private OpenFileDialog openFileDialog;
-        private CheckBox checkBox1;
-        private Label labelSensorRange;
-        private TextBox textBoxRetries;
-        private Label label28;
-        private Button button15;
-        private Label label29;
-        private Button buttonSetLabelLength;
-        private Label label30;
-        private TextBox textBoxLabelLength;
-        private Label label31;
-        private ComboBox comboBoxSensorLevel;
-        private Label label32;
-        private Label label33;
-        private TabPage tabPage4;
-        private Label label34;
-        private Label label35;
-        private Button button16;
-        private GroupBox groupBox4;
-        private Label label36;
-        private TextBox textBox3;
-        private Label label37;
-        private TextBox textBox4;
-        private Label label38;
-        private TextBox textBox5;
-        private Label label39;
-        private TextBox textBox6;
-        private Label label40;
-        private TextBox textBox7;
+        private CheckBox settingsCheckBox;
+        private Label imageLabel4;
+        private TextBox dataInputTextBox2;
+        private Label dataLabel12;
+        private Button actionButton2;
+        private Label imageLabel2;
+        private Button imageButton;
+        private Label imageLabel3;
+        private TextBox imageTextBox;
+        private Label imageLabel5;
+        private ComboBox sizeComboBox;
+        private Label optionLabel;
+        private Label typeLabel;
+        private TabPage infoTabPage;
+        private Label infoStatusLabel;
+        private Label infoLabel;
+        private Button infoButton;
+        private GroupBox infoGroupBox;
+        private Label infoLabel1;
+        private TextBox infoTextBox1;
+        private Label infoLabel2;
+        private TextBox infoTextBox2;
+        private Label infoLabel3;
+        private TextBox infoTextBox3;
+        private Label infoLabel4;
+        private TextBox infoTextBox4;
+        private Label infoLabel5;
+        private TextBox infoTextBox5;
+        private Panel uhfPanel;
+        private Panel hfPanel;
+        private ComboBox rfidModuleComboBox;
+        private Label altPositionLabel;
+        private ComboBox altPositionComboBox;
+        private Label altPositionUnitLabel;
+        private Label altPowerLabel;
+        private ComboBox altPowerComboBox;
+        private Button altApplyButton;
+        private Label advancedLabel;
+        private NumericUpDown advancedNumeric;
+        private Label advancedUnitLabel;
+        private Button advancedButton;
+        private Label tagDistanceLabel;
+        private TextBox tagDistanceTextBox;
+        private Label tagDistanceUnitLabel;
+        private Button tagDistanceButton;
+        private Button applyRfidSettingsButton;
+        private Button readButton;
+        private Button saveButton;
+        private Button applyButton;
 
         public PrinterInfo ThisPrinterInfo
         {
@@ -164,16 +193,16 @@ namespace RFIDCalibration
         {
             try
             {
-                if (!pictureBoxSensor.InvokeRequired)
+                if (!calibrationPictureBox.InvokeRequired)
                 {
-                    if (!ReadPrinterStatus())
+                    if (!InitPrinterInfo())
                         return;
-                    UpdateControls();
+                    WriteI2CRegister();
                 }
                 else
                 {
-                    NoArgDelegate callback = new NoArgDelegate(RefreshStatus);
-                    pictureBoxSensor.Invoke(callback, null);
+                    RefreshHandler callback = new RefreshHandler(RefreshStatus);
+                    calibrationPictureBox.Invoke(callback, null);
                 }
             }
             catch (Exception) { }
@@ -184,35 +213,35 @@ namespace RFIDCalibration
         {
             try
             {
-                if (!pictureBoxSensor.InvokeRequired)
+                if (!calibrationPictureBox.InvokeRequired)
                 {
                     // Runs only on the UI thread. The data holds two sections split on one marker:
                     // the second carries gain and threshold, the first the sensor samples. If the
                     // marker is absent, nothing on screen changes.
-                    if (data.IndexOf(StringResources.Get(6890)) != -1)
+                    if (data.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6890)) != -1)
                     {
-                        string[] sections = data.Split(new string[] { StringResources.Get(6890) }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] sections = data.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6890) }, StringSplitOptions.RemoveEmptyEntries);
                         if (sections.Length > 1)
                         {
-                            if (sections[1].IndexOf(StringResources.Get(6896)) != -1)
+                            if (sections[1].IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6896)) != -1)
                             {
                                 // Token [1] after the marker holds the values. values[0] is the
                                 // sensor gain and values[1] the threshold. A reply with fewer
                                 // tokens throws, and the outer catch drops the whole update.
-                                string[] values = sections[1].Split(new string[] { StringResources.Get(6896) }, StringSplitOptions.RemoveEmptyEntries)[1].Split(new string[] { StringResources.Get(6902) }, StringSplitOptions.RemoveEmptyEntries);
+                                string[] values = sections[1].Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6896) }, StringSplitOptions.RemoveEmptyEntries)[1].Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6902) }, StringSplitOptions.RemoveEmptyEntries);
                                 sensorGain = Convert.ToInt32(values[0]);
                                 // The handler is detached while the selection is set from printer
                                 // data, so the combo box doesn't raise its change event and send
                                 // the gain back to the printer. It is reattached right after.
-                                comboBoxSensorLevel.SelectedIndexChanged -= comboBoxSensorLevel_SelectedIndexChanged;
-                                comboBoxSensorLevel.SelectedItem = sensorGain.ToString(StringResources.Get(6908));
-                                comboBoxSensorLevel.SelectedIndexChanged += comboBoxSensorLevel_SelectedIndexChanged;
-                                comboBoxSensorLevel.Enabled = true;
+                                sizeComboBox.SelectedIndexChanged -= cbbPrinterSpeed_SelectedIndexChanged;
+                                sizeComboBox.SelectedItem = sensorGain.ToString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908));
+                                sizeComboBox.SelectedIndexChanged += cbbPrinterSpeed_SelectedIndexChanged;
+                                sizeComboBox.Enabled = true;
                                 thresholdValue = Convert.ToInt32(values[1]);
                             }
-                            if (sections[0].IndexOf(StringResources.Get(6916)) != -1)
+                            if (sections[0].IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6916)) != -1)
                             {
-                                string[] values = sections[0].Split(new string[] { StringResources.Get(6916) }, StringSplitOptions.RemoveEmptyEntries)[1].Split(new string[] { StringResources.Get(1624) }, StringSplitOptions.None);
+                                string[] values = sections[0].Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6916) }, StringSplitOptions.RemoveEmptyEntries)[1].Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.None);
                                 // The split keeps empty entries, so the last element is taken to
                                 // be the empty tail after the final separator and is left out of
                                 // the point count.
@@ -248,10 +277,10 @@ namespace RFIDCalibration
                                     // the float division gives infinity and the int cast yields an
                                     // undefined value rather than throwing.
                                     lengthMm = (int)(pointCount / (printerDpi / 25.4f) + 0.5f);
-                                    labelSensorRange.Text = StringResources.Get(6922) + maxSensorValue + StringResources.Get(6934) + minSensorValue + StringResources.Get(6950) + thresholdValue;
-                                    textBoxLabelLength.Text = lengthMm.ToString();
-                                    textBoxLabelLength.Enabled = true;
-                                    buttonSetLabelLength.Enabled = true;
+                                    imageLabel4.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6922) + maxSensorValue + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6934) + minSensorValue + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6950) + thresholdValue;
+                                    imageTextBox.Text = lengthMm.ToString();
+                                    imageTextBox.Enabled = true;
+                                    imageButton.Enabled = true;
                                 }
                                 catch { }
 
@@ -290,7 +319,7 @@ namespace RFIDCalibration
                                 {
                                     fontSize = 12;
                                 }
-                                Font font = new Font(StringResources.Get(6978), fontSize);
+                                Font font = new Font(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6978), fontSize);
                                 // The scale has 24 evenly spaced ticks labelled 0 to 23 from the
                                 // bottom. They are a fixed visual scale and are not tied to the
                                 // sensor values.
@@ -334,39 +363,39 @@ namespace RFIDCalibration
                                     titleSize = 10;
                                 }
                                 // The title font family depends on the UI language.
-                                Font font2 = new Font(StringResources.Get(6978), titleSize);
-                                if (CommonClass.LabelSoftLanguage.StartsWith(StringResources.Get(482)))
+                                Font font2 = new Font(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6978), titleSize);
+                                if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                                 {
-                                    font2 = new Font(StringResources.Get(6992), titleSize);
+                                    font2 = new Font(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6992), titleSize);
                                 }
-                                else if (CommonClass.LabelSoftLanguage.StartsWith(StringResources.Get(7000)))
+                                else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                                 {
-                                    font2 = new Font(StringResources.Get(7010), titleSize);
+                                    font2 = new Font(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7010), titleSize);
                                 }
-                                graphics.DrawString(labelSensorTitle.Text, font2, Brushes.Black, new PointF(50f, sensorBitmap.Height - titleSize - 20));
+                                graphics.DrawString(settingsLabel8.Text, font2, Brushes.Black, new PointF(50f, sensorBitmap.Height - titleSize - 20));
                                 graphics.Dispose();
-                                pictureBoxSensor.Image = sensorBitmap;
-                                // MeasureLabel fills labelLength and gapLength from the same
+                                calibrationPictureBox.Image = sensorBitmap;
+                                // CalculateOffset fills labelLength and gapLength from the same
                                 // samples. The result text is shown only when both exceed 2, so if
                                 // nothing is found the previous text stays.
-                                MeasureLabel(values, ref labelLength, ref gapLength);
+                                CalculateOffset(values, ref labelLength, ref gapLength);
                                 if (labelLength > 2f && gapLength > 2f)
                                 {
-                                    if (CommonClass.LabelSoftLanguage.StartsWith(StringResources.Get(482)))
+                                    if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                                     {
-                                        labelMeasureResult.Text = StringResources.Get(7018) + labelLength.ToString() + StringResources.Get(7040) + gapLength.ToString() + StringResources.Get(7046);
+                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7018) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
-                                    else if (CommonClass.LabelSoftLanguage.StartsWith(StringResources.Get(7000)))
+                                    else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                                     {
-                                        labelMeasureResult.Text = StringResources.Get(7056) + labelLength.ToString() + StringResources.Get(7040) + gapLength.ToString() + StringResources.Get(7046);
+                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7056) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
-                                    else if (CommonClass.LabelSoftLanguage.StartsWith(StringResources.Get(7078)))
+                                    else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
                                     {
-                                        labelMeasureResult.Text = StringResources.Get(7086) + labelLength.ToString() + StringResources.Get(7040) + gapLength.ToString() + StringResources.Get(7046);
+                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7086) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
                                     else
                                     {
-                                        labelMeasureResult.Text = StringResources.Get(7112) + labelLength.ToString() + StringResources.Get(7040) + gapLength.ToString() + StringResources.Get(7046);
+                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7112) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
                                 }
                             }
@@ -374,10 +403,10 @@ namespace RFIDCalibration
                     }
                     return;
                 }
-                StringArgDelegate callback = new StringArgDelegate(ShowSensorCurve);
+                DetectionHandler callback = new DetectionHandler(ShowSensorCurve);
                     // When called from a worker thread, the call is re-entered on the UI thread.
                     // Invoke blocks until the UI thread has run it.
-                    pictureBoxSensor.Invoke(callback, new object[] { data });
+                    calibrationPictureBox.Invoke(callback, new object[] { data });
             }
             catch (Exception) { }
         }
@@ -387,20 +416,20 @@ namespace RFIDCalibration
         {
             try
             {
-                if (!pictureBoxRssi.InvokeRequired)
+                if (!previewPictureBox.InvokeRequired)
                 {
-                    textBoxRssiData.Text = rfidData;
+                    dataTextBox.Text = rfidData;
                     string[] values = rfidData.Split(new string[]
                     {
-                        StringResources.Get(1624)
+                        dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624)
                     }, StringSplitOptions.RemoveEmptyEntries);
                     // The first token may carry a header before the marker. Only the part after
                     // the marker is kept as the first RSSI value.
-                    if (values[0].IndexOf(StringResources.Get(6916)) != -1)
+                    if (values[0].IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6916)) != -1)
                     {
                         string[] parts = values[0].Split(new string[]
                         {
-                            StringResources.Get(6916)
+                            dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6916)
                         }, StringSplitOptions.None);
                         values[0] = parts[1];
                     }
@@ -414,80 +443,80 @@ namespace RFIDCalibration
                     {
                         labelLength = values.Length;
                     }
-                    Bitmap image = new Bitmap(pictureBoxRssi.Width, pictureBoxRssi.Height);
-                    // DrawRssiChart counts passes, fails and neutral results through the ref
+                    Bitmap image = new Bitmap(previewPictureBox.Width, previewPictureBox.Height);
+                    // ConvertTobinaryPicture counts passes, fails and neutral results through the ref
                     // arguments. Only the pass and fail counts are shown.
-                    pictureBoxRssi.Image = DrawRssiChart(image, values, ref positiveCount, ref negativeCount, ref neutralCount, 0);
-                    numericReadPower.Value = readPower;
+                    previewPictureBox.Image = ConvertTobinaryPicture(image, values, ref positiveCount, ref negativeCount, ref neutralCount, 0);
+                    numericUpDown3.Value = readPower;
                     // NumericUpDown.Value throws ArgumentOutOfRangeException when the value is
                     // outside the control's Minimum and Maximum. The catch below then shows that
                     // message, and the rest of the update is skipped.
-                    numericWritePower.Value = (decimal)writePower;
-                    numericRfidOffset.Value = (decimal)rfidOffset;
+                    numericUpDown2.Value = (decimal)writePower;
+                    numericUpDown1.Value = (decimal)rfidOffset;
                     // Only 1 selects the first direction item. Any other value selects the second.
                     if (offsetDirection == 1)
                     {
-                        comboBoxOffsetDirection.SelectedItem = StringResources.Get(7152);
+                        optionComboBox.SelectedItem = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7152);
                     }
                     else
                     {
-                        comboBoxOffsetDirection.SelectedItem = StringResources.Get(7166);
+                        optionComboBox.SelectedItem = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7166);
                     }
-                    textBoxRetries.Text = rfidRetries.ToString();
-                    if (CommonClass.LabelSoftLanguage.StartsWith(StringResources.Get(482)))
+                    dataInputTextBox2.Text = rfidRetries.ToString();
+                    if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                     {
                         if (gapLength <= .08f)
                         {
-                            labelMeasureResult.Text = StringResources.Get(7180) + labelLength.ToString() + StringResources.Get(7204);
+                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7180) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             // The warning appears only when the gap is between 0 and 0.08
                             // inclusive. A negative gap still switches to sample-count length, but
                             // without the warning.
                             if (gapLength >= 0)
                             {
-                                MessageBox.Show(StringResources.Get(7212), StringResources.Get(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7212), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        labelPassCount.Text = StringResources.Get(7272) + positiveCount.ToString();
-                        labelFailCount.Text = StringResources.Get(7294) + negativeCount.ToString() + StringResources.Get(7204);
+                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7272) + positiveCount.ToString();
+                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7294) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
-                    else if (CommonClass.LabelSoftLanguage.StartsWith(StringResources.Get(7000)))
+                    else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                     {
                         if (gapLength <= .08f)
                         {
-                            labelMeasureResult.Text = StringResources.Get(7316) + labelLength.ToString() + StringResources.Get(7204);
+                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7316) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             if (gapLength >= 0)
                             {
-                                MessageBox.Show(StringResources.Get(7340), StringResources.Get(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7340), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        labelPassCount.Text = StringResources.Get(7382) + positiveCount.ToString();
-                        labelFailCount.Text = StringResources.Get(7404) + negativeCount.ToString() + StringResources.Get(7204);
+                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7382) + positiveCount.ToString();
+                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7404) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
-                    else if (CommonClass.LabelSoftLanguage.StartsWith(StringResources.Get(7078)))
+                    else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
                     {
                         if (gapLength <= .08f)
                         {
-                            labelMeasureResult.Text = StringResources.Get(7426) + labelLength.ToString() + StringResources.Get(7204);
+                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7426) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             if (gapLength >= 0)
                             {
-                                MessageBox.Show(StringResources.Get(7464), StringResources.Get(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7464), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        labelPassCount.Text = StringResources.Get(7544) + positiveCount.ToString();
-                        labelFailCount.Text = StringResources.Get(7566) + negativeCount.ToString() + StringResources.Get(7204);
+                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7544) + positiveCount.ToString();
+                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7566) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
                     else
                     {
                         if (gapLength <= .08f)
                         {
-                            labelMeasureResult.Text = StringResources.Get(7590) + labelLength.ToString() + StringResources.Get(7204);
+                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7590) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             if (gapLength >= 0)
                             {
-                                MessageBox.Show(StringResources.Get(7642), StringResources.Get(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7642), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        labelPassCount.Text = StringResources.Get(7840) + positiveCount.ToString();
-                        labelFailCount.Text = StringResources.Get(7870) + negativeCount.ToString() + StringResources.Get(7204);
+                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7840) + positiveCount.ToString();
+                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7870) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
                     // Chip identification runs only in calibration mode 0. Other modes clear the
                     // chip name.
@@ -497,54 +526,54 @@ namespace RFIDCalibration
                         // not queried.
                         if (rfidOffset == 0)
                         {
-                            if (CommonClass.LabelSoftLanguage.StartsWith(StringResources.Get(482)))
+                            if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                             {
-                                labelChipName.Text = StringResources.Get(7916);
+                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7916);
                             }
-                            else if (CommonClass.LabelSoftLanguage.StartsWith(StringResources.Get(7000)))
+                            else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                             {
-                                labelChipName.Text = StringResources.Get(7940);
+                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7940);
                             }
-                            else if (CommonClass.LabelSoftLanguage.StartsWith(StringResources.Get(7078)))
+                            else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
                             {
-                                labelChipName.Text = StringResources.Get(7964);
+                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7964);
                             }
                             else
                             {
-                                labelChipName.Text = StringResources.Get(8002);
+                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8002);
                             }
                         }
-                        else if (labelChipName.Visible)
+                        else if (dataLabel7.Visible)
                         {
                             string feedback = "";
                             if (!string.IsNullOrEmpty(usbPath))
                             {
                                 // Reads up to 256 bytes with a 3000 timeout over USB. The network
                                 // read below uses 5000.
-                                feedback = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, StringResources.Get(8058), 256, 3000);
+                                feedback = PrinterClass.ReadFeedbackFromUSBNoDriver(usbPath, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8058), 256, 3000);
                             }
                             else if (!string.IsNullOrEmpty(netAddress))
                             {
-                                feedback = ReadFeedbackFromNet(netAddress, StringResources.Get(8076), 5000);
+                                feedback = QueryPrinterByNetCallBack(netAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8076), 5000);
                             }
                             // An empty or failed reply leaves the previous chip name and sends
                             // nothing.
                             if (!string.IsNullOrEmpty(feedback))
                             {
                                 string rfidChipname = CommonClass.getRfidChipname(feedback);
-                                labelChipName.Text = rfidChipname;
+                                dataLabel7.Text = rfidChipname;
                                 // A setting command is sent only when the chip name differs from
                                 // the last one sent, so repeated RSSI updates for the same tag
                                 // don't resend it. lastChipName starts as null, so the first chip
                                 // identified always triggers a send.
-                                if (string.Compare(lastChipName, labelChipName.Text) != 0)
+                                if (string.Compare(lastChipName, dataLabel7.Text) != 0)
                                 {
-                                    string command = StringResources.Get(8094);
+                                    string command = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8094);
                                     // Chip names containing any of the three markers get the
                                     // alternate command. All other chips get the default one.
-                                    if (labelChipName.Text.IndexOf(StringResources.Get(8116)) != -1 || labelChipName.Text.IndexOf(StringResources.Get(3566)) != -1 || labelChipName.Text.IndexOf(StringResources.Get(8140)) != -1)
+                                    if (dataLabel7.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8116)) != -1 || dataLabel7.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(3566)) != -1 || dataLabel7.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8140)) != -1)
                                     {
-                                        command = StringResources.Get(8162);
+                                        command = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8162);
                                     }
                                     // Encoding.Default is the system ANSI code page, so the bytes
                                     // sent depend on the machine's locale.
@@ -559,19 +588,19 @@ namespace RFIDCalibration
                                     }
                                     // The chip name is recorded even if the send fails, so a
                                     // failed send is not retried for the same chip.
-                                    lastChipName = labelChipName.Text;
+                                    lastChipName = dataLabel7.Text;
                                 }
                             }
                         }
                     }
                     else
                     {
-                        labelChipName.Text = "";
+                        dataLabel7.Text = "";
                     }
                     return;
                 }
-                RssiDataDelegate callback = new RssiDataDelegate(ShowCalibraRSSI);
-                    pictureBoxRssi.Invoke(callback, new object[]
+                RfidDataHandler callback = new RfidDataHandler(ShowCalibraRSSI);
+                    previewPictureBox.Invoke(callback, new object[]
                     {
                         rfidData
                     });
