@@ -219,7 +219,7 @@ namespace RFIDCalibration
                 }
                 Marshal.FreeHGlobal(pPrinterEnumBuffer);
                 try{
-                    string notwindrvprinterfile =CommonClass.ProgramDataPath+"notwindrvprinter.ini";
+                    string notwindrvprinterfile =CommonClass.ProgramDataPath+@"\notwindrvprinter.ini";
                     if(File.Exists(notwindrvprinterfile)){
                         saveToDebugFile("Adding ungeleich printer machine when enum!!");
                         using (StreamReader sr = new StreamReader(notwindrvprinterfile)){
@@ -369,6 +369,7 @@ namespace RFIDCalibration
             lock(rfidLogLock){
                 try{
                     string emtyfolder="\\logs\\records\\";
+                    Directory.CreateDirectory(CommonClass.currentDirectory + emtyfolder);
                     // The file name is the date, e.g. 20240105.log, so each day gets its own log.
                     string mysdatetime = DateTime.Now.ToString("yyyyMMdd");
                     string mytime = DateTime.Now.ToString("yyyy-MM-dd:HH:mm:ss");
@@ -462,7 +463,7 @@ namespace RFIDCalibration
                 // With no local address in the same /24-style prefix, one more part is dropped,
                 // e.g. "192.168.", and the match is tried again.
                 if( string.IsNullOrEmpty(ret) ){
-                    sip=sip.Substring( 0, sip.LastIndexOf(".") );
+                    sip=sip.Substring( 0, sip.LastIndexOf(".", sip.Length-2) );
 
                     if(!sip.EndsWith(".")){
                         sip=sip+".";

@@ -414,10 +414,11 @@ namespace RFIDCalibration
 								try
 								{
 									// The printer reports the tag distance in dots and the form
-									// shows millimetres. Example: 300 dpi gives 11.81 dots/mm, so
-									// 236 dots becomes 19 mm after truncation. A reply that will
-									// not parse leaves the tag distance controls hidden.
-									rfidRetries = (int)(float.Parse(tcheckresult) / (float)(printerDpi / 25.4f));
+									// shows millimetres, rounded to nearest as the label length is.
+									// Example: 300 dpi gives 11.81 dots/mm, so 236 dots (19.98 mm)
+									// becomes 20 mm. A reply that will not parse leaves the tag
+									// distance controls hidden.
+									rfidRetries = (int)(float.Parse(tcheckresult) / (float)(printerDpi / 25.4f) + 0.5f);
 									tagDistanceTextBox.Text = rfidRetries.ToString();
 									tagDistanceLabel.Visible = true;
 									tagDistanceUnitLabel.Visible = true;

@@ -103,8 +103,14 @@ namespace RFIDCalibration
                     return "";
                 }
 
-                // AcceptSocket blocks with no timeout, so a printer that never connects back
-                // leaves the UI thread hung here.
+                // The printer gets the query's timeout to connect back; a printer that never
+                // does gives the same empty reply as a failed send, instead of hanging the UI
+                // thread in AcceptSocket.
+                if (!listener.Server.Poll(timeOut * 1000, SelectMode.SelectRead))
+                {
+                    listener.Stop();
+                    return "";
+                }
                 Socket socket = listener.AcceptSocket();
                 // The received buffer and the wait handle are reset before BeginReceive, so that
                 // ReceiveCallback fills them for this query only.

@@ -71,10 +71,9 @@ namespace RFIDCalibration
                     return;
                 }
                 // The command is "[KDAX," followed by the mode index, the speed index and the
-                // level, ending in CR LF. calibrationlevel was read from modeComboBox, so the
-                // first and last fields always carry the same number. For example, mode index 2
-                // and speed index 1 give "[KDAX,2,1,2\r\n".
-                string sendstr = String.Concat("[KDAX,", modeComboBox.SelectedIndex.ToString(), ",", speedComboBox.SelectedIndex.ToString(), ",", calibrationlevel.ToString(), "\r\n");
+                // calibration level, ending in CR LF. For example, mode index 2, speed index 1
+                // and level 12 give "[KDAX,2,1,12\r\n".
+                string sendstr = String.Concat("[KDAX,", modeComboBox.SelectedIndex.ToString(), ",", speedComboBox.SelectedIndex.ToString(), ",", sensorGain.ToString(), "\r\n");
                 bool issend = false;
                 byte[] startcmdbyte = Encoding.Default.GetBytes(sendstr);
                 // When both are set, the USB device path takes precedence over the network
@@ -191,6 +190,7 @@ namespace RFIDCalibration
                 if (!issend)//如果发送数据失败
                 {
                     ShowPrinterNotConnected();
+                    return;
                 }
 
 
@@ -249,6 +249,7 @@ namespace RFIDCalibration
                     if (!issend)//如果发送数据失败
                     {
                         ShowPrinterNotConnected();
+                        return;
                     }
 
                     if (CommonClass.LabelSoftLanguage.StartsWith("简体"))

@@ -316,7 +316,7 @@ namespace RFIDCalibration
                                 int savedValue = int.Parse(parts[2]);
                                 // A saved value of 0 or less means nothing to compare, so the
                                 // check passes. The mismatch message adds the name at index
-                                // savedValue-1, which is meant for saved values 1 to 3.
+                                // savedValue-1 for saved values 1 to 3, and the value itself above.
                                 if (savedValue > 0 && currentValue != savedValue)
                                 {
                                     if (CommonClass.LabelSoftLanguage.StartsWith("System-Simplified"))
@@ -335,7 +335,7 @@ namespace RFIDCalibration
                                     {
                                         message = "Kleide dauber hat ein Anlockkontrolle!";
                                     }
-                                    MessageBox.Show(message + offsetNames[savedValue - 1], CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                    MessageBox.Show(message + (savedValue <= offsetNames.Length ? offsetNames[savedValue - 1] : savedValue.ToString()), CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     // Returning here skips the RSSI read, but the finally block
                                     // still re-enables the controls.
                                     return;

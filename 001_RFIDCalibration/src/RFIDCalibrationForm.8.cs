@@ -110,6 +110,7 @@ namespace RFIDCalibration
         }
         else
         {
+          this.sensorGain = speed;
           if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
             message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29324);
           else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))

@@ -335,11 +335,10 @@ namespace RFIDCalibration
                                 Pen pen = new Pen(Color.Black, 3f);
                                 for (int i = 0; i < pointCount - 1; i++)
                                 {
-                                    // This flips the Y axis: the minimum sample maps to y = range,
-                                    // the bottom edge, and the maximum maps to y = 1, near the
-                                    // top.
-                                    int y = range - (int.Parse(values[i]) - minSensorValue);
-                                    int y2 = range - (int.Parse(values[i + 1]) - minSensorValue);
+                                    // This flips the Y axis: the minimum sample maps to y = range - 1,
+                                    // the bottom row, and the maximum maps to y = 0, the top row.
+                                    int y = range - 1 - (int.Parse(values[i]) - minSensorValue);
+                                    int y2 = range - 1 - (int.Parse(values[i + 1]) - minSensorValue);
                                     graphics.DrawLine(pen, i, y, i + 1, y2);
                                 }
                                 // A threshold of -1 means none was reported, so no red line is
@@ -351,7 +350,7 @@ namespace RFIDCalibration
                                     // The threshold is mapped with the same flip as the samples. A
                                     // threshold outside [min, max] is drawn off the bitmap and
                                     // does not show.
-                                    graphics.DrawLine(pen2, 0, range - (thresholdValue - minSensorValue), pointCount, range - (thresholdValue - minSensorValue));
+                                    graphics.DrawLine(pen2, 0, range - 1 - (thresholdValue - minSensorValue), pointCount, range - 1 - (thresholdValue - minSensorValue));
                                 }
 
                                 // The title font is a tenth of the bitmap height. The fallback of
@@ -444,6 +443,9 @@ namespace RFIDCalibration
                         labelLength = values.Length;
                     }
                     Bitmap image = new Bitmap(previewPictureBox.Width, previewPictureBox.Height);
+                    // Pixels per sample row: the chart's mouse handlers act only when a row is
+                    // tall enough to be picked.
+                    displayScale = (float)previewPictureBox.Height / (values.Length - 1);
                     // ConvertTobinaryPicture counts passes, fails and neutral results through the ref
                     // arguments. Only the pass and fail counts are shown.
                     previewPictureBox.Image = ConvertTobinaryPicture(image, values, ref positiveCount, ref negativeCount, ref neutralCount, 0);

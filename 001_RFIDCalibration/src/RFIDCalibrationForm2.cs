@@ -289,6 +289,7 @@ namespace RFIDCalibration
             this.pictureBox1.TabStop = false;
             this.pictureBox1.MouseClick += new MouseEventHandler(this.pictureBox1_MouseClick);
             this.pictureBox1.MouseDoubleClick += new MouseEventHandler(this.pictureBox1_MouseDoubleClick);
+            this.pictureBox1.ContextMenuStrip = this.contextMenuStrip1;
             manager.ApplyResources(this.contextMenuStrip1, "contextMenuStrip1");
             this.contextMenuStrip1.Items.AddRange(new ToolStripItem[] { this.fill_form, this.backto_origin });
             this.contextMenuStrip1.Name = "contextMenuStrip1";

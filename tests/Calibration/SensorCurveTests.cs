@@ -31,6 +31,8 @@ namespace Tests.Calibration
                 Bitmap curve = Get<Bitmap>(form, "sensorBitmap");
                 Assert.Equal(new Size(Samples.Length, 401), curve.Size);
                 Assert.Same(curve, Get<System.Windows.Forms.PictureBox>(form, "calibrationPictureBox").Image);
+                // The lowest samples (dot 50 is one) lie on the bitmap's bottom rows.
+                Assert.Equal(Color.Black.ToArgb(), curve.GetPixel(50, curve.Height - 2).ToArgb());
                 Assert.Equal(500, Get<int>(form, "thresholdValue"));
                 // 332 dots at 203 dpi are 41.5 mm, shown rounded.
                 Assert.Equal("42", Get<System.Windows.Forms.TextBox>(form, "imageTextBox").Text);
