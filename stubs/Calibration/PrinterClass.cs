@@ -132,7 +132,7 @@ namespace RFIDCalibration
                     return reply.ToArray();
                 }
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException || e is System.IO.IOException)
             {
                 return null;
             }

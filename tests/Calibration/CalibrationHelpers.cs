@@ -92,14 +92,16 @@ namespace Tests.Calibration
                                     stream.Write(reply, 0, reply.Length);
                                 }
                             }
-                            catch (System.IO.IOException)
+                            catch (Exception)
                             {
+                                // the program closed the link
                             }
                         }
                     }
                 }
-                catch (SocketException)
+                catch (Exception)
                 {
+                    // stopped
                 }
             }) { IsBackground = true }.Start();
         }

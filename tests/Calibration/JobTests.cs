@@ -12,6 +12,7 @@ using static Tests.Calibration.Form;
 namespace Tests.Calibration
 {
     /// <summary>Jobs of the calibration window run through its own handlers against a loopback printer.</summary>
+    [Collection("Calibration window")]
     public class JobTests
     {
         // A printer that is ready and acts on whatever else it receives without answering.
@@ -32,6 +33,50 @@ namespace Tests.Calibration
                 Assert.Equal(Get<PictureBox>(form, "previewPictureBox").Height / 8f, Get<float>(form, "displayScale"));
                 // No gap was measured, so the media counts as continuous and the user is warned.
                 Assert.Equal(new[] { H(7642) }, dialogs.Texts);
+            }
+        }
+
+        [Fact]
+        public void ChoosingAPrinterReadsItsResolutionAndTagDistance()
+        {
+            // The printer answers in the fields the tool reads; the separators are the stand-in's
+            // tokens. Its firmware passes the version pattern (the stand-in's token) with a
+            // version that has the tag-distance query.
+            using (var printer = new LoopbackPrinter(r =>
+                r.StartsWith(H(11130)) ? string.Join(H(1624), "model", "11562", "-", "300") :
+                r.StartsWith(H(11624)) ? "236" : r.StartsWith("~HQES") ? "0" : "none"))
+            using (var form = new RFIDCalibrationForm())
+            using (var dialogs = new Dialogs(DialogResult.OK))
+            {
+                Assert.False((bool)Call(form, "InitPrinterInfo"));
+
+                Assert.Equal(printer.DevicePath, Get<string>(form, "usbPath"));
+                Assert.Equal(300, Get<int>(form, "printerDpi"));
+                Assert.Equal(H(11722) + "300", Get<System.Windows.Forms.Label>(form, "settingsLabel7").Text);
+                // 236 dots at 300 dpi are 19.98 mm.
+                Assert.Equal("20", Get<TextBox>(form, "tagDistanceTextBox").Text);
+                // The RFID state reply ("none") has no fields, so the query stops with its message.
+                Assert.Equal(H(12872) + "none", dialogs.Texts.Single());
+            }
+        }
+
+        [Fact]
+        public void CurvePreviewMeasuresTheClickedLevelAndSendsIt()
+        {
+            using (var printer = new LoopbackPrinter(Ready))
+            using (var form = new RFIDCalibrationForm())
+            using (var dialogs = new Dialogs(DialogResult.Yes))
+            {
+                Set(form, "usbPath", printer.DevicePath);
+                Call(form, "ShowSensorCurve", SensorCurveTests.Reply(SensorCurveTests.Samples, 12, 500));
+                Call(form, "ShowCalibrationPreview", null, EventArgs.Empty);
+                var preview = Application.OpenForms.OfType<RFIDCalibrationForm2>().Single();
+                Assert.Equal("Current Caliblevel:12", Get<System.Windows.Forms.Label>(preview, "label_currentcaliblevel").Text);
+
+                // 401 rows in 24 levels: row 100 is level 24 - 6 = 18.
+                Call(preview, "pictureBox1_MouseDoubleClick", null, new MouseEventArgs(MouseButtons.Left, 2, 10, 100, 0));
+                Assert.EndsWith("^MMR^MD18^JUS^XZ^XA^MMT^XZ", printer.Received);
+                Assert.True(preview.IsDisposed);
             }
         }
 
@@ -149,7 +194,7 @@ namespace Tests.Calibration
             printer.Start();
             try
             {
-                new Thread(() => { try { while (true) printer.AcceptTcpClient().Close(); } catch (SocketException) { } }) { IsBackground = true }.Start();
+                new Thread(() => { try { while (true) printer.AcceptTcpClient().Close(); } catch (Exception) { } }) { IsBackground = true }.Start();
                 using (var form = new RFIDCalibrationForm())
                 {
                     Set(form, "driverName", IPAddress.Loopback.ToString());

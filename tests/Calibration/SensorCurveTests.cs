@@ -10,15 +10,16 @@ using static Tests.Calibration.Form;
 
 namespace Tests.Calibration
 {
+    [Collection("Calibration window")]
     public class SensorCurveTests
     {
         // A label reading as the printer sends it: the samples after their marker, then gain and
         // threshold. The markers and separators are the stand-in's tokens for the hidden strings.
-        static string Reply(int[] samples, int gain, int threshold) =>
+        internal static string Reply(int[] samples, int gain, int threshold) =>
             "S" + H(6916) + string.Join(H(1624), samples) + H(1624) + H(6890) + "G" + H(6896) + gain + H(6902) + threshold;
 
         // 20 dots of label, then three times 24 dots of gap (bright) and 80 dots of label.
-        static readonly int[] Samples = Enumerable.Repeat(300, 20)
+        internal static readonly int[] Samples = Enumerable.Repeat(300, 20)
             .Concat(Enumerable.Range(0, 3).SelectMany(i => Enumerable.Repeat(700, 24).Concat(Enumerable.Repeat(300, 80)))).ToArray();
 
         [Fact]
