@@ -19,7 +19,11 @@ namespace RFIDLabel
         {
             string text = element.GetFormattedText();
             if (string.IsNullOrEmpty(text)) return;
-            using (var font = new Font(element.FontFamily, element.FontSize, element.FontStyle))
+            // In pixel units the font is sized for dpi: Mono draws and measures a point font on a
+            // bitmap at 96 dpi whatever the bitmap's resolution.
+            using (var font = g.PageUnit == GraphicsUnit.Pixel
+                ? new Font(element.FontFamily, element.FontSize * dpi / 72f, element.FontStyle, GraphicsUnit.Pixel)
+                : new Font(element.FontFamily, element.FontSize, element.FontStyle))
             using (var format = new StringFormat(StringFormat.GenericTypographic))
             using (var brush = new SolidBrush(element.IsBlackBgWhiteText ? Color.White : element.TextColor))
             {
@@ -51,7 +55,9 @@ namespace RFIDLabel
             var writer = new BarcodeWriterPixelData
             {
                 Format = MapToZXingFormat(element.Symbology),
-                Options = new EncodingOptions { Width = (int)width, Height = (int)height, Margin = 0, PureBarcode = true }
+                // Bars are drawn at the device's resolution when it is finer than dpi (printing in
+                // points).
+                Options = new EncodingOptions { Width = (int)(width * Math.Max(1f, g.DpiX / dpi)), Height = (int)height, Margin = 0, PureBarcode = true }
             };
             ZXing.Rendering.PixelData pixels;
             try

@@ -226,7 +226,7 @@ namespace RFIDLabel
             // 立即重新進行一次字串替換
             foreach (var el in Elements)
             {
-                if (el is LabelElement le && le.DataSource != null)
+                if (el is LabelElement le && le.DataSource != null && le.DataSource.Segments.Count > 0)
                 {
                     // Re-evaluation runs for every data-bound element, even those whose text does
                     // not depend on the table, so each one raises ElementChanged after every

@@ -26,6 +26,7 @@ namespace RFIDLabel
             this.cboPrinterName = new System.Windows.Forms.ComboBox();
             this.btnDriverlessPrinter = new System.Windows.Forms.Button();
             this.btnAddNetworkPrinter = new System.Windows.Forms.Button();
+            this.btnPrinterSettings = new System.Windows.Forms.Button();
             this.tabPage3 = new System.Windows.Forms.TabPage();
             this.label2 = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
@@ -109,6 +110,7 @@ namespace RFIDLabel
             this.groupBoxPrinter.Controls.Add(this.cboPrinterName);
             this.groupBoxPrinter.Controls.Add(this.btnDriverlessPrinter);
             this.groupBoxPrinter.Controls.Add(this.btnAddNetworkPrinter);
+            this.groupBoxPrinter.Controls.Add(this.btnPrinterSettings);
             this.groupBoxPrinter.Name = "groupBoxPrinter";
             this.groupBoxPrinter.TabStop = false;
             // 
@@ -130,6 +132,12 @@ namespace RFIDLabel
             resources.ApplyResources(this.btnAddNetworkPrinter, "btnAddNetworkPrinter");
             this.btnAddNetworkPrinter.Name = "btnAddNetworkPrinter";
             this.btnAddNetworkPrinter.UseVisualStyleBackColor = true;
+            // 
+            // btnPrinterSettings
+            // 
+            resources.ApplyResources(this.btnPrinterSettings, "btnPrinterSettings");
+            this.btnPrinterSettings.Name = "btnPrinterSettings";
+            this.btnPrinterSettings.UseVisualStyleBackColor = true;
             // 
             // tabPage3
             // 
@@ -340,6 +348,7 @@ namespace RFIDLabel
         private System.Windows.Forms.TabPage tabPage1;
         private System.Windows.Forms.ComboBox cboPrinterName;
         private System.Windows.Forms.Button btnAddNetworkPrinter;
+        private System.Windows.Forms.Button btnPrinterSettings;
         private System.Windows.Forms.Button btnDriverlessPrinter;
         private System.Windows.Forms.TabPage tabPage2;
         private System.Windows.Forms.TabPage tabPage3;

@@ -166,6 +166,7 @@ namespace RFIDLabel
         {
             cboPrinterName.SelectedIndexChanged += CboPrinterName_SelectedIndexChanged;
             btnDriverlessPrinter.Click += BtnDriverlessPrinter_Click;
+            btnPrinterSettings.Click += BtnPrinterSettings_Click;
             txtColumnMargin.TextChanged += TxtLeftMargin_TextChanged;
             txtRowMargin.TextChanged += TxtRightMargin_TextChanged;
             txtWidth.TextChanged += TxtWidth_TextChanged;
@@ -180,8 +181,7 @@ namespace RFIDLabel
             //打印机名称
             foreach (string sPrint in PrinterSettings.InstalledPrinters)
             {
-                if (sPrint.IndexOf("PDF") != -1)
-                    cboPrinterName.Items.Add(sPrint);
+                cboPrinterName.Items.Add(sPrint);
             }
 
             if (Document.Printer != string.Empty  && cboPrinterName.Items.Contains(Document.Printer))
@@ -311,6 +311,22 @@ namespace RFIDLabel
                 Document.PrinterType = PrinterType.WindowsGDI;
                 UpdatePrinterList();
                 btnDriverlessPrinter.Text = LocalMsgManager.Instance.Get("LabelFormat_03");
+            }
+        }
+
+        /// <summary>
+        /// Speed and darkness of the driverless printer, kept in the document like the other
+        /// settings of this dialog.
+        /// </summary>
+        private void BtnPrinterSettings_Click(object sender, EventArgs e)
+        {
+            using (var dialog = new DriverlessPrinterSettingsDialog(Document.PrintSpeed, Document.Darkness))
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    Document.PrintSpeed = dialog.PrintSpeed;
+                    Document.Darkness = dialog.Darkness;
+                }
             }
         }
 

@@ -270,7 +270,6 @@ namespace RFIDLabel
                 CopiesFromField = document.DefaultCopiesFromField,
                 CopiesFieldName = document.DefaultCopiesFieldName
             };
-            service.PrinterSettings.PrinterName = document.Printer;
             service.PagePrinted += (s, e) => document.SyncState(1, e.RfidReadData);
             try
             {

@@ -203,8 +203,9 @@ namespace RFIDLabel.Services
                 if (element is LabelElement le && le.DataSource != null && le.DataSource.Segments.Count > 0)
                 {
                     // rfidData is the last non-empty tag read on this page, or null when nothing
-                    // was read.
-                    string evaluatedValue = le.DataSource.Evaluate(pageIndex, InputProvider, dbProvider, document, rfidData);
+                    // was read. Serial numbers are taken at offset 0: PagePrinted's
+                    // LabelDocument.SyncState has already moved them past the pages printed.
+                    string evaluatedValue = le.DataSource.Evaluate(0, InputProvider, dbProvider, document, rfidData);
 
                     if (element is TextElement te)
                     {
@@ -237,8 +238,8 @@ namespace RFIDLabel.Services
                 {
                     bool isExistRFIDData = false;
 
-                    // Open Printer 
-                    printer.Open();
+                    // Open the printer chosen for the document
+                    printer.Open(document.Printer);
 
 
                     // Process Each Label
@@ -498,7 +499,7 @@ namespace RFIDLabel.Services
                                          // Only replace if the line contains this tag to avoid redundant processing
                                          if (line.Contains(name))
                                          {
-                                             string val = GetSharedSegmentValue(loopDoc, name, pageIndex, dbProvider);
+                                             string val = GetSharedSegmentValue(loopDoc, name, 0, dbProvider);
                                              // When no element defines the name,
                                              // GetSharedSegmentValue returns null and the text is
                                              // left as it is.
@@ -546,6 +547,7 @@ namespace RFIDLabel.Services
         {
             _documentToPrint = document;
             _printedPageCount = 0;
+            if (Quantity <= 0) return;
 
             using (PrintDocument printDoc = new PrintDocument())
             {
@@ -594,12 +596,13 @@ namespace RFIDLabel.Services
             // UpdateDocumentElements
             UpdateDocumentElements(_documentToPrint, _printedPageCount, actualRowIndex);
 
-            // Switched to pixels so the MmToPx results match the device DPI of this Graphics.
-            e.Graphics.PageUnit = GraphicsUnit.Pixel;
+            // Laid out in points (72 per inch): Mono's print surface draws and measures text in
+            // points whatever the page unit, so pixels at the device DPI would misplace characters.
+            e.Graphics.PageUnit = GraphicsUnit.Point;
             Graphics g = e.Graphics;
 
-            float dpiX = g.DpiX;
-            float dpiY = g.DpiY;
+            float dpiX = 72f;
+            float dpiY = 72f;
 
             // Use Explicit Scaling Ratios
             // 1. Absolute offset starts at the column margin

@@ -117,13 +117,14 @@ namespace RFIDLabel.Utils
                 for (int x = 0; x < w; x++)
                 {
                     uint pixel = srcLine[x];
-                    // Alpha is ignored, so a transparent pixel is judged by its RGB values alone.
+                    // A pixel less than half opaque is background (white), whatever its RGB.
+                    byte a = (byte)((pixel >> 24) & 0xFF);
                     byte r = (byte)((pixel >> 16) & 0xFF);
                     byte g = (byte)((pixel >>  8) & 0xFF);
                     byte b = (byte)( pixel        & 0xFF);
 
                     // 亮度阈值 128：亮色置位（白），暗色保持 0（黑）
-                    bool isBlack = (0.299 * r + 0.587 * g + 0.114 * b) < 128;
+                    bool isBlack = a >= 128 && (0.299 * r + 0.587 * g + 0.114 * b) < 128;
                     if (!isBlack)
                         destLine[x / 8] |= (byte)(0x80 >> (x % 8));
                 }

@@ -11,9 +11,11 @@ namespace RFIDLabel.Utils
     {
         /// <summary>
         /// Commands queue here and reach the printer only when a command starting with "W" is sent,
-        /// so layout commands sent without a later Print are never written.
+        /// so layout commands sent without a later Print are never written. The queue belongs to
+        /// one connection: another connection's unsent commands are dropped.
         /// </summary>
         private static StringBuilder ATBuilderList = new StringBuilder();
+        private static UsbPrinter ATBuilderOwner;
         private const string CRLF = "\r\n";
 
         public static void ClearBuffer(UsbPrinter usb) => Send(usb, "N");
@@ -86,9 +88,8 @@ namespace RFIDLabel.Utils
         /// </summary>
         public static string ReadHfRFID(UsbPrinter usb, int startBlock, int timeoutMs)
         {
-            // Send only queues this command; the read below finds it unsent unless a "W" command
-            // has already flushed the buffer.
-            Send(usb, $"^HR,{startBlock}");
+            // Written at once, like the UHF read, so the reply below answers it.
+            usb.Write($"^HR,{startBlock}{CRLF}", encoding: "GB18030", timeout: 500);
             Thread.Sleep(300);
             var resp = usb.Read(256, timeoutMs);
             return ParseResponse(resp);
@@ -98,6 +99,7 @@ namespace RFIDLabel.Utils
         {
             // Every queued command ends with CRLF, so each one stays on its own line when the
             // buffer is flushed.
+            if (ATBuilderOwner != usb) { ATBuilderList.Clear(); ATBuilderOwner = usb; }
             ATBuilderList.Append(cmd + CRLF);
             if (cmd.StartsWith("W"))
             {

@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using RFIDLabel;
+using RFIDLabel.Services;
+using RFIDLabel.Utils;
+using Xunit;
+
+namespace Tests.Label
+{
+    /// <summary>
+    /// The print jobs as File > Print runs them. The driverless printer is the stand-in of
+    /// stubs/UsbPrint (a folder named by USB_PRINTER_DIR); the driver printer is the CUPS queue
+    /// named by RFIDLABEL_PRINTER (default RFIDLabelPDF, a cups-pdf queue writing into
+    /// RFIDLABEL_PRINTER_OUT, default /var/spool/cups-pdf/labels).
+    /// </summary>
+    [Collection("Printer")]
+    public class PrintJobTests
+    {
+        /// <summary>
+        /// Text with a serial number, a barcode, an image and an RFID element bound to the
+        /// spreadsheet's EPC column (three records, printing from the first).
+        /// </summary>
+        internal static LabelDocument Document(PrinterType type, string printer)
+        {
+            var table = new DataTable();
+            table.Columns.Add("EPC");
+            foreach (string epc in new[] { "E20000000000000000000001", "E20000000000000000000002", "E20000000000000000000003" })
+                table.Rows.Add(epc);
+            var document = new LabelDocument { Title = "Job" + Guid.NewGuid().ToString("N"), WidthInMm = 50, HeightInMm = 30, PrinterType = type, Printer = printer, DatabaseTableData = table };
+            var text = new TextElement { Text = "No. 001", LocationInMm = new PointF(2, 2), SizeInMm = new SizeF(30, 6) };
+            text.DataSource.Segments.Add(new DataSourceSegment { Type = DataSourceType.Constant, Value = "No. " });
+            text.DataSource.Segments.Add(new DataSourceSegment { Type = DataSourceType.SerialNumber, Value = "001" });
+            var barcode = new BarcodeElement { Content = "12345678", LocationInMm = new PointF(2, 10), SizeInMm = new SizeF(30, 10) };
+            var image = new ImageElement { LocationInMm = new PointF(35, 10), SizeInMm = new SizeF(10, 10) };
+            using (var bitmap = new Bitmap(20, 20))
+            using (var g = Graphics.FromImage(bitmap))
+            using (var png = new MemoryStream())
+            {
+                g.FillEllipse(Brushes.Black, 0, 0, 20, 20);
+                bitmap.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                image.Base64Data = Convert.ToBase64String(png.ToArray());
+            }
+            var rfid = new RFIDElement { LocationInMm = new PointF(-5, 0) };
+            rfid.DataSource.Segments.Add(new DataSourceSegment { Type = DataSourceType.Database, Value = "EPC" });
+            foreach (var element in new ILabelElement[] { text, barcode, image, rfid }) document.AddElement(element);
+            return document;
+        }
+
+        /// <summary>
+        /// Prints two labels as MainForm.PrintDocument does; returns the label texts seen on each
+        /// printed page.
+        /// </summary>
+        internal static List<PagePrintedEventArgs> Print(LabelDocument document, List<string> texts)
+        {
+            var pages = new List<PagePrintedEventArgs>();
+            var service = new PrintService { Quantity = 2 };
+            service.PagePrinted += (s, e) =>
+            {
+                pages.Add(e);
+                texts.Add(document.Elements.OfType<TextElement>().First().Text);
+                document.SyncState(1, e.RfidReadData);
+            };
+            service.Print(document);
+            Assert.Equal(2, service.ActuallyPrintedCount);
+            return pages;
+        }
+
+        [Fact]
+        public void DriverlessJobSendsTwoEncodedLabelsToThePrinter()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "LabelPrinter");
+            string store = Path.Combine(Path.GetDirectoryName(dir), "tags.txt");
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("USB_PRINTER_DIR", dir);
+            Environment.SetEnvironmentVariable("READER09_STORE", store);
+            try
+            {
+                Assert.Equal(new[] { "USB001 (LabelPrinter)" }, ZMPrinter.FindConnectedPrinters());
+                var document = Document(PrinterType.ZMPCL, "USB001 (LabelPrinter)");
+                var texts = new List<string>();
+                var pages = Print(document, texts);
+
+                Assert.Equal(new[] { "No. 001", "No. 002" }, texts);
+                Assert.Equal(new[] { "E20000000000000000000001", "E20000000000000000000002" }, pages.Select(p => p.HexData));
+                Assert.Equal(2, document.CurrentRecordIndex);
+                Assert.Equal("No. 003", document.Elements.OfType<TextElement>().First().Text);
+
+                string sent = Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(Path.Combine(dir, "received.bin")));
+                var labels = Regex.Matches(sent, "Q354,24\r\nq638\r\nH15\r\nS40\r\nN\r\nRW12,12\r\n(RF1[^\r]*)\r\n(GG[^\r]*\r\n){3}W1,1\r\n");
+                Assert.Equal(new[] { "RF1,0,0,6,1,\"E20000000000000000000001\"", "RF1,0,0,6,1,\"E20000000000000000000002\"" },
+                    labels.Cast<Match>().Select(m => m.Groups[1].Value));
+                var graphics = Regex.Matches(sent, "GM\"(E\\d)\"(\\d+)\r\n").Cast<Match>()
+                    .Select(m => sent.Substring(m.Index + m.Length, int.Parse(m.Groups[2].Value))).ToList();
+                Assert.Equal(6, graphics.Count(g => g.StartsWith("\x0A\x05\x01\x01")));
+                Assert.Equal(graphics[1], graphics[4]);
+                Assert.Equal(new[] { "E20000000000000000000001", "E20000000000000000000002" }, File.ReadAllLines(store));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("USB_PRINTER_DIR", null);
+                Environment.SetEnvironmentVariable("READER09_STORE", null);
+                Directory.Delete(Path.GetDirectoryName(dir), true);
+            }
+        }
+
+        [Fact]
+        public void DriverJobPrintsTwoPagesOnTheCupsQueue()
+        {
+            string queue = Environment.GetEnvironmentVariable("RFIDLABEL_PRINTER") ?? "RFIDLabelPDF";
+            string outDir = Environment.GetEnvironmentVariable("RFIDLABEL_PRINTER_OUT") ?? "/var/spool/cups-pdf/labels";
+            var document = Document(PrinterType.WindowsGDI, queue);
+            var before = Directory.Exists(outDir) ? Directory.GetFiles(outDir) : new string[0];
+            var texts = new List<string>();
+            Print(document, texts);
+
+            Assert.Equal(new[] { "No. 001", "No. 002" }, texts);
+            Assert.Equal(2, document.CurrentRecordIndex);
+            string pdf = null;
+            for (int i = 0; i < 60 && pdf == null; i++)
+            {
+                Thread.Sleep(500);
+                pdf = Directory.Exists(outDir) ? Directory.GetFiles(outDir, "*.pdf").Except(before).FirstOrDefault() : null;
+            }
+            Assert.NotNull(pdf);
+            Thread.Sleep(500);
+            Assert.Equal(2, Regex.Matches(File.ReadAllText(pdf, Encoding.ASCII), "/Type\\s*/Page[^s]").Count);
+            File.Delete(pdf);
+        }
+    }
+}
