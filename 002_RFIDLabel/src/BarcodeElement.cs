@@ -202,12 +202,11 @@ namespace RFIDLabel
                         if (char.IsDigit(c)) sb.Append(c);
                     string digits = sb.ToString();
                     if (string.IsNullOrEmpty(digits)) return "00";
-                    if (digits.Length % 2 != 0) digits = "0" + digits;
-                    // ITF14 is padded to even length before its own padding to 13 digits and
-                    // truncation, so the leading zero added here can push a real digit out of the
-                    // 13 kept.
+                    // ITF14 takes its own padding to 13 digits and check digit, before any
+                    // leading zero could push a real digit out of the 13 kept.
                     if (Symbology == BarcodeSymbology.ITF14)
                         return CalculateITF14FullText(digits);
+                    if (digits.Length % 2 != 0) digits = "0" + digits;
                     return digits;
                 }
 

@@ -1233,8 +1233,8 @@ namespace RFIDLabel
                     (float)RFIDLabel.Utils.UnitConverter.PxToMm(hitPoint.X, Dpi),
                     (float)RFIDLabel.Utils.UnitConverter.PxToMm(hitPoint.Y, Dpi)
                 );
-                // The size starts at zero, so a click without dragging stays under the 0.1 mm
-                // threshold in MouseUp and is discarded.
+                // The size is held at 3 mm or more, so MouseUp discards a click without dragging
+                // by the pointer's travel (under 0.1 mm).
                 drawingElement.SizeInMm = new SizeF(0, 0); // 初始大小为0
                 
                 // 根据工具类型设置形状
@@ -1520,7 +1520,7 @@ namespace RFIDLabel
                 ElementViews.Remove(drawingView);
                 
                 // 如果元素大小合理，添加到文档
-                if (drawingElement.SizeInMm.Width > 0.1f || drawingElement.SizeInMm.Height > 0.1f)
+                if (RFIDLabel.Utils.UnitConverter.PxToMm(Math.Abs(e.X - startPoint.X) / Zoom, Dpi) > 0.1f || RFIDLabel.Utils.UnitConverter.PxToMm(Math.Abs(e.Y - startPoint.Y) / Zoom, Dpi) > 0.1f)
                 {
                     LabelDocumentForm documentForm = this.Parent as LabelDocumentForm;
                     if (documentForm != null)

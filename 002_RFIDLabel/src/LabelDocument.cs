@@ -495,9 +495,9 @@ namespace RFIDLabel
                             break;
                     }
 
-                    if (element != null)
+                    // An element whose values fail to load is left out.
+                    if (element != null && element.Deserialize(elToken as JObject))
                     {
-                        element.Deserialize(elToken as JObject);
                         // Loaded elements are attached directly, so no ElementAdded event fires
                         // during load.
                         element.ParentDocument = this;

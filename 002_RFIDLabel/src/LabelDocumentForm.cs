@@ -712,6 +712,9 @@ namespace RFIDLabel
             // Compare the JSON representations of the documents
             var oldJson = Document.Serialize();
             var newJson = newDocument.Serialize();
+            // The edited copy is a Clone with new Ids; only the settings are compared and applied.
+            newJson["Id"] = oldJson["Id"];
+            newJson["Elements"] = oldJson["Elements"]?.DeepClone();
 
             // When the serialized settings are equal, nothing is recorded or redrawn, so
             // reapplying identical settings adds no undo entry.
@@ -865,6 +868,17 @@ namespace RFIDLabel
                 // UpdateElementCommand then holds the before and after states, and the macro
                 // records the whole rotation as one undo entry.
                 var elementOldJson = element.Serialize();
+
+                if (element is GraphicElement line && line.Shape == GraphicShape.Line)
+                {
+                    // Lines are drawn from their absolute end points, which turn with the label.
+                    Func<PointF, PointF> turn = p => delta == 90 ? new PointF(oldHeight - p.Y, p.X) : new PointF(p.Y, oldWidth - p.X);
+                    PointF start = turn(line.LineStart), end = turn(line.LineEnd);
+                    line.LineStart = start;
+                    line.LineEnd = end;
+                    rotationCommand.Add(new UpdateElementCommand(element, elementOldJson, element.Serialize()));
+                    continue;
+                }
 
                 double angleRad = element.Rotation * Math.PI / 180.0;
                 float cos = (float)Math.Cos(angleRad);

@@ -117,7 +117,6 @@ public class RFIDSettingsDialog : Form
         // LoadData therefore calls the UI-state updates itself at its end.
         LoadData();
         BindEvents();
-        cmbReadBank.SelectedIndex = 0;
     }
 
     private void BindEvents()
@@ -364,6 +363,8 @@ public class RFIDSettingsDialog : Form
         txtKillPwd.Text = RFIDElement.KillPwd;
         SetComboBoxValue(cmbKillPwdField, RFIDElement.KillPwdField);
         
+        txtKeyANew.Text = RFIDElement.KeyANewPwd;
+        txtKeyBNew.Text = RFIDElement.KeyBNewPwd;
         txtKeyAOld.Text = RFIDElement.KeyAOldPwd;
         txtKeyBOld.Text = RFIDElement.KeyBOldPwd;
 

@@ -299,9 +299,9 @@ namespace RFIDLabel
             // 行間
             obj["LineSpacing"] = LineSpacing.ToString();
             // 文字間隔
-            obj["CharSpacing"] = CharSpacing.ToString();
+            obj["CharSpacing"] = CharSpacing.ToString(System.Globalization.CultureInfo.InvariantCulture);
             // 水平スケール
-            obj["HorizontalScale"] = HorizontalScale.ToString();
+            obj["HorizontalScale"] = HorizontalScale.ToString(System.Globalization.CultureInfo.InvariantCulture);
             // 自動サイズ
             obj["AutoSize"] = AutoSize;
             // 円形設定

@@ -105,10 +105,10 @@ namespace RFIDLabel.Commands
                     _element.SizeInMm = _newSize;
                 }
 
-                if (_element is TextElement te)
+                if (_element is TextElement te && _newSize != _oldSize)
                 {
-                    // Execute always turns AutoSize off. Only Unexecute brings back the earlier
-                    // value.
+                    // A resize turns AutoSize off; a move leaves it. Only Unexecute brings back
+                    // the earlier value.
                     te.AutoSize = false;
                 }
             }

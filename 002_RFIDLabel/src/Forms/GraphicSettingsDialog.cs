@@ -62,10 +62,10 @@ namespace RFIDLabel.Forms
             {
                 grpGraphic.Enabled = false;
                 // Calculate length
-                float w = this.GraphicElement.SizeInMm.Width;
-                float h = this.GraphicElement.SizeInMm.Height;
-                // Width and height are the line's x and y extent, so 30 by 40 gives a length of
-                // 50.00.
+                float w = this.GraphicElement.LineEnd.X - this.GraphicElement.LineStart.X;
+                float h = this.GraphicElement.LineEnd.Y - this.GraphicElement.LineStart.Y;
+                // The end points' x and y distance, not the padded box: 30 by 40 gives a length
+                // of 50.00.
                 double len = Math.Sqrt(Math.Pow(w, 2) + Math.Pow(h, 2));
                 txtLength.Text = len.ToString("F2");
             }
@@ -82,7 +82,16 @@ namespace RFIDLabel.Forms
                 // Position
                 float x = float.Parse(txtX.Text);
                 float y = float.Parse(txtY.Text);
-                this.GraphicElement.LocationInMm = new PointF(x, y);
+                if (this.GraphicElement.Shape == GraphicShape.Line)
+                {
+                    // A line is drawn from its end points, so they move with the position.
+                    var d = new SizeF(x - this.GraphicElement.LocationInMm.X, y - this.GraphicElement.LocationInMm.Y);
+                    PointF start = this.GraphicElement.LineStart + d, end = this.GraphicElement.LineEnd + d;
+                    this.GraphicElement.LineStart = start;
+                    this.GraphicElement.LineEnd = end;
+                }
+                else
+                    this.GraphicElement.LocationInMm = new PointF(x, y);
 
                 // Line
                 this.GraphicElement.LineWidthInMm = float.Parse(txtLineWidth.Text);
@@ -111,8 +120,9 @@ namespace RFIDLabel.Forms
                 {
                     // Line length
                     float newLen = float.Parse(txtLength.Text);
-                    float dx = this.GraphicElement.SizeInMm.Width;
-                    float dy = this.GraphicElement.SizeInMm.Height;
+                    PointF lineStart = this.GraphicElement.LineStart;
+                    float dx = this.GraphicElement.LineEnd.X - lineStart.X;
+                    float dy = this.GraphicElement.LineEnd.Y - lineStart.Y;
                     float currLen = (float)Math.Sqrt(Math.Pow(dx, 2) + Math.Pow(dy, 2));
 
                     // Scaling both extents by one ratio keeps the line's direction. For 30 by 40
@@ -120,12 +130,12 @@ namespace RFIDLabel.Forms
                     if (currLen > 0)
                     {
                         float ratio = newLen / currLen;
-                        this.GraphicElement.SizeInMm = new SizeF(dx * ratio, dy * ratio);
+                        this.GraphicElement.LineEnd = new PointF(lineStart.X + dx * ratio, lineStart.Y + dy * ratio);
                     }
                     else
                     {
                         // A zero-length line has no direction to keep, so it becomes horizontal.
-                        this.GraphicElement.SizeInMm = new SizeF(newLen, 0);
+                        this.GraphicElement.LineEnd = new PointF(lineStart.X + newLen, lineStart.Y);
                     }
                 }
 
