@@ -213,7 +213,7 @@ namespace RFIDLabel
                     string result = next.ToString();
                     // Padding keeps a zero-padded width: "009" plus 1 gives "010". Unpadded "9"
                     // gives "10", and "099" minus 100 gives "-1".
-                    if (numberPart.StartsWith("0") && numberPart.Length > 1 && result.Length < numberPart.Length)
+                    if (numberPart.StartsWith("0") && numberPart.Length > 1 && next >= 0 && result.Length < numberPart.Length)
                     {
                         result = result.PadLeft(numberPart.Length, '0');
                     }

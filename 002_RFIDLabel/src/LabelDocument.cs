@@ -306,6 +306,7 @@ namespace RFIDLabel
                 DefaultCopiesFieldName = this.DefaultCopiesFieldName,
                 DatabasePath = this.DatabasePath,
                 DatabaseTable = this.DatabaseTable,
+                HasHeaderRow = this.HasHeaderRow,
                 DatabaseTableData = this.DatabaseTableData,
                 DatabaseColumns = new List<string>(this.DatabaseColumns),
                 CurrentRecordIndex = this.CurrentRecordIndex
@@ -413,6 +414,7 @@ namespace RFIDLabel
 
             jsonObj["DatabasePath"] = DatabasePath;
             jsonObj["DatabaseTable"] = DatabaseTable;
+            jsonObj["HasHeaderRow"] = HasHeaderRow;
             // The record pointer is saved, so a reopened layout resumes at the same row. The table
             // data and column list are not saved and must be loaded again from DatabasePath.
             jsonObj["CurrentRecordIndex"] = CurrentRecordIndex;
@@ -461,6 +463,7 @@ namespace RFIDLabel
 
             DatabasePath = obj["DatabasePath"]?.Value<string>() ?? DatabasePath;
             DatabaseTable = obj["DatabaseTable"]?.Value<string>() ?? DatabaseTable;
+            HasHeaderRow = obj["HasHeaderRow"]?.Value<bool>() ?? HasHeaderRow;
             CurrentRecordIndex = obj["CurrentRecordIndex"]?.Value<int>() ?? CurrentRecordIndex;
 
             // Elements are replaced only when an Elements array is present; a file without one

@@ -152,6 +152,7 @@ namespace RFIDLabel
                         Document.DatabaseTableData = dt;
                         Document.DatabasePath = path;
                         Document.DatabaseTable = tableName;
+                        Document.HasHeaderRow = hasHeaderRow;
                         Document.DatabaseColumns = GetDatabaseColumns();
 
                         // Preserve the current record index if it's valid
@@ -511,10 +512,10 @@ namespace RFIDLabel
             labelCanvas.Focus();
 
             // The stored data binding is reloaded only after the canvas exists, so UpdateDataView
-            // can repaint it. The first row is read as headers here.
+            // can repaint it, with the header-row choice it was bound with.
             if (!string.IsNullOrEmpty(Document.DatabasePath) && !string.IsNullOrEmpty(Document.DatabaseTable))
             {
-                LoadDatabase(Document.DatabasePath, Document.DatabaseTable, true);
+                LoadDatabase(Document.DatabasePath, Document.DatabaseTable, Document.HasHeaderRow);
             }
         }
 

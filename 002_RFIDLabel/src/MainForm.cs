@@ -90,10 +90,10 @@ namespace RFIDLabel
             Item(data, "Main_BindSpreadsheet", (s, e) => BindSpreadsheet());
             Item(data, "Main_Unbind", (s, e) => { Doc.LoadDatabase("", ""); UpdateEditButtonsState(); });
             data.DropDownItems.Add(new ToolStripSeparator());
-            recordItems.Add(Item(data, "Main_FirstRecord", (s, e) => Doc.FirstRecord()));
-            recordItems.Add(Item(data, "Main_PrevRecord", (s, e) => Doc.PrevRecord()));
-            recordItems.Add(Item(data, "Main_NextRecord", (s, e) => Doc.NextRecord()));
-            recordItems.Add(Item(data, "Main_LastRecord", (s, e) => Doc.LastRecord()));
+            recordItems.Add(Item(data, "Main_FirstRecord", (s, e) => { Doc.FirstRecord(); UpdateStatusBar(); }));
+            recordItems.Add(Item(data, "Main_PrevRecord", (s, e) => { Doc.PrevRecord(); UpdateStatusBar(); }));
+            recordItems.Add(Item(data, "Main_NextRecord", (s, e) => { Doc.NextRecord(); UpdateStatusBar(); }));
+            recordItems.Add(Item(data, "Main_LastRecord", (s, e) => { Doc.LastRecord(); UpdateStatusBar(); }));
             recordItems.Add(Item(data, "Main_ChooseRecords", (s, e) => { using (var d = new DataSelectDialog(Doc)) d.ShowDialog(this); UpdateEditButtonsState(); }));
             data.DropDownItems.Add(new ToolStripSeparator());
             recordItems.Add(Item(data, "Main_VerifyTags", (s, e) => VerifyTags()));
@@ -257,8 +257,9 @@ namespace RFIDLabel
         }
 
         /// <summary>
-        /// Prints the document's default quantity and copies on its printer; each printed label
-        /// moves serial numbers and the record pointer on.
+        /// Prints the document's default quantity and copies on its printer. Labels are evaluated
+        /// from the serial seeds and the record where the job started, so the labels printed move
+        /// serial numbers and the record pointer on once, after the job.
         /// </summary>
         private void PrintDocument()
         {
@@ -271,7 +272,9 @@ namespace RFIDLabel
                 CopiesFieldName = document.DefaultCopiesFieldName
             };
             service.PrinterSettings.PrinterName = document.Printer;
-            service.PagePrinted += (s, e) => document.SyncState(1, e.RfidReadData);
+            int startRecord = document.CurrentRecordIndex;
+            string rfidData = null;
+            service.PagePrinted += (s, e) => { if (!string.IsNullOrEmpty(e.RfidReadData)) rfidData = e.RfidReadData; };
             try
             {
                 service.Print(document);
@@ -280,6 +283,8 @@ namespace RFIDLabel
             {
                 MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+            document.CurrentRecordIndex = startRecord;
+            document.SyncState(service.ActuallyPrintedCount, rfidData);
             Doc.labelCanvas.Invalidate();
             UpdateStatusBar();
         }

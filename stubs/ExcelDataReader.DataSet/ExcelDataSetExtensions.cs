@@ -51,7 +51,7 @@ namespace ExcelDataReader
             while (reader.Read())
             {
                 var values = new object[reader.FieldCount];
-                reader.GetValues(values);
+                for (int i = 0; i < values.Length; i++) values[i] = reader.GetValue(i);
                 rows.Add(values);
                 width = Math.Max(width, values.Length);
             }

@@ -302,8 +302,10 @@ namespace RFIDLabel.Controls
                             lblCharCount.Visible = true;
                             if (cmbDbField.Items.Contains(seg.Value))
                                 cmbDbField.SelectedItem = seg.Value;
-                            else if (cmbDbField.Items.Count > 0)
+                            else if (cmbDbField.Items.Count > 0 && string.IsNullOrEmpty(seg.Value))
                                 cmbDbField.SelectedIndex = 0;
+                            else
+                                cmbDbField.SelectedIndex = -1;
                             break;
                         case DataSourceType.ReadRFID:
                             txtValue.Visible = true;
@@ -324,9 +326,9 @@ namespace RFIDLabel.Controls
                 ClearDetailPanel();
             }
             // The guard is lowered before this call so SaveCurrentSegment actually runs. It writes
-            // the shown controls back into the segment, so a Database segment whose column is
-            // missing takes the first column. It also raises DataSourceChanged, even when the user
-            // has only selected a segment.
+            // the shown controls back into the segment; a Database segment whose column is not
+            // listed keeps it. It also raises DataSourceChanged, even when the user has only
+            // selected a segment.
             _isUpdating = false;
             if (lstSegments.SelectedItems.Count > 0)
             {
@@ -402,7 +404,7 @@ namespace RFIDLabel.Controls
                     }
                     // For database type, txtValue contains resolved display value, store cmbDbField.SelectedItem as-is
                     if (seg.Type == DataSourceType.Database)
-                        seg.Value = cmbDbField.SelectedItem as string ?? "";
+                        seg.Value = cmbDbField.SelectedItem as string ?? (oldType == DataSourceType.Database ? seg.Value : "");
                     else
                         seg.Value = txtValue.Text;
 
