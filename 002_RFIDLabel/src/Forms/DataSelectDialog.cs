@@ -103,7 +103,7 @@ namespace RFIDLabel.Forms
             
             string rangeStr = GetSelectionRangeString(selectedIndices);
             // 只有实际数据发生变化时才更新文本框，防止光标跳动
-            if (txtSelectionRange.Text != rangeStr)
+            if (txtSelectionRange.Text != rangeStr && GetSelectionRangeString(ParseRangeString(txtSelectionRange.Text, total).Select(i => i + 1).Distinct().ToList()) != rangeStr)
             {
                 _isUpdatingRangeText = true;
                 txtSelectionRange.Text = rangeStr;

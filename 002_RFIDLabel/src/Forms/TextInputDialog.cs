@@ -93,6 +93,10 @@ namespace RFIDLabel.Forms
             var element = TextElement;
             element.DataSource = dataSourceSettingsPanel.GetDataSource();
             LabelDocument doc = element.ParentDocument;
+            // Named segments are pushed to the other elements that share the name, as the barcode
+            // and RFID dialogs do.
+            foreach (var seg in element.DataSource.Segments.Where(s => !string.IsNullOrEmpty(s.Name)))
+                doc?.SyncSharedSegments(seg);
             element.Text = doc != null
                 ? element.DataSource.Evaluate(0, null, doc.GetDatabaseProvider(doc.CurrentRecordIndex), doc)
                 : dataSourceSettingsPanel.GetPreviewValue();
