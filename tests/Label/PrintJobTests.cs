@@ -54,21 +54,23 @@ namespace Tests.Label
         }
 
         /// <summary>
-        /// Prints two labels as MainForm.PrintDocument does; returns the label texts seen on each
-        /// printed page.
+        /// Prints two labels as MainForm.PrintDocument does; returns the pages and the label texts
+        /// seen on each of them.
         /// </summary>
         internal static List<PagePrintedEventArgs> Print(LabelDocument document, List<string> texts)
         {
             var pages = new List<PagePrintedEventArgs>();
             var service = new PrintService { Quantity = 2 };
+            int startRecord = document.CurrentRecordIndex;
             service.PagePrinted += (s, e) =>
             {
                 pages.Add(e);
                 texts.Add(document.Elements.OfType<TextElement>().First().Text);
-                document.SyncState(1, e.RfidReadData);
             };
             service.Print(document);
             Assert.Equal(2, service.ActuallyPrintedCount);
+            document.CurrentRecordIndex = startRecord;
+            document.SyncState(service.ActuallyPrintedCount, null);
             return pages;
         }
 

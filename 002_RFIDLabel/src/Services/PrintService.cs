@@ -203,9 +203,8 @@ namespace RFIDLabel.Services
                 if (element is LabelElement le && le.DataSource != null && le.DataSource.Segments.Count > 0)
                 {
                     // rfidData is the last non-empty tag read on this page, or null when nothing
-                    // was read. Serial numbers are taken at offset 0: PagePrinted's
-                    // LabelDocument.SyncState has already moved them past the pages printed.
-                    string evaluatedValue = le.DataSource.Evaluate(0, InputProvider, dbProvider, document, rfidData);
+                    // was read.
+                    string evaluatedValue = le.DataSource.Evaluate(pageIndex, InputProvider, dbProvider, document, rfidData);
 
                     if (element is TextElement te)
                     {
@@ -499,7 +498,7 @@ namespace RFIDLabel.Services
                                          // Only replace if the line contains this tag to avoid redundant processing
                                          if (line.Contains(name))
                                          {
-                                             string val = GetSharedSegmentValue(loopDoc, name, 0, dbProvider);
+                                             string val = GetSharedSegmentValue(loopDoc, name, pageIndex, dbProvider);
                                              // When no element defines the name,
                                              // GetSharedSegmentValue returns null and the text is
                                              // left as it is.
