@@ -24,15 +24,17 @@ namespace Tests.Label
     public class PrintJobTests
     {
         /// <summary>
-        /// Text with a serial number, a barcode, an image and an RFID element bound to the
-        /// spreadsheet's EPC column (three records, printing from the first).
+        /// Text with a serial number, a barcode, an image, an RFID element bound to the
+        /// spreadsheet's EPC column (three records, printing from the first; copies from the
+        /// Copies column) and one that reads each tag's TID into a log file.
         /// </summary>
         internal static LabelDocument Document(PrinterType type, string printer)
         {
             var table = new DataTable();
             table.Columns.Add("EPC");
-            foreach (string epc in new[] { "E20000000000000000000001", "E20000000000000000000002", "E20000000000000000000003" })
-                table.Rows.Add(epc);
+            table.Columns.Add("Copies");
+            for (int i = 1; i <= 3; i++)
+                table.Rows.Add("E2000000000000000000000" + i, i + 1);
             var document = new LabelDocument { Title = "Job" + Guid.NewGuid().ToString("N"), WidthInMm = 50, HeightInMm = 30, PrinterType = type, Printer = printer, DatabaseTableData = table };
             var text = new TextElement { Text = "No. 001", LocationInMm = new PointF(2, 2), SizeInMm = new SizeF(30, 6) };
             text.DataSource.Segments.Add(new DataSourceSegment { Type = DataSourceType.Constant, Value = "No. " });
@@ -49,7 +51,8 @@ namespace Tests.Label
             }
             var rfid = new RFIDElement { LocationInMm = new PointF(-5, 0) };
             rfid.DataSource.Segments.Add(new DataSourceSegment { Type = DataSourceType.Database, Value = "EPC" });
-            foreach (var element in new ILabelElement[] { text, barcode, image, rfid }) document.AddElement(element);
+            var read = new RFIDElement { ReadTag = true, ReadBank = "TID", SaveToFile = true, SaveFileFormat = "PRINTSERIALNUM,DATAREAD", SaveFilePath = Path.GetTempFileName() };
+            foreach (var element in new ILabelElement[] { text, barcode, image, rfid, read }) document.AddElement(element);
             return document;
         }
 
@@ -60,7 +63,7 @@ namespace Tests.Label
         internal static List<PagePrintedEventArgs> Print(LabelDocument document, List<string> texts)
         {
             var pages = new List<PagePrintedEventArgs>();
-            var service = new PrintService { Quantity = 2 };
+            var service = new PrintService { Quantity = 2, CopiesFromField = true, CopiesFieldName = "Copies" };
             int startRecord = document.CurrentRecordIndex;
             service.PagePrinted += (s, e) =>
             {
@@ -80,6 +83,7 @@ namespace Tests.Label
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "LabelPrinter");
             string store = Path.Combine(Path.GetDirectoryName(dir), "tags.txt");
             Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "state"), "bank2=E2003412AABBCCDD\n");
             Environment.SetEnvironmentVariable("USB_PRINTER_DIR", dir);
             Environment.SetEnvironmentVariable("READER09_STORE", store);
             try
@@ -91,13 +95,18 @@ namespace Tests.Label
 
                 Assert.Equal(new[] { "No. 001", "No. 002" }, texts);
                 Assert.Equal(new[] { "E20000000000000000000001", "E20000000000000000000002" }, pages.Select(p => p.HexData));
+                Assert.All(pages, p => Assert.Equal("E2003412AABBCCDD", p.RfidReadData));
+                var log = document.Elements.OfType<RFIDElement>().Last().SaveFilePath;
+                Assert.Equal(new[] { "1,E2003412AABBCCDD", "2,E2003412AABBCCDD" }, File.ReadAllLines(log));
+                File.Delete(log);
                 Assert.Equal(2, document.CurrentRecordIndex);
                 Assert.Equal("No. 003", document.Elements.OfType<TextElement>().First().Text);
 
                 string sent = Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(Path.Combine(dir, "received.bin")));
-                var labels = Regex.Matches(sent, "Q354,24\r\nq638\r\nH15\r\nS40\r\nN\r\nRW12,12\r\n(RF1[^\r]*)\r\n(GG[^\r]*\r\n){3}W1,1\r\n");
+                var labels = Regex.Matches(sent, "Q354,24\r\nq638\r\nH15\r\nS40\r\nN\r\nRW12,12\r\n(RF1[^\r]*)\r\n(GG[^\r]*\r\n){3}W1,(\\d)\r\n");
                 Assert.Equal(new[] { "RF1,0,0,6,1,\"E20000000000000000000001\"", "RF1,0,0,6,1,\"E20000000000000000000002\"" },
                     labels.Cast<Match>().Select(m => m.Groups[1].Value));
+                Assert.Equal(new[] { "2", "3" }, labels.Cast<Match>().Select(m => m.Groups[3].Value));
                 var graphics = Regex.Matches(sent, "GM\"(E\\d)\"(\\d+)\r\n").Cast<Match>()
                     .Select(m => sent.Substring(m.Index + m.Length, int.Parse(m.Groups[2].Value))).ToList();
                 Assert.Equal(6, graphics.Count(g => g.StartsWith("\x0A\x05\x01\x01")));
@@ -134,6 +143,7 @@ namespace Tests.Label
             Thread.Sleep(500);
             Assert.Equal(2, Regex.Matches(File.ReadAllText(pdf, Encoding.ASCII), "/Type\\s*/Page[^s]").Count);
             File.Delete(pdf);
+            File.Delete(document.Elements.OfType<RFIDElement>().Last().SaveFilePath);
         }
     }
 }
