@@ -29,6 +29,7 @@ namespace RFIDLabel
         private readonly List<ToolStripMenuItem> recordItems = new List<ToolStripMenuItem>();
 
         private LabelDocumentForm Doc => ActiveMdiChild as LabelDocumentForm;
+        private DS322VerifyFrm verifyForm;
 
         public MainForm()
         {
@@ -96,7 +97,8 @@ namespace RFIDLabel
             recordItems.Add(Item(data, "Main_LastRecord", (s, e) => Doc.LastRecord()));
             recordItems.Add(Item(data, "Main_ChooseRecords", (s, e) => { using (var d = new DataSelectDialog(Doc)) d.ShowDialog(this); UpdateEditButtonsState(); }));
             data.DropDownItems.Add(new ToolStripSeparator());
-            recordItems.Add(Item(data, "Main_VerifyTags", (s, e) => VerifyTags()));
+            recordItems.Add(Item(data, "Main_VerifyTags", (s, e) => VerifyTags(false)));
+            Item(data, "Main_VerifyPrintedTags", (s, e) => VerifyTags(true));
 
             var window = AddMenu("Main_Window");
             menuStrip.MdiWindowListItem = window;
@@ -249,11 +251,17 @@ namespace RFIDLabel
             UpdateEditButtonsState();
         }
 
-        private void VerifyTags()
+        /// <summary>
+        /// Opens the tag verification window on the reader, closing an earlier one (it holds the
+        /// port). With isAdd the window lists the tags the print jobs encode (see PrintDocument);
+        /// without, the records' values.
+        /// </summary>
+        private void VerifyTags(bool isAdd)
         {
             bool isAscii = MessageBox.Show(this, LocalMsgManager.Instance.Get("Main_VerifyAscii"), Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
-            var form = new DS322VerifyFrm(Doc, false, isAscii);
-            if (!form.IsDisposed) form.Show(this);
+            if (verifyForm != null && !verifyForm.IsDisposed) verifyForm.Close();
+            verifyForm = new DS322VerifyFrm(Doc, isAdd, isAscii);
+            verifyForm.Show(this);
         }
 
         /// <summary>
@@ -272,6 +280,10 @@ namespace RFIDLabel
             };
             service.PrinterSettings.PrinterName = document.Printer;
             service.PagePrinted += (s, e) => document.SyncState(1, e.RfidReadData);
+            // An open verification window in add mode lists each encoded tag; the job's first
+            // label clears the list.
+            if (verifyForm != null && !verifyForm.IsDisposed)
+                service.PagePrinted += (s, e) => verifyForm.AddPrintData(e.HexData, string.IsNullOrEmpty(e.Data) ? e.HexData : e.Data, e.PageIndex == 0);
             try
             {
                 service.Print(document);

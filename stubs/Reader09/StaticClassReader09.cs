@@ -3,7 +3,7 @@
 // line, named by the environment variable READER09_STORE (default: reader09-tags.txt in the
 // temporary folder). The printer stand-in adds the tags it encodes there; a test or the user
 // may add lines too. Inventory_G2 reports what the file holds; WriteEPC_G2 rewrites the first
-// tag of the file.
+// tag of the file. One reader, on one port, can be open at a time.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,11 +13,18 @@ namespace Reader09
 {
     public static class StaticClassReader09
     {
+        // Return codes, as DLLRFIDWtiteEPCHelper.GetReturnCodeDesc describes them.
         private const int Success = 0;
         private const int InventoryDone = 1;
         private const int NoTag = 0xFB;
-        private const int PortClosed = 0x30;
         private const int ParameterError = 0xFF;
+        private const int PortOpened = 0x35;
+        private const int InvalidHandle = 0x37;
+        private const int InvalidPort = 0x38;
+
+        private const int ReaderPort = 1;
+        private const int ReaderHandle = 1;
+        private const byte ReaderAddress = 0;
 
         private static int _openPort;
         private static int _handle;
@@ -29,29 +36,38 @@ namespace Reader09
             Environment.GetEnvironmentVariable("READER09_STORE") ??
             Path.Combine(Path.GetTempPath(), "reader09-tags.txt");
 
+        /// <summary>
+        /// Opens the reader's port. Address 0xFF (broadcast) is answered with the reader's own
+        /// address; a port already open gives 0x35.
+        /// </summary>
         public static int AutoOpenComPort(ref int port, ref byte comAdr, byte baud, ref int portHandle)
         {
-            _openPort = 1;
-            _handle = 1;
+            if (_openPort != 0) return PortOpened;
+            _openPort = ReaderPort;
+            _handle = ReaderHandle;
             port = _openPort;
             portHandle = _handle;
-            if (comAdr == 0xFF) comAdr = 0;
+            if (comAdr == 0xFF) comAdr = ReaderAddress;
             return Success;
         }
 
         public static int CloseSpecComPort(int port)
         {
-            if (port != _openPort || _openPort == 0) return PortClosed;
+            if (_openPort == 0 || port != _openPort) return InvalidPort;
             _openPort = 0;
             _handle = 0;
             return Success;
         }
 
+        /// <summary>
+        /// Fills buf with one record per tag, a length byte followed by the EPC bytes. Returns 1
+        /// when tags were found, 0xFB when the field is empty.
+        /// </summary>
         public static int Inventory_G2(ref byte comAdr, byte adrTid, byte lenTid, byte tidFlag, byte[] buf, ref int totalLen, ref int cardNum, int portHandle)
         {
             totalLen = 0;
             cardNum = 0;
-            if (portHandle == 0 || portHandle != _handle) return PortClosed;
+            if (_handle == 0 || portHandle != _handle) return InvalidHandle;
             foreach (string epc in ReadStore())
             {
                 byte[] bytes = FromHex(epc);
@@ -71,7 +87,7 @@ namespace Reader09
         public static int WriteEPC_G2(ref byte comAdr, byte[] pwd, byte[] epc, byte epcLen, ref int errorcode, int portHandle)
         {
             errorcode = 0;
-            if (portHandle == 0 || portHandle != _handle) return PortClosed;
+            if (_handle == 0 || portHandle != _handle) return InvalidHandle;
             if (epc == null || epcLen == 0 || epcLen > epc.Length) return ParameterError;
             var tags = ReadStore();
             if (tags.Count == 0) return NoTag;
@@ -83,7 +99,7 @@ namespace Reader09
         private static List<string> ReadStore()
         {
             if (!File.Exists(StorePath)) return new List<string>();
-            return File.ReadAllLines(StorePath).Select(l => l.Trim()).Where(l => l.Length > 0).ToList();
+            return File.ReadAllLines(StorePath).Select(l => l.Replace(" ", "").Trim()).Where(l => l.Length > 0).ToList();
         }
 
         private static byte[] FromHex(string hex)

@@ -15,8 +15,8 @@ namespace RFIDLabel.Forms
     public partial class DS322VerifyFrm : Form
     {
         /// <summary>
-        /// Set from the context-menu toggle. When true, every match after the first raises the
-        /// status code in the read tick.
+        /// Set from the context-menu toggle. When true, a match that repeats the previous matched
+        /// value raises the status code in the read tick.
         /// </summary>
         private bool _isduplicateEncoding;
         private bool _isAdd;
@@ -68,7 +68,9 @@ namespace RFIDLabel.Forms
             if (dLLRFIDWtiteEPCHelper.OpenComPort() != 0)
             {
                 MessageBox.Show(LocalMsgManager.Instance.Get("DS322Verify_01"), "Tip");
-                this.Close();
+                // The form is closed as soon as it loads; closing it inside the constructor would
+                // dispose it before the caller shows it.
+                this.Load += (s, e) => this.Close();
                 return false;
             }
             // Polling starts only after the port opened. No interval is set, so ticks use the
@@ -108,8 +110,8 @@ namespace RFIDLabel.Forms
                     && !rfidElement.ReadTag)
                 {
                     // The loop keeps overwriting, so the last qualifying element decides the
-                    // column and the text encoding.
-                    col = rfidElement.DataSource.Segments[0].Value;
+                    // column (its database segment names it) and the text encoding.
+                    col = rfidElement.DataSource.Segments.FirstOrDefault(s => s.Type == DataSourceType.Database)?.Value ?? col;
                     if (rfidElement.WriteDataType == RFIDWriteDataTypeent.Text)
                     {
                         _isascii = true;
@@ -117,13 +119,15 @@ namespace RFIDLabel.Forms
                     }
                 }
             }
-            DataTable dt = new DataTable();
-            dt.Columns.Add("EPC", typeof(string));
+            // The grid is filled row by row, not bound, so that AddPrintData can clear it and add
+            // rows.
+            dgvData.Columns.Add("EPC", "EPC");
 
-            string Lcol1 = "";
             foreach (var row in docForm.DatabaseTable.AsEnumerable())
             {
-                string l_col1 = row.Field<string>(col);
+                // An empty cell, or no bound column, gives no value to match.
+                if (!docForm.DatabaseTable.Columns.Contains(col) || row.IsNull(col)) continue;
+                string l_col1 = row[col].ToString();
 
                 if (isascii)
                 {
@@ -131,17 +135,13 @@ namespace RFIDLabel.Forms
                     _isascii = true;
                 }
 
-                // Each value is compared only with the previous kept value, and by substring.
-                // After "A12" is kept, a following "A1" is skipped, but a repeat separated by
-                // another value is added again.
-                if (!Lcol1.Contains(l_col1))
+                // A value already listed is skipped.
+                if (!CacheDatas.Contains(l_col1))
                 {
-                    dt.Rows.Add(l_col1);
+                    dgvData.Rows.Add(l_col1);
                     CacheDatas.Add(l_col1);
-                    Lcol1 = l_col1;
                 }
             }
-            dgvData.DataSource = dt;
             dgvData.Columns[0].Width = 320;
         }
 
@@ -177,9 +177,9 @@ namespace RFIDLabel.Forms
                     int rowIndex = CacheDatas.FindIndex(x => x == Lepc);
                     if (rowIndex != -1)
                     {
-                        // Raises the status code only when the toggle is on and an earlier match
-                        // has been recorded.
-                        if (!string.IsNullOrEmpty(_isduplicateEncodingVal)
+                        // Raises the status code only when the toggle is on and the previous match
+                        // had the same value.
+                        if (_isduplicateEncodingVal == Lepc
                             && _isduplicateEncoding)
                         {
                             Appconfig.PrintStatusCode = 1112010;
@@ -224,8 +224,9 @@ namespace RFIDLabel.Forms
         }
 
         /// <summary>
-        /// Acts only when the form was built with isAdd. Lepc is stored as the match key and
-        /// ASCIIEPC is what the row shows; an empty Lepc adds nothing.
+        /// Acts only when the form was built with isAdd. Lepc (the tag's hex data) is stored as the
+        /// match key, with the same conversion the read tick gives tags, and ASCIIEPC is what the
+        /// row shows; an empty Lepc adds nothing.
         /// </summary>
         public void AddPrintData(string Lepc,string ASCIIEPC, bool BlgClear)
         {
@@ -238,7 +239,7 @@ namespace RFIDLabel.Forms
                 }
                 if (!string.IsNullOrEmpty(Lepc))
                 {
-                    CacheDatas.Add(Lepc);
+                    CacheDatas.Add(_isascii ? RFIDConvert.RFIDIsMatch(Lepc, TextEncoding) : Lepc);
                     dgvData.Rows.Add(ASCIIEPC);
                 }
             }

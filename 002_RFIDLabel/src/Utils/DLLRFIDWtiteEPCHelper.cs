@@ -133,18 +133,18 @@ namespace RFIDLabel.Utils
                     // Each record is a length byte followed by that many bytes; the offset is in
                     // bytes and the hex string uses two characters per byte, which explains the +2
                     // and *2.
+                    // A truncated record (its length byte or data past the end of the buffer)
+                    // gives an empty list; it is checked before Substring, which would throw.
+                    if (CardIndex >= daw2.Length || CardIndex + 1 + daw2[CardIndex] > daw2.Length)
+                    {
+                        return new List<string>();
+                    }
                     Ant = daw2[CardIndex];
 
                     tmp = body.Substring(CardIndex * 2 + 2, Ant * 2);
                     // Moves past the length byte and the data, for example a 12-byte EPC at offset
                     // 0 puts the next record at 13.
                     CardIndex = CardIndex + Ant + 1;
-                    // Substring throws rather than return a short string, so a truncated record
-                    // raises an exception before this check can apply.
-                    if (tmp.Length != Ant * 2)
-                    {
-                        return new List<string>();
-                    }
 
                     bool jiance = true;
                     for (int z = 0; z < Epcs.Count; z++)
@@ -197,13 +197,13 @@ namespace RFIDLabel.Utils
                 CardIndex = 0;
                 for (int m = 0; m < cardNum; m++)
                 {
-                    Ant = daw2[CardIndex];
-                    tmp = body.Substring(CardIndex * 2 + 2, Ant * 2);
-                    CardIndex = CardIndex + Ant + 1;
-                    if (tmp.Length != Ant * 2)
+                    if (CardIndex >= daw2.Length || CardIndex + 1 + daw2[CardIndex] > daw2.Length)
                     {
                         break;
                     }
+                    Ant = daw2[CardIndex];
+                    tmp = body.Substring(CardIndex * 2 + 2, Ant * 2);
+                    CardIndex = CardIndex + Ant + 1;
                     // Only the last valid record is kept, so with several tags in the field the
                     // result is the TID of the final one.
                     result = tmp;
