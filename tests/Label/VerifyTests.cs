@@ -9,10 +9,6 @@ using RFIDLabel.Forms;
 using RFIDLabel.Utils;
 using Xunit;
 
-// WinForms under Mono is used from one thread at a time, and the device stand-ins are named by
-// process-wide environment variables: the test classes run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Tests.Label
 {
     /// <summary>
