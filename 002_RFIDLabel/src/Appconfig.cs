@@ -6,7 +6,8 @@ namespace RFIDLabel
     public static class Appconfig
     {
         /// <summary>
-        /// Status code set by the verification window when a tag matches no record.
+        /// Status code set by the verification window when, with its duplicate-encoding toggle on,
+        /// a tag repeats the previous match; the driverless print job then pauses.
         /// </summary>
         public const int CODE_1112010 = 1112010;
 
