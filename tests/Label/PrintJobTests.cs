@@ -101,6 +101,7 @@ namespace Tests.Label
                 File.Delete(log);
                 Assert.Equal(2, document.CurrentRecordIndex);
                 Assert.Equal("No. 003", document.Elements.OfType<TextElement>().First().Text);
+                Assert.Equal("12345678", document.Elements.OfType<BarcodeElement>().First().Content);
 
                 string sent = Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(Path.Combine(dir, "received.bin")));
                 var labels = Regex.Matches(sent, "Q354,24\r\nq638\r\nH15\r\nS40\r\nN\r\nRW12,12\r\n(RF1[^\r]*)\r\n(GG[^\r]*\r\n){3}W1,(\\d)\r\n");
