@@ -29,6 +29,7 @@ namespace RFIDLabel
         private readonly List<ToolStripMenuItem> recordItems = new List<ToolStripMenuItem>();
 
         private LabelDocumentForm Doc => ActiveMdiChild as LabelDocumentForm;
+        private DS322VerifyFrm verifyForm;
 
         public MainForm()
         {
@@ -90,13 +91,14 @@ namespace RFIDLabel
             Item(data, "Main_BindSpreadsheet", (s, e) => BindSpreadsheet());
             Item(data, "Main_Unbind", (s, e) => { Doc.LoadDatabase("", ""); UpdateEditButtonsState(); });
             data.DropDownItems.Add(new ToolStripSeparator());
-            recordItems.Add(Item(data, "Main_FirstRecord", (s, e) => Doc.FirstRecord()));
-            recordItems.Add(Item(data, "Main_PrevRecord", (s, e) => Doc.PrevRecord()));
-            recordItems.Add(Item(data, "Main_NextRecord", (s, e) => Doc.NextRecord()));
-            recordItems.Add(Item(data, "Main_LastRecord", (s, e) => Doc.LastRecord()));
+            recordItems.Add(Item(data, "Main_FirstRecord", (s, e) => { Doc.FirstRecord(); UpdateStatusBar(); }));
+            recordItems.Add(Item(data, "Main_PrevRecord", (s, e) => { Doc.PrevRecord(); UpdateStatusBar(); }));
+            recordItems.Add(Item(data, "Main_NextRecord", (s, e) => { Doc.NextRecord(); UpdateStatusBar(); }));
+            recordItems.Add(Item(data, "Main_LastRecord", (s, e) => { Doc.LastRecord(); UpdateStatusBar(); }));
             recordItems.Add(Item(data, "Main_ChooseRecords", (s, e) => { using (var d = new DataSelectDialog(Doc)) d.ShowDialog(this); UpdateEditButtonsState(); }));
             data.DropDownItems.Add(new ToolStripSeparator());
-            recordItems.Add(Item(data, "Main_VerifyTags", (s, e) => VerifyTags()));
+            recordItems.Add(Item(data, "Main_VerifyTags", (s, e) => VerifyTags(false)));
+            Item(data, "Main_VerifyPrintedTags", (s, e) => VerifyTags(true));
 
             var window = AddMenu("Main_Window");
             menuStrip.MdiWindowListItem = window;
@@ -249,16 +251,23 @@ namespace RFIDLabel
             UpdateEditButtonsState();
         }
 
-        private void VerifyTags()
+        /// <summary>
+        /// Opens the tag verification window on the reader, closing an earlier one (it holds the
+        /// port). With isAdd the window lists the tags the print jobs encode (see PrintDocument);
+        /// without, the records' values.
+        /// </summary>
+        private void VerifyTags(bool isAdd)
         {
             bool isAscii = MessageBox.Show(this, LocalMsgManager.Instance.Get("Main_VerifyAscii"), Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
-            var form = new DS322VerifyFrm(Doc, false, isAscii);
-            if (!form.IsDisposed) form.Show(this);
+            if (verifyForm != null && !verifyForm.IsDisposed) verifyForm.Close();
+            verifyForm = new DS322VerifyFrm(Doc, isAdd, isAscii);
+            verifyForm.Show(this);
         }
 
         /// <summary>
-        /// Prints the document's default quantity and copies on its printer; each printed label
-        /// moves serial numbers and the record pointer on.
+        /// Prints the document's default quantity and copies on its printer. Labels are evaluated
+        /// from the serial seeds and the record where the job started, so the labels printed move
+        /// serial numbers and the record pointer on once, after the job.
         /// </summary>
         private void PrintDocument()
         {
@@ -270,8 +279,13 @@ namespace RFIDLabel
                 CopiesFromField = document.DefaultCopiesFromField,
                 CopiesFieldName = document.DefaultCopiesFieldName
             };
-            service.PrinterSettings.PrinterName = document.Printer;
-            service.PagePrinted += (s, e) => document.SyncState(1, e.RfidReadData);
+            int startRecord = document.CurrentRecordIndex;
+            string rfidData = null;
+            service.PagePrinted += (s, e) => { if (!string.IsNullOrEmpty(e.RfidReadData)) rfidData = e.RfidReadData; };
+            // An open verification window in add mode lists each encoded tag; the job's first
+            // label clears the list.
+            if (verifyForm != null && !verifyForm.IsDisposed)
+                service.PagePrinted += (s, e) => verifyForm.AddPrintData(e.HexData, string.IsNullOrEmpty(e.Data) ? e.HexData : e.Data, e.PageIndex == 0);
             try
             {
                 service.Print(document);
@@ -280,6 +294,8 @@ namespace RFIDLabel
             {
                 MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+            document.CurrentRecordIndex = startRecord;
+            document.SyncState(service.ActuallyPrintedCount, rfidData);
             Doc.labelCanvas.Invalidate();
             UpdateStatusBar();
         }

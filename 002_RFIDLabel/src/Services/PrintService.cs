@@ -237,8 +237,8 @@ namespace RFIDLabel.Services
                 {
                     bool isExistRFIDData = false;
 
-                    // Open Printer 
-                    printer.Open();
+                    // Open the printer chosen for the document
+                    printer.Open(document.Printer);
 
 
                     // Process Each Label
@@ -546,6 +546,7 @@ namespace RFIDLabel.Services
         {
             _documentToPrint = document;
             _printedPageCount = 0;
+            if (Quantity <= 0) return;
 
             using (PrintDocument printDoc = new PrintDocument())
             {
@@ -594,12 +595,13 @@ namespace RFIDLabel.Services
             // UpdateDocumentElements
             UpdateDocumentElements(_documentToPrint, _printedPageCount, actualRowIndex);
 
-            // Switched to pixels so the MmToPx results match the device DPI of this Graphics.
-            e.Graphics.PageUnit = GraphicsUnit.Pixel;
+            // Laid out in points (72 per inch): Mono's print surface draws and measures text in
+            // points whatever the page unit, so pixels at the device DPI would misplace characters.
+            e.Graphics.PageUnit = GraphicsUnit.Point;
             Graphics g = e.Graphics;
 
-            float dpiX = g.DpiX;
-            float dpiY = g.DpiY;
+            float dpiX = 72f;
+            float dpiY = 72f;
 
             // Use Explicit Scaling Ratios
             // 1. Absolute offset starts at the column margin
