@@ -11,7 +11,7 @@ using System.Windows.Forms;
 namespace Tests.Calibration
 {
     /// <summary>Reaches the calibration window's private members as its own handlers do.</summary>
-    static class Form
+    static class Window
     {
         const BindingFlags Flags = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 

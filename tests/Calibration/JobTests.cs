@@ -7,7 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using RFIDCalibration;
 using Xunit;
-using static Tests.Calibration.Form;
+using static Tests.Calibration.Window;
 
 namespace Tests.Calibration
 {

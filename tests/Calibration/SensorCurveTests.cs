@@ -6,7 +6,7 @@ using System.Text;
 using System.Threading;
 using RFIDCalibration;
 using Xunit;
-using static Tests.Calibration.Form;
+using static Tests.Calibration.Window;
 
 namespace Tests.Calibration
 {
