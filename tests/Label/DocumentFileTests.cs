@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Tests.Label
 {
+    [Collection("WinForms")]
     public class DocumentFileTests
     {
         [Fact]

@@ -1,0 +1,201 @@
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using RFIDLabel;
+using RFIDLabel.Commands;
+using RFIDLabel.Forms;
+using Xunit;
+
+namespace Tests.Label
+{
+    /// <summary>
+    /// Editing jobs as the main window runs them: through LabelDocumentForm and its canvas.
+    /// </summary>
+    [Collection("WinForms")]
+    public class EditingJobTests
+    {
+        internal static LabelDocumentForm Open(params LabelElement[] elements)
+        {
+            var document = new LabelDocument { Title = "Edit", WidthInMm = 80, HeightInMm = 40 };
+            foreach (var element in elements) document.AddElement(element);
+            var form = new LabelDocumentForm(document) { Size = new Size(900, 600) };
+            form.Show();
+            return form;
+        }
+
+        private static void Select(LabelDocumentForm form, params LabelElement[] elements)
+        {
+            foreach (var view in form.labelCanvas.ElementViews)
+                view.Selected = elements.Contains(view.Element);
+        }
+
+        private static void Mouse(Control control, string method, Point at)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+        }
+
+        [Fact]
+        public void LabelSetupAppliesChangedSettingsAsOneUndoStep()
+        {
+            using (var form = Open(new TextElement()))
+            {
+                string id = form.Document.Id;
+                form.UpdateDocument((LabelDocument)form.Document.Clone());
+                Assert.False(form.UndoManager.CanUndo);
+
+                var copy = (LabelDocument)form.Document.Clone();
+                copy.WidthInMm = 50;
+                form.UpdateDocument(copy);
+                Assert.Equal(50, form.Document.WidthInMm);
+                Assert.Equal(id, form.Document.Id);
+                Assert.Single(form.Document.Elements);
+                form.UndoManager.Undo();
+                Assert.Equal(80, form.Document.WidthInMm);
+            }
+        }
+
+        [Fact]
+        public void RotatingTheLabelKeepsEveryElementInPlace()
+        {
+            var box = new GraphicElement { Shape = GraphicShape.Rectangle, LocationInMm = new PointF(10, 5), SizeInMm = new SizeF(20, 10) };
+            var line = new GraphicElement { Shape = GraphicShape.Line };
+            line.LineStart = new PointF(10, 30);
+            line.LineEnd = new PointF(40, 30);
+            using (var form = Open(box, line))
+            {
+                form.RotateLabel(90);
+                Assert.Equal(new SizeF(40, 80), new SizeF(form.Document.WidthInMm, form.Document.HeightInMm));
+                // Old centre (20, 10) turns to (40 - 10, 20).
+                var bounds = box.GetRotatedBounds();
+                Assert.Equal(30, box.LocationInMm.X + bounds.X + bounds.Width / 2, 3);
+                Assert.Equal(20, box.LocationInMm.Y + bounds.Y + bounds.Height / 2, 3);
+                Assert.Equal(new PointF(10, 10), line.LineStart);
+                Assert.Equal(new PointF(10, 40), line.LineEnd);
+
+                form.UndoManager.Undo();
+                Assert.Equal(80, form.Document.WidthInMm);
+                Assert.Equal(new PointF(10, 30), line.LineStart);
+                Assert.Equal(new PointF(10, 5), box.LocationInMm);
+            }
+        }
+
+        [Fact]
+        public void ShapeToolAddsOnDragButNotOnClick()
+        {
+            using (var form = Open())
+            {
+                var canvas = form.labelCanvas;
+                var paper = canvas.GetPaperPositionInCanvas();
+                var at = new Point((int)paper.X + 40, (int)paper.Y + 40);
+                form.CurrentTool = LabelDocumentForm.ToolType.Graphic;
+                Mouse(canvas, "OnMouseDown", at);
+                Mouse(canvas, "OnMouseUp", at);
+                Assert.Empty(form.Document.Elements);
+
+                form.CurrentTool = LabelDocumentForm.ToolType.Graphic;
+                var to = new Point(at.X + 120, at.Y + 60);
+                Mouse(canvas, "OnMouseDown", at);
+                Mouse(canvas, "OnMouseMove", to);
+                Mouse(canvas, "OnMouseUp", to);
+                var shape = Assert.IsType<GraphicElement>(Assert.Single(form.Document.Elements));
+                Assert.Equal(120 / canvas.Zoom * 25.4f / 96f, shape.SizeInMm.Width, 1);
+                form.UndoManager.Undo();
+                Assert.Empty(form.Document.Elements);
+            }
+        }
+
+        [Fact]
+        public void AlignDistributeAndCenterMoveTheSelectionUndoably()
+        {
+            var a = new GraphicElement { Shape = GraphicShape.Rectangle, LocationInMm = new PointF(0, 0), SizeInMm = new SizeF(10, 5) };
+            var b = new GraphicElement { Shape = GraphicShape.Rectangle, LocationInMm = new PointF(30, 10), SizeInMm = new SizeF(10, 5) };
+            var c = new GraphicElement { Shape = GraphicShape.Rectangle, LocationInMm = new PointF(80, 20), SizeInMm = new SizeF(20, 5) };
+            using (var form = Open(a, b, c))
+            {
+                Select(form, a, b, c);
+                form.DistributeHorizontal();
+                Assert.Equal(40, b.LocationInMm.X, 3);
+                form.AlignTop();
+                Assert.All(new[] { a, b, c }, e => Assert.Equal(0, e.LocationInMm.Y, 3));
+                form.UndoManager.Undo();
+                Assert.Equal(20, c.LocationInMm.Y, 3);
+
+                Select(form, a);
+                form.CenterHorizontallyOnLabel();
+                Assert.Equal(35, a.LocationInMm.X, 3);
+            }
+        }
+
+        [Fact]
+        public void ArrowKeysNudgeAndCutPasteDeleteAreUndoable()
+        {
+            var text = new TextElement { Text = "A", LocationInMm = new PointF(10, 10) };
+            using (var form = Open(text))
+            {
+                Select(form, text);
+                Assert.True(form.labelCanvas.HandleKey(Keys.Right));
+                Assert.True(form.labelCanvas.HandleKey(Keys.Down | Keys.Shift));
+                Assert.Equal(10.2f, text.LocationInMm.X, 3);
+                Assert.Equal(15f, text.LocationInMm.Y, 3);
+                Assert.True(text.AutoSize);
+
+                form.Cut();
+                Assert.Empty(form.Document.Elements);
+                form.Paste();
+                var pasted = Assert.IsType<TextElement>(Assert.Single(form.Document.Elements));
+                Assert.NotEqual(text.Id, pasted.Id);
+                Assert.Equal(15.2f, pasted.LocationInMm.X, 3);
+                form.Delete();
+                Assert.Empty(form.Document.Elements);
+                form.UndoManager.Undo();
+                form.UndoManager.Undo();
+                form.UndoManager.Undo();
+                Assert.Same(text, Assert.Single(form.Document.Elements));
+                form.UndoManager.Redo();
+                Assert.Empty(form.Document.Elements);
+            }
+        }
+
+        [Fact]
+        public void TextDialogKeepsEverySettingItShowsAndWritesTheText()
+        {
+            var text = new TextElement
+            {
+                TextFormatType = TextElement.TextType.Circular, CircularRadius = 7.5f, CircularStartAngle = 30,
+                CircularDirection = TextElement.CircularDirectionType.CounterClockwise, LineSpacing = TextElement.LineSpacingType.Double,
+                CharSpacing = 0.4f, UseCharTemplate = true, CharTemplate = "No.%", HasOutline = true, AutoSize = false, TextColor = Color.Red
+            };
+            text.DataSource.Segments.Add(new DataSourceSegment { Type = DataSourceType.Constant, Value = "42" });
+            using (var form = Open(text))
+            {
+                var before = text.Serialize();
+                before["Text"] = "42";
+                using (var dialog = new TextInputDialog(text))
+                {
+                    dialog.Show();
+                    ((Button)dialog.AcceptButton).PerformClick();
+                }
+                Assert.True(JToken.DeepEquals(before, text.Serialize()), text.Serialize().ToString());
+                Assert.Equal("No.42", text.GetFormattedText());
+            }
+        }
+
+        [Fact]
+        public void RfidDialogKeepsReadBankAndKeyPasswords()
+        {
+            var rfid = new RFIDElement { ReadBank = "USER", KeyANewPwd = "A1A1A1A1A1A1", KeyBNewPwd = "B2B2B2B2B2B2" };
+            using (var form = Open(rfid))
+            using (var dialog = new RFIDSettingsDialog(rfid))
+            {
+                dialog.Show();
+                ((Button)typeof(RFIDSettingsDialog).GetField("btnOK", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
+                Assert.Equal("USER", rfid.ReadBank);
+                Assert.Equal("A1A1A1A1A1A1", rfid.KeyANewPwd);
+                Assert.Equal("B2B2B2B2B2B2", rfid.KeyBNewPwd);
+            }
+        }
+    }
+}
