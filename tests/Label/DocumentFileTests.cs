@@ -7,7 +7,6 @@ using Xunit;
 
 namespace Tests.Label
 {
-    [Collection("WinForms")]
     public class DocumentFileTests
     {
         [Fact]

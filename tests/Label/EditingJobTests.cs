@@ -13,7 +13,6 @@ namespace Tests.Label
     /// <summary>
     /// Editing jobs as the main window runs them: through LabelDocumentForm and its canvas.
     /// </summary>
-    [Collection("WinForms")]
     public class EditingJobTests
     {
         internal static LabelDocumentForm Open(params LabelElement[] elements)

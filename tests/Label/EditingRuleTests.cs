@@ -19,7 +19,6 @@ namespace Tests.Label
     /// Rules the editing jobs rest on: saving each element type, the command classes, barcode
     /// content and the drawing of elements.
     /// </summary>
-    [Collection("WinForms")]
     public class EditingRuleTests
     {
         private static string PngBase64()
