@@ -26,6 +26,11 @@ namespace RFIDLabel
                 /// </summary>
                 public PointF LineStart { get; set; } // For line elements
                 public PointF LineEnd { get; set; }   // For line elements
+                /// <summary>
+                /// The whole saved state of a text, whose resize also changes its font size, scale
+                /// or circle start angle.
+                /// </summary>
+                public Newtonsoft.Json.Linq.JObject TextState { get; set; }
                 
                 /// <summary>
                 /// Used for every element that is not a line. The line endpoints stay empty.
@@ -1172,6 +1177,8 @@ namespace RFIDLabel
                         {
                             _originalStates[selected] = new ElementState(selected.Element.LocationInMm, selected.Element.SizeInMm);
                         }
+                        if (selected.Element is TextElement selectedText)
+                            _originalStates[selected].TextState = selectedText.Serialize();
                     }
 
                     
@@ -1555,6 +1562,16 @@ namespace RFIDLabel
                     foreach (var entry in _originalStates)
                     {
                         ElementView view = entry.Key;
+                        if (view.Element is TextElement changedText && entry.Value.TextState != null)
+                        {
+                            var textState = changedText.Serialize();
+                            if (!Newtonsoft.Json.Linq.JToken.DeepEquals(entry.Value.TextState, textState))
+                            {
+                                commands.Add(new UpdateElementCommand(changedText, entry.Value.TextState, textState));
+                                hasChanged = true;
+                            }
+                            continue;
+                        }
                         PointF originalLocation = entry.Value.Location;
                         SizeF originalSize = entry.Value.Size;
                         

@@ -112,8 +112,19 @@ namespace RFIDLabel
         private ToolStripMenuItem AddMenu(string key)
         {
             var menu = new ToolStripMenuItem(LocalMsgManager.Instance.Get(key));
+            menu.DropDownOpening += (s, e) => UpdateEditButtonsState();
             menuStrip.Items.Add(menu);
             return menu;
+        }
+
+        /// <summary>
+        /// Menu shortcuts act on the state of the moment, which commands run from the canvas
+        /// (drags, nudges, copies) change without telling the menus.
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            UpdateEditButtonsState();
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         private ToolStripMenuItem Item(ToolStripMenuItem menu, string key, EventHandler onClick, Keys keys = Keys.None, bool needsDocument = true)
