@@ -26,7 +26,7 @@ namespace RFIDLabel
                 TextLayoutHelper.RefreshAutoFitProperties(element, g);
             float w = UnitConverter.MmToPx(element.SizeInMm.Width, dpi);
             float h = UnitConverter.MmToPx(element.SizeInMm.Height, dpi);
-            using (var font = new Font(element.FontFamily, element.FontSize, element.FontStyle))
+            using (var font = CreateFont(g, element.FontFamily, element.FontSize, element.FontStyle, dpi))
             using (var format = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormatFlags.MeasureTrailingSpaces })
             using (var brush = new SolidBrush(element.IsBlackBgWhiteText ? Color.White : element.TextColor))
             {
@@ -73,6 +73,13 @@ namespace RFIDLabel
         }
 
         /// <summary>
+        /// In pixel units the font is sized for dpi: Mono draws and measures a point font on a
+        /// bitmap at 96 dpi whatever the bitmap's resolution.
+        /// </summary>
+        private static Font CreateFont(Graphics g, FontFamily family, float sizePt, FontStyle style, float dpi) =>
+            g.PageUnit == GraphicsUnit.Pixel ? new Font(family, sizePt * dpi / 72f, style, GraphicsUnit.Pixel) : new Font(family, sizePt, style);
+
+        /// <summary>
         /// Draws the bars (or modules) of the element's content across its width and
         /// BarcodeHeightMm, and the human-readable text above or below, laid out as
         /// BarcodeElement.UpdateBarcodeHeightFromTotalHeight reserves it. EAN/UPC digits go under
@@ -92,7 +99,7 @@ namespace RFIDLabel
             var state = g.Save();
             g.SmoothingMode = smooth ? SmoothingMode.AntiAlias : SmoothingMode.None;
             g.PixelOffsetMode = smooth ? PixelOffsetMode.HighQuality : PixelOffsetMode.Half;
-            using (var font = new Font(element.FontFamily, element.FontSize, element.FontStyle))
+            using (var font = CreateFont(g, element.FontFamily, element.FontSize, element.FontStyle, dpi))
             using (var textBrush = new SolidBrush(element.IsBlackBgWhiteText ? Color.White : element.TextColor))
             {
                 float textHeight = string.IsNullOrEmpty(display) ? 0f : font.GetHeight(g);
