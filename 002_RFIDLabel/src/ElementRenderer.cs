@@ -112,8 +112,10 @@ namespace RFIDLabel
                 }
                 else if (matrix.Height > 1)
                 {
-                    // 2D symbols fill the bar area module by module.
+                    // 2D symbols fill the bar area module by module; all but PDF417 keep square
+                    // modules.
                     float mw = width / matrix.Width, mh = barHeight / matrix.Height;
+                    if (sym != BarcodeSymbology.PDF417) mw = mh = Math.Min(mw, mh);
                     for (int y = 0; y < matrix.Height; y++)
                         for (int x = 0; x < matrix.Width; x++)
                             if (matrix[x, y])
