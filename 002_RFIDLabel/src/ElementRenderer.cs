@@ -20,10 +20,6 @@ namespace RFIDLabel
         {
             string text = element.GetFormattedText();
             if (string.IsNullOrEmpty(text)) return;
-            // Printing passes no layout: fixed-size multi-line boxes are refitted at the printer's
-            // resolution first, as the canvas fitted them at the screen's.
-            if (charRects == null && element.TextFormatType == TextElement.TextType.MultiLine)
-                TextLayoutHelper.RefreshAutoFitProperties(element, g);
             float w = UnitConverter.MmToPx(element.SizeInMm.Width, dpi);
             float h = UnitConverter.MmToPx(element.SizeInMm.Height, dpi);
             using (var font = CreateFont(g, element.FontFamily, element.FontSize, element.FontStyle, dpi))
