@@ -134,7 +134,7 @@ namespace RFIDLabel.Forms
 
         private ComboBox NewCombo(Point location, Type enumType, object selected)
         {
-            var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = location, Size = new Size(150, 23), Anchor = AnchorStyles.Left | AnchorStyles.Bottom };
+            var combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = location, Size = new Size(146, 23), Anchor = AnchorStyles.Left | AnchorStyles.Bottom };
             combo.Items.AddRange(Enum.GetNames(enumType));
             combo.SelectedItem = selected.ToString();
             Controls.Add(combo);
