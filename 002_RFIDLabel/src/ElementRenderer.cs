@@ -20,14 +20,16 @@ namespace RFIDLabel
         {
             string text = element.GetFormattedText();
             if (string.IsNullOrEmpty(text)) return;
+            // A hidden text (only the canvas draws it) shows in light gray, as TextView prepares it.
+            Color color = element.Visible ? element.TextColor : Color.LightGray;
             float w = UnitConverter.MmToPx(element.SizeInMm.Width, dpi);
             float h = UnitConverter.MmToPx(element.SizeInMm.Height, dpi);
             using (var font = CreateFont(g, element.FontFamily, element.FontSize, element.FontStyle, dpi))
             using (var format = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormatFlags.MeasureTrailingSpaces })
-            using (var brush = new SolidBrush(element.IsBlackBgWhiteText ? Color.White : element.TextColor))
+            using (var brush = new SolidBrush(element.IsBlackBgWhiteText ? Color.White : color))
             {
                 if (element.IsBlackBgWhiteText)
-                    using (var bg = new SolidBrush(element.TextColor))
+                    using (var bg = new SolidBrush(color))
                         g.FillRectangle(bg, 0, 0, w, h);
                 bool circular = element.TextFormatType == TextElement.TextType.Circular;
                 var rects = charRects != null && charRects.Count == text.Length
