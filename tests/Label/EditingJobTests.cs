@@ -107,6 +107,29 @@ namespace Tests.Label
         }
 
         [Fact]
+        public void CircleStartAngleDragIsOneUndoStep()
+        {
+            var text = new TextElement { Text = "ABCDEF", TextFormatType = TextElement.TextType.Circular, LocationInMm = new PointF(10, 5) };
+            using (var form = Open(text))
+            {
+                var canvas = form.labelCanvas;
+                canvas.Refresh();
+                Select(form, text);
+                var paper = canvas.GetPaperPositionInCanvas();
+                Point At(float xMm, float yMm) => new Point(
+                    (int)(paper.X + RFIDLabel.Utils.UnitConverter.MmToPx(xMm) * canvas.Zoom + canvas.Zoom / 2),
+                    (int)(paper.Y + RFIDLabel.Utils.UnitConverter.MmToPx(yMm) * canvas.Zoom + canvas.Zoom / 2));
+                var box = new RectangleF(text.LocationInMm, text.SizeInMm);
+                Mouse(canvas, "OnMouseDown", At(box.X + box.Width / 2, box.Y));
+                Mouse(canvas, "OnMouseMove", At(box.Right + 5, box.Y + box.Height / 2));
+                Mouse(canvas, "OnMouseUp", At(box.Right + 5, box.Y + box.Height / 2));
+                Assert.Equal(90, text.CircularStartAngle, 0);
+                form.UndoManager.Undo();
+                Assert.Equal(0, text.CircularStartAngle);
+            }
+        }
+
+        [Fact]
         public void AlignDistributeAndCenterMoveTheSelectionUndoably()
         {
             var a = new GraphicElement { Shape = GraphicShape.Rectangle, LocationInMm = new PointF(0, 0), SizeInMm = new SizeF(10, 5) };
