@@ -11,7 +11,7 @@ using System.Windows.Forms;
 namespace Tests.Calibration
 {
     /// <summary>Reaches the calibration window's private members as its own handlers do.</summary>
-    static class Form
+    static class Window
     {
         const BindingFlags Flags = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
@@ -92,14 +92,16 @@ namespace Tests.Calibration
                                     stream.Write(reply, 0, reply.Length);
                                 }
                             }
-                            catch (System.IO.IOException)
+                            catch (Exception)
                             {
+                                // the program closed the link
                             }
                         }
                     }
                 }
-                catch (SocketException)
+                catch (Exception)
                 {
+                    // stopped
                 }
             }) { IsBackground = true }.Start();
         }

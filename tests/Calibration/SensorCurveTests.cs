@@ -6,19 +6,20 @@ using System.Text;
 using System.Threading;
 using RFIDCalibration;
 using Xunit;
-using static Tests.Calibration.Form;
+using static Tests.Calibration.Window;
 
 namespace Tests.Calibration
 {
+    [Collection("Calibration window")]
     public class SensorCurveTests
     {
         // A label reading as the printer sends it: the samples after their marker, then gain and
         // threshold. The markers and separators are the stand-in's tokens for the hidden strings.
-        static string Reply(int[] samples, int gain, int threshold) =>
+        internal static string Reply(int[] samples, int gain, int threshold) =>
             "S" + H(6916) + string.Join(H(1624), samples) + H(1624) + H(6890) + "G" + H(6896) + gain + H(6902) + threshold;
 
         // 20 dots of label, then three times 24 dots of gap (bright) and 80 dots of label.
-        static readonly int[] Samples = Enumerable.Repeat(300, 20)
+        internal static readonly int[] Samples = Enumerable.Repeat(300, 20)
             .Concat(Enumerable.Range(0, 3).SelectMany(i => Enumerable.Repeat(700, 24).Concat(Enumerable.Repeat(300, 80)))).ToArray();
 
         [Fact]
@@ -31,6 +32,8 @@ namespace Tests.Calibration
                 Bitmap curve = Get<Bitmap>(form, "sensorBitmap");
                 Assert.Equal(new Size(Samples.Length, 401), curve.Size);
                 Assert.Same(curve, Get<System.Windows.Forms.PictureBox>(form, "calibrationPictureBox").Image);
+                // The lowest samples (dot 50 is one) lie on the bitmap's bottom rows.
+                Assert.Equal(Color.Black.ToArgb(), curve.GetPixel(50, curve.Height - 2).ToArgb());
                 Assert.Equal(500, Get<int>(form, "thresholdValue"));
                 // 332 dots at 203 dpi are 41.5 mm, shown rounded.
                 Assert.Equal("42", Get<System.Windows.Forms.TextBox>(form, "imageTextBox").Text);
