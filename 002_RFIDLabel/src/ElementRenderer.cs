@@ -20,18 +20,16 @@ namespace RFIDLabel
         {
             string text = element.GetFormattedText();
             if (string.IsNullOrEmpty(text)) return;
-            // Printing passes no layout: fixed-size multi-line boxes are refitted at the printer's
-            // resolution first, as the canvas fitted them at the screen's.
-            if (charRects == null && element.TextFormatType == TextElement.TextType.MultiLine)
-                TextLayoutHelper.RefreshAutoFitProperties(element, g);
+            // A hidden text (only the canvas draws it) shows in light gray, as TextView prepares it.
+            Color color = element.Visible ? element.TextColor : Color.LightGray;
             float w = UnitConverter.MmToPx(element.SizeInMm.Width, dpi);
             float h = UnitConverter.MmToPx(element.SizeInMm.Height, dpi);
             using (var font = CreateFont(g, element.FontFamily, element.FontSize, element.FontStyle, dpi))
             using (var format = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormatFlags.MeasureTrailingSpaces })
-            using (var brush = new SolidBrush(element.IsBlackBgWhiteText ? Color.White : element.TextColor))
+            using (var brush = new SolidBrush(element.IsBlackBgWhiteText ? Color.White : color))
             {
                 if (element.IsBlackBgWhiteText)
-                    using (var bg = new SolidBrush(element.TextColor))
+                    using (var bg = new SolidBrush(color))
                         g.FillRectangle(bg, 0, 0, w, h);
                 bool circular = element.TextFormatType == TextElement.TextType.Circular;
                 var rects = charRects != null && charRects.Count == text.Length
@@ -112,8 +110,10 @@ namespace RFIDLabel
                 }
                 else if (matrix.Height > 1)
                 {
-                    // 2D symbols fill the bar area module by module.
+                    // 2D symbols fill the bar area module by module; all but PDF417 keep square
+                    // modules.
                     float mw = width / matrix.Width, mh = barHeight / matrix.Height;
+                    if (sym != BarcodeSymbology.PDF417) mw = mh = Math.Min(mw, mh);
                     for (int y = 0; y < matrix.Height; y++)
                         for (int x = 0; x < matrix.Width; x++)
                             if (matrix[x, y])
