@@ -283,6 +283,7 @@ namespace RFIDLabel
         private void PrintDocument()
         {
             var document = Doc.Document;
+            if (!AskPrintSettings(document)) return;
             var service = new PrintService
             {
                 Quantity = document.DefaultPrintQuantity,
@@ -309,6 +310,38 @@ namespace RFIDLabel
             document.SyncState(service.ActuallyPrintedCount, rfidData);
             Doc.labelCanvas.Invalidate();
             UpdateStatusBar();
+        }
+
+        /// <summary>
+        /// Asks for the job's quantity and copies (or the column that holds the copies) and keeps
+        /// them as the document's print defaults.
+        /// </summary>
+        private bool AskPrintSettings(LabelDocument document)
+        {
+            using (var dialog = new Form { Text = LocalMsgManager.Instance.Get("Main_Print"), FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, ClientSize = new Size(340, 160) })
+            {
+                var quantity = new NumericUpDown { Location = new Point(150, 12), Size = new Size(90, 23), Minimum = 1, Maximum = 100000, Value = Math.Max(1, document.DefaultPrintQuantity) };
+                var copies = new NumericUpDown { Location = new Point(150, 44), Size = new Size(90, 23), Minimum = 1, Maximum = 10000, Value = Math.Max(1, document.DefaultPrintCopies) };
+                var fromField = new CheckBox { Text = LocalMsgManager.Instance.Get("Main_CopiesFromField"), Location = new Point(12, 78), Size = new Size(136, 24), Checked = document.DefaultCopiesFromField };
+                var field = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(150, 78), Size = new Size(178, 23) };
+                field.Items.AddRange(document.DatabaseColumns.Where(c => c != "IsSelected").ToArray<object>());
+                field.SelectedItem = document.DefaultCopiesFieldName;
+                fromField.Enabled = field.Items.Count > 0;
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(172, 122), Size = new Size(75, 26) };
+                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(253, 122), Size = new Size(75, 26) };
+                dialog.Controls.AddRange(new Control[] {
+                    new Label { Text = LocalMsgManager.Instance.Get("Main_Quantity"), Location = new Point(12, 15), Size = new Size(136, 20) }, quantity,
+                    new Label { Text = LocalMsgManager.Instance.Get("Main_Copies"), Location = new Point(12, 47), Size = new Size(136, 20) }, copies,
+                    fromField, field, ok, cancel });
+                dialog.AcceptButton = ok;
+                dialog.CancelButton = cancel;
+                if (dialog.ShowDialog(this) != DialogResult.OK) return false;
+                document.DefaultPrintQuantity = (int)quantity.Value;
+                document.DefaultPrintCopies = (int)copies.Value;
+                document.DefaultCopiesFromField = fromField.Checked && field.SelectedItem != null;
+                document.DefaultCopiesFieldName = field.SelectedItem as string ?? "";
+                return true;
+            }
         }
     }
 }
