@@ -580,30 +580,7 @@ namespace RFIDCalibration
             {
                 // The settings are sent only after the user confirms, and the confirmation message
                 // appears only when the send succeeded.
-                if (!this.SendSetCommand())
-                {
-                    this.ShowPrinterNotConnected();
-                    return;
-                }
-                if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
-                {
-                    info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20656);
-                }
-                else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
-                {
-                    info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20714);
-                }
-                else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
-                {
-                    info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20772);
-                }
-                else
-                {
-                    info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20860);
-                }
-                MessageBox.Show(info,
-                dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(10574), MessageBoxButtons.OK,
-                MessageBoxIcon.Information);
+                this.DownloadBitmapTobuildinFlash();
             }
         }
 
@@ -720,7 +697,8 @@ namespace RFIDCalibration
         }
 
         /// <summary>
-        /// Writes the settings shown in the window to the printer, which keeps them in its flash.
+        /// Sends the settings shown in the window to the printer, which keeps them in its flash, and
+        /// says whether that worked.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DownloadBitmapTobuildinFlash()

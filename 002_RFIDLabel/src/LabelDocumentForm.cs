@@ -982,6 +982,23 @@ namespace RFIDLabel
             return clipboardElements != null && clipboardElements.Count > 0;
         }
 
+        /// <summary>
+        /// Where a new RFID element goes: left of the label (negative X) at its width times
+        /// (1 + DefaultRfidMargin), stacked below the lowest existing RFID, using the height of the
+        /// last RFID in document order.
+        /// </summary>
+        public PointF NextRfidLocation(ILabelElement element)
+        {
+            // Find highest *other* RFID element's Y plus its height + margin
+            float maxY = 0f;
+            var existingRfid = Document.Elements.OfType<RFIDElement>().ToList();
+            if (existingRfid.Any())
+            {
+                maxY = existingRfid.Max(el => el.LocationInMm.Y) + existingRfid.Last().SizeInMm.Height * (1f + RFIDElement.DefaultRfidMargin);
+            }
+            return new PointF(-element.SizeInMm.Width * (1f + RFIDElement.DefaultRfidMargin), maxY);
+        }
+
         public void Paste()
         {
             if (clipboardElements != null && clipboardElements.Count > 0)
@@ -999,20 +1016,10 @@ namespace RFIDLabel
                     // independent elements. Because the clipboard itself is never moved, every
                     // paste of a non-RFID element lands at the same 5 mm offset.
                     var clonedElement = original.Clone();
-                    // RFID elements are not offset like other elements. Each one is placed to the
-                    // left of the label (negative X) at its width times (1 + DefaultRfidMargin).
-                    // It is stacked below the lowest existing RFID, using the height of the last
-                    // RFID in document order.
-                    if (clonedElement is RFIDElement rfidElement)
+                    // RFID elements are not offset like other elements (see NextRfidLocation).
+                    if (clonedElement is RFIDElement)
                     {
-                        // Find highest *other* RFID element's Y plus its height + margin
-                        float maxY = 0f;
-                        var existingRfid = Document.Elements.OfType<RFIDElement>().ToList();
-                        if (existingRfid.Any())
-                        {
-                            maxY = existingRfid.Max(el => el.LocationInMm.Y) + existingRfid.Last().SizeInMm.Height * (1f + RFIDElement.DefaultRfidMargin);
-                        }
-                        clonedElement.LocationInMm = new PointF(-clonedElement.SizeInMm.Width * (1f + RFIDElement.DefaultRfidMargin), maxY);
+                        clonedElement.LocationInMm = NextRfidLocation(clonedElement);
                     }
                     else
                     {

@@ -213,18 +213,14 @@ namespace RFIDLabel
         }
 
         /// <summary>
-        /// RFID elements have no canvas tool: a new one is placed left of the label, below the
-        /// existing RFID elements, and added when its dialog is confirmed.
+        /// RFID elements have no canvas tool: a new one is placed where a pasted one would go and
+        /// added when its dialog is confirmed.
         /// </summary>
         private void AddRfidElement()
         {
             var document = Doc.Document;
             var element = new RFIDElement { ParentDocument = document };
-            float y = 0f;
-            var existing = document.Elements.OfType<RFIDElement>().ToList();
-            if (existing.Any())
-                y = existing.Max(el => el.LocationInMm.Y) + existing.Last().SizeInMm.Height * (1f + RFIDElement.DefaultRfidMargin);
-            element.LocationInMm = new PointF(-element.SizeInMm.Width * (1f + RFIDElement.DefaultRfidMargin), y);
+            element.LocationInMm = Doc.NextRfidLocation(element);
             using (var dialog = new RFIDSettingsDialog(element))
             {
                 if (dialog.ShowDialog(this) != DialogResult.OK) return;
