@@ -272,9 +272,7 @@ namespace RFIDLabel
         }
 
         /// <summary>
-        /// Prints the document's default quantity and copies on its printer. Labels are evaluated
-        /// from the serial seeds and the record where the job started, so the labels printed move
-        /// serial numbers and the record pointer on once, after the job.
+        /// Prints the quantity and copies asked for on the document's printer.
         /// </summary>
         private void PrintDocument()
         {
@@ -287,25 +285,41 @@ namespace RFIDLabel
                 CopiesFromField = document.DefaultCopiesFromField,
                 CopiesFieldName = document.DefaultCopiesFieldName
             };
-            int startRecord = document.CurrentRecordIndex;
-            string rfidData = null;
-            service.PagePrinted += (s, e) => { if (!string.IsNullOrEmpty(e.RfidReadData)) rfidData = e.RfidReadData; };
             // An open verification window in add mode lists each encoded tag; the job's first
             // label clears the list.
             if (verifyForm != null && !verifyForm.IsDisposed)
                 service.PagePrinted += (s, e) => verifyForm.AddPrintData(e.HexData, string.IsNullOrEmpty(e.Data) ? e.HexData : e.Data, e.PageIndex == 0);
             try
             {
-                service.Print(document);
+                PrintAndAdvance(service, document);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            document.CurrentRecordIndex = startRecord;
-            document.SyncState(service.ActuallyPrintedCount, rfidData);
             Doc.labelCanvas.Invalidate();
             UpdateStatusBar();
+        }
+
+        /// <summary>
+        /// Runs the job. Labels are evaluated from the serial seeds and the record where the job
+        /// started, so the labels printed move serial numbers and the record pointer on once,
+        /// after the job (also when it stops on an error), with the last tag data read.
+        /// </summary>
+        public static void PrintAndAdvance(PrintService service, LabelDocument document)
+        {
+            int startRecord = document.CurrentRecordIndex;
+            string rfidData = null;
+            service.PagePrinted += (s, e) => { if (!string.IsNullOrEmpty(e.RfidReadData)) rfidData = e.RfidReadData; };
+            try
+            {
+                service.Print(document);
+            }
+            finally
+            {
+                document.CurrentRecordIndex = startRecord;
+                document.SyncState(service.ActuallyPrintedCount, rfidData);
+            }
         }
 
         /// <summary>

@@ -57,23 +57,20 @@ namespace Tests.Label
         }
 
         /// <summary>
-        /// Prints two labels as MainForm.PrintDocument does; returns the pages and the label texts
+        /// Prints two labels through MainForm's print job; returns the pages and the label texts
         /// seen on each of them.
         /// </summary>
         internal static List<PagePrintedEventArgs> Print(LabelDocument document, List<string> texts)
         {
             var pages = new List<PagePrintedEventArgs>();
             var service = new PrintService { Quantity = 2, CopiesFromField = true, CopiesFieldName = "Copies" };
-            int startRecord = document.CurrentRecordIndex;
             service.PagePrinted += (s, e) =>
             {
                 pages.Add(e);
                 texts.Add(document.Elements.OfType<TextElement>().First().Text);
             };
-            service.Print(document);
+            MainForm.PrintAndAdvance(service, document);
             Assert.Equal(2, service.ActuallyPrintedCount);
-            document.CurrentRecordIndex = startRecord;
-            document.SyncState(service.ActuallyPrintedCount, null);
             return pages;
         }
 
