@@ -82,6 +82,35 @@ namespace Tests.Label
         }
 
         [Fact]
+        public void BarcodeContentIsTypedIntoItsDialogFromTheCanvas()
+        {
+            var barcode = new BarcodeElement { Content = "12345678", LocationInMm = new PointF(5, 5), SizeInMm = new SizeF(40, 15) };
+            using (var form = Open(barcode))
+            using (var answer = new Timer { Interval = 100, Enabled = true })
+            {
+                var canvas = form.labelCanvas;
+                canvas.Refresh();
+                answer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<BarcodeSettingsDialog>().FirstOrDefault();
+                    if (dialog == null) return;
+                    answer.Stop();
+                    // The user clicks where the value box shows and types.
+                    var value = dialog.Controls.Find("txtValue", true)[0];
+                    var at = value.PointToScreen(new Point(value.Width / 2, value.Height / 2));
+                    Control hit = dialog;
+                    for (var child = hit; child != null; child = hit.GetChildAtPoint(hit.PointToClient(at))) hit = child;
+                    if (hit is TextBox box) box.Text = "ABC-123";
+                    ((Button)dialog.Controls.Find("btnOK", true)[0]).PerformClick();
+                };
+                var paper = canvas.GetPaperPositionInCanvas();
+                Cursor.Position = canvas.PointToScreen(new Point((int)paper.X + 60, (int)paper.Y + 60));
+                typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(canvas, new object[] { System.EventArgs.Empty });
+                Assert.Equal("ABC-123", barcode.Content);
+            }
+        }
+
+        [Fact]
         public void ShapeToolAddsOnDragButNotOnClick()
         {
             using (var form = Open())
