@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -125,6 +126,8 @@ namespace Tests.Label
             string queue = Environment.GetEnvironmentVariable("RFIDLABEL_PRINTER") ?? "RFIDLabelPDF";
             string outDir = Environment.GetEnvironmentVariable("RFIDLABEL_PRINTER_OUT") ?? "/var/spool/cups-pdf/labels";
             var document = Document(PrinterType.WindowsGDI, queue);
+            var text = document.Elements.OfType<TextElement>().First();
+            text.FontSize = 36; // "No. 001" then nearly fills the 50 mm label
             var before = Directory.Exists(outDir) ? Directory.GetFiles(outDir) : new string[0];
             var texts = new List<string>();
             Print(document, texts);
@@ -140,6 +143,14 @@ namespace Tests.Label
             Assert.NotNull(pdf);
             Thread.Sleep(500);
             Assert.Equal(2, Regex.Matches(File.ReadAllText(pdf, Encoding.ASCII), "/Type\\s*/Page[^s]").Count);
+            // The first page's text is whole and as wide (in points) as its font makes it.
+            var pdftotext = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "-bbox -l 1 \"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+            var words = Regex.Matches(pdftotext.StandardOutput.ReadToEnd(), "xMin=\"([\\d.]+)\".*xMax=\"([\\d.]+)\".*>(.*)</word>").Cast<Match>().Take(2).ToList();
+            Assert.Equal(new[] { "No.", "001" }, words.Select(m => m.Groups[3].Value));
+            float span = float.Parse(words[1].Groups[2].Value, CultureInfo.InvariantCulture) - float.Parse(words[0].Groups[1].Value, CultureInfo.InvariantCulture);
+            using (var g = Graphics.FromImage(new Bitmap(1, 1)))
+            using (var font = new Font(text.FontFamily, text.FontSize))
+                Assert.InRange(span / (g.MeasureString("No. 001", font, PointF.Empty, StringFormat.GenericTypographic).Width * 72 / g.DpiX), 0.95f, 1.05f);
             File.Delete(pdf);
             File.Delete(document.Elements.OfType<RFIDElement>().Last().SaveFilePath);
         }
