@@ -103,7 +103,7 @@ namespace RFIDLabel
             using (var font = CreateFont(g, element.FontFamily, element.FontSize, element.FontStyle, dpi))
             using (var textBrush = new SolidBrush(element.IsBlackBgWhiteText ? Color.White : element.TextColor))
             {
-                float textHeight = string.IsNullOrEmpty(display) ? 0f : font.GetHeight(g);
+                float textHeight = string.IsNullOrEmpty(display) ? 0f : TextLayoutHelper.LineHeight(font, g);
                 float barsTop = element.TextPosition == BarcodeTextPosition.Above && textHeight > 0
                     ? Math.Max(0f, textHeight + UnitConverter.MmToPx(element.TextOffsetMm, dpi)) : 0f;
                 BitMatrix matrix = IsWritableByZXing(sym) ? Encode(element, content) : null;

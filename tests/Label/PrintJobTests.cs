@@ -128,6 +128,9 @@ namespace Tests.Label
             var document = Document(PrinterType.WindowsGDI, queue);
             var text = document.Elements.OfType<TextElement>().First();
             text.FontSize = 36; // "No. 001" then nearly fills the 50 mm label
+            text.AutoSize = false;
+            text.SizeInMm = new SizeF(46, 14);
+            text.HorizontalAlign = TextElement.HorizontalAlignType.Center;
             var before = Directory.Exists(outDir) ? Directory.GetFiles(outDir) : new string[0];
             var texts = new List<string>();
             Print(document, texts);
@@ -143,11 +146,12 @@ namespace Tests.Label
             Assert.NotNull(pdf);
             Thread.Sleep(500);
             Assert.Equal(2, Regex.Matches(File.ReadAllText(pdf, Encoding.ASCII), "/Type\\s*/Page[^s]").Count);
-            // The first page's text is whole and as wide (in points) as its font makes it.
+            // The first page's text is whole, as wide (in points) as its font makes it, and centred in its box.
             var pdftotext = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "-bbox -l 1 \"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
             var words = Regex.Matches(pdftotext.StandardOutput.ReadToEnd(), "xMin=\"([\\d.]+)\".*xMax=\"([\\d.]+)\".*>(.*)</word>").Cast<Match>().Take(2).ToList();
             Assert.Equal(new[] { "No.", "001" }, words.Select(m => m.Groups[3].Value));
-            float span = float.Parse(words[1].Groups[2].Value, CultureInfo.InvariantCulture) - float.Parse(words[0].Groups[1].Value, CultureInfo.InvariantCulture);
+            float left = float.Parse(words[0].Groups[1].Value, CultureInfo.InvariantCulture), span = float.Parse(words[1].Groups[2].Value, CultureInfo.InvariantCulture) - left;
+            Assert.Equal((document.MarginColumnMm + 2 + 23) * 72 / 25.4f, left + span / 2, 0);
             using (var g = Graphics.FromImage(new Bitmap(1, 1)))
             using (var font = new Font(text.FontFamily, text.FontSize))
                 Assert.InRange(span / (g.MeasureString("No. 001", font, PointF.Empty, StringFormat.GenericTypographic).Width * 72 / g.DpiX), 0.95f, 1.05f);

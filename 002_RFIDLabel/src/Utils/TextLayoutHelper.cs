@@ -9,6 +9,15 @@ namespace RFIDLabel.Utils
     public static class TextLayoutHelper
     {
         /// <summary>
+        /// Units per inch of g's page, and a font's line height in them. The driver-printer page is
+        /// laid out in points, where Mono's print surface still reports the printer's dpi and gives
+        /// GetHeight(g) at 72/96 of the line it draws; the font there is sized in points already.
+        /// </summary>
+        private static float DpiX(Graphics g) => g.PageUnit == GraphicsUnit.Point ? 72f : g.DpiX;
+        private static float DpiY(Graphics g) => g.PageUnit == GraphicsUnit.Point ? 72f : g.DpiY;
+        public static float LineHeight(Font font, Graphics g) => g.PageUnit == GraphicsUnit.Point ? font.GetHeight() : font.GetHeight(g);
+
+        /// <summary>
         /// Calculates the exact bounding box of each character in the text.
         /// </summary>
         public static List<RectangleF> CalculateCharRects(TextElement element, Graphics g, Font font, StringFormat format)
@@ -17,7 +26,7 @@ namespace RFIDLabel.Utils
             string text = element != null ? element.GetFormattedText() : null;
             if (element == null || string.IsNullOrEmpty(text)) return rects;
 
-            float charSpacingPx = UnitConverter.MmToPx(element.CharSpacing, g.DpiX);
+            float charSpacingPx = UnitConverter.MmToPx(element.CharSpacing, DpiX(g));
             // The scale is clamped to at least 0.01 so the division below can never be by zero or
             // a negative number.
             float horizScale = Math.Max(0.01f, element.HorizontalScale);
@@ -25,8 +34,8 @@ namespace RFIDLabel.Utils
             // The available width is divided by the horizontal scale because characters are
             // measured unscaled. The scale is applied when drawing, so at a scale of 0.5 a 50 mm
             // box gives 100 mm of unscaled room.
-            float availableWidthPx = UnitConverter.MmToPx(element.SizeInMm.Width, g.DpiX) / horizScale;
-            float availableHeightPx = UnitConverter.MmToPx(element.SizeInMm.Height, g.DpiY);
+            float availableWidthPx = UnitConverter.MmToPx(element.SizeInMm.Width, DpiX(g)) / horizScale;
+            float availableHeightPx = UnitConverter.MmToPx(element.SizeInMm.Height, DpiY(g));
 
             float wrapWidthPx = float.MaxValue;
             if (element.TextFormatType == TextElement.TextType.MultiLine && element.AutoFitMode == TextElement.AutoFitModeType.WordWrap)
@@ -52,7 +61,7 @@ namespace RFIDLabel.Utils
             }
             // This is the line pitch, the font height times the spacing multiplier: a 20 px font
             // with OneAndHalf spacing steps 30 px per line.
-            float lineHeightMm = font.GetHeight(g) * spacingMultiplier;
+            float lineHeightMm = LineHeight(font, g) * spacingMultiplier;
             
             var lines = new List<List<int>>();
             var currentLineIndices = new List<int>();
@@ -187,7 +196,7 @@ namespace RFIDLabel.Utils
             string text = element != null ? element.GetFormattedText() : null;
             if (element == null || string.IsNullOrEmpty(text)) return rects;
 
-            float radiusPx = UnitConverter.MmToPx(element.CircularRadius, g.DpiX);
+            float radiusPx = UnitConverter.MmToPx(element.CircularRadius, DpiX(g));
             float arcAngle = element.CircularArcAngle;
             float startAngle = element.CircularStartAngle;
             
@@ -231,7 +240,7 @@ namespace RFIDLabel.Utils
                 
                 // X and Y hold the point on the circle for this character, not the top-left corner
                 // of an upright box.
-                rects.Add(new RectangleF(cx, cy, charWidths[i], font.GetHeight(g)));
+                rects.Add(new RectangleF(cx, cy, charWidths[i], LineHeight(font, g)));
                 currentX += (charWidths[i] + charSpacingPx) * anglePerPixel;
             }
 
@@ -407,7 +416,7 @@ namespace RFIDLabel.Utils
                 }
 
                 float currentX = startX;
-                float h = font.GetHeight(g);
+                float h = LineHeight(font, g);
 
                 for (int i = 0; i < text.Length; i++)
                 {
@@ -472,12 +481,12 @@ namespace RFIDLabel.Utils
 
             // Group digits share one baseline at the bottom of heightPx, whatever their measured
             // heights.
-            float charY = heightPx - font.GetHeight(g);
+            float charY = heightPx - LineHeight(font, g);
             float currentX = drawX;
 
             for (int i = 0; i < text.Length; i++)
             {
-                rects.Add(new RectangleF(currentX, charY, charWidths[i], font.GetHeight(g)));
+                rects.Add(new RectangleF(currentX, charY, charWidths[i], LineHeight(font, g)));
                 currentX += charWidths[i] + charGap;
             }
 
@@ -545,8 +554,8 @@ namespace RFIDLabel.Utils
             using (Font testFont = new Font(element.FontFamily, element.FontSize, element.FontStyle))
             using (StringFormat sf = new StringFormat(StringFormat.GenericTypographic) { FormatFlags = StringFormatFlags.MeasureTrailingSpaces })
             {
-                float targetWidthPx = UnitConverter.MmToPx(element.SizeInMm.Width, g.DpiX);
-                float targetHeightPx = UnitConverter.MmToPx(element.SizeInMm.Height, g.DpiY);
+                float targetWidthPx = UnitConverter.MmToPx(element.SizeInMm.Width, DpiX(g));
+                float targetHeightPx = UnitConverter.MmToPx(element.SizeInMm.Height, DpiY(g));
 
                 if (element.AutoFitMode == TextElement.AutoFitModeType.AutoHorizontalScale)
                 {
@@ -575,7 +584,7 @@ namespace RFIDLabel.Utils
                     {
                         // The box height is rewritten in millimetres to match the measured text
                         // height, while the width is kept.
-                        element.SizeInMm = new SizeF(element.SizeInMm.Width, UnitConverter.PxToMm(bounds.Height, g.DpiY));
+                        element.SizeInMm = new SizeF(element.SizeInMm.Width, UnitConverter.PxToMm(bounds.Height, DpiY(g)));
                     }
                 }
                 else if (element.AutoFitMode == TextElement.AutoFitModeType.AutoFontSize)
