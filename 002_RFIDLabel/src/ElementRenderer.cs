@@ -72,10 +72,13 @@ namespace RFIDLabel
 
         /// <summary>
         /// In pixel units the font is sized for dpi: Mono draws and measures a point font on a
-        /// bitmap at 96 dpi whatever the bitmap's resolution.
+        /// bitmap at 96 dpi whatever the bitmap's resolution. In point units (the driver-printer
+        /// page) it is sized in world units, that is points: Mono's print surface also turns a
+        /// point font's size into pixels at 96 dpi and draws those as points, 96/72 too large.
         /// </summary>
         private static Font CreateFont(Graphics g, FontFamily family, float sizePt, FontStyle style, float dpi) =>
-            g.PageUnit == GraphicsUnit.Pixel ? new Font(family, sizePt * dpi / 72f, style, GraphicsUnit.Pixel) : new Font(family, sizePt, style);
+            g.PageUnit == GraphicsUnit.Pixel ? new Font(family, sizePt * dpi / 72f, style, GraphicsUnit.Pixel)
+            : new Font(family, sizePt, style, g.PageUnit == GraphicsUnit.Point ? GraphicsUnit.World : GraphicsUnit.Point);
 
         /// <summary>
         /// Draws the bars (or modules) of the element's content across its width and
@@ -100,7 +103,7 @@ namespace RFIDLabel
             using (var font = CreateFont(g, element.FontFamily, element.FontSize, element.FontStyle, dpi))
             using (var textBrush = new SolidBrush(element.IsBlackBgWhiteText ? Color.White : element.TextColor))
             {
-                float textHeight = string.IsNullOrEmpty(display) ? 0f : font.GetHeight(g);
+                float textHeight = string.IsNullOrEmpty(display) ? 0f : TextLayoutHelper.LineHeight(font, g);
                 float barsTop = element.TextPosition == BarcodeTextPosition.Above && textHeight > 0
                     ? Math.Max(0f, textHeight + UnitConverter.MmToPx(element.TextOffsetMm, dpi)) : 0f;
                 BitMatrix matrix = IsWritableByZXing(sym) ? Encode(element, content) : null;
