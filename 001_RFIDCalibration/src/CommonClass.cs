@@ -108,11 +108,13 @@ namespace RFIDCalibration
 
                     //获取设备详细信息  
                     if (UsbPrinterClass.SetupDiGetDeviceInterfaceDetail(_hidHandle, ref deviceInfoData, detailDataBuffer,RequiredSize, ref RequiredSize, mDataid) == false){
+                        Marshal.FreeHGlobal(detailDataBuffer);
                         break;
                     }
 
                     //获取设备路径  
                     string pathName = Marshal.PtrToStringAuto(IntPtr.Add(detailDataBuffer, 4));
+                    Marshal.FreeHGlobal(detailDataBuffer);
                     if(pathName.IndexOf("print")!=-1){
                         pathobj.Add(pathName);
                     }
@@ -891,6 +893,7 @@ namespace RFIDCalibration
                                 thisisColorPrinter=true;
                             }
                         }
+                        Marshal.FreeHGlobal(handlen);
                         PrinterClass.ClosePrinter (printerHandle);
                     }
                     CommonClass.saveToDebugFile("- CheckPrinterDpi "+printername+" : "+printerdpi+" dpi");

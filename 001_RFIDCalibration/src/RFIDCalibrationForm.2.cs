@@ -155,7 +155,7 @@ namespace RFIDCalibration
                     }
                     // Both an English-style path and a localized desktop folder name are checked.
                     // A match only adds text to the message; it does not change the outcome.
-                    if (CommonClass.currentDirectory.IndexOf(@":\Desktop") != -1 ||
+                    if (CommonClass.currentDirectory.IndexOf(@"\Desktop\") != -1 ||
                         CommonClass.currentDirectory.IndexOf(@"\桌面\") != -1)
                     {
                         if (CommonClass.LabelSoftLanguage.StartsWith("zh"))

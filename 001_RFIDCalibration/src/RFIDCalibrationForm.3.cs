@@ -23,10 +23,12 @@ namespace RFIDCalibration
 			// The form stays disabled while the blocking USB and network reads run, and the
 			// finally block always re-enables it, on every return path and on exceptions.
 			this.Enabled = false;
-			// Both flags are cleared here and are set again only when this query shows RFID
-			// support. This keeps an earlier printer's result from leaking into this one.
+			// Both flags and the firmware version are cleared here and are set again only when
+			// this query shows them. This keeps an earlier printer's result from leaking into
+			// this one.
 			rfidSupported = false;
 			extendedFeatures = false;
+			firmwareVersion = 0f;
 			try
 			{
 				// Every RFID-dependent control starts hidden or disabled. The later branches turn
@@ -120,6 +122,8 @@ namespace RFIDCalibration
 							strMessage = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(10934);
 						}
 						MessageBox.Show(strMessage, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11094), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+						printerComboBox.SelectedIndexChanged += new System.EventHandler(comboBoxI2CReg_SelectedIndexChanged);
+						calibrationPrinterComboBox.SelectedIndexChanged += new System.EventHandler(comboBoxI2CReg_SelectedIndexChanged);
 						return false;
 					}
 				}
@@ -390,8 +394,8 @@ namespace RFIDCalibration
 						}
 					}
 
-					// firmwareVersion is not reset in this method, so if the version pattern does
-					// not match, the value from an earlier printer is kept.
+					// firmwareVersion was cleared at the start, so if the version pattern does not
+					// match, no earlier printer's version is used.
 					if (firmwareVersion > 2.3f)
 					{
 						advancedLabel.Visible = true;
@@ -554,7 +558,7 @@ namespace RFIDCalibration
 					res = QueryPrinterByNetCallBack(netAddress, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13000), 5000);
 				}
 
-				if (!string.IsNullOrEmpty(res) && res.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624)) != -1)
+				if (!string.IsNullOrEmpty(res) && res.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.RemoveEmptyEntries).Length > 4)
 				{
 					string[] res_array = res.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.RemoveEmptyEntries);
 					dataLabel2.Text = res_array[0];

@@ -19,6 +19,8 @@ namespace RFIDCalibration
         private string QueryPrinterByNetCallBack(string printerIP, string command, int timeOut)
         {
             string result = "";
+            TcpListener listener = null;
+            Socket socket = null;
             try
             {
                 string info = "";
@@ -87,7 +89,7 @@ namespace RFIDCalibration
                 ZMNetClass netClass = new ZMNetClass();
                 // The listener must be started before the printer is told where to call back, or
                 // the printer's connection could arrive with nobody listening.
-                TcpListener listener = new TcpListener(IPAddress.Parse(this.driverName), this.driverIndex);
+                listener = new TcpListener(IPAddress.Parse(this.driverName), this.driverIndex);
                 listener.Start();
                 string callBackCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19512) + this.driverIndex + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.driverName + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19520);
                 // The callback target is sent first, then the query, so the printer already knows
@@ -111,7 +113,7 @@ namespace RFIDCalibration
                     listener.Stop();
                     return "";
                 }
-                Socket socket = listener.AcceptSocket();
+                socket = listener.AcceptSocket();
                 // The received buffer and the wait handle are reset before BeginReceive, so that
                 // ReceiveCallback fills them for this query only.
                 this.receivedBytes.Clear();
@@ -134,15 +136,23 @@ namespace RFIDCalibration
                 socket.Close();
                 listener.Stop();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                // On an exception the message text becomes the return value, so callers cannot
-                // tell it apart from a real reply.
-                result = ex.Message;
+                // A query that fails gives the same empty reply as a failed send, and the
+                // callback connection and port are released.
+                result = "";
+                if (socket != null)
+                {
+                    socket.Close();
+                }
+                if (listener != null)
+                {
+                    listener.Stop();
+                }
             }
             if (!string.IsNullOrEmpty(result))
             {
-                // The marker strings are stripped from both replies and exception messages.
+                // The marker strings are stripped from the reply.
                 result = result.Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6674), "")
                     .Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6680), "")
                     .Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004), "")
@@ -341,7 +351,7 @@ namespace RFIDCalibration
                             multiLocateDatas.Rows.Add(positionTop, calibratedHeight);
 
                             //recovery the clibrated data
-                            g.FillRectangle(new SolidBrush(Color.Blue), 0, (byteLength - positionTop - calibratedHeight) * stepLength,
+                            g.FillRectangle(Brushes.Blue, 0, (byteLength - positionTop - calibratedHeight) * stepLength,
                                 bitmap2.Width, calibratedHeight * stepLength);
                             
 
@@ -365,7 +375,7 @@ namespace RFIDCalibration
                         calibratedWidth = calibratedHeight;
                     }
                     
-                    g.FillRectangle(new SolidBrush(Color.Blue), 0, (byteLength - 1 - i) * stepLength,
+                    g.FillRectangle(Brushes.Blue, 0, (byteLength - 1 - i) * stepLength,
                        bitmap2.Width, stepLength);
                 }
                 else
@@ -395,7 +405,7 @@ namespace RFIDCalibration
                             multiLocateDatas.Rows.Add(positionTop, calibratedHeight);
 
                             //recovery the clibrated data
-                            g.FillRectangle(new SolidBrush(Color.Blue), 0, (byteLength - positionTop - calibratedHeight) * stepLength,
+                            g.FillRectangle(Brushes.Blue, 0, (byteLength - positionTop - calibratedHeight) * stepLength,
                                 bitmap2.Width, calibratedHeight * stepLength);
 
                         }
@@ -417,6 +427,7 @@ namespace RFIDCalibration
                 SolidBrush blueBrush =new SolidBrush(Color.FromArgb(80, 150, 150, 150));
                 g.FillRectangle(blueBrush, 0, 0,
                   bitmap2.Width, this.gapLength * bitmap.Height / (this.labelLength + this.gapLength));
+                blueBrush.Dispose();
             }
 
             // The final entry carries the ink error position rather than a band value, which is
@@ -428,7 +439,7 @@ namespace RFIDCalibration
                 // The marked band is counted from the bottom the same way as the loop bands: a
                 // value of k paints the band for index k - 1.
                 int lestInkErrorDots = int.Parse(lastPoint);
-                g.FillRectangle(new SolidBrush(Color.Red), 0, (byteLength - lestInkErrorDots) * stepLength,
+                g.FillRectangle(Brushes.Red, 0, (byteLength - lestInkErrorDots) * stepLength,
                    bitmap2.Width, stepLength);
                 this.dataInputTextBox1.Text = lestInkErrorDots.ToString();
                 if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
@@ -454,7 +465,7 @@ namespace RFIDCalibration
             // overlap. It also overwrites dataInputTextBox1 whenever calibratedLength is positive.
             if(calibratedLength > 0)
             {
-                 g.FillRectangle(new SolidBrush(Color.Pink), 0, (byteLength - calibratedLength) * stepLength,
+                 g.FillRectangle(Brushes.Pink, 0, (byteLength - calibratedLength) * stepLength,
                    bitmap2.Width, stepLength);
                 this.dataInputTextBox1.Text = calibratedLength.ToString();
             }
@@ -596,9 +607,7 @@ namespace RFIDCalibration
                     this.saveFileDialog.Filter = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20980);
                     if (this.saveFileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        // The chosen path is lowercased before it is used, so the file name is
-                        // saved in lowercase.
-                        string fileName = this.saveFileDialog.FileName.ToLower();
+                        string fileName = this.saveFileDialog.FileName;
                         if (fileName.Length != 0)
                         {
                             // FileMode.Create replaces any existing file. The stream is not in a

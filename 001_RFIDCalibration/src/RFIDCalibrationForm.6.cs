@@ -504,9 +504,7 @@ namespace RFIDCalibration
                     saveFileDialog.Filter = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26770);
                     if (saveFileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        // The chosen path is lowercased, so the created file name is in lower
-                        // case.
-                        string filename = saveFileDialog.FileName.ToLower();
+                        string filename = saveFileDialog.FileName;
                         if (filename.Length > 0)
                         {
                             FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write);
@@ -593,9 +591,15 @@ namespace RFIDCalibration
             int zplRowstri = seq - (int)(1.0f * seq * e.Y / previewPictureBox.Height);
 
             Bitmap tempbmp = new Bitmap(previewPictureBox.Width, previewPictureBox.Height);
-            // A new blank bitmap the size of the picture box is made on every mouse move. The
-            // three ref counters start at zero each time.
+            // A new blank bitmap the size of the picture box is made on every click. The three
+            // ref counters start at zero each time. It and the chart it replaces are released.
+            Image previous = previewPictureBox.Image;
             previewPictureBox.Image = this.ConvertTobinaryPicture(tempbmp, zplRowstr, ref tempH, ref tempW, ref tempnum, zplRowstri);
+            tempbmp.Dispose();
+            if (previous != null)
+            {
+                previous.Dispose();
+            }
         }
         #endregion
 
@@ -622,7 +626,15 @@ namespace RFIDCalibration
             }
             string[] zplRowstr = dataTextBox.Text.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
             int tempH = 0; int tempW = 0; int tempnum = 0;
-            previewPictureBox.Image = this.ConvertTobinaryPicture(new Bitmap(previewPictureBox.Width, previewPictureBox.Height), zplRowstr, ref tempH, ref tempW, ref tempnum, 0);
+            Image previous = previewPictureBox.Image;
+            using (Bitmap tempbmp = new Bitmap(previewPictureBox.Width, previewPictureBox.Height))
+            {
+                previewPictureBox.Image = this.ConvertTobinaryPicture(tempbmp, zplRowstr, ref tempH, ref tempW, ref tempnum, 0);
+            }
+            if (previous != null)
+            {
+                previous.Dispose();
+            }
         }
 
     }

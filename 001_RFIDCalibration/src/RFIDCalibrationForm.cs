@@ -332,6 +332,7 @@ namespace RFIDCalibration
                                     graphics.DrawLine(Pens.Black, pos, pos2);
                                     graphics.DrawString(Convert.ToString(i), font, Brushes.Black, new PointF(30f, y - fontSize));
                                 }
+                                font.Dispose();
                                 Pen pen = new Pen(Color.Black, 3f);
                                 for (int i = 0; i < pointCount - 1; i++)
                                 {
@@ -341,6 +342,7 @@ namespace RFIDCalibration
                                     int y2 = range - 1 - (int.Parse(values[i + 1]) - minSensorValue);
                                     graphics.DrawLine(pen, i, y, i + 1, y2);
                                 }
+                                pen.Dispose();
                                 // A threshold of -1 means none was reported, so no red line is
                                 // drawn. The threshold keeps its previous value when the gain
                                 // section is missing.
@@ -351,6 +353,7 @@ namespace RFIDCalibration
                                     // threshold outside [min, max] is drawn off the bitmap and
                                     // does not show.
                                     graphics.DrawLine(pen2, 0, range - 1 - (thresholdValue - minSensorValue), pointCount, range - 1 - (thresholdValue - minSensorValue));
+                                    pen2.Dispose();
                                 }
 
                                 // The title font is a tenth of the bitmap height. The fallback of
@@ -365,13 +368,16 @@ namespace RFIDCalibration
                                 Font font2 = new Font(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6978), titleSize);
                                 if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                                 {
+                                    font2.Dispose();
                                     font2 = new Font(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6992), titleSize);
                                 }
                                 else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                                 {
+                                    font2.Dispose();
                                     font2 = new Font(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7010), titleSize);
                                 }
                                 graphics.DrawString(settingsLabel8.Text, font2, Brushes.Black, new PointF(50f, sensorBitmap.Height - titleSize - 20));
+                                font2.Dispose();
                                 graphics.Dispose();
                                 calibrationPictureBox.Image = sensorBitmap;
                                 // CalculateOffset fills labelLength and gapLength from the same
@@ -447,8 +453,15 @@ namespace RFIDCalibration
                     // tall enough to be picked.
                     displayScale = (float)previewPictureBox.Height / (values.Length - 1);
                     // ConvertTobinaryPicture counts passes, fails and neutral results through the ref
-                    // arguments. Only the pass and fail counts are shown.
+                    // arguments. Only the pass and fail counts are shown. The sizing bitmap and the
+                    // chart it replaces are released.
+                    Image previous = previewPictureBox.Image;
                     previewPictureBox.Image = ConvertTobinaryPicture(image, values, ref positiveCount, ref negativeCount, ref neutralCount, 0);
+                    image.Dispose();
+                    if (previous != null)
+                    {
+                        previous.Dispose();
+                    }
                     numericUpDown3.Value = readPower;
                     // NumericUpDown.Value throws ArgumentOutOfRangeException when the value is
                     // outside the control's Minimum and Maximum. The catch below then shows that

@@ -95,8 +95,16 @@ namespace RFIDCalibration
                 Graphics graphics = Graphics.FromImage(image);
                 Pen pen = new Pen(Color.Blue, 3f);
                 graphics.DrawLine(pen, 0, e.Y, image.Width - 1, e.Y);
+                pen.Dispose();
                 graphics.Dispose();
+                // The previous marked copy is released; calibrationImage itself belongs to the
+                // caller.
+                Image previous = this.pictureBox1.Image;
                 this.pictureBox1.Image = image;
+                if (previous != null && previous != this.calibrationImage)
+                {
+                    previous.Dispose();
+                }
                 // Height is divided into 24 steps. For example, a 480-pixel image gives 20 pixels
                 // per step.
                 float num = ((float) this.calibrationImage.Height) / 24f;
@@ -115,7 +123,7 @@ namespace RFIDCalibration
                 }
                 else if (CommonClass.LabelSoftLanguage.StartsWith("jpn"))
                 {
-                    str = "Current Caliblevel:" + this.calibrationlevel.ToString("");
+                    str = "Black Height:" + num2.ToString();
                 }
                 else
                 {

@@ -32,11 +32,12 @@ namespace RFIDCalibration
                 return -201;
             }
             string str = "";
+            Socket socket = null;
             try
             {
                 // Status is queried on port 59100; data is sent on 9100.
                 IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse(printerip), 59100);
-                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 socket.SendTimeout = timeoutms;
                 socket.ReceiveTimeout = timeoutms;
                 // Reset before every Begin call so WaitOne waits for this operation, not an
@@ -81,10 +82,16 @@ namespace RFIDCalibration
                     }
                     return num2;
                 }
+                // Closing also abandons a connect still pending, so it cannot complete later.
+                socket.Close();
                 return -202;
             }
             catch(Exception)
             {
+                if (socket != null)
+                {
+                    socket.Close();
+                }
                 return -203;
             }
         }
@@ -96,10 +103,11 @@ namespace RFIDCalibration
             {
                 return false;
             }
+            Socket socket = null;
             try
             {
                 IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse(printerip), 9100);
-                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 socket.SendTimeout = timeoutms;
                 socket.ReceiveTimeout = timeoutms;
                 this.operationDone.Reset();
@@ -113,10 +121,15 @@ namespace RFIDCalibration
                     socket.Close();
                     return true;
                 }
+                socket.Close();
                 return false;
             }
             catch(Exception)
             {
+                if (socket != null)
+                {
+                    socket.Close();
+                }
                 return false;
             }
         }

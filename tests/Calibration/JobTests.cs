@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -37,6 +38,21 @@ namespace Tests.Calibration
         }
 
         [Fact]
+        public void ClickingTheRssiChartReplacesAndReleasesTheChartShown()
+        {
+            using (var form = new RFIDCalibrationForm())
+            using (new Dialogs(DialogResult.OK))
+            {
+                form.ShowCalibraRSSI(string.Join(H(1624), "0", "1", "1", "0", "200", "200", "200", "0", "end"));
+                var box = Get<PictureBox>(form, "previewPictureBox");
+                Image chart = box.Image;
+                Call(form, "PreviewLineFromMouse", null, new MouseEventArgs(MouseButtons.Left, 1, 5, box.Height / 2, 0));
+                Assert.NotSame(chart, box.Image);
+                Assert.Throws<ArgumentException>(() => chart.Width);
+            }
+        }
+
+        [Fact]
         public void ChoosingAPrinterReadsItsResolutionAndTagDistance()
         {
             // The printer answers in the fields the tool reads; the separators are the stand-in's
@@ -61,6 +77,25 @@ namespace Tests.Calibration
         }
 
         [Fact]
+        public void ShortModuleInfoReplyIsSkippedAndTheQueryGoesOn()
+        {
+            // The module info reply has two fields where type, version, region and frequency
+            // are read.
+            using (var printer = new LoopbackPrinter(r =>
+                r.StartsWith(H(11130)) ? string.Join(H(1624), "model", "V1", "-", "203") :
+                r.StartsWith(H(12214)) ? string.Join(H(1624), "1", "1") :
+                r.StartsWith(H(12982)) ? string.Join(H(1624), "UHF", "V2") : r.StartsWith("~HQES") ? "0" : "none"))
+            using (var form = new RFIDCalibrationForm())
+            using (var dialogs = new Dialogs(DialogResult.OK))
+            {
+                string moduleType = Get<System.Windows.Forms.Label>(form, "dataLabel2").Text;
+                Assert.True((bool)Call(form, "InitPrinterInfo"));
+                Assert.Empty(dialogs.Texts);
+                Assert.Equal(moduleType, Get<System.Windows.Forms.Label>(form, "dataLabel2").Text);
+            }
+        }
+
+        [Fact]
         public void CurvePreviewMeasuresTheClickedLevelAndSendsIt()
         {
             using (var printer = new LoopbackPrinter(Ready))
@@ -72,6 +107,19 @@ namespace Tests.Calibration
                 Call(form, "ShowCalibrationPreview", null, EventArgs.Empty);
                 var preview = Application.OpenForms.OfType<RFIDCalibrationForm2>().Single();
                 Assert.Equal("Current Caliblevel:12", Get<System.Windows.Forms.Label>(preview, "label_currentcaliblevel").Text);
+
+                // A click shows the band's level, in each language.
+                string language = CommonClass.LabelSoftLanguage;
+                try
+                {
+                    CommonClass.LabelSoftLanguage = "jpn";
+                    Call(preview, "pictureBox1_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 10, 100, 0));
+                    Assert.Equal("Black Height:18", Get<System.Windows.Forms.Label>(preview, "label_blackheight").Text);
+                }
+                finally
+                {
+                    CommonClass.LabelSoftLanguage = language;
+                }
 
                 // 401 rows in 24 levels: row 100 is level 24 - 6 = 18.
                 Call(preview, "pictureBox1_MouseDoubleClick", null, new MouseEventArgs(MouseButtons.Left, 2, 10, 100, 0));

@@ -90,5 +90,46 @@ namespace Tests.Calibration
             }
             Assert.Equal(-202, net.GetPrinterStatusByNet(IPAddress.Loopback.ToString(), 500));
         }
+
+        [Fact]
+        public void NetworkConnectionGivenUpAfterTheTimeoutNeverOpensLater()
+        {
+            var net = new ZMNetClass();
+            foreach (int port in new[] { 59100, 9100 })
+            {
+                // A busy printer: two connections fill its queue, so the next connect waits.
+                var listener = new TcpListener(IPAddress.Loopback, port);
+                listener.Start(1);
+                try
+                {
+                    var queued = new[] { new TcpClient("127.0.0.1", port), new TcpClient("127.0.0.1", port) };
+                    if (port == 59100)
+                    {
+                        Assert.Equal(-202, net.GetPrinterStatusByNet(IPAddress.Loopback.ToString(), 500));
+                    }
+                    else
+                    {
+                        Assert.False(net.SendBytestoPrinterByNet(IPAddress.Loopback.ToString(), Encoding.ASCII.GetBytes("~WC"), 500));
+                    }
+                    // The printer takes the queued connections; the one given up must not follow.
+                    listener.AcceptTcpClient().Close();
+                    listener.AcceptTcpClient().Close();
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while (!listener.Pending() && watch.ElapsedMilliseconds < 2500)
+                    {
+                        Thread.Sleep(50);
+                    }
+                    Assert.False(listener.Pending());
+                    foreach (var client in queued)
+                    {
+                        client.Close();
+                    }
+                }
+                finally
+                {
+                    listener.Stop();
+                }
+            }
+        }
     }
 }
