@@ -304,6 +304,7 @@ namespace RFIDLabel
                 DefaultPrintCopies = this.DefaultPrintCopies,
                 DefaultCopiesFromField = this.DefaultCopiesFromField,
                 DefaultCopiesFieldName = this.DefaultCopiesFieldName,
+                DefaultUpdateData = this.DefaultUpdateData,
                 DatabasePath = this.DatabasePath,
                 DatabaseTable = this.DatabaseTable,
                 HasHeaderRow = this.HasHeaderRow,
@@ -411,6 +412,7 @@ namespace RFIDLabel
             jsonObj["DefaultPrintCopies"] = DefaultPrintCopies;
             jsonObj["DefaultCopiesFromField"] = DefaultCopiesFromField;
             jsonObj["DefaultCopiesFieldName"] = DefaultCopiesFieldName;
+            jsonObj["DefaultUpdateData"] = DefaultUpdateData;
 
             jsonObj["DatabasePath"] = DatabasePath;
             jsonObj["DatabaseTable"] = DatabaseTable;
@@ -460,6 +462,7 @@ namespace RFIDLabel
             DefaultPrintCopies = obj["DefaultPrintCopies"]?.Value<int>() ?? DefaultPrintCopies;
             DefaultCopiesFromField = obj["DefaultCopiesFromField"]?.Value<bool>() ?? DefaultCopiesFromField;
             DefaultCopiesFieldName = obj["DefaultCopiesFieldName"]?.Value<string>() ?? DefaultCopiesFieldName;
+            DefaultUpdateData = obj["DefaultUpdateData"]?.Value<bool>() ?? DefaultUpdateData;
 
             DatabasePath = obj["DatabasePath"]?.Value<string>() ?? DatabasePath;
             DatabaseTable = obj["DatabaseTable"]?.Value<string>() ?? DatabaseTable;

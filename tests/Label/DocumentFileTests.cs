@@ -12,7 +12,7 @@ namespace Tests.Label
         [Fact]
         public void SavedDocumentReopensWithTheSameContent()
         {
-            var document = new LabelDocument { Title = "Round trip", WidthInMm = 60, HeightInMm = 30 };
+            var document = new LabelDocument { Title = "Round trip", WidthInMm = 60, HeightInMm = 30, DefaultUpdateData = false };
             var text = new TextElement { Text = "Lot 42", LocationInMm = new PointF(5, 6), Rotation = 90 };
             text.DataSource.Segments.Add(new DataSourceSegment { Type = DataSourceType.SerialNumber, Value = "007", Step = 2 });
             new UndoRedoManager().ExecuteCommand(new AddElementCommand(document, text));
@@ -25,6 +25,7 @@ namespace Tests.Label
                     Assert.NotNull(form);
                     Assert.False(form.UndoManager.IsDirty);
                     Assert.True(JToken.DeepEquals(document.Serialize(), form.Document.Serialize()));
+                    Assert.False(form.Document.DefaultUpdateData);
                     var reopened = Assert.IsType<TextElement>(Assert.Single(form.Document.Elements));
                     Assert.Equal("Lot 42", reopened.Text);
                     Assert.Equal(DataSourceType.SerialNumber, reopened.DataSource.Segments[0].Type);
