@@ -985,13 +985,14 @@ namespace RFIDLabel
         /// <summary>
         /// Where a new RFID element goes: left of the label (negative X) at its width times
         /// (1 + DefaultRfidMargin), stacked below the lowest existing RFID, using the height of the
-        /// last RFID in document order.
+        /// last RFID in document order. Elements placed but not yet added (the earlier ones of a
+        /// paste) count as following the document's.
         /// </summary>
-        public PointF NextRfidLocation(ILabelElement element)
+        public PointF NextRfidLocation(ILabelElement element, IEnumerable<ILabelElement> placed = null)
         {
             // Find highest *other* RFID element's Y plus its height + margin
             float maxY = 0f;
-            var existingRfid = Document.Elements.OfType<RFIDElement>().ToList();
+            var existingRfid = Document.Elements.Concat(placed ?? Enumerable.Empty<ILabelElement>()).OfType<RFIDElement>().ToList();
             if (existingRfid.Any())
             {
                 maxY = existingRfid.Max(el => el.LocationInMm.Y) + existingRfid.Last().SizeInMm.Height * (1f + RFIDElement.DefaultRfidMargin);
@@ -1019,7 +1020,7 @@ namespace RFIDLabel
                     // RFID elements are not offset like other elements (see NextRfidLocation).
                     if (clonedElement is RFIDElement)
                     {
-                        clonedElement.LocationInMm = NextRfidLocation(clonedElement);
+                        clonedElement.LocationInMm = NextRfidLocation(clonedElement, newElements);
                     }
                     else
                     {

@@ -211,6 +211,27 @@ namespace Tests.Label
         }
 
         [Fact]
+        public void PastedRfidElementsStackBelowTheOthers()
+        {
+            var first = new RFIDElement();
+            var second = new RFIDElement();
+            using (var form = Open(first))
+            {
+                second.LocationInMm = form.NextRfidLocation(second);
+                form.Document.AddElement(second);
+                Select(form, first, second);
+                form.Copy();
+                form.Paste();
+                float step = second.LocationInMm.Y - first.LocationInMm.Y;
+                Assert.True(step > 0);
+                var pasted = form.Document.Elements.OfType<RFIDElement>().Skip(2).ToList();
+                Assert.Equal(2, pasted.Count);
+                Assert.Equal(second.LocationInMm.Y + step, pasted[0].LocationInMm.Y, 3);
+                Assert.Equal(second.LocationInMm.Y + 2 * step, pasted[1].LocationInMm.Y, 3);
+            }
+        }
+
+        [Fact]
         public void TextDialogKeepsEverySettingItShowsAndWritesTheText()
         {
             var text = new TextElement
