@@ -1434,7 +1434,12 @@ namespace RFIDLabel
                 ElementView.ResizeHandleType hoverHandle = ElementView.ResizeHandleType.None;
                 
                 // 按Z-Order从高到低检查每个元素
-                List<ElementView> viewElementsDesc = ElementViews.OrderByDescending(v => v.Element.ZIndex).ToList();
+                List<ElementView> viewElementsDesc = ElementViews
+                    .Select((v, i) => new { View = v, Index = i })
+                    .OrderByDescending(x => x.View.Element.ZIndex)
+                    .ThenByDescending(x => x.Index)                 // 如果Z-Order相同则按集合中的位置排序
+                    .Select(x => x.View)
+                    .ToList();
                 for (int i = 0; i < viewElementsDesc.Count; i++)
                 {
                     if (viewElementsDesc[i].HitTest(hitPoint))
