@@ -757,9 +757,11 @@ namespace RFIDLabel
             TextOffsetMm = obj["TextOffsetMm"]?.Value<float>() ?? TextOffsetMm;
 
             string fontFam = obj["FontFamily"]?.Value<string>() ?? FontFamily.Name;
-            // A new FontFamily is always created, even when the key is missing. The constructor
-            // throws if the named family is not installed.
-            FontFamily = new FontFamily(fontFam);
+            // A new FontFamily is always created, even when the key is missing. A family that is
+            // not installed here (the constructor throws) keeps the current one, so the label
+            // still loads.
+            try { FontFamily = new FontFamily(fontFam); }
+            catch (ArgumentException) { }
             FontSize = obj["FontSize"]?.Value<float>() ?? FontSize;
             string styleStr = obj["FontStyle"]?.Value<string>();
             if (Enum.TryParse(styleStr, out FontStyle parsedStyle))

@@ -39,9 +39,6 @@ namespace RFIDLabel
             var barcode = Element as BarcodeElement;
             if (barcode != null)
             {
-                // Set the smooth scaling flag based on Alt key state
-                barcode.UseSmoothScaling = (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
-
                 // With a caption, the font is shrunk to the new width first, then the bar height
                 // is derived from the total height left after the text; the order matters because
                 // the height depends on the fitted font.

@@ -126,6 +126,7 @@ namespace RFIDLabel
                 float constrainedWidth = Math.Max(3f, value.Width);
                 // Both sides are held at 3 mm or more; for example 1 x 10 becomes 3 x 10.
                 float constrainedHeight = Math.Max(3f, value.Height);
+                SizeF oldSize = base.SizeInMm;
 
                 // Set to base property (bypassing our override)
                 base.SizeInMm = new SizeF(constrainedWidth, constrainedHeight);
@@ -133,10 +134,12 @@ namespace RFIDLabel
                 // If this is a line, update the line points
                 if (Shape == GraphicShape.Line)
                 {
-                    // Update the line end point based on the size change
-                    _lineEnd = new PointF(
-                        _lineStart.X + value.Width,
-                        _lineStart.Y + value.Height);
+                    // Both end points scale with the box about its top-left, so a horizontal line
+                    // in its padded box stays horizontal and a reversed line keeps its direction.
+                    float sx = constrainedWidth / oldSize.Width, sy = constrainedHeight / oldSize.Height;
+                    _lineStart = new PointF(LocationInMm.X + (_lineStart.X - LocationInMm.X) * sx, LocationInMm.Y + (_lineStart.Y - LocationInMm.Y) * sy);
+                    _lineEnd = new PointF(LocationInMm.X + (_lineEnd.X - LocationInMm.X) * sx, LocationInMm.Y + (_lineEnd.Y - LocationInMm.Y) * sy);
+                    UpdateBoundsFromLinePoints();
                 }
             }
         }

@@ -376,6 +376,8 @@ namespace RFIDLabel
             // radius on a 6 mm tall box gives a 6 mm diameter.
             if (diameter > rect.Width) diameter = rect.Width;
             if (diameter > rect.Height) diameter = rect.Height;
+            // With no rounding the outline is a plain rectangle; an arc needs a non-empty box.
+            if (diameter <= 0) { path.AddRectangle(rect); return; }
 
             RectangleF arc = new RectangleF(rect.X, rect.Y, diameter, diameter);
 

@@ -174,12 +174,12 @@ namespace RFIDLabel
             {
                 // With HexNumber, a leading digit of 8 or higher makes the value negative, so "FF"
                 // parses to -1. The "0" prefix keeps the value unsigned: "0FF" gives 255.
-                var bigInt = System.Numerics.BigInteger.Parse(hex, System.Globalization.NumberStyles.HexNumber);
+                var bigInt = System.Numerics.BigInteger.Parse("0" + hex, System.Globalization.NumberStyles.HexNumber);
                 return bigInt.ToString();
             }
             catch
             {
-                // Empty or non-hex input falls back to the unchanged text instead of throwing.
+                // Non-hex input falls back to the unchanged text instead of throwing.
                 return hex;
             }
         }
@@ -226,7 +226,7 @@ namespace RFIDLabel
                 // string such as "123" is parsed as hex 0x123.
                 if (System.Text.RegularExpressions.Regex.IsMatch(input, @"^[0-9A-Fa-f]+$"))
                 {
-                    decimalStr = System.Numerics.BigInteger.Parse(input, System.Globalization.NumberStyles.HexNumber).ToString();
+                    decimalStr = System.Numerics.BigInteger.Parse("0" + input, System.Globalization.NumberStyles.HexNumber).ToString();
                 }
                 else
                 {
@@ -236,8 +236,8 @@ namespace RFIDLabel
                 // Input that is not hex has to be decimal here. Anything else throws, and the
                 // catch returns "00".
                 var bigInt = System.Numerics.BigInteger.Parse(decimalStr);
-                // BigInteger % takes the sign of the dividend, so a value that parses negative
-                // gives a negative remainder and a result above 98.
+                // A hex value is read unsigned (the "0" prefix), so its remainder is 0 to 96 and
+                // the check value 02 to 98.
                 int mod97 = (int)(bigInt % 97);
                 int checkDigit = 98 - mod97;
                 return checkDigit.ToString("D2");
@@ -314,6 +314,7 @@ namespace RFIDLabel
         {
             JObject obj = base.Serialize();
             obj["Data"] = Data;
+            obj["HexData"] = HexData;
             obj["EncoderType"] = EncoderType;
             obj["WriteDataType"] = WriteDataType.ToString();
             obj["TextEncoding"] = TextEncoding;
@@ -367,6 +368,7 @@ namespace RFIDLabel
             // If the base data fails to load, the call stops before any RFID fields are touched.
             if (!base.Deserialize(obj)) return false;
             Data = obj["Data"]?.ToString() ?? Data;
+            HexData = obj["HexData"]?.ToString() ?? HexData;
             EncoderType = obj["EncoderType"]?.ToString() ?? EncoderType;
             // An unknown or missing enum name leaves the current value in place instead of
             // throwing.

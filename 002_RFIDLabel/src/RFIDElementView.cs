@@ -29,13 +29,13 @@ namespace RFIDLabel
 
         protected override void DrawElementContent(Graphics g)
         {
-            // The DPI scale has to be applied to both width and height. Both use g.DpiX, so the
-            // result is only correct when horizontal and vertical DPI match.
+            // The DPI scale has to be applied to both width and height, each with its own axis's
+            // DPI.
             RectangleF rect = new RectangleF(
                 0,
                 0,
                 Utils.UnitConverter.MmToPx(Element.SizeInMm.Width, g.DpiX),
-                Utils.UnitConverter.MmToPx(Element.SizeInMm.Height, g.DpiX)
+                Utils.UnitConverter.MmToPx(Element.SizeInMm.Height, g.DpiY)
             );
 
             using (Brush bgBrush = new SolidBrush(Color.Navy))

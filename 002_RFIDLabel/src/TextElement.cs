@@ -326,14 +326,15 @@ namespace RFIDLabel
             // 基本プロパティ
             Text = obj["Text"]?.Value<string>() ?? Text;
             // Font values are read into locals first and assigned together; a missing key keeps
-            // the current value. The family name must exist on the machine, or the FontFamily
-            // constructor throws.
+            // the current value. A family name that does not exist on the machine (the FontFamily
+            // constructor throws) keeps the current family, so the label still loads.
             string fontFamily = obj["FontFamily"]?.Value<string>() ?? FontFamily.Name;
             float fontSize = obj["FontSize"]?.Value<float>() ?? FontSize;
             // Enum.Parse throws on a stored name that is not a member, so an unknown style or enum
             // value fails the whole load rather than falling back.
             FontStyle fontStyle = (FontStyle)Enum.Parse(typeof(FontStyle), obj["FontStyle"]?.Value<string>() ?? FontStyle.ToString());
-            FontFamily = new FontFamily(fontFamily);
+            try { FontFamily = new FontFamily(fontFamily); }
+            catch (ArgumentException) { }
             FontSize = fontSize;
             FontStyle = fontStyle;
             TextColor = Color.FromArgb(obj["TextColor"]?.Value<int>() ?? TextColor.ToArgb());

@@ -184,6 +184,20 @@ namespace Tests.Label
             File.Delete(path);
         }
 
+        [Fact]
+        public void FieldsShowTheReadTagAsUnsignedNumbers()
+        {
+            var document = new LabelDocument();
+            var read = new RFIDElement { ReadTag = true, ReadFormat = RFIDReadFormatent.YSto10 };
+            document.AddElement(read);
+            var text = AddText(document, Segment(DataSourceType.ReadRFID, ""));
+            document.SyncState(1, "E2003412AABBCCDD");
+            Assert.Equal("16285073507350203613", text.Text);
+            read.ReadFormat = RFIDReadFormatent.FMtoMOD97;
+            document.SyncState(1, "E2003412AABBCCDD");
+            Assert.Equal("06", text.Text);
+        }
+
         [Theory]
         [InlineData("099", -100, "-1")]
         [InlineData("009", 1, "010")]

@@ -16,6 +16,7 @@ namespace Tests.Label
             var text = new TextElement { Text = "Lot 42", LocationInMm = new PointF(5, 6), Rotation = 90 };
             text.DataSource.Segments.Add(new DataSourceSegment { Type = DataSourceType.SerialNumber, Value = "007", Step = 2 });
             new UndoRedoManager().ExecuteCommand(new AddElementCommand(document, text));
+            document.AddElement(new RFIDElement { HexData = "E2801160" });
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".lbl");
             try
             {
@@ -25,9 +26,11 @@ namespace Tests.Label
                     Assert.NotNull(form);
                     Assert.False(form.UndoManager.IsDirty);
                     Assert.True(JToken.DeepEquals(document.Serialize(), form.Document.Serialize()));
-                    var reopened = Assert.IsType<TextElement>(Assert.Single(form.Document.Elements));
+                    Assert.Equal(2, form.Document.Elements.Count);
+                    var reopened = Assert.IsType<TextElement>(form.Document.Elements[0]);
                     Assert.Equal("Lot 42", reopened.Text);
                     Assert.Equal(DataSourceType.SerialNumber, reopened.DataSource.Segments[0].Type);
+                    Assert.Equal("E2801160", Assert.IsType<RFIDElement>(form.Document.Elements[1]).HexData);
                 }
             }
             finally

@@ -159,6 +159,34 @@ namespace Tests.Label
         }
 
         [Fact]
+        public void ClicksSelectAShapeByItsOutlineAndHandleDragsKeepBarcodeSettings()
+        {
+            var frame = new GraphicElement { Shape = GraphicShape.RoundedRectangle, CornerRadiusInMm = 0, LocationInMm = new PointF(5, 5), SizeInMm = new SizeF(20, 10) };
+            var barcode = new BarcodeElement { Content = "12345678", UseSmoothScaling = true, LocationInMm = new PointF(40, 5), SizeInMm = new SizeF(30, 15) };
+            using (var form = Open(frame, barcode))
+            {
+                var canvas = form.labelCanvas;
+                canvas.Refresh();
+                var paper = canvas.GetPaperPositionInCanvas();
+                Point At(float xMm, float yMm, float px = 0) => new Point(
+                    (int)System.Math.Round(paper.X + (RFIDLabel.Utils.UnitConverter.MmToPx(xMm) + px) * canvas.Zoom),
+                    (int)System.Math.Round(paper.Y + (RFIDLabel.Utils.UnitConverter.MmToPx(yMm) + px) * canvas.Zoom));
+                void Click(Point at) { Mouse(canvas, "OnMouseDown", at); Mouse(canvas, "OnMouseUp", at); }
+
+                Click(At(5, 10));
+                Assert.True(canvas.ElementViews.Single(v => v.Element == frame).Selected);
+
+                Click(At(55, 12));
+                var corner = At(70, 20, -0.5f);
+                Mouse(canvas, "OnMouseDown", corner);
+                Mouse(canvas, "OnMouseMove", new Point(corner.X + 40, corner.Y));
+                Mouse(canvas, "OnMouseUp", new Point(corner.X + 40, corner.Y));
+                Assert.True(barcode.SizeInMm.Width > 31);
+                Assert.True(barcode.UseSmoothScaling);
+            }
+        }
+
+        [Fact]
         public void AlignDistributeAndCenterMoveTheSelectionUndoably()
         {
             var a = new GraphicElement { Shape = GraphicShape.Rectangle, LocationInMm = new PointF(0, 0), SizeInMm = new SizeF(10, 5) };

@@ -101,6 +101,25 @@ namespace Tests.Label
         }
 
         [Fact]
+        public void ResizingALineScalesItsEndPointsWithItsBox()
+        {
+            var line = new GraphicElement { Shape = GraphicShape.Line };
+            line.LineStart = new PointF(30, 5);
+            line.LineEnd = new PointF(10, 5);
+            line.SizeInMm = new SizeF(40, 3);
+            Assert.Equal(new PointF(50, 5), line.LineStart);
+            Assert.Equal(new PointF(10, 5), line.LineEnd);
+            Assert.Equal(new RectangleF(10, 3.5f, 40, 3), new RectangleF(line.LocationInMm, line.SizeInMm));
+
+            var manager = new UndoRedoManager();
+            manager.ExecuteCommand(new TransformElementCommand(line, line.LocationInMm, line.SizeInMm, new PointF(0, 3.5f), new SizeF(20, 3)));
+            Assert.Equal(new PointF(20, 5), line.LineStart);
+            Assert.Equal(new PointF(0, 5), line.LineEnd);
+            manager.Undo();
+            Assert.Equal(new PointF(50, 5), line.LineStart);
+        }
+
+        [Fact]
         public void MacroUndoesInReverseOrder()
         {
             var document = new LabelDocument();
@@ -188,6 +207,22 @@ namespace Tests.Label
                 }
             };
             Assert.InRange(width(0.5f) / (float)width(1f), 0.4f, 0.6f);
+        }
+
+        [Fact]
+        public void WordWrapTextBreaksAtItsBoxWidth()
+        {
+            var text = new TextElement { Text = "MMM MMM MMM", FontSize = 20, AutoSize = false, SizeInMm = new SizeF(20, 40), TextFormatType = TextElement.TextType.MultiLine, AutoFitMode = TextElement.AutoFitModeType.WordWrap };
+            using (var bitmap = Draw(g => ElementRenderer.DrawTextElement(g, text, 96), 300, 160))
+            {
+                int right = 0, bottom = 0;
+                for (int y = 0; y < 160; y++)
+                    for (int x = 0; x < 300; x++)
+                        if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f) { right = Math.Max(right, x); bottom = Math.Max(bottom, y); }
+                // 20 mm is 75.6 px: one word a line, three lines.
+                Assert.InRange(right, 1, 76);
+                Assert.True(bottom > 80, bottom.ToString());
+            }
         }
 
         [Fact]

@@ -57,11 +57,13 @@ namespace RFIDLabel.Commands
                 _isLine = true;
                 _oldLineStart = ge.LineStart;
                 _oldLineEnd = ge.LineEnd;
-                // Shift both end points by the location delta
+                // Shift both end points by the location delta, and scale them with the box when
+                // the size changes
                 float dx = newLocation.X - oldLocation.X;
                 float dy = newLocation.Y - oldLocation.Y;
-                _newLineStart = new PointF(_oldLineStart.X + dx, _oldLineStart.Y + dy);
-                _newLineEnd = new PointF(_oldLineEnd.X + dx, _oldLineEnd.Y + dy);
+                float sx = newSize.Width / oldSize.Width - 1, sy = newSize.Height / oldSize.Height - 1;
+                _newLineStart = new PointF(_oldLineStart.X + dx + (_oldLineStart.X - oldLocation.X) * sx, _oldLineStart.Y + dy + (_oldLineStart.Y - oldLocation.Y) * sy);
+                _newLineEnd = new PointF(_oldLineEnd.X + dx + (_oldLineEnd.X - oldLocation.X) * sx, _oldLineEnd.Y + dy + (_oldLineEnd.Y - oldLocation.Y) * sy);
             }
         }
 

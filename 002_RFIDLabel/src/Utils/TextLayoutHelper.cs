@@ -40,7 +40,7 @@ namespace RFIDLabel.Utils
             float wrapWidthPx = float.MaxValue;
             if (element.TextFormatType == TextElement.TextType.MultiLine && element.AutoFitMode == TextElement.AutoFitModeType.WordWrap)
             {
-                // Wrapping only applies to multi-line text in Manual fit mode; every other mode
+                // Wrapping only applies to multi-line text in WordWrap fit mode; every other mode
                 // lays out on one unbroken run per line.
                 wrapWidthPx = availableWidthPx;
                 // Update the element's actual logical width properties to match rendered layout width
@@ -202,7 +202,7 @@ namespace RFIDLabel.Utils
             
             float totalArcLength = 0f;
             float[] charWidths = new float[text.Length];
-            float charSpacingPx = 0f;
+            float charSpacingPx = UnitConverter.MmToPx(element.CharSpacing, DpiX(g));
 
             for (int i = 0; i < text.Length; i++)
             {
