@@ -667,7 +667,7 @@ namespace RFIDLabel
                 else if (symbology == BarcodeSymbology.UPC5DigitExt)
                 {
                     if (!content.All(char.IsDigit) || content.Length != 5)
-                        throw new Exception(LocalMsgManager.Instance.Get("BarcodeSettings_21"));
+                        throw new Exception(LocalMsgManager.Instance.Get("BarcodeSettings_20"));
                 }
                 else if (symbology == BarcodeSymbology.PostNet)
                 {

@@ -443,6 +443,7 @@ public class RFIDSettingsDialog : Form
         RFIDElement.UseKillPwd = chkUseKillPwd.Checked;
         RFIDElement.KillPwd = txtKillPwd.Text;
         RFIDElement.KillPwdField = cmbKillPwdField.Text;
+        RFIDElement.KillPwdFromDb = cmbKillPwdField.Text != "";
         
         RFIDElement.KeyANewPwd = txtKeyANew.Text;
         RFIDElement.KeyBNewPwd = txtKeyBNew.Text;
@@ -1072,6 +1073,7 @@ public class RFIDSettingsDialog : Form
         resources.ApplyResources(grpKillPwd, "grpKillPwd");
         grpKillPwd.Controls.Add(chkUseKillPwd);
         grpKillPwd.Controls.Add(txtKillPwd);
+        grpKillPwd.Controls.Add(cmbKillPwdField);
         grpKillPwd.Name = "grpKillPwd";
         grpKillPwd.TabStop = false;
         // 

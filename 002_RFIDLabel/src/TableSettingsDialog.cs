@@ -40,7 +40,7 @@ namespace RFIDLabel
             // table never has zero rows or columns.
             numRows.Value = 3;
             numCols.Value = 2;
-            txtLineWidth.Text = "0.4";
+            txtLineWidth.Text = 0.4f.ToString();
             // The title comes from the localized message store and replaces the resource-file text
             // applied in InitializeComponent.
             this.Text = RFIDLabel.Commands.LocalMsgManager.Instance.Get("TableSettings_01");
@@ -182,7 +182,7 @@ namespace RFIDLabel
         private void BtnOK_Click(object sender, EventArgs e)
         {
             // Width, height and line width must parse as floats above zero; parsing uses the
-            // current culture, so "0.4" fails where the decimal separator is a comma.
+            // current culture, in which the boxes are also filled.
             if (!float.TryParse(txtWidth.Text, out float w) || w <= 0)
             {
                 MessageBox.Show(RFIDLabel.Commands.LocalMsgManager.Instance.Get("TableSettings_02"), "Tip", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -139,6 +139,31 @@ namespace Tests.Label
         }
 
         [Fact]
+        public void ChooserRangeBoxKeepsTheTextAsItIsTyped()
+        {
+            string path = WriteWorkbook();
+            var document = new LabelDocument();
+            AddText(document, Segment(DataSourceType.Database, "Name"));
+            using (var form = new LabelDocumentForm(document))
+            {
+                form.LoadDatabase(path, "Parts", true);
+                using (var dialog = new DataSelectDialog(form))
+                {
+                    dialog.Show();
+                    var range = dialog.Controls.Find("txtSelectionRange", true)[0];
+                    foreach (var typed in new[] { "1", "1,", "1, ", "1, 3" })
+                    {
+                        range.Text = typed;
+                        Assert.Equal(typed, range.Text);
+                    }
+                    ((Button)dialog.Controls.Find("btnOK", true)[0]).PerformClick();
+                }
+                Assert.Equal(new[] { true, false, true, false }, form.DatabaseTable.Rows.Cast<System.Data.DataRow>().Select(r => (bool)r["IsSelected"]));
+            }
+            File.Delete(path);
+        }
+
+        [Fact]
         public void TextDialogKeepsAColumnThatTheSheetLacks()
         {
             var document = new LabelDocument { DatabaseColumns = new List<string> { "X", "Y", "IsSelected" } };

@@ -248,5 +248,20 @@ namespace Tests.Label
                 Assert.Equal("B2B2B2B2B2B2", rfid.KeyBNewPwd);
             }
         }
+
+        [Fact]
+        public void RfidDialogTakesTheKillPasswordFromAChosenColumn()
+        {
+            var document = new LabelDocument { DatabaseColumns = new System.Collections.Generic.List<string> { "Code", "Kill", "IsSelected" } };
+            var rfid = new RFIDElement { ParentDocument = document, UseKillPwd = true };
+            using (var dialog = new RFIDSettingsDialog(rfid))
+            {
+                dialog.Show();
+                ((ComboBox)dialog.Controls.Find("cmbKillPwdField", true).Single()).SelectedItem = "Kill";
+                ((Button)dialog.Controls.Find("btnOK", true)[0]).PerformClick();
+            }
+            Assert.Equal("Kill", rfid.KillPwdField);
+            Assert.True(rfid.KillPwdFromDb);
+        }
     }
 }

@@ -66,6 +66,27 @@ namespace Tests.Label
         }
 
         [Fact]
+        public void TableDialogAcceptsItsDefaultLineWidthInAnyCulture()
+        {
+            var saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                using (var dialog = new TableSettingsDialog(50, 20))
+                {
+                    dialog.Show();
+                    ((Button)dialog.Controls.Find("btnOK", true)[0]).PerformClick();
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                    Assert.Equal(0.4f, dialog.LineWidth);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
+
+        [Fact]
         public void AGraphicWithABadValueIsLeftOutOnLoad()
         {
             var document = new LabelDocument();

@@ -43,13 +43,15 @@ namespace RFIDLabel.Forms
                 // Row numbers are painted 1-based on every paint and never stored, so they always
                 // match the displayed order.
                 string rowIdx = (e.RowIndex + 1).ToString();
-                var centerFormat = new StringFormat()
+                using (var centerFormat = new StringFormat()
                 {
                     Alignment = StringAlignment.Center,
                     LineAlignment = StringAlignment.Center
-                };
-                var headerBounds = new Rectangle(e.RowBounds.Left, e.RowBounds.Top, gridView.RowHeadersWidth, e.RowBounds.Height);
-                e.Graphics.DrawString(rowIdx, this.Font, SystemBrushes.ControlText, headerBounds, centerFormat);
+                })
+                {
+                    var headerBounds = new Rectangle(e.RowBounds.Left, e.RowBounds.Top, gridView.RowHeadersWidth, e.RowBounds.Height);
+                    e.Graphics.DrawString(rowIdx, this.Font, SystemBrushes.ControlText, headerBounds, centerFormat);
+                }
             };
 
             InitializeGrid();
@@ -321,7 +323,7 @@ namespace RFIDLabel.Forms
                     var r = p.Split('-');
                     if (r.Length == 2 && int.TryParse(r[0], out int start) && int.TryParse(r[1], out int end))
                     {
-                        for (int i = Math.Min(start, end); i <= Math.Max(start, end); i++)
+                        for (int i = Math.Min(start, end); i <= Math.Min(Math.Max(start, end), maxCount); i++)
                         {
                             if (i > 0 && i <= maxCount) indices.Add(i - 1);
                         }
@@ -435,13 +437,13 @@ namespace RFIDLabel.Forms
             }
 
             // 确定保障当前浏览的数据行必定是被勾选的
-            if (!(bool)_dataTable.Rows[_pendingRecordIndex]["IsSelected"])
+            if (_pendingRecordIndex < 0 || _dataTable.Rows[_pendingRecordIndex]["IsSelected"] == DBNull.Value || !(bool)_dataTable.Rows[_pendingRecordIndex]["IsSelected"])
             {
                 // 寻找第一个勾选的行跳走去
                 int firstSelected = -1;
                 for (int i = _pendingRecordIndex + 1; i < _dataTable.Rows.Count; i++)
                 {
-                    if ((bool)_dataTable.Rows[i]["IsSelected"])
+                    if (_dataTable.Rows[i]["IsSelected"] != DBNull.Value && (bool)_dataTable.Rows[i]["IsSelected"])
                     {
                         firstSelected = i;
                         break;
@@ -451,7 +453,7 @@ namespace RFIDLabel.Forms
                 {
                     for (int i = 0; i < _pendingRecordIndex; i++)
                     {
-                        if ((bool)_dataTable.Rows[i]["IsSelected"])
+                        if (_dataTable.Rows[i]["IsSelected"] != DBNull.Value && (bool)_dataTable.Rows[i]["IsSelected"])
                         {
                             firstSelected = i;
                             break;
