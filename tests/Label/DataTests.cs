@@ -21,7 +21,7 @@ namespace Tests.Label
         /// <summary>
         /// Writes a workbook whose sheet "Parts" holds a header row and four records.
         /// </summary>
-        private static string WriteWorkbook()
+        internal static string WriteWorkbook()
         {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
             string[][] rows = { new[] { "Code", "Name" }, new[] { "A100", "Bolt" }, new[] { "A200", "Nut" }, new[] { "A300", "Washer" }, new[] { "A400", "Screw" } };

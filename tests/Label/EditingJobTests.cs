@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -34,6 +36,27 @@ namespace Tests.Label
         {
             typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true)[0];
+
+        private static byte[] Png(int width, int height)
+        {
+            using (var bitmap = new Bitmap(width, height))
+            using (var stream = new MemoryStream())
+            {
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Paints the control as a repaint would, which throws on a disposed image.
+        /// </summary>
+        private static void Paint(Control control)
+        {
+            using (var bitmap = new Bitmap(control.Width, control.Height))
+                control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
         }
 
         [Fact]
@@ -232,6 +255,76 @@ namespace Tests.Label
                 Assert.True(JToken.DeepEquals(before, text.Serialize()), text.Serialize().ToString());
                 Assert.Equal("No.42", text.GetFormattedText());
             }
+        }
+
+        [Fact]
+        public void ImageDialogKeepsTheFixedImageThroughTheDatabaseTabAndAFileThatIsNoImage()
+        {
+            string base64 = Convert.ToBase64String(Png(120, 60)), broken = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".png");
+            File.WriteAllBytes(broken, new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
+            var image = new ImageElement { Base64Data = base64, SourcePath = "logo.png" };
+            using (var form = Open(image))
+            using (var dialog = new ImageSettingsDialog(image))
+            using (var answer = new Timer { Interval = 100 })
+            {
+                dialog.Show();
+                var tabs = Find<TabControl>(dialog, "tabControlSource");
+                tabs.SelectedIndex = 1;
+                tabs.SelectedIndex = 0;
+                Assert.NotNull(Find<PictureBox>(dialog, "picOriginal").Image);
+                // 120 px at 300 dpi is 10.16 mm.
+                Find<TextBox>(dialog, "numWidthPercent").Text = "50";
+                Assert.Equal(5.08f.ToString("F2"), Find<TextBox>(dialog, "numWidth").Text);
+
+                answer.Tick += (s, e) =>
+                {
+                    var open = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.AcceptButton != null && f != dialog);
+                    if (open == null) return;
+                    answer.Stop();
+                    open.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = broken;
+                    ((Button)open.AcceptButton).PerformClick();
+                };
+                answer.Start();
+                Find<Button>(dialog, "btnBrowse").PerformClick();
+                Paint(Find<PictureBox>(dialog, "picOriginal"));
+                Find<Button>(dialog, "btnOK").PerformClick();
+                Assert.Equal(base64, image.Base64Data);
+                Assert.Equal("logo.png", image.SourcePath);
+            }
+            File.Delete(broken);
+        }
+
+        [Fact]
+        public void ImageDialogDropsADatabaseImageThatIsMissingOrNoImage()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), workbook = DataTests.WriteWorkbook();
+            string good = Directory.CreateDirectory(Path.Combine(root, "good")).FullName;
+            string broken = Directory.CreateDirectory(Path.Combine(root, "broken")).FullName;
+            string empty = Directory.CreateDirectory(Path.Combine(root, "empty")).FullName;
+            // The first record's Code is A100.
+            File.WriteAllBytes(Path.Combine(good, "A100"), Png(120, 60));
+            File.WriteAllBytes(Path.Combine(broken, "A100"), new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
+            var image = new ImageElement { IsDatabaseLinked = true, DatabaseField = "Code", ImageBaseDirectory = good };
+            using (var form = Open(image))
+            {
+                form.LoadDatabase(workbook, "Parts", true);
+                using (var dialog = new ImageSettingsDialog(image))
+                {
+                    dialog.Show();
+                    var folder = Find<TextBox>(dialog, "txtImageDir");
+                    var processed = Find<PictureBox>(dialog, "picProcessed");
+                    Assert.NotNull(processed.Image);
+                    folder.Text = empty;
+                    Paint(processed);
+                    folder.Text = good;
+                    folder.Text = broken;
+                    Find<TextBox>(dialog, "numWidth").Text = "10";
+                    Assert.Equal(0f.ToString("F2"), Find<TextBox>(dialog, "numWidthPercent").Text);
+                    Paint(processed);
+                }
+            }
+            File.Delete(workbook);
+            Directory.Delete(root, true);
         }
 
         [Fact]

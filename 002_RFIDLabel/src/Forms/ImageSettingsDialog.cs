@@ -152,7 +152,17 @@ namespace RFIDLabel.Forms
             }
 
             // 事件绑定
-            tabControlSource.SelectedIndexChanged += (s, e) => UpdatePreview();
+            // The database tab loads its own file into _originalImage or drops it, so the other
+            // tabs decode the fixed image again.
+            tabControlSource.SelectedIndexChanged += (s, e) =>
+            {
+                if (tabControlSource.SelectedIndex != 1)
+                {
+                    LoadInitialImage();
+                    UpdatePercentages();
+                }
+                UpdatePreview();
+            };
 
             // 文本框用 Leave 校验
             txtImageDir.Leave += (s, e) => ValidateDatabaseImage();
@@ -379,12 +389,16 @@ namespace RFIDLabel.Forms
             {
                 try
                 {
-                    // Bad Base64 or undecodable data is swallowed. _originalImage then stays null,
-                    // and the percentages show 0.00.
+                    // Bad Base64 or undecodable data is swallowed. _originalImage then stays as it
+                    // was, null when the dialog opens, and the percentages show 0.00.
                     byte[] imageBytes = Convert.FromBase64String(_tempBase64);
+                    // The copy is made while the stream is open, because an image read with
+                    // FromStream needs its stream for its whole lifetime.
                     using (var ms = new MemoryStream(imageBytes))
+                    using (var image = Image.FromStream(ms))
                     {
-                        _originalImage = Image.FromStream(ms);
+                        if (_originalImage != null) _originalImage.Dispose();
+                        _originalImage = new Bitmap(image);
                         picOriginal.Image = _originalImage;
                         lblResolution.Text = LocalMsgManager.Instance.Get("ImageSettings_04") + $" {_originalImage.Width} X {_originalImage.Height}";
                     }
@@ -400,10 +414,26 @@ namespace RFIDLabel.Forms
                 ofd.Filter = "Image Files|*.png;*.jpg;*.jpeg;*.bmp;*.gif";
                 if (ofd.ShowDialog() == DialogResult.OK)
                 {
+                    byte[] fileBytes = File.ReadAllBytes(ofd.FileName);
+                    // The file is decoded before anything changes, so a file that is no image
+                    // leaves the dialog as it was. The copy is made while the stream is open,
+                    // because an image read with FromStream needs its stream for its lifetime.
+                    Image image;
+                    try
+                    {
+                        using (var ms = new MemoryStream(fileBytes))
+                        using (var decoded = Image.FromStream(ms))
+                        {
+                            image = new Bitmap(decoded);
+                        }
+                    }
+                    catch
+                    {
+                        return;
+                    }
                     txtFileName.Text = ofd.FileName;
                     // 更新显示文本
                     lblFileName2.Text = LocalMsgManager.Instance.Get("ImageSettings_01") + " " + ofd.FileName;
-                    byte[] fileBytes = File.ReadAllBytes(ofd.FileName);
                     // The file's bytes are kept unchanged, so the stored data keeps the file's own
                     // format.
                     _tempBase64 = Convert.ToBase64String(fileBytes);
@@ -411,18 +441,15 @@ namespace RFIDLabel.Forms
                     if (_originalImage != null)
                         _originalImage.Dispose(); // Dispose 释放旧图像
 
-                    // picOriginal 的 Image 属性必须在 _originalImage = Image.FromStream(ms) 之后赋值
+                    // picOriginal 的 Image 属性必须在 _originalImage = image 之后赋值
                     // 否则 picOriginal 会捕获到旧对象或已释放的对象
-                    using (var ms = new MemoryStream(fileBytes))
-                    {
-                        _originalImage = Image.FromStream(ms);
-                        picOriginal.Image = _originalImage;
-                        lblResolution.Text = LocalMsgManager.Instance.Get("ImageSettings_01") + $" {_originalImage.Width} X {_originalImage.Height}";
-                        // --- 计算初始尺寸 ---
-                        SetInitialImageSize(_originalImage.Width, _originalImage.Height);
-                        // 这里只更新百分比标签，因为它依赖原图分辨率
-                        UpdatePercentages();
-                    }
+                    _originalImage = image;
+                    picOriginal.Image = _originalImage;
+                    lblResolution.Text = LocalMsgManager.Instance.Get("ImageSettings_04") + $" {_originalImage.Width} X {_originalImage.Height}";
+                    // --- 计算初始尺寸 ---
+                    SetInitialImageSize(_originalImage.Width, _originalImage.Height);
+                    // 这里只更新百分比标签，因为它依赖原图分辨率
+                    UpdatePercentages();
                     UpdatePreview();
                 }
             }
@@ -509,6 +536,8 @@ namespace RFIDLabel.Forms
                             }
                             catch
                             {
+                                // The old image is disposed already; it must not be read again.
+                                _originalImage = null;
                                 picOriginal.Image = null;
                                 lblResolution2.Text = LocalMsgManager.Instance.Get("ImageSettings_04");
                             }
@@ -576,7 +605,11 @@ namespace RFIDLabel.Forms
                 tempElement.ParentDocument = this.ImageElement.ParentDocument; // 关键：提供上下文
             }
 
-            if (picProcessed.Image != null) picProcessed.Image.Dispose();
+            if (picProcessed.Image != null)
+            {
+                picProcessed.Image.Dispose();
+                picProcessed.Image = null;
+            }
 
             // 调用 ImageElement 的处理方法
             var resultImg = tempElement.GetProcessedImage();
@@ -619,6 +652,7 @@ namespace RFIDLabel.Forms
                 {
                     // The capture is copied and then encoded as PNG, so OK stores it through the
                     // same Base64 path as a browsed file.
+                    if (_originalImage != null) _originalImage.Dispose();
                     _originalImage = new Bitmap(sf.CapturedImage);
 
                     using (MemoryStream ms = new MemoryStream())
@@ -759,6 +793,11 @@ namespace RFIDLabel.Forms
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // Releases the file that a database image keeps open.
+                _originalImage?.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -1484,6 +1523,7 @@ namespace RFIDLabel.Forms
                 if (disposing)
                 {
                     _screenSnapshot?.Dispose();
+                    CapturedImage?.Dispose();
                 }
                 base.Dispose(disposing);
             }
