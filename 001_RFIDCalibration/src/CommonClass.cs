@@ -410,7 +410,7 @@ namespace RFIDCalibration
                     ret = subKey.GetValue("IPAddress").ToString();
                 }
                 if(string.IsNullOrEmpty(ret)){
-                    subKeyPath = @"SYSTEM\CurrentControlSet02\Control\Print\Monitors\Standard TCP/IP Port\Ports\" + portname;
+                    subKeyPath = @"SYSTEM\ControlSet002\Control\Print\Monitors\Standard TCP/IP Port\Ports\" + portname;
                     subKey = Registry.LocalMachine.OpenSubKey(subKeyPath);
                     ret = subKey.GetValue("HostName").ToString();
                 }
