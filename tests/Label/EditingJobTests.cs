@@ -325,16 +325,20 @@ namespace Tests.Label
                 Find<TextBox>(dialog, "numWidthPercent").Text = "50";
                 Assert.Equal(5.08f.ToString("F2"), Find<TextBox>(dialog, "numWidth").Text);
 
+                // The file dialog is answered on each tick until Browse returns, as it may not take
+                // the first answer while it is still filling its list. Mono's file dialog opens in
+                // the folder it used last, and hangs on one that is gone: it starts in the tests'.
                 answer.Tick += (s, e) =>
                 {
-                    var open = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.AcceptButton != null && f != dialog);
+                    var open = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.AcceptButton != null && f != dialog && f.Visible);
                     if (open == null) return;
-                    answer.Stop();
                     open.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = broken;
                     ((Button)open.AcceptButton).PerformClick();
                 };
+                typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig")?.GetMethod("SetValue")?.Invoke(null, new object[] { "FileDialog", "LastFolder", AppDomain.CurrentDomain.BaseDirectory });
                 answer.Start();
                 Find<Button>(dialog, "btnBrowse").PerformClick();
+                answer.Stop();
                 Paint(Find<PictureBox>(dialog, "picOriginal"));
                 Find<Button>(dialog, "btnOK").PerformClick();
                 Assert.Equal(base64, image.Base64Data);
