@@ -900,12 +900,7 @@ namespace RFIDLabel
                 ElementView hitElement = null;
                 
                 // 按照Z-Order从前往后检查元素（从最高Z-Order到最低）
-                var sortedViews = ElementViews
-                    .Select((v, i) => new { View = v, Index = i })
-                    .OrderByDescending(x => x.View.Element.ZIndex)  // 先按Z-Order降序排序
-                    .ThenByDescending(x => x.Index)                 // 如果Z-Order相同则按集合中的位置排序
-                    .Select(x => x.View)
-                    .ToList();
+                var sortedViews = ViewsFromTop();
                     
                 for (int i = 0; i < sortedViews.Count; i++)
                 {
@@ -1126,12 +1121,7 @@ namespace RFIDLabel
                 ElementView newSelectedElement = null;
                 
                 // 按照Z-Order从前往后检查元素（从最高Z-Order到最低）
-                List<ElementView> sortedViews = ElementViews
-                    .Select((v, i) => new { View = v, Index = i })
-                    .OrderByDescending(x => x.View.Element.ZIndex)  // 先按Z-Order降序排序
-                    .ThenByDescending(x => x.Index)                 // 如果Z-Order相同则按集合中的位置排序
-                    .Select(x => x.View)
-                    .ToList();
+                List<ElementView> sortedViews = ViewsFromTop();
                     
                 for (int i = 0; i < sortedViews.Count; i++)
                 {
@@ -1272,6 +1262,20 @@ namespace RFIDLabel
                 view.Selected = false;
             }
             selectedElement = null;
+        }
+
+        /// <summary>
+        /// The element views from the top down, as clicks and hovering test them: higher ZIndex
+        /// first, and of equal ZIndex the one later in the list.
+        /// </summary>
+        private List<ElementView> ViewsFromTop()
+        {
+            return ElementViews
+                .Select((v, i) => new { View = v, Index = i })
+                .OrderByDescending(x => x.View.Element.ZIndex)  // 先按Z-Order降序排序
+                .ThenByDescending(x => x.Index)                 // 如果Z-Order相同则按集合中的位置排序
+                .Select(x => x.View)
+                .ToList();
         }
 
         private void LabelCanvas_MouseMove(object sender, MouseEventArgs e)
@@ -1434,12 +1438,7 @@ namespace RFIDLabel
                 ElementView.ResizeHandleType hoverHandle = ElementView.ResizeHandleType.None;
                 
                 // 按Z-Order从高到低检查每个元素
-                List<ElementView> viewElementsDesc = ElementViews
-                    .Select((v, i) => new { View = v, Index = i })
-                    .OrderByDescending(x => x.View.Element.ZIndex)
-                    .ThenByDescending(x => x.Index)                 // 如果Z-Order相同则按集合中的位置排序
-                    .Select(x => x.View)
-                    .ToList();
+                List<ElementView> viewElementsDesc = ViewsFromTop();
                 for (int i = 0; i < viewElementsDesc.Count; i++)
                 {
                     if (viewElementsDesc[i].HitTest(hitPoint))

@@ -92,9 +92,8 @@ namespace RFIDLabel.Forms
             for (int i = 0; i < total; i++)
             {
                 DataRow row = _dataTable.Rows[i];
-                // A missing column or DBNull counts as not selected. Indices are stored 1-based to
-                // match what the user types in the range box.
-                if (row.Table.Columns.Contains("IsSelected") && row["IsSelected"] != DBNull.Value && (bool)row["IsSelected"])
+                // Indices are stored 1-based to match what the user types in the range box.
+                if (IsTicked(row))
                 {
                     selected++;
                     selectedIndices.Add(i + 1);
@@ -139,6 +138,14 @@ namespace RFIDLabel.Forms
             }
             ranges.Add(start == end ? start.ToString() : string.Format("{0}-{1}", start, end));
             return string.Join(", ", ranges);
+        }
+
+        /// <summary>
+        /// Whether a row is ticked: a missing column or DBNull counts as not ticked.
+        /// </summary>
+        private static bool IsTicked(DataRow row)
+        {
+            return row.Table.Columns.Contains("IsSelected") && row["IsSelected"] != DBNull.Value && (bool)row["IsSelected"];
         }
 
         private void InitializeGrid()
@@ -422,7 +429,7 @@ namespace RFIDLabel.Forms
             bool hasSelected = false;
             foreach (DataRow r in _dataTable.Rows)
             {
-                if (r.Table.Columns.Contains("IsSelected") && r["IsSelected"] != DBNull.Value && (bool)r["IsSelected"])
+                if (IsTicked(r))
                 {
                     hasSelected = true;
                     break;
@@ -437,13 +444,13 @@ namespace RFIDLabel.Forms
             }
 
             // 确定保障当前浏览的数据行必定是被勾选的
-            if (_pendingRecordIndex < 0 || _dataTable.Rows[_pendingRecordIndex]["IsSelected"] == DBNull.Value || !(bool)_dataTable.Rows[_pendingRecordIndex]["IsSelected"])
+            if (_pendingRecordIndex < 0 || !IsTicked(_dataTable.Rows[_pendingRecordIndex]))
             {
                 // 寻找第一个勾选的行跳走去
                 int firstSelected = -1;
                 for (int i = _pendingRecordIndex + 1; i < _dataTable.Rows.Count; i++)
                 {
-                    if (_dataTable.Rows[i]["IsSelected"] != DBNull.Value && (bool)_dataTable.Rows[i]["IsSelected"])
+                    if (IsTicked(_dataTable.Rows[i]))
                     {
                         firstSelected = i;
                         break;
@@ -453,7 +460,7 @@ namespace RFIDLabel.Forms
                 {
                     for (int i = 0; i < _pendingRecordIndex; i++)
                     {
-                        if (_dataTable.Rows[i]["IsSelected"] != DBNull.Value && (bool)_dataTable.Rows[i]["IsSelected"])
+                        if (IsTicked(_dataTable.Rows[i]))
                         {
                             firstSelected = i;
                             break;

@@ -391,19 +391,26 @@ namespace RFIDLabel.Forms
                 {
                     // Bad Base64 or undecodable data is swallowed. _originalImage then stays as it
                     // was, null when the dialog opens, and the percentages show 0.00.
-                    byte[] imageBytes = Convert.FromBase64String(_tempBase64);
-                    // The copy is made while the stream is open, because an image read with
-                    // FromStream needs its stream for its whole lifetime.
-                    using (var ms = new MemoryStream(imageBytes))
-                    using (var image = Image.FromStream(ms))
-                    {
-                        if (_originalImage != null) _originalImage.Dispose();
-                        _originalImage = new Bitmap(image);
-                        picOriginal.Image = _originalImage;
-                        lblResolution.Text = LocalMsgManager.Instance.Get("ImageSettings_04") + $" {_originalImage.Width} X {_originalImage.Height}";
-                    }
+                    Image image = DecodeImage(Convert.FromBase64String(_tempBase64));
+                    if (_originalImage != null) _originalImage.Dispose();
+                    _originalImage = image;
+                    picOriginal.Image = _originalImage;
+                    lblResolution.Text = LocalMsgManager.Instance.Get("ImageSettings_04") + $" {_originalImage.Width} X {_originalImage.Height}";
                 }
                 catch { }
+            }
+        }
+
+        /// <summary>
+        /// Decodes image data into a bitmap of its own. An image read with FromStream needs its
+        /// stream for its whole lifetime, so the copy is made while the stream is open.
+        /// </summary>
+        private static Image DecodeImage(byte[] data)
+        {
+            using (var ms = new MemoryStream(data))
+            using (var decoded = Image.FromStream(ms))
+            {
+                return new Bitmap(decoded);
             }
         }
 
@@ -416,16 +423,11 @@ namespace RFIDLabel.Forms
                 {
                     byte[] fileBytes = File.ReadAllBytes(ofd.FileName);
                     // The file is decoded before anything changes, so a file that is no image
-                    // leaves the dialog as it was. The copy is made while the stream is open,
-                    // because an image read with FromStream needs its stream for its lifetime.
+                    // leaves the dialog as it was.
                     Image image;
                     try
                     {
-                        using (var ms = new MemoryStream(fileBytes))
-                        using (var decoded = Image.FromStream(ms))
-                        {
-                            image = new Bitmap(decoded);
-                        }
+                        image = DecodeImage(fileBytes);
                     }
                     catch
                     {
