@@ -761,8 +761,8 @@ namespace RFIDLabel
 
                 // 设置文本位置
                 newTextElement.LocationInMm = new PointF(
-                    (float)RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.X - PaperPositionCanvas.X) / Zoom, Dpi),
-                    (float)RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.Y - PaperPositionCanvas.Y) / Zoom, Dpi)
+                    RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.X - PaperPositionCanvas.X) / Zoom, Dpi),
+                    RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.Y - PaperPositionCanvas.Y) / Zoom, Dpi)
                 );
 
                 using (TextInputDialog dialog = new TextInputDialog(newTextElement))
@@ -801,8 +801,8 @@ namespace RFIDLabel
                 
                 // 设置条码位置
                 newBarcodeElement.LocationInMm = new PointF(
-                    (float)RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.X - PaperPositionCanvas.X) / Zoom, Dpi),
-                    (float)RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.Y - PaperPositionCanvas.Y) / Zoom, Dpi)
+                    RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.X - PaperPositionCanvas.X) / Zoom, Dpi),
+                    RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.Y - PaperPositionCanvas.Y) / Zoom, Dpi)
                 );
                 // 设置默认尺寸和类型
                 if (CurrentTool == LabelDocumentForm.ToolType.QRCode)
@@ -854,8 +854,8 @@ namespace RFIDLabel
                 
                 // 设置图像位置
                 imageElementObj.LocationInMm = new PointF(
-                    (float)RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.X - PaperPositionCanvas.X) / Zoom, Dpi),
-                    (float)RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.Y - PaperPositionCanvas.Y) / Zoom, Dpi)
+                    RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.X - PaperPositionCanvas.X) / Zoom, Dpi),
+                    RFIDLabel.Utils.UnitConverter.PxToMm((clientPoint.Y - PaperPositionCanvas.Y) / Zoom, Dpi)
                 );
                 
                 // 打开图像属性对话框
@@ -1227,8 +1227,8 @@ namespace RFIDLabel
                 drawingElement = new GraphicElement();
                 drawingElement.ParentDocument = Document;
                 drawingElement.LocationInMm = new PointF(
-                    (float)RFIDLabel.Utils.UnitConverter.PxToMm(hitPoint.X, Dpi),
-                    (float)RFIDLabel.Utils.UnitConverter.PxToMm(hitPoint.Y, Dpi)
+                    RFIDLabel.Utils.UnitConverter.PxToMm(hitPoint.X, Dpi),
+                    RFIDLabel.Utils.UnitConverter.PxToMm(hitPoint.Y, Dpi)
                 );
                 // The size is held at 3 mm or more, so MouseUp discards a click without dragging
                 // by the pointer's travel (under 0.1 mm).
@@ -1289,8 +1289,8 @@ namespace RFIDLabel
             float dy = (clientPoint.Y - startPoint.Y) / Zoom;
 
             // 鼠标在纸张上的位置, 单位 mm
-            float xInMm = (float)RFIDLabel.Utils.UnitConverter.PxToMm(hitPoint.X, Dpi);
-            float yInMm = (float)RFIDLabel.Utils.UnitConverter.PxToMm(hitPoint.Y, Dpi);
+            float xInMm = RFIDLabel.Utils.UnitConverter.PxToMm(hitPoint.X, Dpi);
+            float yInMm = RFIDLabel.Utils.UnitConverter.PxToMm(hitPoint.Y, Dpi);
 
             // 触发鼠标位置改变事件
             MousePositionChanged?.Invoke(this, new MousePositionEventArgs(xInMm, yInMm));
@@ -1311,8 +1311,8 @@ namespace RFIDLabel
             else if (isDrawingElement)
             {
                 // 将像素距离转换为毫米
-                float dxInMm = (float)RFIDLabel.Utils.UnitConverter.PxToMm(dx, Dpi);
-                float dyInMm = (float)RFIDLabel.Utils.UnitConverter.PxToMm(dy, Dpi);
+                float dxInMm = RFIDLabel.Utils.UnitConverter.PxToMm(dx, Dpi);
+                float dyInMm = RFIDLabel.Utils.UnitConverter.PxToMm(dy, Dpi);
                 
                 // 对于直线工具，限制为水平或垂直方向（根据类型 StraightLine 与 SlantedLine）
                 if (CurrentTool == LabelDocumentForm.ToolType.StraightLine)
@@ -1334,8 +1334,8 @@ namespace RFIDLabel
                 if (CurrentTool == LabelDocumentForm.ToolType.Graphic)
                 {
                     // 对于矩形类的元素，更新尺寸
-                    float startXMm = (float)RFIDLabel.Utils.UnitConverter.PxToMm((startPoint.X - PaperPositionCanvas.X) / Zoom, Dpi);
-                    float startYMm = (float)RFIDLabel.Utils.UnitConverter.PxToMm((startPoint.Y - PaperPositionCanvas.Y) / Zoom, Dpi);
+                    float startXMm = RFIDLabel.Utils.UnitConverter.PxToMm((startPoint.X - PaperPositionCanvas.X) / Zoom, Dpi);
+                    float startYMm = RFIDLabel.Utils.UnitConverter.PxToMm((startPoint.Y - PaperPositionCanvas.Y) / Zoom, Dpi);
                     
                     // 计算矩形的实际位置和尺寸（需要处理向上和向左拖动的情况）
                     float left = Math.Min(startXMm, startXMm + dxInMm);
@@ -1349,8 +1349,8 @@ namespace RFIDLabel
                 else if (CurrentTool == LabelDocumentForm.ToolType.StraightLine || CurrentTool == LabelDocumentForm.ToolType.SlantedLine)
                 {
                     // 对于线条，更新终点
-                    float startXMm = (float)RFIDLabel.Utils.UnitConverter.PxToMm((startPoint.X - PaperPositionCanvas.X) / Zoom, Dpi);
-                    float startYMm = (float)RFIDLabel.Utils.UnitConverter.PxToMm((startPoint.Y - PaperPositionCanvas.Y) / Zoom, Dpi);
+                    float startXMm = RFIDLabel.Utils.UnitConverter.PxToMm((startPoint.X - PaperPositionCanvas.X) / Zoom, Dpi);
+                    float startYMm = RFIDLabel.Utils.UnitConverter.PxToMm((startPoint.Y - PaperPositionCanvas.Y) / Zoom, Dpi);
                     
                     // Lines store their endpoints in mm. LineEnd is the start point plus the
                     // possibly snapped offset.

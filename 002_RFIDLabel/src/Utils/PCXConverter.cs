@@ -84,7 +84,7 @@ namespace RFIDLabel.Utils
                     // Only min(Stride, bytesPerLine) bytes are copied per row, so rowBuf stays
                     // bytesPerLine long and each encoded row decodes to the same length.
                     System.Runtime.InteropServices.Marshal.Copy(
-                        bd.Scan0 + y * bd.Stride, rowBuf, 0, Math.Min((int)bd.Stride, bytesPerLine));
+                        bd.Scan0 + y * bd.Stride, rowBuf, 0, Math.Min(bd.Stride, bytesPerLine));
 
                     EncodeRle(rowBuf, bw);
                 }
