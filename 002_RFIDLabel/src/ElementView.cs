@@ -413,9 +413,8 @@ namespace RFIDLabel
                 {
                     foreach (var rect in _handleRects.Values)
                     {
-                        var r = new RectangleF(rect.X, rect.Y, rect.Width, rect.Height);
-                        g.FillRectangle(handleBrush, r);
-                        g.DrawRectangle(handlePen, r.X, r.Y, r.Width, r.Height);
+                        g.FillRectangle(handleBrush, rect);
+                        g.DrawRectangle(handlePen, rect.X, rect.Y, rect.Width, rect.Height);
                     }
                 }
             }

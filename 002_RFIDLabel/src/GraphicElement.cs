@@ -225,8 +225,7 @@ namespace RFIDLabel
 
         public override ILabelElement Clone()
         {
-            var clone = (GraphicElement)base.Clone();
-            return clone;
+            return (GraphicElement)base.Clone();
         }
 
         public override JObject Serialize()

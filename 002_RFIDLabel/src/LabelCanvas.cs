@@ -776,8 +776,7 @@ namespace RFIDLabel
                         if (documentForm != null)
                         {
                             // 使用命令添加元素
-                            var addCommand = new AddElementCommand(Document, newTextElement);
-                            documentForm.UndoManager.ExecuteCommand(addCommand);
+                            documentForm.UndoManager.ExecuteCommand(new AddElementCommand(Document, newTextElement));
                         }
                         // 刷新画布
                         Invalidate();
@@ -829,8 +828,7 @@ namespace RFIDLabel
                         if (documentForm != null)
                         {
                             // 使用命令添加元素
-                            var addCommand = new AddElementCommand(Document, newBarcodeElement);
-                            documentForm.UndoManager.ExecuteCommand(addCommand);
+                            documentForm.UndoManager.ExecuteCommand(new AddElementCommand(Document, newBarcodeElement));
                         }
                         
                         Invalidate();
@@ -867,8 +865,7 @@ namespace RFIDLabel
                         if (documentForm != null)
                         {
                             // 使用命令添加元素
-                            var addCommand = new AddElementCommand(Document, imageElementObj);
-                            documentForm.UndoManager.ExecuteCommand(addCommand);
+                            documentForm.UndoManager.ExecuteCommand(new AddElementCommand(Document, imageElementObj));
                         }
                         
                         Invalidate();
@@ -933,8 +930,7 @@ namespace RFIDLabel
                             LabelDocumentForm documentForm = this.Parent as LabelDocumentForm;
                             if (documentForm != null)
                             {
-                                var command = new UpdateElementCommand(textElement, oldState, newState);
-                                documentForm.UndoManager.ExecuteCommand(command);
+                                documentForm.UndoManager.ExecuteCommand(new UpdateElementCommand(textElement, oldState, newState));
                             }
                             else
                             {
@@ -968,8 +964,7 @@ namespace RFIDLabel
                             LabelDocumentForm documentForm = this.Parent as LabelDocumentForm;
                             if (documentForm != null)
                             {
-                                var command = new UpdateElementCommand(rfidElement, oldState, newState);
-                                documentForm.UndoManager.ExecuteCommand(command);
+                                documentForm.UndoManager.ExecuteCommand(new UpdateElementCommand(rfidElement, oldState, newState));
                             }
                             else
                             {
@@ -1002,8 +997,7 @@ namespace RFIDLabel
                             LabelDocumentForm documentForm = this.Parent as LabelDocumentForm;
                             if (documentForm != null)
                             {
-                                var command = new UpdateElementCommand(barcodeElement, oldState, newState);
-                                documentForm.UndoManager.ExecuteCommand(command);
+                                documentForm.UndoManager.ExecuteCommand(new UpdateElementCommand(barcodeElement, oldState, newState));
                             }
                             else
                             {
@@ -1034,8 +1028,7 @@ namespace RFIDLabel
                             LabelDocumentForm documentForm = this.Parent as LabelDocumentForm;
                             if (documentForm != null)
                             {
-                                var command = new UpdateElementCommand(originalGraphic, oldState, state);
-                                documentForm.UndoManager.ExecuteCommand(command);
+                                documentForm.UndoManager.ExecuteCommand(new UpdateElementCommand(originalGraphic, oldState, state));
                             }
                             else
                             {
@@ -1065,8 +1058,7 @@ namespace RFIDLabel
                             LabelDocumentForm documentForm = this.Parent as LabelDocumentForm;
                             if (documentForm != null)
                             {
-                                var command = new UpdateElementCommand(originalImage, oldState, newState);
-                                documentForm.UndoManager.ExecuteCommand(command);
+                                documentForm.UndoManager.ExecuteCommand(new UpdateElementCommand(originalImage, oldState, newState));
                             }
                             else
                             {
@@ -1537,8 +1529,7 @@ namespace RFIDLabel
                     if (documentForm != null)
                     {
                         // 使用命令添加元素
-                        var addCommand = new AddElementCommand(Document, drawingElement);
-                        documentForm.UndoManager.ExecuteCommand(addCommand);
+                        documentForm.UndoManager.ExecuteCommand(new AddElementCommand(Document, drawingElement));
                     }
                 }
                 
@@ -1733,8 +1724,7 @@ namespace RFIDLabel
                         LabelDocumentForm documentForm = this.Parent as LabelDocumentForm;
                         if (documentForm != null)
                         {
-                            var command = new UpdateElementCommand(textElement, oldState, newState);
-                            documentForm.UndoManager.ExecuteCommand(command);
+                            documentForm.UndoManager.ExecuteCommand(new UpdateElementCommand(textElement, oldState, newState));
                         }
                         else
                         {
@@ -1763,8 +1753,7 @@ namespace RFIDLabel
                         LabelDocumentForm documentForm = this.Parent as LabelDocumentForm;
                         if (documentForm != null)
                         {
-                            var command = new UpdateElementCommand(rfidElement, oldState, newState);
-                            documentForm.UndoManager.ExecuteCommand(command);
+                            documentForm.UndoManager.ExecuteCommand(new UpdateElementCommand(rfidElement, oldState, newState));
                         }
                         else
                         {
@@ -1793,8 +1782,7 @@ namespace RFIDLabel
                         LabelDocumentForm documentForm = this.Parent as LabelDocumentForm;
                         if (documentForm != null)
                         {
-                            var command = new UpdateElementCommand(barcodeElement, oldState, newState);
-                            documentForm.UndoManager.ExecuteCommand(command);
+                            documentForm.UndoManager.ExecuteCommand(new UpdateElementCommand(barcodeElement, oldState, newState));
                         }
                         else
                         {
@@ -1823,8 +1811,7 @@ namespace RFIDLabel
                         LabelDocumentForm documentForm = this.Parent as LabelDocumentForm;
                         if (documentForm != null)
                         {
-                            var command = new UpdateElementCommand(originalGraphic, oldState, newState);
-                            documentForm.UndoManager.ExecuteCommand(command);
+                            documentForm.UndoManager.ExecuteCommand(new UpdateElementCommand(originalGraphic, oldState, newState));
                         }
                         else
                         {
@@ -1853,8 +1840,7 @@ namespace RFIDLabel
                         LabelDocumentForm documentForm = this.Parent as LabelDocumentForm;
                         if (documentForm != null)
                         {
-                            var command = new UpdateElementCommand(originalImage, oldState, newState);
-                            documentForm.UndoManager.ExecuteCommand(command);
+                            documentForm.UndoManager.ExecuteCommand(new UpdateElementCommand(originalImage, oldState, newState));
                         }
                         else
                         {

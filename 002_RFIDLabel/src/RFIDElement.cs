@@ -174,8 +174,7 @@ namespace RFIDLabel
             {
                 // With HexNumber, a leading digit of 8 or higher makes the value negative, so "FF"
                 // parses to -1. The "0" prefix keeps the value unsigned: "0FF" gives 255.
-                var bigInt = System.Numerics.BigInteger.Parse("0" + hex, System.Globalization.NumberStyles.HexNumber);
-                return bigInt.ToString();
+                return System.Numerics.BigInteger.Parse("0" + hex, System.Globalization.NumberStyles.HexNumber).ToString();
             }
             catch
             {
@@ -201,8 +200,7 @@ namespace RFIDLabel
                 var sb = new System.Text.StringBuilder();
                 for (int i = 0; i < hex.Length; i += 2)
                 {
-                    string hexChar = hex.Substring(i, 2);
-                    sb.Append((char)Convert.ToUInt32(hexChar, 16));
+                    sb.Append((char)Convert.ToUInt32(hex.Substring(i, 2), 16));
                 }
                 return sb.ToString();
             }

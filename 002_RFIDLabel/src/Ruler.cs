@@ -130,8 +130,7 @@ namespace RFIDLabel
                     // labels on 10 mm multiples if the interval changes.
                     if (i % 10 == 0)
                     {
-                        string text = i.ToString("F0");
-                        g.DrawString(text, rulerFont, Brushes.Black, pos + 1, 0);
+                        g.DrawString(i.ToString("F0"), rulerFont, Brushes.Black, pos + 1, 0);
                     }
                 }
             }
@@ -205,8 +204,7 @@ namespace RFIDLabel
                     
                     if (i % 10 == 0)
                     {
-                        string text = i.ToString("F0");
-                        g.DrawString(text, rulerFont, Brushes.Black, 0, pos + 1);
+                        g.DrawString(i.ToString("F0"), rulerFont, Brushes.Black, 0, pos + 1);
                     }
                 }
             }

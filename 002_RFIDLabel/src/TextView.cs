@@ -56,8 +56,7 @@ namespace RFIDLabel
             _stringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
             _stringFormat.Trimming = StringTrimming.None;
 
-            float fontSize = Element.FontSize;
-            _font = new Font(Element.FontFamily, fontSize, Element.FontStyle);
+            _font = new Font(Element.FontFamily, Element.FontSize, Element.FontStyle);
             if (Element.Visible)
             {
                 // In black-background mode the text colour becomes the background brush and the
@@ -334,7 +333,6 @@ namespace RFIDLabel
             if (targetHeightPx <= 0) targetHeightPx = 1f;
 
             float minFontSize = 1f;
-            float currentFontSize = 1f;
 
             float low = minFontSize;
             // The font size in points is searched between 1 and the target height in pixels; the
@@ -364,8 +362,7 @@ namespace RFIDLabel
                     }
                 }
             }
-            currentFontSize = low;
-            Element.FontSize = currentFontSize;
+            Element.FontSize = low;
             // The cached font must match the new FontSize before the final character boxes are
             // measured.
             InitializeResources();

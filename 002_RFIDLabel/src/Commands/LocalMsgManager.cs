@@ -40,9 +40,8 @@ namespace RFIDLabel.Commands
                 {
                     using (StreamReader reader = new StreamReader(stream, Encoding.UTF8))
                     {
-                        string jsonStr = reader.ReadToEnd();
                         // Assuming simple dictionary structure: { "Key": "Value", ... }
-                        _msgDict = JsonConvert.DeserializeObject<Dictionary<string, string>>(jsonStr);
+                        _msgDict = JsonConvert.DeserializeObject<Dictionary<string, string>>(reader.ReadToEnd());
                     }
                 }
             }
