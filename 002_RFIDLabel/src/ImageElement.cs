@@ -304,8 +304,8 @@ namespace RFIDLabel
         {
             // Converts millimetres to pixels at the working dpi, truncating. For example, 20 mm *
             // 300 / 25.4 = 236.2, which becomes 236 px.
-            int w = (int)(SizeInMm.Width * workingDpi / 25.4f);
-            int h = (int)(SizeInMm.Height * workingDpi / 25.4f);
+            int w = (int)(SizeInMm.Width * workingDpi / LabelDocument.MmPerInch);
+            int h = (int)(SizeInMm.Height * workingDpi / LabelDocument.MmPerInch);
             // A zero or negative size skips scaling and keeps the source's own pixel size.
             if (w <= 0 || h <= 0) return new Bitmap(source);
             Bitmap highResOriginal = new Bitmap(w, h);
@@ -318,8 +318,8 @@ namespace RFIDLabel
         }
         private Bitmap ApplyHighResClusteredDithering(Bitmap source, int matrixSize, float workingDpi)
         {
-            int w = (int)(SizeInMm.Width * workingDpi / 25.4f);
-            int h = (int)(SizeInMm.Height * workingDpi / 25.4f);
+            int w = (int)(SizeInMm.Width * workingDpi / LabelDocument.MmPerInch);
+            int h = (int)(SizeInMm.Height * workingDpi / LabelDocument.MmPerInch);
             if (w <= 0 || h <= 0) return new Bitmap(source);
             Bitmap highResSource = new Bitmap(w, h);
             using (Graphics g = Graphics.FromImage(highResSource))
@@ -420,8 +420,8 @@ namespace RFIDLabel
         }
         private Bitmap ApplyHighResGrayscale(Bitmap source, float workingDpi)
         {
-            int w = (int)(SizeInMm.Width * workingDpi / 25.4f);
-            int h = (int)(SizeInMm.Height * workingDpi / 25.4f);
+            int w = (int)(SizeInMm.Width * workingDpi / LabelDocument.MmPerInch);
+            int h = (int)(SizeInMm.Height * workingDpi / LabelDocument.MmPerInch);
             if (w <= 0 || h <= 0) return new Bitmap(source);
             Bitmap highResSource = new Bitmap(w, h);
             using (Graphics g = Graphics.FromImage(highResSource))
@@ -479,8 +479,8 @@ namespace RFIDLabel
         private Bitmap ApplyHighResThreshold(Bitmap source, int threshold, bool invert, float workingDpi)
         {
             // 计算工作尺寸 (mm 转 像素)
-            int w = (int)(SizeInMm.Width * workingDpi / 25.4f);
-            int h = (int)(SizeInMm.Height * workingDpi / 25.4f);
+            int w = (int)(SizeInMm.Width * workingDpi / LabelDocument.MmPerInch);
+            int h = (int)(SizeInMm.Height * workingDpi / LabelDocument.MmPerInch);
             if (w <= 0 || h <= 0) return new Bitmap(source);
             Bitmap highResSource = new Bitmap(w, h);
             using (Graphics g = Graphics.FromImage(highResSource))
@@ -561,8 +561,8 @@ namespace RFIDLabel
 
         private Bitmap ApplyHighResOrderedDithering(Bitmap source, int matrixSize, float workingDpi)
         {
-            int w = (int)(SizeInMm.Width * workingDpi / 25.4f);
-            int h = (int)(SizeInMm.Height * workingDpi / 25.4f);
+            int w = (int)(SizeInMm.Width * workingDpi / LabelDocument.MmPerInch);
+            int h = (int)(SizeInMm.Height * workingDpi / LabelDocument.MmPerInch);
             if (w <= 0 || h <= 0) return new Bitmap(source);
 
             Bitmap highResSource = new Bitmap(w, h);
@@ -583,8 +583,8 @@ namespace RFIDLabel
         private Bitmap ApplyAMHalftoning(Bitmap source)
         {
             float workingDpi = 300f;
-            int width = (int)(SizeInMm.Width * workingDpi / 25.4f);
-            int height = (int)(SizeInMm.Height * workingDpi / 25.4f);
+            int width = (int)(SizeInMm.Width * workingDpi / LabelDocument.MmPerInch);
+            int height = (int)(SizeInMm.Height * workingDpi / LabelDocument.MmPerInch);
             if (width <= 0 || height <= 0) return new Bitmap(source);
             Bitmap highResSource = new Bitmap(width, height);
             using (Graphics g = Graphics.FromImage(highResSource))
@@ -636,7 +636,7 @@ namespace RFIDLabel
             }
             // Cell size is 1 mm in pixels: 300 / 25.4 = 11.81 px. Stepping by a float keeps the
             // grid from drifting over many cells.
-            float cell = (1f * workingDpi) / 25.4f;
+            float cell = (1f * workingDpi) / LabelDocument.MmPerInch;
             Bitmap result = new Bitmap(width, height, PixelFormat.Format32bppArgb);
 
             using (Graphics g = Graphics.FromImage(result))
@@ -775,8 +775,8 @@ namespace RFIDLabel
         }
         private Bitmap ApplyHighResFloydSteinberg(Bitmap source, float workingDpi)
         {
-            int w = (int)(SizeInMm.Width * workingDpi / 25.4f);
-            int h = (int)(SizeInMm.Height * workingDpi / 25.4f);
+            int w = (int)(SizeInMm.Width * workingDpi / LabelDocument.MmPerInch);
+            int h = (int)(SizeInMm.Height * workingDpi / LabelDocument.MmPerInch);
             if (w <= 0 || h <= 0) return new Bitmap(source);
 
             Bitmap highResSource = new Bitmap(w, h);
