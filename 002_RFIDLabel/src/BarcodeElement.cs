@@ -560,21 +560,21 @@ namespace RFIDLabel
             StringBuilder sb = new StringBuilder();
             foreach (char c in (text ?? ""))
                 if (char.IsDigit(c)) sb.Append(c);
-            string base6 = sb.ToString();
-            if (base6.Length < 6) base6 = base6.PadLeft(6, '0');
+            string digits = sb.ToString();
+            if (digits.Length < 6) digits = digits.PadLeft(6, '0');
 
             string numberSystem = "0";
             string mainCode = "";
             // Seven or more digits mean the first one is the number system. Any digits past the
             // seventh are ignored. With six or fewer digits, the number system is 0.
-            if (base6.Length >= 7)
+            if (digits.Length >= 7)
             {
-                numberSystem = base6.Substring(0, 1);
-                mainCode = base6.Substring(1, 6);
+                numberSystem = digits.Substring(0, 1);
+                mainCode = digits.Substring(1, 6);
             }
             else
             {
-                mainCode = base6.Substring(0, 6);
+                mainCode = digits.Substring(0, 6);
             }
 
             string expandedUPCAWithoutCheck = "";

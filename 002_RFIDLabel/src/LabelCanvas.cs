@@ -446,11 +446,11 @@ namespace RFIDLabel
         public void CenterLabel()
         {
             // 计算标签在画布上的位置，使其居中
-            float canvasWidth = RFIDLabel.Utils.UnitConverter.MmToPx(Document.WidthInMm, Dpi) * Zoom;
-            float canvasHeight = RFIDLabel.Utils.UnitConverter.MmToPx(Document.HeightInMm, Dpi) * Zoom;
+            float paperWidth = RFIDLabel.Utils.UnitConverter.MmToPx(Document.WidthInMm, Dpi) * Zoom;
+            float paperHeight = RFIDLabel.Utils.UnitConverter.MmToPx(Document.HeightInMm, Dpi) * Zoom;
             
-            float leftShift = (Width - canvasWidth) / 2;
-            float topShift = (Height - canvasHeight) / 2;
+            float leftShift = (Width - paperWidth) / 2;
+            float topShift = (Height - paperHeight) / 2;
             
             // 更新纸张位置到居中位置
             PaperPositionCanvas = new PointF(
@@ -473,11 +473,11 @@ namespace RFIDLabel
         /// </summary>
         public void SetPaperPositionInCanvas(SizeF offset)
         {
-            float canvasWidth = RFIDLabel.Utils.UnitConverter.MmToPx(Document.WidthInMm, Dpi) * Zoom;
-            float canvasHeight = RFIDLabel.Utils.UnitConverter.MmToPx(Document.HeightInMm, Dpi) * Zoom;
+            float paperWidth = RFIDLabel.Utils.UnitConverter.MmToPx(Document.WidthInMm, Dpi) * Zoom;
+            float paperHeight = RFIDLabel.Utils.UnitConverter.MmToPx(Document.HeightInMm, Dpi) * Zoom;
 
-            float leftShift = (Width - canvasWidth) / 2 - offset.Width;
-            float topShift = (Height - canvasHeight) / 2 - offset.Height;
+            float leftShift = (Width - paperWidth) / 2 - offset.Width;
+            float topShift = (Height - paperHeight) / 2 - offset.Height;
 
             PaperPositionCanvas = new PointF(
                 leftShift,
@@ -540,29 +540,29 @@ namespace RFIDLabel
                 {
                     float dx = 0, dy = 0;
                     // 每次移动0.2毫米
-                    float px = 0.2f;
+                    float stepMm = 0.2f;
                     if ((keyData & Keys.Control) == Keys.Control)
                     {
                         // 每次移动0.1毫米
-                        px = 0.1f;
+                        stepMm = 0.1f;
                     }
                     // Shift is checked after Control, so Ctrl+Shift moves 5 mm.
                     if ((keyData & Keys.Shift) == Keys.Shift)
                     {
                         // 每次移动5毫米
-                        px = 5.0f;
+                        stepMm = 5.0f;
                     }
 
                     switch (keyCode)
                     {
                         case Keys.Left:
-                            dx = -px; break;
+                            dx = -stepMm; break;
                         case Keys.Right:
-                            dx = px; break;
+                            dx = stepMm; break;
                         case Keys.Up:
-                            dy = -px; break;
+                            dy = -stepMm; break;
                         case Keys.Down:
-                            dy = px; break;
+                            dy = stepMm; break;
                     }
                     // Moves by dx and dy in millimetres. For example, Shift+Left gives dx = -5.
                     MoveSelectedElements(dx, dy);

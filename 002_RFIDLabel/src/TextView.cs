@@ -191,7 +191,7 @@ namespace RFIDLabel
                 {
                     // Fixed-size modes fit the text into the current box, so it is read before any
                     // size is written.
-                    RectangleF textBounds = GetBounds(g.DpiX);
+                    RectangleF boxBounds = GetBounds(g.DpiX);
                     //文本类型
                     if (Element.TextFormatType == TextElement.TextType.Circular)
                     {
@@ -219,7 +219,7 @@ namespace RFIDLabel
                             RectangleF bounds = TextLayoutHelper.GetTextBounds(_charRects);
                             if (bounds.Width > 0)
                             {
-                                Element.HorizontalScale = textBounds.Width / bounds.Width;
+                                Element.HorizontalScale = boxBounds.Width / bounds.Width;
                             }
                         }
                         else
@@ -263,9 +263,9 @@ namespace RFIDLabel
                             {
                                 // Text is only ever squeezed to fit the width, never stretched; if
                                 // it already fits the scale resets to 1.
-                                if (bounds.Width > textBounds.Width)
+                                if (bounds.Width > boxBounds.Width)
                                 {
-                                    Element.HorizontalScale = textBounds.Width / bounds.Width;
+                                    Element.HorizontalScale = boxBounds.Width / bounds.Width;
                                 }
                                 else
                                 {
@@ -287,7 +287,7 @@ namespace RFIDLabel
                                 // The scale is reset before fitting so the computed font size is
                                 // not distorted by an earlier squeeze.
                                 Element.HorizontalScale = 1.0f;
-                                var size = TextLayoutHelper.CalculateAutoFontSize(Element, g, textBounds.Width, textBounds.Height);
+                                var size = TextLayoutHelper.CalculateAutoFontSize(Element, g, boxBounds.Width, boxBounds.Height);
                                 // Resources are rebuilt only when the size moves by more than 0.1,
                                 // which avoids recreating the font on every small mouse move.
                                 if (Math.Abs(Element.FontSize - size) > 0.1f)
@@ -475,8 +475,8 @@ namespace RFIDLabel
                     // The radius is half the space left after one line height, which mirrors the
                     // size formula in UpdateLayout. It is clamped to 0.1 mm so it never reaches
                     // zero or goes negative.
-                    float textTopMargin = (diameterPx - textHeight) / 2;
-                    Element.CircularRadius = UnitConverter.PxToMm(Math.Max(0.1f, textTopMargin), g.DpiX);
+                    float radiusPx = (diameterPx - textHeight) / 2;
+                    Element.CircularRadius = UnitConverter.PxToMm(Math.Max(0.1f, radiusPx), g.DpiX);
                 }
             }
             else

@@ -61,7 +61,7 @@ namespace RFIDLabel.Utils
             }
             // This is the line pitch, the font height times the spacing multiplier: a 20 px font
             // with OneAndHalf spacing steps 30 px per line.
-            float lineHeightMm = LineHeight(font, g) * spacingMultiplier;
+            float linePitchPx = LineHeight(font, g) * spacingMultiplier;
             
             var lines = new List<List<int>>();
             var currentLineIndices = new List<int>();
@@ -86,7 +86,7 @@ namespace RFIDLabel.Utils
                     lines.Add(currentLineIndices);
                     currentLineIndices = new List<int>();
                     currentX = 0;
-                    currentY += lineHeightMm;
+                    currentY += linePitchPx;
                     rects.Add(RectangleF.Empty);
                     continue;
                 }
@@ -99,7 +99,7 @@ namespace RFIDLabel.Utils
                     lines.Add(currentLineIndices);
                     currentLineIndices = new List<int>();
                     currentX = 0;
-                    currentY += lineHeightMm;
+                    currentY += linePitchPx;
                 }
                 
                 // The index is recorded before the add, so it equals the position the new rect
@@ -215,18 +215,17 @@ namespace RFIDLabel.Utils
             // This is the number of degrees per pixel of text length: for example, 180 degrees
             // over 360 px of text is 0.5 degrees per pixel. Max(1, ...) keeps the divisor from
             // being zero.
-            float currentAngle = arcAngle / Math.Max(1f, totalArcLength);
-            float anglePerPixel = currentAngle;
+            float anglePerPixel = arcAngle / Math.Max(1f, totalArcLength);
             // The start is moved back by half the first character's width so that the character's
             // centre, not its edge, lands on the start angle.
-            float currentX = startAngle - (charWidths[0] / 2f * anglePerPixel);
+            float currentAngle = startAngle - (charWidths[0] / 2f * anglePerPixel);
             
             if (element.CircularDirection == TextElement.CircularDirectionType.CounterClockwise)
             {
                 // Counter-clockwise text walks the angle backwards, so the half-width offset is
                 // added instead of subtracted.
                 anglePerPixel = -anglePerPixel;
-                currentX = startAngle + (charWidths[0] / 2f * Math.Abs(anglePerPixel));
+                currentAngle = startAngle + (charWidths[0] / 2f * Math.Abs(anglePerPixel));
             }
 
             for (int i = 0; i < text.Length; i++)
@@ -234,14 +233,14 @@ namespace RFIDLabel.Utils
                 // The angle used is at the character's centre. The 90 degrees are subtracted so
                 // that 0 degrees points straight up on a y-down surface: the cosine is 0 and the
                 // sine is -1, so y = -radius.
-                double angleRad = (currentX + charWidths[i] / 2f * anglePerPixel - 90) * Math.PI / 180.0;
+                double angleRad = (currentAngle + charWidths[i] / 2f * anglePerPixel - 90) * Math.PI / 180.0;
                 float cx = (float)(radiusPx * Math.Cos(angleRad));
                 float cy = (float)(radiusPx * Math.Sin(angleRad));
                 
                 // X and Y hold the point on the circle for this character, not the top-left corner
                 // of an upright box.
                 rects.Add(new RectangleF(cx, cy, charWidths[i], LineHeight(font, g)));
-                currentX += (charWidths[i] + charSpacingPx) * anglePerPixel;
+                currentAngle += (charWidths[i] + charSpacingPx) * anglePerPixel;
             }
 
             return rects;
