@@ -20,11 +20,11 @@ namespace RFIDLabel
             get { return _data; }
             set { SetProperty(ref _data, value); }
         }
-        private string _Hexdata = "12345678";
+        private string _hexData = "12345678";
         public string HexData 
         { 
-            get { return _Hexdata; }
-            set { SetProperty(ref _Hexdata, value); }
+            get { return _hexData; }
+            set { SetProperty(ref _hexData, value); }
         }
         public string EncoderType { get; set; } = "UHF EPC Gen 2/ISO 18000-6C";
         public RFIDWriteDataTypeent WriteDataType { get; set; } = RFIDWriteDataTypeent.Hex;

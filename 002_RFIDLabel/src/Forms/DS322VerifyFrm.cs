@@ -131,7 +131,7 @@ namespace RFIDLabel.Forms
 
                 if (isascii)
                 {
-                    l_col1 = RFIDConvert.RFIDIsMatch(l_col1, TextEncoding);
+                    l_col1 = RFIDConvert.HexToText(l_col1, TextEncoding);
                     _isascii = true;
                 }
 
@@ -172,7 +172,7 @@ namespace RFIDLabel.Forms
                     // compare equal.
                     if (_isascii)
                     {
-                        Lepc = RFIDConvert.RFIDIsMatch(epcc_list[i],TextEncoding);
+                        Lepc = RFIDConvert.HexToText(epcc_list[i],TextEncoding);
                     }
                     int rowIndex = CacheDatas.FindIndex(x => x == Lepc);
                     if (rowIndex != -1)
@@ -239,7 +239,7 @@ namespace RFIDLabel.Forms
                 }
                 if (!string.IsNullOrEmpty(Lepc))
                 {
-                    CacheDatas.Add(_isascii ? RFIDConvert.RFIDIsMatch(Lepc, TextEncoding) : Lepc);
+                    CacheDatas.Add(_isascii ? RFIDConvert.HexToText(Lepc, TextEncoding) : Lepc);
                     dgvData.Rows.Add(ASCIIEPC);
                 }
             }

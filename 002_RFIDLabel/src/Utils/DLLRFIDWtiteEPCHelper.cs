@@ -101,27 +101,27 @@ namespace RFIDLabel.Utils
             int totalLen = 0;
             int cardNum = 0;
             int iRet;
-            int Ant = 0;
+            int recordLength = 0;
             string body;
             string tmp;
 
             int CardIndex;
-            byte[] daw = new byte[5000];
+            byte[] buffer = new byte[5000];
 
             // With TidFlag 0 the inventory returns EPCs; otherwise the arguments 6 and 1 request
             // TID data.
             if (TidFlag == 0)
-                iRet = StaticClassReader09.Inventory_G2(ref fComAdr, 0, 0, 0, daw, ref totalLen, ref cardNum, frmcomportindex);
+                iRet = StaticClassReader09.Inventory_G2(ref fComAdr, 0, 0, 0, buffer, ref totalLen, ref cardNum, frmcomportindex);
             else
-                iRet = StaticClassReader09.Inventory_G2(ref fComAdr, 0, 6, 1, daw, ref totalLen, ref cardNum, frmcomportindex);
+                iRet = StaticClassReader09.Inventory_G2(ref fComAdr, 0, 6, 1, buffer, ref totalLen, ref cardNum, frmcomportindex);
 
             // Codes 1 to 4 and 0xFB count as a finished inventory whose buffer may hold tags; any
             // other code becomes a message in msg.
             if ((iRet == 1) | (iRet == 2) | (iRet == 3) | (iRet == 4) | (iRet == 0xFB))
             {
-                byte[] daw2 = new byte[totalLen];
-                Array.Copy(daw, daw2, totalLen);
-                body = ByteArrayToHexString(daw2);
+                byte[] records = new byte[totalLen];
+                Array.Copy(buffer, records, totalLen);
+                body = ByteArrayToHexString(records);
                 CardIndex = 0;
 
                 if (cardNum == 0)
@@ -135,28 +135,28 @@ namespace RFIDLabel.Utils
                     // and *2.
                     // A truncated record (its length byte or data past the end of the buffer)
                     // gives an empty list; it is checked before Substring, which would throw.
-                    if (CardIndex >= daw2.Length || CardIndex + 1 + daw2[CardIndex] > daw2.Length)
+                    if (CardIndex >= records.Length || CardIndex + 1 + records[CardIndex] > records.Length)
                     {
                         return new List<string>();
                     }
-                    Ant = daw2[CardIndex];
+                    recordLength = records[CardIndex];
 
-                    tmp = body.Substring(CardIndex * 2 + 2, Ant * 2);
+                    tmp = body.Substring(CardIndex * 2 + 2, recordLength * 2);
                     // Moves past the length byte and the data, for example a 12-byte EPC at offset
                     // 0 puts the next record at 13.
-                    CardIndex = CardIndex + Ant + 1;
+                    CardIndex = CardIndex + recordLength + 1;
 
-                    bool jiance = true;
+                    bool isNew = true;
                     for (int z = 0; z < Epcs.Count; z++)
                     {
 
                         if (Epcs[z].Equals(tmp))
                         {
-                            jiance = false;
+                            isNew = false;
                         }
                     }
 
-                    if (jiance)
+                    if (isNew)
                     {
                         result.Add(tmp);
                         Epcs.Add(tmp);
@@ -182,28 +182,28 @@ namespace RFIDLabel.Utils
             msg = "";
             int totalLen = 0;
             int cardNum = 0;
-            int Ant = 0;
+            int recordLength = 0;
             string tmp;
             int CardIndex;
-            byte[] daw = new byte[5000];
+            byte[] buffer = new byte[5000];
             // TidFlag is passed straight to the reader as the TID length argument of the inventory
             // call.
-            int iRet = StaticClassReader09.Inventory_G2(ref fComAdr, 0, 6, (byte)TidFlag, daw, ref totalLen, ref cardNum, frmcomportindex);
+            int iRet = StaticClassReader09.Inventory_G2(ref fComAdr, 0, 6, (byte)TidFlag, buffer, ref totalLen, ref cardNum, frmcomportindex);
             if ((iRet == 1) | (iRet == 2) | (iRet == 3) | (iRet == 4) | (iRet == 0xFB))
             {
-                byte[] daw2 = new byte[totalLen];
-                Array.Copy(daw, daw2, totalLen);
-                string body = ByteArrayToHexString(daw2);
+                byte[] records = new byte[totalLen];
+                Array.Copy(buffer, records, totalLen);
+                string body = ByteArrayToHexString(records);
                 CardIndex = 0;
                 for (int m = 0; m < cardNum; m++)
                 {
-                    if (CardIndex >= daw2.Length || CardIndex + 1 + daw2[CardIndex] > daw2.Length)
+                    if (CardIndex >= records.Length || CardIndex + 1 + records[CardIndex] > records.Length)
                     {
                         break;
                     }
-                    Ant = daw2[CardIndex];
-                    tmp = body.Substring(CardIndex * 2 + 2, Ant * 2);
-                    CardIndex = CardIndex + Ant + 1;
+                    recordLength = records[CardIndex];
+                    tmp = body.Substring(CardIndex * 2 + 2, recordLength * 2);
+                    CardIndex = CardIndex + recordLength + 1;
                     // Only the last valid record is kept, so with several tags in the field the
                     // result is the TID of the final one.
                     result = tmp;

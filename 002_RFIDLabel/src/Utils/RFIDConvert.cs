@@ -10,7 +10,7 @@ namespace RFIDLabel.Utils
         /// 得到数组内容数组
         /// </summary>
         /// <returns></returns>
-        public static string RFIDIsMatch(String hex, string TextEncoding)
+        public static string HexToText(String hex, string TextEncoding)
         {
             string strChs = "";
 
