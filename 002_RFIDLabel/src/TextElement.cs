@@ -196,7 +196,7 @@ namespace RFIDLabel
         /// Width of the containing area in pixels, used to keep single-line text from wrapping; 0
         /// is its starting value.
         /// </summary>
-        public float containerWidthPx
+        public float ContainerWidthPx
         {
             get { return _containerWidthPx; }
             set { SetProperty(ref _containerWidthPx, value); }
@@ -210,7 +210,7 @@ namespace RFIDLabel
         public override ILabelElement Clone()
         {
             // The base clone is cast to TextElement, so it must produce an instance of this type.
-            // The FontFamily reference is shared with the clone, not copied. containerWidthPx is
+            // The FontFamily reference is shared with the clone, not copied. ContainerWidthPx is
             // not copied.
             var clone = (TextElement)base.Clone();
             // 基本プロパティ

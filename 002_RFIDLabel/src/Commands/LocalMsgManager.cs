@@ -26,12 +26,12 @@ namespace RFIDLabel.Commands
         /// </summary>
         private Dictionary<string, string> _msgDict = new Dictionary<string, string>();
 
-        public void LoadLanguage(string jsonFilePath)
+        public void LoadLanguage(string fileName)
         {
             var assembly = Assembly.GetExecutingAssembly();
             // The argument is the resource file name under the embedded "RFIDLabel.Language."
             // prefix.
-            string resourceName = "RFIDLabel.Language." + jsonFilePath;
+            string resourceName = "RFIDLabel.Language." + fileName;
             
             using (Stream stream = assembly.GetManifestResourceStream(resourceName))
             {

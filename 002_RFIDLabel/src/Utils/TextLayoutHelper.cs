@@ -44,7 +44,7 @@ namespace RFIDLabel.Utils
                 // lays out on one unbroken run per line.
                 wrapWidthPx = availableWidthPx;
                 // Update the element's actual logical width properties to match rendered layout width
-                element.containerWidthPx = availableWidthPx;
+                element.ContainerWidthPx = availableWidthPx;
             }
 
             float currentX = 0;

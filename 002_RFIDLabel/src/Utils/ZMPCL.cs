@@ -14,8 +14,8 @@ namespace RFIDLabel.Utils
         /// so layout commands sent without a later Print are never written. The queue belongs to
         /// one connection: another connection's unsent commands are dropped.
         /// </summary>
-        private static StringBuilder ATBuilderList = new StringBuilder();
-        private static UsbPrinter ATBuilderOwner;
+        private static StringBuilder PendingCommands = new StringBuilder();
+        private static UsbPrinter PendingCommandsOwner;
         private const string CRLF = "\r\n";
 
         public static void ClearBuffer(UsbPrinter usb) => Send(usb, "N");
@@ -99,14 +99,14 @@ namespace RFIDLabel.Utils
         {
             // Every queued command ends with CRLF, so each one stays on its own line when the
             // buffer is flushed.
-            if (ATBuilderOwner != usb) { ATBuilderList.Clear(); ATBuilderOwner = usb; }
-            ATBuilderList.Append(cmd + CRLF);
+            if (PendingCommandsOwner != usb) { PendingCommands.Clear(); PendingCommandsOwner = usb; }
+            PendingCommands.Append(cmd + CRLF);
             if (cmd.StartsWith("W"))
             {
                 // The whole buffer goes out in one write, so the order of calls before the print
                 // command is the order the printer receives them.
-                usb.Write(ATBuilderList.ToString(), encoding: "GB18030", timeout: 500);
-                ATBuilderList.Clear();
+                usb.Write(PendingCommands.ToString(), encoding: "GB18030", timeout: 500);
+                PendingCommands.Clear();
             }
         }
 
