@@ -103,9 +103,9 @@ namespace RFIDLabel.Utils
             int iRet;
             int recordLength = 0;
             string body;
-            string tmp;
+            string tagHex;
 
-            int CardIndex;
+            int offset;
             byte[] buffer = new byte[5000];
 
             // With TidFlag 0 the inventory returns EPCs; otherwise the arguments 6 and 1 request
@@ -122,7 +122,7 @@ namespace RFIDLabel.Utils
                 byte[] records = new byte[totalLen];
                 Array.Copy(buffer, records, totalLen);
                 body = ByteArrayToHexString(records);
-                CardIndex = 0;
+                offset = 0;
 
                 if (cardNum == 0)
                 {
@@ -135,22 +135,22 @@ namespace RFIDLabel.Utils
                     // and *2.
                     // A truncated record (its length byte or data past the end of the buffer)
                     // gives an empty list; it is checked before Substring, which would throw.
-                    if (CardIndex >= records.Length || CardIndex + 1 + records[CardIndex] > records.Length)
+                    if (offset >= records.Length || offset + 1 + records[offset] > records.Length)
                     {
                         return new List<string>();
                     }
-                    recordLength = records[CardIndex];
+                    recordLength = records[offset];
 
-                    tmp = body.Substring(CardIndex * 2 + 2, recordLength * 2);
+                    tagHex = body.Substring(offset * 2 + 2, recordLength * 2);
                     // Moves past the length byte and the data, for example a 12-byte EPC at offset
                     // 0 puts the next record at 13.
-                    CardIndex = CardIndex + recordLength + 1;
+                    offset = offset + recordLength + 1;
 
                     bool isNew = true;
                     for (int z = 0; z < Epcs.Count; z++)
                     {
 
-                        if (Epcs[z].Equals(tmp))
+                        if (Epcs[z].Equals(tagHex))
                         {
                             isNew = false;
                         }
@@ -158,8 +158,8 @@ namespace RFIDLabel.Utils
 
                     if (isNew)
                     {
-                        result.Add(tmp);
-                        Epcs.Add(tmp);
+                        result.Add(tagHex);
+                        Epcs.Add(tagHex);
                     }
 
                 }
@@ -183,8 +183,8 @@ namespace RFIDLabel.Utils
             int totalLen = 0;
             int cardNum = 0;
             int recordLength = 0;
-            string tmp;
-            int CardIndex;
+            string tagHex;
+            int offset;
             byte[] buffer = new byte[5000];
             // TidFlag is passed straight to the reader as the TID length argument of the inventory
             // call.
@@ -194,19 +194,19 @@ namespace RFIDLabel.Utils
                 byte[] records = new byte[totalLen];
                 Array.Copy(buffer, records, totalLen);
                 string body = ByteArrayToHexString(records);
-                CardIndex = 0;
+                offset = 0;
                 for (int m = 0; m < cardNum; m++)
                 {
-                    if (CardIndex >= records.Length || CardIndex + 1 + records[CardIndex] > records.Length)
+                    if (offset >= records.Length || offset + 1 + records[offset] > records.Length)
                     {
                         break;
                     }
-                    recordLength = records[CardIndex];
-                    tmp = body.Substring(CardIndex * 2 + 2, recordLength * 2);
-                    CardIndex = CardIndex + recordLength + 1;
+                    recordLength = records[offset];
+                    tagHex = body.Substring(offset * 2 + 2, recordLength * 2);
+                    offset = offset + recordLength + 1;
                     // Only the last valid record is kept, so with several tags in the field the
                     // result is the TID of the final one.
-                    result = tmp;
+                    result = tagHex;
                 }
             }
             else
