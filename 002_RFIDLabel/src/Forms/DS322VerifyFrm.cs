@@ -18,7 +18,7 @@ namespace RFIDLabel.Forms
         /// Set from the context-menu toggle. When true, a match that repeats the previous matched
         /// value raises the status code in the read tick.
         /// </summary>
-        private bool _isduplicateEncoding;
+        private bool _pauseOnDuplicate;
         private bool _isAdd;
         private bool _isascii = false;
 
@@ -26,7 +26,7 @@ namespace RFIDLabel.Forms
         /// Holds the last matched tag value. It stays empty until the first match, so the first
         /// match never raises the status code.
         /// </summary>
-        private string _isduplicateEncodingVal = "";
+        private string _lastMatchedValue = "";
         string TextEncoding = "";
 
         /// <summary>
@@ -40,13 +40,13 @@ namespace RFIDLabel.Forms
         /// </summary>
         public bool IsRead = true;
 
-        DLLRFIDWtiteEPCHelper dLLRFIDWtiteEPCHelper = new DLLRFIDWtiteEPCHelper();
+        DLLRFIDWtiteEPCHelper readerHelper = new DLLRFIDWtiteEPCHelper();
         public DS322VerifyFrm(LabelDocumentForm docForm,bool isAdd, bool isascii)
         {            
             InitializeComponent();
             // Grid setup and the row-number painter run only when the port opened; the location is
             // set either way.
-            if(DS322VerifyLoad())
+            if(OpenReader())
             {
                 _isAdd = isAdd;
                 if (docForm.DatabaseTable != null)
@@ -62,10 +62,10 @@ namespace RFIDLabel.Forms
             }
             Location = GetTopRightLocation();
         }
-        private bool DS322VerifyLoad()
+        private bool OpenReader()
         {
             //OpenComPort
-            if (dLLRFIDWtiteEPCHelper.OpenComPort() != 0)
+            if (readerHelper.OpenComPort() != 0)
             {
                 MessageBox.Show(LocalMsgManager.Instance.Get("DS322Verify_01"), "Tip");
                 // The form is closed as soon as it loads; closing it inside the constructor would
@@ -75,9 +75,9 @@ namespace RFIDLabel.Forms
             }
             // Polling starts only after the port opened. No interval is set, so ticks use the
             // timer default of 100 ms.
-            Read_ms.Enabled = true;
+            readTimer.Enabled = true;
             // 上下文菜单
-            ToolStripMenuItem01.Text = LocalMsgManager.Instance.Get("DS322Verify_02");
+            menuPauseOnDuplicate.Text = LocalMsgManager.Instance.Get("DS322Verify_02");
             return true;
         }
         private void dgvData_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
@@ -127,19 +127,19 @@ namespace RFIDLabel.Forms
             {
                 // An empty cell, or no bound column, gives no value to match.
                 if (!docForm.DatabaseTable.Columns.Contains(col) || row.IsNull(col)) continue;
-                string l_col1 = row[col].ToString();
+                string value = row[col].ToString();
 
                 if (isascii)
                 {
-                    l_col1 = RFIDConvert.RFIDIsMatch(l_col1, TextEncoding);
+                    value = RFIDConvert.RFIDIsMatch(value, TextEncoding);
                     _isascii = true;
                 }
 
                 // A value already listed is skipped.
-                if (!CacheDatas.Contains(l_col1))
+                if (!CacheDatas.Contains(value))
                 {
-                    dgvData.Rows.Add(l_col1);
-                    CacheDatas.Add(l_col1);
+                    dgvData.Rows.Add(value);
+                    CacheDatas.Add(value);
                 }
             }
             dgvData.Columns[0].Width = 320;
@@ -152,7 +152,7 @@ namespace RFIDLabel.Forms
             int y = screen.Top;
             return new Point(x, y);
         }
-        private void Read_ms_Tick(object sender, EventArgs e)
+        private void ReadTimer_Tick(object sender, EventArgs e)
         {
             if (!IsRead)
             {
@@ -161,30 +161,30 @@ namespace RFIDLabel.Forms
             }
             this.Text = "DS322VerifyFrm (Reader Reading...)";
             string errMsg;
-            List<string> epcc_list = dLLRFIDWtiteEPCHelper.ReadEPC(0, out errMsg);
-            if (epcc_list.Count > 0)
+            List<string> epcs = readerHelper.ReadEPC(0, out errMsg);
+            if (epcs.Count > 0)
             {
-                for (int i = 0; i < epcc_list.Count; i++)
+                for (int i = 0; i < epcs.Count; i++)
                 {
-                    var isfound = true;
-                    string Lepc = epcc_list[i];
+                    var isUnexpected = true;
+                    string epc = epcs[i];
                     // Tag data gets the same conversion as the grid values so that equal codes
                     // compare equal.
                     if (_isascii)
                     {
-                        Lepc = RFIDConvert.RFIDIsMatch(epcc_list[i],TextEncoding);
+                        epc = RFIDConvert.RFIDIsMatch(epcs[i],TextEncoding);
                     }
-                    int rowIndex = CacheDatas.FindIndex(x => x == Lepc);
+                    int rowIndex = CacheDatas.FindIndex(x => x == epc);
                     if (rowIndex != -1)
                     {
                         // Raises the status code only when the toggle is on and the previous match
                         // had the same value.
-                        if (_isduplicateEncodingVal == Lepc
-                            && _isduplicateEncoding)
+                        if (_lastMatchedValue == epc
+                            && _pauseOnDuplicate)
                         {
-                            Appconfig.PrintStatusCode = 1112010;
+                            Appconfig.PrintStatusCode = Appconfig.CODE_1112010;
                         }
-                        _isduplicateEncodingVal = Lepc;
+                        _lastMatchedValue = epc;
 
                         dgvData.Rows[rowIndex].Selected = true;
                         dgvData.Rows[rowIndex].DefaultCellStyle.BackColor = Color.Green;
@@ -194,10 +194,10 @@ namespace RFIDLabel.Forms
 
                         // False means the tag is in the list; a value left true means the tag is
                         // unexpected.
-                        isfound = false;
+                        isUnexpected = false;
                     }
 
-                    if (isfound)
+                    if (isUnexpected)
                     {
                         // Reading must stop before the modal alarm opens, because the timer keeps
                         // ticking during ShowDialog and would otherwise open further alarms. Tags
@@ -205,7 +205,7 @@ namespace RFIDLabel.Forms
                         IsRead = false;
                         Appconfig.IsCancelled = true;
 
-                        ErrorFrm frm = new ErrorFrm(Lepc);
+                        ErrorFrm frm = new ErrorFrm(epc);
                         frm.ShowDialog();
                         return;
                     }
@@ -224,51 +224,51 @@ namespace RFIDLabel.Forms
         }
 
         /// <summary>
-        /// Acts only when the form was built with isAdd. Lepc (the tag's hex data) is stored as the
-        /// match key, with the same conversion the read tick gives tags, and ASCIIEPC is what the
-        /// row shows; an empty Lepc adds nothing.
+        /// Acts only when the form was built with isAdd. hexData (the tag's hex data) is stored as
+        /// the match key, with the same conversion the read tick gives tags, and displayText is what
+        /// the row shows; an empty hexData adds nothing.
         /// </summary>
-        public void AddPrintData(string Lepc,string ASCIIEPC, bool BlgClear)
+        public void AddPrintData(string hexData,string displayText, bool clear)
         {
             if (_isAdd)
             {
-                if (BlgClear)
+                if (clear)
                 {
                     dgvData.Rows.Clear();
                     CacheDatas.Clear();
                 }
-                if (!string.IsNullOrEmpty(Lepc))
+                if (!string.IsNullOrEmpty(hexData))
                 {
-                    CacheDatas.Add(_isascii ? RFIDConvert.RFIDIsMatch(Lepc, TextEncoding) : Lepc);
-                    dgvData.Rows.Add(ASCIIEPC);
+                    CacheDatas.Add(_isascii ? RFIDConvert.RFIDIsMatch(hexData, TextEncoding) : hexData);
+                    dgvData.Rows.Add(displayText);
                 }
             }
         }
 
         private void DS322VerifyFrm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            dLLRFIDWtiteEPCHelper.CloseComPort();
+            readerHelper.CloseComPort();
         }
 
-        private void ToolStripMenuItem01_Click(object sender, EventArgs e)
+        private void MenuPauseOnDuplicate_Click(object sender, EventArgs e)
         {
-            if (ToolStripMenuItem01.Checked)
+            if (menuPauseOnDuplicate.Checked)
             {
-                _isduplicateEncoding = false;
-                ToolStripMenuItem01.Checked = false;
+                _pauseOnDuplicate = false;
+                menuPauseOnDuplicate.Checked = false;
             }
             else
             {
-                _isduplicateEncoding = true;
-                ToolStripMenuItem01.Checked = true;
+                _pauseOnDuplicate = true;
+                menuPauseOnDuplicate.Checked = true;
             }
         }
 
         private IContainer components = null;
-        private System.Windows.Forms.Timer Read_ms;
+        private System.Windows.Forms.Timer readTimer;
         private DataGridView dgvData;
         private ContextMenuStrip contextMenuStrip1;
-        private ToolStripMenuItem ToolStripMenuItem01;
+        private ToolStripMenuItem menuPauseOnDuplicate;
 
         protected override void Dispose(bool disposing)
         {
@@ -285,17 +285,17 @@ namespace RFIDLabel.Forms
             DataGridViewCellStyle dataGridViewCellStyle1 = new DataGridViewCellStyle();
             DataGridViewCellStyle dataGridViewCellStyle2 = new DataGridViewCellStyle();
             ComponentResourceManager resources = new ComponentResourceManager(typeof(DS322VerifyFrm));
-            this.Read_ms = new System.Windows.Forms.Timer(this.components);
+            this.readTimer = new System.Windows.Forms.Timer(this.components);
             this.dgvData = new DataGridView();
             this.contextMenuStrip1 = new ContextMenuStrip(this.components);
-            this.ToolStripMenuItem01 = new ToolStripMenuItem();
+            this.menuPauseOnDuplicate = new ToolStripMenuItem();
             ((ISupportInitialize)(this.dgvData)).BeginInit();
             this.contextMenuStrip1.SuspendLayout();
             this.SuspendLayout();
             // 
-            // Read_ms
+            // readTimer
             // 
-            this.Read_ms.Tick += new EventHandler(this.Read_ms_Tick);
+            this.readTimer.Tick += new EventHandler(this.ReadTimer_Tick);
             // 
             // dgvData
             // 
@@ -327,17 +327,17 @@ namespace RFIDLabel.Forms
             // contextMenuStrip1
             // 
             this.contextMenuStrip1.Items.AddRange(new ToolStripItem[] {
-            this.ToolStripMenuItem01});
+            this.menuPauseOnDuplicate});
             this.contextMenuStrip1.Name = "contextMenuStrip1";
             this.contextMenuStrip1.RenderMode = ToolStripRenderMode.System;
             this.contextMenuStrip1.Size = new Size(185, 48);
             // 
             // ToolStripMenuItem01
             // 
-            this.ToolStripMenuItem01.Name = "ToolStripMenuItem01";
-            this.ToolStripMenuItem01.Size = new Size(184, 22);
-            this.ToolStripMenuItem01.Text = "打开非重复编码暂停";
-            this.ToolStripMenuItem01.Click += new EventHandler(this.ToolStripMenuItem01_Click);
+            this.menuPauseOnDuplicate.Name = "ToolStripMenuItem01";
+            this.menuPauseOnDuplicate.Size = new Size(184, 22);
+            this.menuPauseOnDuplicate.Text = "打开非重复编码暂停";
+            this.menuPauseOnDuplicate.Click += new EventHandler(this.MenuPauseOnDuplicate_Click);
             // 
             // DS322VerifyFrm
             // 
