@@ -5,28 +5,28 @@ namespace RFIDLabel.Forms
 {
     public partial class ErrorFrm : Form
     {
-        bool blg = false;
-        public ErrorFrm(string EPC)
+        bool headingIsBlack = false;
+        public ErrorFrm(string epc)
         {
             InitializeComponent();
-            lbl_EPC.Text = "EPC："+ EPC;
+            lbl_EPC.Text = "EPC："+ epc;
         }
 
         /// <summary>
         /// Switches the heading between white and black on every tick, so it blinks against the red
         /// background.
         /// </summary>
-        private void timer1_Tick(object sender, EventArgs e)
+        private void BlinkTimer_Tick(object sender, EventArgs e)
         {
-            if (blg)
+            if (headingIsBlack)
             {
-                label1.ForeColor = System.Drawing.Color.White;
-                blg = false;
+                labelHeading.ForeColor = System.Drawing.Color.White;
+                headingIsBlack = false;
             }
             else
             {
-                label1.ForeColor = System.Drawing.Color.Black;
-                blg = true;
+                labelHeading.ForeColor = System.Drawing.Color.Black;
+                headingIsBlack = true;
             }
         }
 
@@ -36,7 +36,7 @@ namespace RFIDLabel.Forms
             lbl_date.Text= DateTime.Now.ToString("HH:mm:ss");
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void ButtonClose_Click(object sender, EventArgs e)
         {
             // The form is shown modally, so closing it returns control to the read tick that
             // opened it.
@@ -45,10 +45,10 @@ namespace RFIDLabel.Forms
 
         private System.ComponentModel.IContainer components = null;
         private Label lbl_date;
-        private Label label1;
-        private System.Windows.Forms.Timer timer1;
+        private Label labelHeading;
+        private System.Windows.Forms.Timer blinkTimer;
         private Label lbl_EPC;
-        private Button button1;
+        private Button buttonClose;
 
         protected override void Dispose(bool disposing)
         {
@@ -64,10 +64,10 @@ namespace RFIDLabel.Forms
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ErrorFrm));
             this.lbl_date = new Label();
-            this.label1 = new Label();
-            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.labelHeading = new Label();
+            this.blinkTimer = new System.Windows.Forms.Timer(this.components);
             this.lbl_EPC = new Label();
-            this.button1 = new Button();
+            this.buttonClose = new Button();
             this.SuspendLayout();
             // 
             // lbl_date
@@ -78,14 +78,14 @@ namespace RFIDLabel.Forms
             // 
             // label1
             // 
-            resources.ApplyResources(this.label1, "label1");
-            this.label1.ForeColor = System.Drawing.Color.White;
-            this.label1.Name = "label1";
+            resources.ApplyResources(this.labelHeading, "label1");
+            this.labelHeading.ForeColor = System.Drawing.Color.White;
+            this.labelHeading.Name = "label1";
             // 
-            // timer1
+            // blinkTimer
             // 
-            this.timer1.Enabled = true;
-            this.timer1.Tick += new EventHandler(this.timer1_Tick);
+            this.blinkTimer.Enabled = true;
+            this.blinkTimer.Tick += new EventHandler(this.BlinkTimer_Tick);
             // 
             // lbl_EPC
             // 
@@ -95,19 +95,19 @@ namespace RFIDLabel.Forms
             // 
             // button1
             // 
-            resources.ApplyResources(this.button1, "button1");
-            this.button1.Name = "button1";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new EventHandler(this.button1_Click);
+            resources.ApplyResources(this.buttonClose, "button1");
+            this.buttonClose.Name = "button1";
+            this.buttonClose.UseVisualStyleBackColor = true;
+            this.buttonClose.Click += new EventHandler(this.ButtonClose_Click);
             // 
             // ErrorFrm
             // 
             resources.ApplyResources(this, "$this");
             this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.Red;
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.buttonClose);
             this.Controls.Add(this.lbl_date);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labelHeading);
             this.Controls.Add(this.lbl_EPC);
             this.Name = "ErrorFrm";
             this.WindowState = FormWindowState.Maximized;
