@@ -167,8 +167,8 @@ namespace RFIDLabel
             cboPrinterName.SelectedIndexChanged += CboPrinterName_SelectedIndexChanged;
             btnDriverlessPrinter.Click += BtnDriverlessPrinter_Click;
             btnPrinterSettings.Click += BtnPrinterSettings_Click;
-            txtColumnMargin.TextChanged += TxtLeftMargin_TextChanged;
-            txtRowMargin.TextChanged += TxtRightMargin_TextChanged;
+            txtColumnMargin.TextChanged += TxtColumnMargin_TextChanged;
+            txtRowMargin.TextChanged += TxtRowMargin_TextChanged;
             txtWidth.TextChanged += TxtWidth_TextChanged;
             txtHeight.TextChanged += TxtHeight_TextChanged;
             comboBoxLabelShape.SelectedIndexChanged += ComboBoxLabelShape_SelectedIndexChanged;
@@ -282,7 +282,6 @@ namespace RFIDLabel
             // the type and list stay as they were.
             if (Document.PrinterType!= PrinterType.ZMPCL)
             {
-                PrintService printService = new PrintService();
                 List<string> list = RFIDLabel.Utils.ZMPrinter.FindConnectedPrinters();
                 if (list.Count > 0)
                 {
@@ -330,7 +329,7 @@ namespace RFIDLabel
             }
         }
 
-        private void TxtLeftMargin_TextChanged(object sender, EventArgs e)
+        private void TxtColumnMargin_TextChanged(object sender, EventArgs e)
         {
             // Text that does not parse in the current culture is ignored, so Document keeps the
             // last valid value while the user types.
@@ -342,7 +341,7 @@ namespace RFIDLabel
             }
         }
 
-        private void TxtRightMargin_TextChanged(object sender, EventArgs e)
+        private void TxtRowMargin_TextChanged(object sender, EventArgs e)
         {
             if (float.TryParse(txtRowMargin.Text, out float value))
             {
