@@ -235,7 +235,7 @@ namespace RFIDLabel.Services
                 // leaves the loop.
                 using (ZMPrinter printer = new ZMPrinter(0xFF))
                 {
-                    bool isExistRFIDData = false;
+                    bool rfidUsed = false;
 
                     // Open the printer chosen for the document
                     printer.Open(document.Printer);
@@ -314,7 +314,7 @@ namespace RFIDLabel.Services
                                 hasReadElement = true;
                                 // Once any RFID read or write happens, the flag stays set for the
                                 // rest of the job, so every later label gets the delay below.
-                                isExistRFIDData = true;
+                                rfidUsed = true;
                                 string tagData = printer.ReadRFID(rf);
                                 // If a read tag is found, we update the rfidReadData variable.
                                 // This allows elements (like barcodes) to use the data from the tag.
@@ -347,8 +347,8 @@ namespace RFIDLabel.Services
                         printer.ClearBuffer();
 
                         // --- Draw RFID Elements for Writing ---
-                        string document_HEXData ="";
-                        string document_Data = "";
+                        string writtenHexData ="";
+                        string writtenData = "";
                         foreach (var element in document.Elements)
                         {
                             // Read elements are skipped here, so one element never both reads and
@@ -358,12 +358,12 @@ namespace RFIDLabel.Services
                                 printer.WriteRFID(rs);
                                 // With several write elements, the values from the last one are
                                 // reported in PagePrinted.
-                                document_HEXData=rs.HexData;
+                                writtenHexData=rs.HexData;
                                 if(rs.WriteDataType== RFIDWriteDataTypeent.Text)
                                 {
-                                    document_Data = rs.Data;
+                                    writtenData = rs.Data;
                                 }
-                                isExistRFIDData = true;
+                                rfidUsed = true;
                             }
                         }
 
@@ -403,10 +403,10 @@ namespace RFIDLabel.Services
 
                         // Counted once per label, not once per copy.
                         ActuallyPrintedCount++;
-                        PagePrinted?.Invoke(this, new PagePrintedEventArgs(i, actualRowIndex, rfidReadData, document_HEXData, document_Data));
+                        PagePrinted?.Invoke(this, new PagePrintedEventArgs(i, actualRowIndex, rfidReadData, writtenHexData, writtenData));
 
                         // --- Delay for processing in printer ---
-                        if (isExistRFIDData)
+                        if (rfidUsed)
                         {
                             // A 50 ms pause after each label once any RFID element has been used.
                             System.Threading.Thread.Sleep(50);
@@ -428,9 +428,9 @@ namespace RFIDLabel.Services
         /// Maps printer status codes to localized messages. An empty string means no message, which
         /// the print loop treats as "keep printing".
         /// </summary>
-        private string GetStatusDescription(int StatusCode)
+        private string GetStatusDescription(int statusCode)
         {
-            switch (StatusCode)
+            switch (statusCode)
             {
                 case 81: return LocalMsgManager.Instance.Get("Msgerror_04");
                 case 82: return LocalMsgManager.Instance.Get("Msgerror_05");
@@ -476,8 +476,8 @@ namespace RFIDLabel.Services
                              string line = format;
                              
                              // Basic Replacements
-                             LabelDocument loopDoc = element.ParentDocument;
-                             line = line.Replace("FILENAME", loopDoc?.Title ?? "Untitled");
+                             LabelDocument document = element.ParentDocument;
+                             line = line.Replace("FILENAME", document?.Title ?? "Untitled");
                              // The serial number is the page index counted from 1, not the row
                              // index.
                              line = line.Replace("PRINTSERIALNUM", (pageIndex + 1).ToString());
@@ -487,18 +487,18 @@ namespace RFIDLabel.Services
                              line = line.Replace("DATETIME", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
                              
                              // Dynamic Shared Segment Replacements
-                             if (loopDoc != null)
+                             if (document != null)
                              {
-                                 var sharedNames = loopDoc.GetAllSharedSegmentNames();
+                                 var sharedNames = document.GetAllSharedSegmentNames();
                                  if (sharedNames.Count > 0)
                                  {
-                                     Func<string, string> dbProvider = loopDoc.GetDatabaseProvider(rowIndex);
+                                     Func<string, string> dbProvider = document.GetDatabaseProvider(rowIndex);
                                      foreach (var name in sharedNames)
                                      {
                                          // Only replace if the line contains this tag to avoid redundant processing
                                          if (line.Contains(name))
                                          {
-                                             string val = GetSharedSegmentValue(loopDoc, name, pageIndex, dbProvider);
+                                             string val = GetSharedSegmentValue(document, name, pageIndex, dbProvider);
                                              // When no element defines the name,
                                              // GetSharedSegmentValue returns null and the text is
                                              // left as it is.
@@ -632,7 +632,7 @@ namespace RFIDLabel.Services
                 g.TranslateTransform(translateX, translateY);
                 // The element is rotated around its own location point, because the translate
                 // comes first.
-                g.RotateTransform((float)element.Rotation);
+                g.RotateTransform(element.Rotation);
 
                 // Use the unified ElementRenderer logic
                 if (element is TextElement te)
