@@ -208,10 +208,10 @@ namespace RFIDLabel
 
             // Preview data is taken from the open document window that edits the same document.
             // Without such a window, no preview data is set.
-            var mainForm = Application.OpenForms.OfType<LabelDocumentForm>().FirstOrDefault(f => f.Document == BarcodeElement.ParentDocument);
-            if (mainForm != null)
+            var documentForm = Application.OpenForms.OfType<LabelDocumentForm>().FirstOrDefault(f => f.Document == BarcodeElement.ParentDocument);
+            if (documentForm != null)
             {
-                dataSourceSettingsPanel.SetPreviewData(mainForm.GetCurrentRecordData());
+                dataSourceSettingsPanel.SetPreviewData(documentForm.GetCurrentRecordData());
             }
 
             // 設定條碼類型
@@ -705,7 +705,7 @@ namespace RFIDLabel
                     // The trial encode is kept only for its exceptions, and the result is
                     // discarded. With width and height of 0, ZXing chooses a minimum size.
                     // Exception messages end up in the warning box below.
-                    var encodeResult = writer.encode(content, format, 0, 0, hints);
+                    writer.encode(content, format, 0, 0, hints);
                 }
             }
             catch (Exception ex)
