@@ -289,7 +289,7 @@ namespace RFIDLabel
             }
 
             Func<string, string> provider = Document.GetDatabaseProvider(CurrentRecordIndex);
-            bool anySerialUpdated = false;
+            bool anyUpdated = false;
 
             foreach (var element in Document.Elements)
             {
@@ -328,16 +328,16 @@ namespace RFIDLabel
                 if (element is ImageElement imgElement && imgElement.IsDatabaseLinked)
                 {
                     Document.RaiseElementChanged(imgElement);
-                    anySerialUpdated = true;  // force canvas invalidate for serial updates
+                    anyUpdated = true;  // force canvas invalidate
                 }
 
                 if (updated)
                 {
-                    anySerialUpdated = true;
+                    anyUpdated = true;
                 }
             }
 
-            if (anySerialUpdated && labelCanvas != null)
+            if (anyUpdated && labelCanvas != null)
             {
                 labelCanvas.Invalidate();
             }
@@ -590,7 +590,7 @@ namespace RFIDLabel
             // Horizontal Ruler
             horizontalRuler = new Ruler(RulerOrientation.Horizontal);
             horizontalRuler.Dock = DockStyle.None;
-            horizontalRuler.Height = 20;
+            horizontalRuler.Height = Ruler.RulerSize;
             horizontalRuler.Width = ClientSize.Width;
             horizontalRuler.Location = new Point(0, 0);
             horizontalRuler.BackColor = Color.FromArgb(240, 248, 255);
@@ -599,7 +599,7 @@ namespace RFIDLabel
             // Vertical Ruler
             verticalRuler = new Ruler(RulerOrientation.Vertical);
             verticalRuler.Dock = DockStyle.None;
-            verticalRuler.Width = 20;
+            verticalRuler.Width = Ruler.RulerSize;
             verticalRuler.Height = ClientSize.Height;
             verticalRuler.Location = new Point(0, 0);
             verticalRuler.BackColor = Color.FromArgb(240, 248, 255);
@@ -860,7 +860,7 @@ namespace RFIDLabel
             float oldWidth = Document.WidthInMm;
             float oldHeight = Document.HeightInMm;
 
-            var rotationCommand = new List<ICommand>();
+            var rotationCommands = new List<ICommand>();
 
             // Rotate all elements
             foreach (var element in Document.Elements.OfType<LabelElement>())
@@ -877,7 +877,7 @@ namespace RFIDLabel
                     PointF start = turn(line.LineStart), end = turn(line.LineEnd);
                     line.LineStart = start;
                     line.LineEnd = end;
-                    rotationCommand.Add(new UpdateElementCommand(element, elementOldJson, element.Serialize()));
+                    rotationCommands.Add(new UpdateElementCommand(element, elementOldJson, element.Serialize()));
                     continue;
                 }
 
@@ -922,7 +922,7 @@ namespace RFIDLabel
                 );
 
                 var elementNewJson = element.Serialize();
-                rotationCommand.Add(new UpdateElementCommand(element, elementOldJson, elementNewJson));
+                rotationCommands.Add(new UpdateElementCommand(element, elementOldJson, elementNewJson));
             }
 
             // Swap document dimensions
@@ -931,12 +931,12 @@ namespace RFIDLabel
 
             // Create document update command
             var documentNewJson = Document.Serialize();
-            rotationCommand.Add(new UpdateDocumentSettingsCommand(Document, oldJson, documentNewJson));
+            rotationCommands.Add(new UpdateDocumentSettingsCommand(Document, oldJson, documentNewJson));
 
             // Execute as macro if there are changes
-            if (rotationCommand.Count > 0)
+            if (rotationCommands.Count > 0)
             {
-                UndoManager.ExecuteCommand(new MacroCommand(rotationCommand));
+                UndoManager.ExecuteCommand(new MacroCommand(rotationCommands));
             }
 
             // Reload and redraw the label
