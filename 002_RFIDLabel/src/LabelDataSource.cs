@@ -207,9 +207,9 @@ namespace RFIDLabel
                 string numberPart = lastMatch.Value;
                 // Digit runs longer than a long can hold fail to parse, and the input is returned
                 // unchanged.
-                if (long.TryParse(numberPart, out long num))
+                if (long.TryParse(numberPart, out long number))
                 {
-                    long next = num + increment;
+                    long next = number + increment;
                     string result = next.ToString();
                     // Padding keeps a zero-padded width: "009" plus 1 gives "010". Unpadded "9"
                     // gives "10", and "099" minus 100 gives "-1".

@@ -423,14 +423,14 @@ namespace RFIDLabel.Controls
                     if (refreshList)
                     {
                         _isUpdating = true;
-                        var item2 = lstSegments.SelectedItems[0];
+                        var listItem = lstSegments.SelectedItems[0];
                         string typeDisp = GetTypeDisplayName(seg.Type);
                     if (!string.IsNullOrEmpty(seg.Name))
                     {
                         typeDisp = $"[{seg.Name}] {typeDisp}";
                     }
-                    item2.Text = typeDisp;
-                    item2.SubItems[1].Text = GetSegmentDisplayName(seg);
+                    listItem.Text = typeDisp;
+                    listItem.SubItems[1].Text = GetSegmentDisplayName(seg);
                         _isUpdating = false;
                     }
 
