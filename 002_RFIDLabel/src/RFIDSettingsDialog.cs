@@ -425,7 +425,7 @@ public class RFIDSettingsDialog : Form
         RFIDElement.Power = cmbPower.Text;
         RFIDElement.UseAccessPasswordForHF = chkUseAccessPwdHF.Checked;
         // Text that is not a whole number leaves the previous block number unchanged.
-        if (int.TryParse(cmbAccessPwdBlockHF.Text, out int blk)) RFIDElement.AccessPasswordBlockHF = blk;
+        if (int.TryParse(cmbAccessPwdBlockHF.Text, out int block)) RFIDElement.AccessPasswordBlockHF = block;
         RFIDElement.AccessPasswordKeyHF = cmbAccessPwdKeyHF.Text;
 
         RFIDElement.EpcAccess = (RFIDAccessent)cmbEpcAccess.SelectedIndex;
