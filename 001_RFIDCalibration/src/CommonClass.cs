@@ -21,9 +21,9 @@ namespace RFIDCalibration
 		public static bool rfidshowchipname = true;
         // Message box captions: warning (questions before a test print), information (after a
         // test print) and error.
-        public static string sSqwXBDvO7Wi = "Warning";
-        public static string sTAebdNosm = "Information";
-        public static string b4qeYQCZRIbss = "ERROR";
+        public static string warningCaption = "Warning";
+        public static string informationCaption = "Information";
+        public static string errorCaption = "ERROR";
         public static Encoding softwareEncoding = Encoding.UTF8;
 		public static List<PrinterUSBINFO> usbprinterslist;
         public static DataTable PrinterDpiTable = new DataTable("PrinterDpiTable");

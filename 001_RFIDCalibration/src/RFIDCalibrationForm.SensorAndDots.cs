@@ -43,7 +43,7 @@ namespace RFIDCalibration
                     message = "Kleide dauber hat ein Anlockkontrolle？" + startDot.ToString() + "？";
                 }
 
-                if (MessageBox.Show(message, CommonClass.sSqwXBDvO7Wi, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
+                if (MessageBox.Show(message, CommonClass.warningCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
                     // The dot value is zero-padded to seven digits. For example, 150 becomes
                     // "0000150". Values of eight or more digits go in unpadded.
@@ -87,12 +87,12 @@ namespace RFIDCalibration
                     {
                         message = "Kleide dauber hat ein Anlockkontrolle!";
                     }
-                    MessageBox.Show(message, CommonClass.sTAebdNosm, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(message, CommonClass.informationCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -137,7 +137,7 @@ namespace RFIDCalibration
                     message = "Kleide dauber hat ein Anlockkontrolle？" + stopDot.ToString() + "？";
                 }
 
-                if (MessageBox.Show(message, CommonClass.sSqwXBDvO7Wi, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
+                if (MessageBox.Show(message, CommonClass.warningCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
                     // Zero-padded to seven digits, the same as the start dot.
                     string command = "~S,ECHO,1\r\nM,177,D1," + stopDot.ToString("0000000") + "\r\n^01\r\nQ,0\r\nq203\r\nZB\r\nE\r\n";
@@ -173,12 +173,12 @@ namespace RFIDCalibration
                     {
                         message = "Kleide dauber hat ein Anlockkontrolle!";
                     }
-                    MessageBox.Show(message, CommonClass.sTAebdNosm, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(message, CommonClass.informationCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -283,7 +283,7 @@ namespace RFIDCalibration
                         message = "Failed to execute the printer command, unable to read the printer's register information, Return ";
                     }
 
-                    MessageBox.Show(message + feedback, CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(message + feedback, CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
                 // The chip check and the RSSI read happen only when isReading is true. That same
@@ -335,7 +335,7 @@ namespace RFIDCalibration
                                     {
                                         message = "Kleide dauber hat ein Anlockkontrolle!";
                                     }
-                                    MessageBox.Show(message + (savedValue <= offsetNames.Length ? offsetNames[savedValue - 1] : savedValue.ToString()), CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                    MessageBox.Show(message + (savedValue <= offsetNames.Length ? offsetNames[savedValue - 1] : savedValue.ToString()), CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     // Returning here skips the RSSI read, but the finally block
                                     // still re-enables the controls.
                                     return;
@@ -360,7 +360,7 @@ namespace RFIDCalibration
                             {
                                 message = "Prüfen Sie, ob Backscatter failed ist deaktiviert, wenn nicht, bitte Neujustierung, Rückabdeckung: ";
                             }
-                            MessageBox.Show(message + feedback, CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show(message + feedback, CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return;
                         }
                     }
@@ -754,7 +754,7 @@ namespace RFIDCalibration
             // The message is written to the RFID log before it is shown, so a failure is recorded
             // even if the dialog is dismissed unread.
             CommonClass.saveToRFIDlogFile(message);
-            MessageBox.Show(message, CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(message, CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
