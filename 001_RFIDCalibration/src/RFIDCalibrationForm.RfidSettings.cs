@@ -26,10 +26,10 @@ namespace RFIDCalibration
                 string info = "";
                 // The callback address and port are looked up once and kept in fields, so later
                 // queries reuse them without searching again.
-                if (string.IsNullOrEmpty(this.driverName))
+                if (string.IsNullOrEmpty(this.callBackAddress))
                 {
-                    this.driverName = CommonClass.getHostIPaddress(printerIP);
-                    if (string.IsNullOrEmpty(this.driverName))
+                    this.callBackAddress = CommonClass.getHostIPaddress(printerIP);
+                    if (string.IsNullOrEmpty(this.callBackAddress))
                     {
                         if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                         {
@@ -56,12 +56,12 @@ namespace RFIDCalibration
                     }
 
                     //look for a free port for the printer call back
-                    while (CommonClass.isPortOccuped(this.driverIndex))
+                    while (CommonClass.isPortOccuped(this.callBackPort))
                     {
-                        this.driverIndex++;
-                        if (this.driverIndex > 65535)
+                        this.callBackPort++;
+                        if (this.callBackPort > 65535)
                         {
-                            this.driverName = "";
+                            this.callBackAddress = "";
                             if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                             {
                                 info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19374) + this.netPort;
@@ -89,9 +89,9 @@ namespace RFIDCalibration
                 ZMNetClass netClass = new ZMNetClass();
                 // The listener must be started before the printer is told where to call back, or
                 // the printer's connection could arrive with nobody listening.
-                listener = new TcpListener(IPAddress.Parse(this.driverName), this.driverIndex);
+                listener = new TcpListener(IPAddress.Parse(this.callBackAddress), this.callBackPort);
                 listener.Start();
-                string callBackCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19512) + this.driverIndex + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.driverName + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19520);
+                string callBackCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19512) + this.callBackPort + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.callBackAddress + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19520);
                 // The callback target is sent first, then the query, so the printer already knows
                 // the port to answer on when the query arrives.
                 if (!netClass.SendBytestoPrinterByNet(printerIP, CommonClass.softwareEncoding.GetBytes(callBackCommand), timeOut))

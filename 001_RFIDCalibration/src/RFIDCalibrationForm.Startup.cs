@@ -52,8 +52,8 @@ namespace RFIDCalibration
             usbIndex = -1;
             netAddress = "";
             netPort = 9100;
-            driverName = "";
-            driverIndex = 9210;
+            callBackAddress = "";
+            callBackPort = 9210;
             lastChipName = "";
             isReading = true;
             // The event starts unsignaled, so any wait on it blocks until Set is called.

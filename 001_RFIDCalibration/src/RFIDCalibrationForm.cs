@@ -31,8 +31,8 @@ namespace RFIDCalibration
         private int usbIndex;
         private string netAddress;
         private int netPort;
-        private string driverName;
-        private int driverIndex;
+        private string callBackAddress;
+        private int callBackPort;
         private string lastChipName;
         private bool isReading;
         private bool stopRequested;

@@ -245,7 +245,7 @@ namespace Tests.Calibration
                 new Thread(() => { try { while (true) printer.AcceptTcpClient().Close(); } catch (Exception) { } }) { IsBackground = true }.Start();
                 using (var form = new RFIDCalibrationForm())
                 {
-                    Set(form, "driverName", IPAddress.Loopback.ToString());
+                    Set(form, "callBackAddress", IPAddress.Loopback.ToString());
                     var watch = Stopwatch.StartNew();
                     Assert.Equal("", Call(form, "QueryPrinterByNetCallBack", IPAddress.Loopback.ToString(), "query", 500));
                     Assert.InRange(watch.ElapsedMilliseconds, 400, 5000);
