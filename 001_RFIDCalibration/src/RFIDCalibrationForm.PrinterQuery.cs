@@ -157,7 +157,7 @@ namespace RFIDCalibration
 						// that would otherwise lose the trimmed name.
 						usbPrinters[i1] = pInfo;
 						// Both combo boxes get identical items in the same order as usbPrinters or
-						// driverPrinters. usbIndex is used as an index into all of
+						// driverPrinters. selectedPrinterIndex is used as an index into all of
 						// these lists, so their order must stay in step.
 						printerComboBox.Items.Add(pInfo.printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printerport + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printermbsn);
 						calibrationPrinterComboBox.Items.Add(pInfo.printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printerport + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printermbsn);
@@ -177,7 +177,7 @@ namespace RFIDCalibration
 
 				// The previously used printer is looked up by name only on the first pass, when no
 				// index has been chosen yet. After that, the index the user chose is kept.
-				if (printerInfo != null && usbIndex == (-1))
+				if (printerInfo != null && selectedPrinterIndex == (-1))
 				{
 					if (usbPrinters.Count > 0)
 					{
@@ -200,7 +200,7 @@ namespace RFIDCalibration
 								}
 								if (string.Compare(usbPrinters[i1].printername, lqname) == 0)
 								{
-									usbIndex = i1;
+									selectedPrinterIndex = i1;
 									break;
 								}
 							}
@@ -212,7 +212,7 @@ namespace RFIDCalibration
 						{
 							if (printerInfo.printername.Length > 0 && string.Compare(driverPrinters[i1].printername, printerInfo.printername) == 0)
 							{
-								usbIndex = i1;
+								selectedPrinterIndex = i1;
 								break;
 							}
 						}
@@ -220,32 +220,32 @@ namespace RFIDCalibration
 				}
 				// An index that was never found, or that is out of range after a printer
 				// disappeared, falls back to the first entry.
-				if (usbIndex == (-1) || usbIndex >= printerComboBox.Items.Count)
+				if (selectedPrinterIndex == (-1) || selectedPrinterIndex >= printerComboBox.Items.Count)
 				{
-					usbIndex = 0;
+					selectedPrinterIndex = 0;
 				}
-				printerComboBox.SelectedIndex = usbIndex;
-				calibrationPrinterComboBox.SelectedIndex = usbIndex;
+				printerComboBox.SelectedIndex = selectedPrinterIndex;
+				calibrationPrinterComboBox.SelectedIndex = selectedPrinterIndex;
 
 				// USB takes precedence over the network. Each query below uses the device path
 				// when it is set and the IP address only otherwise, and sends nothing if both are
 				// empty.
 				if (usbPrinters.Count > 0)
 				{
-					usbPath = usbPrinters[usbIndex].printerdevpath;
+					usbPath = usbPrinters[selectedPrinterIndex].printerdevpath;
 				}
 				else if (driverPrinters.Count > 0)
 				{
 					// For a port with the prefix, the address is the port name with the prefix
 					// removed. For any other port, the address comes from the port configuration,
 					// and an empty result leaves the printer unreachable.
-					if (driverPrinters[usbIndex].printerport.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660)))
+					if (driverPrinters[selectedPrinterIndex].printerport.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660)))
 					{
-						netAddress = driverPrinters[usbIndex].printerport.Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660), "").Trim();
+						netAddress = driverPrinters[selectedPrinterIndex].printerport.Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660), "").Trim();
 					}
 					else
 					{
-						string pp = CommonClass.GetPortIPaddress(driverPrinters[usbIndex].printerport);
+						string pp = CommonClass.GetPortIPaddress(driverPrinters[selectedPrinterIndex].printerport);
 						if (string.IsNullOrEmpty(pp))
 						{
 							netAddress = "";
@@ -422,8 +422,8 @@ namespace RFIDCalibration
 									// Example: 300 dpi gives 11.81 dots/mm, so 236 dots (19.98 mm)
 									// becomes 20 mm. A reply that will not parse leaves the tag
 									// distance controls hidden.
-									rfidRetries = (int)(float.Parse(tcheckresult) / (float)(printerDpi / 25.4f) + 0.5f);
-									tagDistanceTextBox.Text = rfidRetries.ToString();
+									tagDistanceMm = (int)(float.Parse(tcheckresult) / (float)(printerDpi / 25.4f) + 0.5f);
+									tagDistanceTextBox.Text = tagDistanceMm.ToString();
 									tagDistanceLabel.Visible = true;
 									tagDistanceUnitLabel.Visible = true;
 									tagDistanceTextBox.Visible = true;
@@ -663,8 +663,8 @@ namespace RFIDCalibration
 						}
 						if (res_array.Length > 7)
 						{
-							rfidOffset = int.Parse(res_array[7]);
-							if (rfidOffset == 2)
+							powerMode = int.Parse(res_array[7]);
+							if (powerMode == 2)
 							{
 								readPower = int.Parse(res_array[5]);
 								writePower = int.Parse(res_array[6]);
@@ -672,7 +672,7 @@ namespace RFIDCalibration
 						}
 						numericUpDown3.Value = readPower;
 						numericUpDown2.Value = writePower;
-						numericUpDown1.Value = rfidOffset;
+						numericUpDown1.Value = powerMode;
 
 						// The tag type query exists only from firmware 2.366 on. It accepts a
 						// two-field reply, or a five-field reply whose first field matches. Any

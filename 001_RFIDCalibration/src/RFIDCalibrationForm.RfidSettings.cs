@@ -206,7 +206,7 @@ namespace RFIDCalibration
             
             // This value is stored again here even though SendSetCommand already stores it from
             // the same control.
-            this.rfidOffset = System.Convert.ToInt32(this.numericUpDown1.Value);
+            this.powerMode = System.Convert.ToInt32(this.numericUpDown1.Value);
             try
             {
                 if (!this.fillcalibrationUseLabelBitmap())
@@ -491,7 +491,7 @@ namespace RFIDCalibration
             setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20100) + this.numericUpDown3.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.numericUpDown2.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
 
             setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20108) + this.numericUpDown1.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
-            this.rfidOffset = System.Convert.ToInt32(this.numericUpDown1.Value);
+            this.powerMode = System.Convert.ToInt32(this.numericUpDown1.Value);
 
             // Mode settings are added only while this control is visible. An index outside 0..2
             // adds nothing.

@@ -191,11 +191,11 @@ namespace RFIDCalibration
             // before InitPrinterInfo runs, because the guard may depend on it.
             if (calibrationMode == 0)
             {
-                usbIndex = printerComboBox.SelectedIndex;
+                selectedPrinterIndex = printerComboBox.SelectedIndex;
             }
             else
             {
-                usbIndex = calibrationPrinterComboBox.SelectedIndex;
+                selectedPrinterIndex = calibrationPrinterComboBox.SelectedIndex;
             }
 
             // The register write is skipped when InitPrinterInfo returns false.
@@ -216,11 +216,11 @@ namespace RFIDCalibration
             // immediately.
             if (calibrationMode == 0)
             {
-                usbIndex = printerComboBox.SelectedIndex;
+                selectedPrinterIndex = printerComboBox.SelectedIndex;
             }
             else
             {
-                usbIndex = calibrationPrinterComboBox.SelectedIndex;
+                selectedPrinterIndex = calibrationPrinterComboBox.SelectedIndex;
             }
 
             if (!InitPrinterInfo())

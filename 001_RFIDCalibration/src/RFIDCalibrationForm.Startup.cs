@@ -49,7 +49,7 @@ namespace RFIDCalibration
             driverPrinters = new List<CommonClass.PrinterDriverINFO>();//获取已经安装的驱动
             printerDpi = 203;
             usbPath = "";
-            usbIndex = -1;
+            selectedPrinterIndex = -1;
             netAddress = "";
             netPort = 9100;
             callBackAddress = "";
@@ -62,9 +62,9 @@ namespace RFIDCalibration
             receiveBuffer = new byte[1024];
             readPower = 22;//标签宽度mm
             writePower = 22;//标签长度mm
-            rfidOffset = 1;//第一个标签格式
+            powerMode = 1;//第一个标签格式
             offsetDirection = 9;//第9个标签模板
-            rfidRetries = 12;//标签长:12mm
+            tagDistanceMm = 12;//标签长:12mm
             InitializeComponent();
         }
         #endregion

@@ -28,7 +28,7 @@ namespace RFIDCalibration
         private bool isConnected;
         private int calibrationMode;
         private string usbPath;
-        private int usbIndex;
+        private int selectedPrinterIndex;
         private string netAddress;
         private int netPort;
         private string callBackAddress;
@@ -41,9 +41,9 @@ namespace RFIDCalibration
         private byte[] receiveBuffer;
         private int readPower;
         private int writePower;
-        private int rfidOffset;
+        private int powerMode;
         private int offsetDirection;
-        private int rfidRetries;
+        private int tagDistanceMm;
         private string exportContent;
         private float firmwareVersion;
         private bool rfidSupported;
@@ -467,7 +467,7 @@ namespace RFIDCalibration
                     // outside the control's Minimum and Maximum. The catch below then shows that
                     // message, and the rest of the update is skipped.
                     numericUpDown2.Value = (decimal)writePower;
-                    numericUpDown1.Value = (decimal)rfidOffset;
+                    numericUpDown1.Value = (decimal)powerMode;
                     // Only 1 selects the first direction item. Any other value selects the second.
                     if (offsetDirection == 1)
                     {
@@ -477,7 +477,7 @@ namespace RFIDCalibration
                     {
                         optionComboBox.SelectedItem = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7166);
                     }
-                    dataInputTextBox2.Text = rfidRetries.ToString();
+                    dataInputTextBox2.Text = tagDistanceMm.ToString();
                     if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                     {
                         if (gapLength <= .08f)
@@ -537,9 +537,9 @@ namespace RFIDCalibration
                     // chip name.
                     if (calibrationMode == 0)
                     {
-                        // With an offset of 0, a fixed localized text is shown and the printer is
+                        // With a power mode of 0, a fixed localized text is shown and the printer is
                         // not queried.
-                        if (rfidOffset == 0)
+                        if (powerMode == 0)
                         {
                             if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                             {
