@@ -23,16 +23,16 @@ namespace RFIDCalibration
 			this.typeComboBox = new System.Windows.Forms.ComboBox();
 			this.typeLabel = new System.Windows.Forms.Label();
 			this.settingsButton1 = new System.Windows.Forms.Button();
-			this.settingsLabel1 = new System.Windows.Forms.Label();
+			this.powerModeLabel = new System.Windows.Forms.Label();
 			this.settingsButton2 = new System.Windows.Forms.Button();
-			this.numericUpDown1 = new System.Windows.Forms.NumericUpDown();
-			this.settingsLabel2 = new System.Windows.Forms.Label();
-			this.numericUpDown2 = new System.Windows.Forms.NumericUpDown();
-			this.settingsLabel3 = new System.Windows.Forms.Label();
-			this.numericUpDown3 = new System.Windows.Forms.NumericUpDown();
+			this.powerModeNumeric = new System.Windows.Forms.NumericUpDown();
+			this.writePowerLabel = new System.Windows.Forms.Label();
+			this.writePowerNumeric = new System.Windows.Forms.NumericUpDown();
+			this.readPowerLabel = new System.Windows.Forms.Label();
+			this.readPowerNumeric = new System.Windows.Forms.NumericUpDown();
 			this.settingsButton3 = new System.Windows.Forms.Button();
-			this.settingsLabel4 = new System.Windows.Forms.Label();
-			this.settingsLabel5 = new System.Windows.Forms.Label();
+			this.writePowerUnitLabel = new System.Windows.Forms.Label();
+			this.readPowerUnitLabel = new System.Windows.Forms.Label();
 			this.settingsLabel6 = new System.Windows.Forms.Label();
 			this.settingsLabel7 = new System.Windows.Forms.Label();
 			this.settingsLabel8 = new System.Windows.Forms.Label();
@@ -136,9 +136,9 @@ namespace RFIDCalibration
 			this.mainTabControl.SuspendLayout();
 			this.settingsTabPage.SuspendLayout();
 			this.settingsGroupBox.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown1)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown2)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown3)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.powerModeNumeric)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.writePowerNumeric)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.readPowerNumeric)).BeginInit();
 			this.calibrationTabPage.SuspendLayout();
 			this.calibrationGroupBox.SuspendLayout();
 			this.infoTabPage.SuspendLayout();
@@ -177,16 +177,16 @@ namespace RFIDCalibration
 			this.settingsGroupBox.Controls.Add(this.typeComboBox);
 			this.settingsGroupBox.Controls.Add(this.typeLabel);
 			this.settingsGroupBox.Controls.Add(this.settingsButton1);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel1);
+			this.settingsGroupBox.Controls.Add(this.powerModeLabel);
 			this.settingsGroupBox.Controls.Add(this.settingsButton2);
-			this.settingsGroupBox.Controls.Add(this.numericUpDown1);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel2);
-			this.settingsGroupBox.Controls.Add(this.numericUpDown2);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel3);
-			this.settingsGroupBox.Controls.Add(this.numericUpDown3);
+			this.settingsGroupBox.Controls.Add(this.powerModeNumeric);
+			this.settingsGroupBox.Controls.Add(this.writePowerLabel);
+			this.settingsGroupBox.Controls.Add(this.writePowerNumeric);
+			this.settingsGroupBox.Controls.Add(this.readPowerLabel);
+			this.settingsGroupBox.Controls.Add(this.readPowerNumeric);
 			this.settingsGroupBox.Controls.Add(this.settingsButton3);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel4);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel5);
+			this.settingsGroupBox.Controls.Add(this.writePowerUnitLabel);
+			this.settingsGroupBox.Controls.Add(this.readPowerUnitLabel);
 			this.settingsGroupBox.Controls.Add(this.settingsLabel6);
 			this.settingsGroupBox.Controls.Add(this.settingsLabel7);
 			this.settingsGroupBox.Controls.Add(this.settingsLabel8);
@@ -308,10 +308,10 @@ namespace RFIDCalibration
 			this.settingsButton1.UseVisualStyleBackColor = true;
 			this.settingsButton1.Click += new System.EventHandler(this.btnSetReg_Click);
 			// 
-			// settingsLabel1
+			// powerModeLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192));
-			this.settingsLabel1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192);
+			componentResourceManager.ApplyResources(this.powerModeLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192));
+			this.powerModeLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192);
 			// 
 			// settingsButton2
 			// 
@@ -320,46 +320,46 @@ namespace RFIDCalibration
 			this.settingsButton2.UseVisualStyleBackColor = true;
 			this.settingsButton2.Click += new System.EventHandler(this.QueryButton_Click);
 			// 
-			// numericUpDown1
+			// powerModeNumeric
 			// 
-			componentResourceManager.ApplyResources(this.numericUpDown1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30266));
-			this.numericUpDown1.Maximum = new decimal(new int[] {
+			componentResourceManager.ApplyResources(this.powerModeNumeric, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30266));
+			this.powerModeNumeric.Maximum = new decimal(new int[] {
             2,
             0,
             0,
             0});
-			this.numericUpDown1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30266);
-			this.numericUpDown1.ValueChanged += new System.EventHandler(this.IgnoreClick);
+			this.powerModeNumeric.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30266);
+			this.powerModeNumeric.ValueChanged += new System.EventHandler(this.IgnoreClick);
 			// 
-			// settingsLabel2
+			// writePowerLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30312));
-			this.settingsLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30312);
+			componentResourceManager.ApplyResources(this.writePowerLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30312));
+			this.writePowerLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30312);
 			// 
-			// numericUpDown2
+			// writePowerNumeric
 			// 
-			componentResourceManager.ApplyResources(this.numericUpDown2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30350));
-			this.numericUpDown2.Maximum = new decimal(new int[] {
+			componentResourceManager.ApplyResources(this.writePowerNumeric, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30350));
+			this.writePowerNumeric.Maximum = new decimal(new int[] {
             33,
             0,
             0,
             0});
-			this.numericUpDown2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30350);
+			this.writePowerNumeric.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30350);
 			// 
-			// settingsLabel3
+			// readPowerLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30402));
-			this.settingsLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30402);
+			componentResourceManager.ApplyResources(this.readPowerLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30402));
+			this.readPowerLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30402);
 			// 
-			// numericUpDown3
+			// readPowerNumeric
 			// 
-			componentResourceManager.ApplyResources(this.numericUpDown3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30438));
-			this.numericUpDown3.Maximum = new decimal(new int[] {
+			componentResourceManager.ApplyResources(this.readPowerNumeric, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30438));
+			this.readPowerNumeric.Maximum = new decimal(new int[] {
             33,
             0,
             0,
             0});
-			this.numericUpDown3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30438);
+			this.readPowerNumeric.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30438);
 			// 
 			// settingsButton3
 			// 
@@ -368,15 +368,15 @@ namespace RFIDCalibration
 			this.settingsButton3.UseVisualStyleBackColor = true;
 			this.settingsButton3.Click += new System.EventHandler(this.BurnButtonOnClick);
 			// 
-			// settingsLabel4
+			// writePowerUnitLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30542));
-			this.settingsLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30542);
+			componentResourceManager.ApplyResources(this.writePowerUnitLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30542));
+			this.writePowerUnitLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30542);
 			// 
-			// settingsLabel5
+			// readPowerUnitLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572));
-			this.settingsLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572);
+			componentResourceManager.ApplyResources(this.readPowerUnitLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572));
+			this.readPowerUnitLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572);
 			// 
 			// settingsLabel6
 			// 
@@ -945,9 +945,9 @@ namespace RFIDCalibration
 			this.settingsTabPage.ResumeLayout(false);
 			this.settingsGroupBox.ResumeLayout(false);
 			this.settingsGroupBox.PerformLayout();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown1)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown2)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown3)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.powerModeNumeric)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.writePowerNumeric)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.readPowerNumeric)).EndInit();
 			this.calibrationTabPage.ResumeLayout(false);
 			this.calibrationGroupBox.ResumeLayout(false);
 			this.calibrationGroupBox.PerformLayout();

@@ -36,14 +36,14 @@ namespace RFIDCalibration
 				typeLabel.Visible = false;
 				typeComboBox.Visible = false;
 				settingsCheckBox.Visible = false;
-				settingsLabel3.Enabled = false;
-				numericUpDown3.Enabled = false;
-				settingsLabel5.Enabled = false;
-				settingsLabel2.Enabled = false;
-				numericUpDown2.Enabled = false;
-				settingsLabel4.Enabled = false;
-				settingsLabel1.Enabled = false;
-				numericUpDown1.Enabled = false;
+				readPowerLabel.Enabled = false;
+				readPowerNumeric.Enabled = false;
+				readPowerUnitLabel.Enabled = false;
+				writePowerLabel.Enabled = false;
+				writePowerNumeric.Enabled = false;
+				writePowerUnitLabel.Enabled = false;
+				powerModeLabel.Enabled = false;
+				powerModeNumeric.Enabled = false;
 				applyRfidSettingsButton.Enabled = false;
 				optionLabel.Visible = false;
 				optionComboBox.Visible = false;
@@ -652,7 +652,7 @@ namespace RFIDCalibration
 						{
 							writePower = 0;
 						}
-						numericUpDown2.Value = writePower;
+						writePowerNumeric.Value = writePower;
 						if (res_array.Length > 4)
 						{
 							readPower = int.Parse(res_array[4]);
@@ -670,9 +670,9 @@ namespace RFIDCalibration
 								writePower = int.Parse(res_array[6]);
 							}
 						}
-						numericUpDown3.Value = readPower;
-						numericUpDown2.Value = writePower;
-						numericUpDown1.Value = powerMode;
+						readPowerNumeric.Value = readPower;
+						writePowerNumeric.Value = writePower;
+						powerModeNumeric.Value = powerMode;
 
 						// The tag type query exists only from firmware 2.366 on. It accepts a
 						// two-field reply, or a five-field reply whose first field matches. Any
@@ -762,14 +762,14 @@ namespace RFIDCalibration
 					hfPanel.Enabled = false;
 					if (rfidSupported)
 					{
-						settingsLabel3.Enabled = true;
-						numericUpDown3.Enabled = true;
-						settingsLabel5.Enabled = true;
-						settingsLabel2.Enabled = true;
-						numericUpDown2.Enabled = true;
-						settingsLabel4.Enabled = true;
-						settingsLabel1.Enabled = true;
-						numericUpDown1.Enabled = true;
+						readPowerLabel.Enabled = true;
+						readPowerNumeric.Enabled = true;
+						readPowerUnitLabel.Enabled = true;
+						writePowerLabel.Enabled = true;
+						writePowerNumeric.Enabled = true;
+						writePowerUnitLabel.Enabled = true;
+						powerModeLabel.Enabled = true;
+						powerModeNumeric.Enabled = true;
 						applyRfidSettingsButton.Enabled = true;
 						calibrationButton.Enabled = true;
 						if (!CommonClass.rfidshowchipname)

@@ -206,7 +206,7 @@ namespace RFIDCalibration
             
             // This value is stored again here even though SendSetCommand already stores it from
             // the same control.
-            this.powerMode = System.Convert.ToInt32(this.numericUpDown1.Value);
+            this.powerMode = System.Convert.ToInt32(this.powerModeNumeric.Value);
             try
             {
                 if (!this.fillcalibrationUseLabelBitmap())
@@ -486,12 +486,12 @@ namespace RFIDCalibration
         [MethodImpl(MethodImplOptions.NoInlining)] 
         private bool SendSetCommand()
         {
-            string setCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20092) + this.numericUpDown3.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.numericUpDown2.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+            string setCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20092) + this.readPowerNumeric.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.writePowerNumeric.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
 
-            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20100) + this.numericUpDown3.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.numericUpDown2.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20100) + this.readPowerNumeric.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.writePowerNumeric.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
 
-            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20108) + this.numericUpDown1.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
-            this.powerMode = System.Convert.ToInt32(this.numericUpDown1.Value);
+            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20108) + this.powerModeNumeric.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+            this.powerMode = System.Convert.ToInt32(this.powerModeNumeric.Value);
 
             // Mode settings are added only while this control is visible. An index outside 0..2
             // adds nothing.

@@ -57,16 +57,16 @@ namespace RFIDCalibration
         private TabPage settingsTabPage;
         private GroupBox settingsGroupBox;
         private Button settingsButton1;
-        private Label settingsLabel1;
+        private Label powerModeLabel;
         private Button settingsButton2;
-        private NumericUpDown numericUpDown1;
-        private Label settingsLabel2;
-        private NumericUpDown numericUpDown2;
-        private Label settingsLabel3;
-        private NumericUpDown numericUpDown3;
+        private NumericUpDown powerModeNumeric;
+        private Label writePowerLabel;
+        private NumericUpDown writePowerNumeric;
+        private Label readPowerLabel;
+        private NumericUpDown readPowerNumeric;
         private Button settingsButton3;
-        private Label settingsLabel4;
-        private Label settingsLabel5;
+        private Label writePowerUnitLabel;
+        private Label readPowerUnitLabel;
         private Label settingsLabel6;
         private Label settingsLabel7;
         private Label settingsLabel8;
@@ -462,12 +462,12 @@ namespace RFIDCalibration
                     {
                         previous.Dispose();
                     }
-                    numericUpDown3.Value = readPower;
+                    readPowerNumeric.Value = readPower;
                     // NumericUpDown.Value throws ArgumentOutOfRangeException when the value is
                     // outside the control's Minimum and Maximum. The catch below then shows that
                     // message, and the rest of the update is skipped.
-                    numericUpDown2.Value = (decimal)writePower;
-                    numericUpDown1.Value = (decimal)powerMode;
+                    writePowerNumeric.Value = (decimal)writePower;
+                    powerModeNumeric.Value = (decimal)powerMode;
                     // Only 1 selects the first direction item. Any other value selects the second.
                     if (offsetDirection == 1)
                     {
