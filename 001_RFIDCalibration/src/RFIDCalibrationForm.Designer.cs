@@ -33,11 +33,11 @@ namespace RFIDCalibration
 			this.settingsButton3 = new System.Windows.Forms.Button();
 			this.writePowerUnitLabel = new System.Windows.Forms.Label();
 			this.readPowerUnitLabel = new System.Windows.Forms.Label();
-			this.settingsLabel6 = new System.Windows.Forms.Label();
-			this.settingsLabel7 = new System.Windows.Forms.Label();
-			this.settingsLabel8 = new System.Windows.Forms.Label();
-			this.settingsLabel9 = new System.Windows.Forms.Label();
-			this.settingsLabel10 = new System.Windows.Forms.Label();
+			this.firmwareLabel = new System.Windows.Forms.Label();
+			this.dpiLabel = new System.Windows.Forms.Label();
+			this.sensorTitleLabel = new System.Windows.Forms.Label();
+			this.rfidInstalledLabel = new System.Windows.Forms.Label();
+			this.rfidStateLabel = new System.Windows.Forms.Label();
 			this.calibrationTabPage = new System.Windows.Forms.TabPage();
 			this.calibrationGroupBox = new System.Windows.Forms.GroupBox();
 			this.modeComboBox = new System.Windows.Forms.ComboBox();
@@ -48,10 +48,10 @@ namespace RFIDCalibration
 			this.printSettingsButton = new System.Windows.Forms.Button();
 			this.calibrationLabel3 = new System.Windows.Forms.Label();
 			this.calibrationButton = new System.Windows.Forms.Button();
-			this.calibrationLabel4 = new System.Windows.Forms.Label();
-			this.calibrationLabel5 = new System.Windows.Forms.Label();
-			this.calibrationLabel6 = new System.Windows.Forms.Label();
-			this.calibrationLabel7 = new System.Windows.Forms.Label();
+			this.firmwareLabel2 = new System.Windows.Forms.Label();
+			this.dpiLabel2 = new System.Windows.Forms.Label();
+			this.rfidInstalledLabel2 = new System.Windows.Forms.Label();
+			this.rfidStateLabel2 = new System.Windows.Forms.Label();
 			this.calibrationLabel8 = new System.Windows.Forms.Label();
 			this.infoTabPage = new System.Windows.Forms.TabPage();
 			this.infoStatusLabel = new System.Windows.Forms.Label();
@@ -187,11 +187,11 @@ namespace RFIDCalibration
 			this.settingsGroupBox.Controls.Add(this.settingsButton3);
 			this.settingsGroupBox.Controls.Add(this.writePowerUnitLabel);
 			this.settingsGroupBox.Controls.Add(this.readPowerUnitLabel);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel6);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel7);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel8);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel9);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel10);
+			this.settingsGroupBox.Controls.Add(this.firmwareLabel);
+			this.settingsGroupBox.Controls.Add(this.dpiLabel);
+			this.settingsGroupBox.Controls.Add(this.sensorTitleLabel);
+			this.settingsGroupBox.Controls.Add(this.rfidInstalledLabel);
+			this.settingsGroupBox.Controls.Add(this.rfidStateLabel);
 			componentResourceManager.ApplyResources(this.settingsGroupBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29628));
 			this.settingsGroupBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29628);
 			this.settingsGroupBox.TabStop = false;
@@ -378,30 +378,30 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.readPowerUnitLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572));
 			this.readPowerUnitLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572);
 			// 
-			// settingsLabel6
+			// firmwareLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel6, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30606));
-			this.settingsLabel6.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30606);
+			componentResourceManager.ApplyResources(this.firmwareLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30606));
+			this.firmwareLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30606);
 			// 
-			// settingsLabel7
+			// dpiLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel7, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30622));
-			this.settingsLabel7.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30622);
+			componentResourceManager.ApplyResources(this.dpiLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30622));
+			this.dpiLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30622);
 			// 
-			// settingsLabel8
+			// sensorTitleLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel8, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30654));
-			this.settingsLabel8.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30654);
+			componentResourceManager.ApplyResources(this.sensorTitleLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30654));
+			this.sensorTitleLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30654);
 			// 
-			// settingsLabel9
+			// rfidInstalledLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel9, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30692));
-			this.settingsLabel9.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30692);
+			componentResourceManager.ApplyResources(this.rfidInstalledLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30692));
+			this.rfidInstalledLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30692);
 			// 
-			// settingsLabel10
+			// rfidStateLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel10, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30728));
-			this.settingsLabel10.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30728);
+			componentResourceManager.ApplyResources(this.rfidStateLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30728));
+			this.rfidStateLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30728);
 			// 
 			// calibrationTabPage
 			// 
@@ -420,10 +420,10 @@ namespace RFIDCalibration
 			this.calibrationGroupBox.Controls.Add(this.printSettingsButton);
 			this.calibrationGroupBox.Controls.Add(this.calibrationLabel3);
 			this.calibrationGroupBox.Controls.Add(this.calibrationButton);
-			this.calibrationGroupBox.Controls.Add(this.calibrationLabel4);
-			this.calibrationGroupBox.Controls.Add(this.calibrationLabel5);
-			this.calibrationGroupBox.Controls.Add(this.calibrationLabel6);
-			this.calibrationGroupBox.Controls.Add(this.calibrationLabel7);
+			this.calibrationGroupBox.Controls.Add(this.firmwareLabel2);
+			this.calibrationGroupBox.Controls.Add(this.dpiLabel2);
+			this.calibrationGroupBox.Controls.Add(this.rfidInstalledLabel2);
+			this.calibrationGroupBox.Controls.Add(this.rfidStateLabel2);
 			this.calibrationGroupBox.Controls.Add(this.calibrationLabel8);
 			componentResourceManager.ApplyResources(this.calibrationGroupBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30786));
 			this.calibrationGroupBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30786);
@@ -490,25 +490,25 @@ namespace RFIDCalibration
 			this.calibrationButton.UseVisualStyleBackColor = true;
 			this.calibrationButton.Click += new System.EventHandler(this.CalibrationButtonOnClick);
 			// 
-			// calibrationLabel4
+			// firmwareLabel2
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31526));
-			this.calibrationLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31526);
+			componentResourceManager.ApplyResources(this.firmwareLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31526));
+			this.firmwareLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31526);
 			// 
-			// calibrationLabel5
+			// dpiLabel2
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31564));
-			this.calibrationLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31564);
+			componentResourceManager.ApplyResources(this.dpiLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31564));
+			this.dpiLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31564);
 			// 
-			// calibrationLabel6
+			// rfidInstalledLabel2
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel6, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31582));
-			this.calibrationLabel6.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31582);
+			componentResourceManager.ApplyResources(this.rfidInstalledLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31582));
+			this.rfidInstalledLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31582);
 			// 
-			// calibrationLabel7
+			// rfidStateLabel2
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel7, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31618));
-			this.calibrationLabel7.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31618);
+			componentResourceManager.ApplyResources(this.rfidStateLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31618));
+			this.rfidStateLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31618);
 			// 
 			// calibrationLabel8
 			// 

@@ -67,11 +67,11 @@ namespace RFIDCalibration
         private Button settingsButton3;
         private Label writePowerUnitLabel;
         private Label readPowerUnitLabel;
-        private Label settingsLabel6;
-        private Label settingsLabel7;
-        private Label settingsLabel8;
-        private Label settingsLabel9;
-        private Label settingsLabel10;
+        private Label firmwareLabel;
+        private Label dpiLabel;
+        private Label sensorTitleLabel;
+        private Label rfidInstalledLabel;
+        private Label rfidStateLabel;
         private TabPage calibrationTabPage;
         private GroupBox calibrationGroupBox;
         private Label calibrationLabel1;
@@ -81,10 +81,10 @@ namespace RFIDCalibration
         private Button printSettingsButton;
         private Label calibrationLabel3;
         private Button calibrationButton;
-        private Label calibrationLabel4;
-        private Label calibrationLabel5;
-        private Label calibrationLabel6;
-        private Label calibrationLabel7;
+        private Label firmwareLabel2;
+        private Label dpiLabel2;
+        private Label rfidInstalledLabel2;
+        private Label rfidStateLabel2;
         private Label calibrationLabel8;
         private TabPage commandTabPage;
         private Button loadFileButton;
@@ -376,7 +376,7 @@ namespace RFIDCalibration
                                     font2.Dispose();
                                     font2 = new Font(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7010), titleSize);
                                 }
-                                graphics.DrawString(settingsLabel8.Text, font2, Brushes.Black, new PointF(50f, sensorBitmap.Height - titleSize - 20));
+                                graphics.DrawString(sensorTitleLabel.Text, font2, Brushes.Black, new PointF(50f, sensorBitmap.Height - titleSize - 20));
                                 font2.Dispose();
                                 graphics.Dispose();
                                 calibrationPictureBox.Image = sensorBitmap;

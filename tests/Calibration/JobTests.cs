@@ -68,7 +68,7 @@ namespace Tests.Calibration
 
                 Assert.Equal(printer.DevicePath, Get<string>(form, "usbPath"));
                 Assert.Equal(300, Get<int>(form, "printerDpi"));
-                Assert.Equal(H(11722) + "300", Get<System.Windows.Forms.Label>(form, "settingsLabel7").Text);
+                Assert.Equal(H(11722) + "300", Get<System.Windows.Forms.Label>(form, "dpiLabel").Text);
                 // 236 dots at 300 dpi are 19.98 mm.
                 Assert.Equal("20", Get<TextBox>(form, "tagDistanceTextBox").Text);
                 // The RFID state reply ("none") has no fields, so the query stops with its message.
