@@ -91,23 +91,23 @@ namespace RFIDCalibration
 			this.calibrationPictureBox = new System.Windows.Forms.PictureBox();
 			this.dataPanel = new System.Windows.Forms.Panel();
 			this.dataLabel1 = new System.Windows.Forms.Label();
-			this.dataButton1 = new System.Windows.Forms.Button();
-			this.dataButton2 = new System.Windows.Forms.Button();
-			this.dataInputTextBox1 = new System.Windows.Forms.TextBox();
-			this.dataInputTextBox2 = new System.Windows.Forms.TextBox();
-			this.dataLabel2 = new System.Windows.Forms.Label();
-			this.dataLabel3 = new System.Windows.Forms.Label();
-			this.dataLabel4 = new System.Windows.Forms.Label();
-			this.dataLabel5 = new System.Windows.Forms.Label();
+			this.startDotButton = new System.Windows.Forms.Button();
+			this.stopDotButton = new System.Windows.Forms.Button();
+			this.startDotTextBox = new System.Windows.Forms.TextBox();
+			this.stopDotTextBox = new System.Windows.Forms.TextBox();
+			this.rfidModuleTypeLabel = new System.Windows.Forms.Label();
+			this.rfidModuleVersionLabel = new System.Windows.Forms.Label();
+			this.rfidRegionLabel = new System.Windows.Forms.Label();
+			this.rfidFrequencyLabel = new System.Windows.Forms.Label();
 			this.dataButton3 = new System.Windows.Forms.Button();
 			this.dataTextBox = new System.Windows.Forms.TextBox();
 			this.dataLabel6 = new System.Windows.Forms.Label();
-			this.dataLabel7 = new System.Windows.Forms.Label();
+			this.chipNameLabel = new System.Windows.Forms.Label();
 			this.dataLabel8 = new System.Windows.Forms.Label();
 			this.previewPictureBox = new System.Windows.Forms.PictureBox();
-			this.dataLabel9 = new System.Windows.Forms.Label();
-			this.dataLabel10 = new System.Windows.Forms.Label();
-			this.dataLabel11 = new System.Windows.Forms.Label();
+			this.measureResultLabel = new System.Windows.Forms.Label();
+			this.passCountLabel = new System.Windows.Forms.Label();
+			this.failCountLabel = new System.Windows.Forms.Label();
 			this.dataLabel12 = new System.Windows.Forms.Label();
 			this.actionButton2 = new System.Windows.Forms.Button();
 			this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
@@ -788,23 +788,23 @@ namespace RFIDCalibration
 			// dataPanel
 			// 
 			this.dataPanel.Controls.Add(this.dataLabel1);
-			this.dataPanel.Controls.Add(this.dataButton1);
-			this.dataPanel.Controls.Add(this.dataButton2);
-			this.dataPanel.Controls.Add(this.dataInputTextBox1);
-			this.dataPanel.Controls.Add(this.dataInputTextBox2);
-			this.dataPanel.Controls.Add(this.dataLabel2);
-			this.dataPanel.Controls.Add(this.dataLabel3);
-			this.dataPanel.Controls.Add(this.dataLabel4);
-			this.dataPanel.Controls.Add(this.dataLabel5);
+			this.dataPanel.Controls.Add(this.startDotButton);
+			this.dataPanel.Controls.Add(this.stopDotButton);
+			this.dataPanel.Controls.Add(this.startDotTextBox);
+			this.dataPanel.Controls.Add(this.stopDotTextBox);
+			this.dataPanel.Controls.Add(this.rfidModuleTypeLabel);
+			this.dataPanel.Controls.Add(this.rfidModuleVersionLabel);
+			this.dataPanel.Controls.Add(this.rfidRegionLabel);
+			this.dataPanel.Controls.Add(this.rfidFrequencyLabel);
 			this.dataPanel.Controls.Add(this.dataButton3);
 			this.dataPanel.Controls.Add(this.dataTextBox);
 			this.dataPanel.Controls.Add(this.dataLabel6);
-			this.dataPanel.Controls.Add(this.dataLabel7);
+			this.dataPanel.Controls.Add(this.chipNameLabel);
 			this.dataPanel.Controls.Add(this.dataLabel8);
 			this.dataPanel.Controls.Add(this.previewPictureBox);
-			this.dataPanel.Controls.Add(this.dataLabel9);
-			this.dataPanel.Controls.Add(this.dataLabel10);
-			this.dataPanel.Controls.Add(this.dataLabel11);
+			this.dataPanel.Controls.Add(this.measureResultLabel);
+			this.dataPanel.Controls.Add(this.passCountLabel);
+			this.dataPanel.Controls.Add(this.failCountLabel);
 			this.dataPanel.Controls.Add(this.dataLabel12);
 			componentResourceManager.ApplyResources(this.dataPanel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34224));
 			this.dataPanel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34224);
@@ -814,51 +814,51 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.dataLabel1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34248));
 			this.dataLabel1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34248);
 			// 
-			// dataButton1
+			// startDotButton
 			// 
-			componentResourceManager.ApplyResources(this.dataButton1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34276));
-			this.dataButton1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34276);
-			this.dataButton1.UseVisualStyleBackColor = true;
-			this.dataButton1.Click += new System.EventHandler(this.btnPrintStartDot_Click);
+			componentResourceManager.ApplyResources(this.startDotButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34276));
+			this.startDotButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34276);
+			this.startDotButton.UseVisualStyleBackColor = true;
+			this.startDotButton.Click += new System.EventHandler(this.btnPrintStartDot_Click);
 			// 
-			// dataButton2
+			// stopDotButton
 			// 
-			componentResourceManager.ApplyResources(this.dataButton2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34304));
-			this.dataButton2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34304);
-			this.dataButton2.UseVisualStyleBackColor = true;
-			this.dataButton2.Click += new System.EventHandler(this.btnPrintStopDot_Click);
+			componentResourceManager.ApplyResources(this.stopDotButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34304));
+			this.stopDotButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34304);
+			this.stopDotButton.UseVisualStyleBackColor = true;
+			this.stopDotButton.Click += new System.EventHandler(this.btnPrintStopDot_Click);
 			// 
-			// dataInputTextBox1
+			// startDotTextBox
 			// 
-			componentResourceManager.ApplyResources(this.dataInputTextBox1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34332));
-			this.dataInputTextBox1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34332);
-			this.dataInputTextBox1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtStartDot_KeyPress);
+			componentResourceManager.ApplyResources(this.startDotTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34332));
+			this.startDotTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34332);
+			this.startDotTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtStartDot_KeyPress);
 			// 
-			// dataInputTextBox2
+			// stopDotTextBox
 			// 
-			componentResourceManager.ApplyResources(this.dataInputTextBox2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34362));
-			this.dataInputTextBox2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34362);
-			this.dataInputTextBox2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtStopDot_KeyPress);
+			componentResourceManager.ApplyResources(this.stopDotTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34362));
+			this.stopDotTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34362);
+			this.stopDotTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtStopDot_KeyPress);
 			// 
-			// dataLabel2
+			// rfidModuleTypeLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34392));
-			this.dataLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34392);
+			componentResourceManager.ApplyResources(this.rfidModuleTypeLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34392));
+			this.rfidModuleTypeLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34392);
 			// 
-			// dataLabel3
+			// rfidModuleVersionLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34420));
-			this.dataLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34420);
+			componentResourceManager.ApplyResources(this.rfidModuleVersionLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34420));
+			this.rfidModuleVersionLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34420);
 			// 
-			// dataLabel4
+			// rfidRegionLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34448));
-			this.dataLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34448);
+			componentResourceManager.ApplyResources(this.rfidRegionLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34448));
+			this.rfidRegionLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34448);
 			// 
-			// dataLabel5
+			// rfidFrequencyLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476));
-			this.dataLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476);
+			componentResourceManager.ApplyResources(this.rfidFrequencyLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476));
+			this.rfidFrequencyLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476);
 			// 
 			// dataButton3
 			// 
@@ -878,10 +878,10 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.dataLabel6, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34574));
 			this.dataLabel6.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34574);
 			// 
-			// dataLabel7
+			// chipNameLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel7, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34592));
-			this.dataLabel7.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34592);
+			componentResourceManager.ApplyResources(this.chipNameLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34592));
+			this.chipNameLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34592);
 			// 
 			// dataLabel8
 			// 
@@ -898,20 +898,20 @@ namespace RFIDCalibration
 			this.previewPictureBox.MouseClick += new System.Windows.Forms.MouseEventHandler(this.PreviewLineFromMouse);
 			this.previewPictureBox.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.ClearPreviewOnMouse);
 			// 
-			// dataLabel9
+			// measureResultLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel9, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34682));
-			this.dataLabel9.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34682);
+			componentResourceManager.ApplyResources(this.measureResultLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34682));
+			this.measureResultLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34682);
 			// 
-			// dataLabel10
+			// passCountLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel10, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34724));
-			this.dataLabel10.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34724);
+			componentResourceManager.ApplyResources(this.passCountLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34724));
+			this.passCountLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34724);
 			// 
-			// dataLabel11
+			// failCountLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel11, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762));
-			this.dataLabel11.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762);
+			componentResourceManager.ApplyResources(this.failCountLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762));
+			this.failCountLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762);
 			// 
 			// dataLabel12
 			// 

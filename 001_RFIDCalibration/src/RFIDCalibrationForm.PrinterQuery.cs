@@ -57,7 +57,7 @@ namespace RFIDCalibration
 				readButton.Enabled = false;
 				saveButton.Enabled = false;
 				applyButton.Enabled = false;
-				dataLabel7.Visible = false;
+				chipNameLabel.Visible = false;
 				advancedLabel.Visible = false;
 				advancedNumeric.Visible = false;
 				advancedUnitLabel.Visible = false;
@@ -561,9 +561,9 @@ namespace RFIDCalibration
 				if (!string.IsNullOrEmpty(res) && res.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.RemoveEmptyEntries).Length > 4)
 				{
 					string[] res_array = res.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.RemoveEmptyEntries);
-					dataLabel2.Text = res_array[0];
-					dataLabel3.Text = res_array[1];
-					dataLabel4.Text = res_array[2];
+					rfidModuleTypeLabel.Text = res_array[0];
+					rfidModuleVersionLabel.Text = res_array[1];
+					rfidRegionLabel.Text = res_array[2];
 					// The frequency list is displayed with its separator replaced, and one
 					// trailing copy of the new separator is removed.
 					string frequency = res_array[4].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1096), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13018));
@@ -571,7 +571,7 @@ namespace RFIDCalibration
 					{
 						frequency = frequency.Substring(0, frequency.Length - 1);
 					}
-					dataLabel5.Text = frequency;
+					rfidFrequencyLabel.Text = frequency;
 				}
 
 				if (!string.IsNullOrEmpty(usbPath))
@@ -746,7 +746,7 @@ namespace RFIDCalibration
 					rfidModuleComboBox.SelectedIndex = 1;
 					uhfPanel.Enabled = false;
 					hfPanel.Enabled = true;
-					dataLabel7.Visible = false;
+					chipNameLabel.Visible = false;
 					altPositionLabel.Enabled = true;
 					altPositionComboBox.Enabled = true;
 					altPositionUnitLabel.Enabled = true;
@@ -774,11 +774,11 @@ namespace RFIDCalibration
 						calibrationButton.Enabled = true;
 						if (!CommonClass.rfidshowchipname)
 						{
-							dataLabel7.Visible = false;
+							chipNameLabel.Visible = false;
 						}
 						else
 						{
-							dataLabel7.Visible = true;
+							chipNameLabel.Visible = true;
 						}
 					}
 					else

@@ -441,7 +441,7 @@ namespace RFIDCalibration
                 int lestInkErrorDots = int.Parse(lastPoint);
                 g.FillRectangle(Brushes.Red, 0, (byteLength - lestInkErrorDots) * stepLength,
                    bitmap2.Width, stepLength);
-                this.dataInputTextBox1.Text = lestInkErrorDots.ToString();
+                this.startDotTextBox.Text = lestInkErrorDots.ToString();
                 if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                 {
                     info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19990);
@@ -462,12 +462,12 @@ namespace RFIDCalibration
             }
 
             // The pink marker is drawn after the red one, so it covers the red one where they
-            // overlap. It also overwrites dataInputTextBox1 whenever calibratedLength is positive.
+            // overlap. It also overwrites startDotTextBox whenever calibratedLength is positive.
             if(calibratedLength > 0)
             {
                  g.FillRectangle(Brushes.Pink, 0, (byteLength - calibratedLength) * stepLength,
                    bitmap2.Width, stepLength);
-                this.dataInputTextBox1.Text = calibratedLength.ToString();
+                this.startDotTextBox.Text = calibratedLength.ToString();
             }
             g.Dispose();
             return bitmap2;

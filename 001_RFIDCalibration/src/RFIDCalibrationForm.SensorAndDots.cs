@@ -24,7 +24,7 @@ namespace RFIDCalibration
             {
                 // int.Parse throws on an empty or over-long entry, and the catch below shows the
                 // exception text. The key handler keeps the field to digits only.
-                int startDot = int.Parse(dataInputTextBox1.Text);
+                int startDot = int.Parse(startDotTextBox.Text);
                 string message = "";
                 if (CommonClass.LabelSoftLanguage.StartsWith("System-Simplified"))
                 {
@@ -118,7 +118,7 @@ namespace RFIDCalibration
 
             try
             {
-                int stopDot = int.Parse(dataInputTextBox2.Text);
+                int stopDot = int.Parse(stopDotTextBox.Text);
                 string message = "";
                 if (CommonClass.LabelSoftLanguage.StartsWith("System-Simplified"))
                 {
@@ -292,7 +292,7 @@ namespace RFIDCalibration
                 {
                     // The backscatter check runs only when the label text ends in "CHIP". Other
                     // types skip straight to the RSSI read.
-                    if (dataLabel2.Text.EndsWith("CHIP"))
+                    if (rfidModuleTypeLabel.Text.EndsWith("CHIP"))
                     {
                         if (!string.IsNullOrEmpty(usbPath))
                         {

@@ -99,20 +99,20 @@ namespace RFIDCalibration
         private Button saveImageButton;
         private PictureBox calibrationPictureBox;
         private Panel dataPanel;
-        private Button dataButton1;
+        private Button startDotButton;
         private Label dataLabel1;
-        private TextBox dataInputTextBox1;
-        private Label dataLabel2;
-        private Button dataButton2;
+        private TextBox startDotTextBox;
+        private Label rfidModuleTypeLabel;
+        private Button stopDotButton;
         private TextBox dataTextBox;
-        private Label dataLabel3;
-        private Label dataLabel7;
-        private Label dataLabel4;
+        private Label rfidModuleVersionLabel;
+        private Label chipNameLabel;
+        private Label rfidRegionLabel;
         private PictureBox previewPictureBox;
-        private Label dataLabel5;
-        private Label dataLabel9;
-        private Label dataLabel10;
-        private Label dataLabel11;
+        private Label rfidFrequencyLabel;
+        private Label measureResultLabel;
+        private Label passCountLabel;
+        private Label failCountLabel;
         private Button dataButton3;
         private Label commandLabel;
         private SaveFileDialog saveFileDialog;
@@ -126,7 +126,7 @@ namespace RFIDCalibration
         private OpenFileDialog openFileDialog;
         private CheckBox settingsCheckBox;
         private Label imageLabel4;
-        private TextBox dataInputTextBox2;
+        private TextBox stopDotTextBox;
         private Label dataLabel12;
         private Button actionButton2;
         private Label imageLabel2;
@@ -388,19 +388,19 @@ namespace RFIDCalibration
                                 {
                                     if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                                     {
-                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7018) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
+                                        measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7018) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
                                     else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                                     {
-                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7056) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
+                                        measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7056) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
                                     else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
                                     {
-                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7086) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
+                                        measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7086) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
                                     else
                                     {
-                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7112) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
+                                        measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7112) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
                                 }
                             }
@@ -477,12 +477,12 @@ namespace RFIDCalibration
                     {
                         optionComboBox.SelectedItem = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7166);
                     }
-                    dataInputTextBox2.Text = tagDistanceMm.ToString();
+                    stopDotTextBox.Text = tagDistanceMm.ToString();
                     if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                     {
                         if (gapLength <= .08f)
                         {
-                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7180) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                            measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7180) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             // The warning appears only when the gap is between 0 and 0.08
                             // inclusive. A negative gap still switches to sample-count length, but
                             // without the warning.
@@ -491,47 +491,47 @@ namespace RFIDCalibration
                                 MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7212), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7272) + positiveCount.ToString();
-                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7294) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                        passCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7272) + positiveCount.ToString();
+                        failCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7294) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
                     else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                     {
                         if (gapLength <= .08f)
                         {
-                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7316) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                            measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7316) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             if (gapLength >= 0)
                             {
                                 MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7340), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7382) + positiveCount.ToString();
-                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7404) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                        passCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7382) + positiveCount.ToString();
+                        failCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7404) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
                     else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
                     {
                         if (gapLength <= .08f)
                         {
-                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7426) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                            measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7426) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             if (gapLength >= 0)
                             {
                                 MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7464), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7544) + positiveCount.ToString();
-                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7566) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                        passCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7544) + positiveCount.ToString();
+                        failCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7566) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
                     else
                     {
                         if (gapLength <= .08f)
                         {
-                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7590) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                            measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7590) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             if (gapLength >= 0)
                             {
                                 MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7642), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7840) + positiveCount.ToString();
-                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7870) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                        passCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7840) + positiveCount.ToString();
+                        failCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7870) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
                     // Chip identification runs only in calibration mode 0. Other modes clear the
                     // chip name.
@@ -543,22 +543,22 @@ namespace RFIDCalibration
                         {
                             if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                             {
-                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7916);
+                                chipNameLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7916);
                             }
                             else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                             {
-                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7940);
+                                chipNameLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7940);
                             }
                             else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
                             {
-                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7964);
+                                chipNameLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7964);
                             }
                             else
                             {
-                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8002);
+                                chipNameLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8002);
                             }
                         }
-                        else if (dataLabel7.Visible)
+                        else if (chipNameLabel.Visible)
                         {
                             string feedback = "";
                             if (!string.IsNullOrEmpty(usbPath))
@@ -576,17 +576,17 @@ namespace RFIDCalibration
                             if (!string.IsNullOrEmpty(feedback))
                             {
                                 string rfidChipname = CommonClass.getRfidChipname(feedback);
-                                dataLabel7.Text = rfidChipname;
+                                chipNameLabel.Text = rfidChipname;
                                 // A setting command is sent only when the chip name differs from
                                 // the last one sent, so repeated RSSI updates for the same tag
                                 // don't resend it. lastChipName starts as null, so the first chip
                                 // identified always triggers a send.
-                                if (string.Compare(lastChipName, dataLabel7.Text) != 0)
+                                if (string.Compare(lastChipName, chipNameLabel.Text) != 0)
                                 {
                                     string command = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8094);
                                     // Chip names containing any of the three markers get the
                                     // alternate command. All other chips get the default one.
-                                    if (dataLabel7.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8116)) != -1 || dataLabel7.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(3566)) != -1 || dataLabel7.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8140)) != -1)
+                                    if (chipNameLabel.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8116)) != -1 || chipNameLabel.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(3566)) != -1 || chipNameLabel.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8140)) != -1)
                                     {
                                         command = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8162);
                                     }
@@ -603,14 +603,14 @@ namespace RFIDCalibration
                                     }
                                     // The chip name is recorded even if the send fails, so a
                                     // failed send is not retried for the same chip.
-                                    lastChipName = dataLabel7.Text;
+                                    lastChipName = chipNameLabel.Text;
                                 }
                             }
                         }
                     }
                     else
                     {
-                        dataLabel7.Text = "";
+                        chipNameLabel.Text = "";
                     }
                     return;
                 }

@@ -29,8 +29,8 @@ namespace Tests.Calibration
                 // then the trailer that is not a row.
                 form.ShowCalibraRSSI(string.Join(H(1624), "0", "1", "1", "0", "200", "200", "200", "0", "end"));
 
-                Assert.Equal(H(7840) + "2", Get<System.Windows.Forms.Label>(form, "dataLabel10").Text);
-                Assert.Equal(H(7870) + "3" + H(7204), Get<System.Windows.Forms.Label>(form, "dataLabel11").Text);
+                Assert.Equal(H(7840) + "2", Get<System.Windows.Forms.Label>(form, "passCountLabel").Text);
+                Assert.Equal(H(7870) + "3" + H(7204), Get<System.Windows.Forms.Label>(form, "failCountLabel").Text);
                 Assert.Equal(Get<PictureBox>(form, "previewPictureBox").Height / 8f, Get<float>(form, "displayScale"));
                 // No gap was measured, so the media counts as continuous and the user is warned.
                 Assert.Equal(new[] { H(7642) }, dialogs.Texts);
@@ -88,10 +88,10 @@ namespace Tests.Calibration
             using (var form = new RFIDCalibrationForm())
             using (var dialogs = new Dialogs(DialogResult.OK))
             {
-                string moduleType = Get<System.Windows.Forms.Label>(form, "dataLabel2").Text;
+                string moduleType = Get<System.Windows.Forms.Label>(form, "rfidModuleTypeLabel").Text;
                 Assert.True((bool)Call(form, "InitPrinterInfo"));
                 Assert.Empty(dialogs.Texts);
-                Assert.Equal(moduleType, Get<System.Windows.Forms.Label>(form, "dataLabel2").Text);
+                Assert.Equal(moduleType, Get<System.Windows.Forms.Label>(form, "rfidModuleTypeLabel").Text);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Tests.Calibration
             using (var dialogs = new Dialogs(DialogResult.Yes))
             {
                 Set(form, "usbPath", printer.DevicePath);
-                Get<TextBox>(form, "dataInputTextBox1").Text = "150";
+                Get<TextBox>(form, "startDotTextBox").Text = "150";
                 Call(form, "btnPrintStartDot_Click", null, EventArgs.Empty);
 
                 Assert.Equal("~HQES~S,ECHO,1\r\nM,177,D1,0000150\r\n^01\r\nQ,0\r\nq203\r\nZB\r\nE\r\n", printer.Received);
@@ -228,7 +228,7 @@ namespace Tests.Calibration
             using (var dialogs = new Dialogs(DialogResult.OK))
             {
                 Set(form, "usbPath", printer.DevicePath);
-                Get<System.Windows.Forms.Label>(form, "dataLabel2").Text = "UHF CHIP";
+                Get<System.Windows.Forms.Label>(form, "rfidModuleTypeLabel").Text = "UHF CHIP";
                 Call(form, "WriteI2CRegister");
                 Assert.EndsWith("4", dialogs.Texts.Single());
                 Assert.DoesNotContain("80,12,6", printer.Received);
