@@ -78,13 +78,13 @@ namespace RFIDCalibration
 			this.actionButton1 = new System.Windows.Forms.Button();
 			this.previewGroupBox = new System.Windows.Forms.GroupBox();
 			this.imagePanel = new System.Windows.Forms.Panel();
-			this.imageButton = new System.Windows.Forms.Button();
+			this.labelLengthButton = new System.Windows.Forms.Button();
 			this.imageLabel1 = new System.Windows.Forms.Label();
-			this.sizeComboBox = new System.Windows.Forms.ComboBox();
+			this.sensorGainComboBox = new System.Windows.Forms.ComboBox();
 			this.imageLabel2 = new System.Windows.Forms.Label();
-			this.imageTextBox = new System.Windows.Forms.TextBox();
+			this.labelLengthTextBox = new System.Windows.Forms.TextBox();
 			this.imageLabel3 = new System.Windows.Forms.Label();
-			this.imageLabel4 = new System.Windows.Forms.Label();
+			this.sensorRangeLabel = new System.Windows.Forms.Label();
 			this.saveTextButton = new System.Windows.Forms.Button();
 			this.imageLabel5 = new System.Windows.Forms.Label();
 			this.saveImageButton = new System.Windows.Forms.Button();
@@ -677,13 +677,13 @@ namespace RFIDCalibration
 			// 
 			// imagePanel
 			// 
-			this.imagePanel.Controls.Add(this.imageButton);
+			this.imagePanel.Controls.Add(this.labelLengthButton);
 			this.imagePanel.Controls.Add(this.imageLabel1);
-			this.imagePanel.Controls.Add(this.sizeComboBox);
+			this.imagePanel.Controls.Add(this.sensorGainComboBox);
 			this.imagePanel.Controls.Add(this.imageLabel2);
-			this.imagePanel.Controls.Add(this.imageTextBox);
+			this.imagePanel.Controls.Add(this.labelLengthTextBox);
 			this.imagePanel.Controls.Add(this.imageLabel3);
-			this.imagePanel.Controls.Add(this.imageLabel4);
+			this.imagePanel.Controls.Add(this.sensorRangeLabel);
 			this.imagePanel.Controls.Add(this.saveTextButton);
 			this.imagePanel.Controls.Add(this.imageLabel5);
 			this.imagePanel.Controls.Add(this.saveImageButton);
@@ -691,24 +691,24 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.imagePanel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32424));
 			this.imagePanel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32424);
 			// 
-			// imageButton
+			// labelLengthButton
 			// 
-			componentResourceManager.ApplyResources(this.imageButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32450));
-			this.imageButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32450);
-			this.imageButton.UseVisualStyleBackColor = true;
-			this.imageButton.Click += new System.EventHandler(this.btnPrintAdj_Click);
+			componentResourceManager.ApplyResources(this.labelLengthButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32450));
+			this.labelLengthButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32450);
+			this.labelLengthButton.UseVisualStyleBackColor = true;
+			this.labelLengthButton.Click += new System.EventHandler(this.btnPrintAdj_Click);
 			// 
 			// imageLabel1
 			// 
 			componentResourceManager.ApplyResources(this.imageLabel1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32486));
 			this.imageLabel1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32486);
 			// 
-			// sizeComboBox
+			// sensorGainComboBox
 			// 
-			this.sizeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			componentResourceManager.ApplyResources(this.sizeComboBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32502));
-			this.sizeComboBox.FormattingEnabled = true;
-			this.sizeComboBox.Items.AddRange(new object[] {
+			this.sensorGainComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			componentResourceManager.ApplyResources(this.sensorGainComboBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32502));
+			this.sensorGainComboBox.FormattingEnabled = true;
+			this.sensorGainComboBox.Items.AddRange(new object[] {
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32546)),
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32602)),
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32660)),
@@ -733,29 +733,29 @@ namespace RFIDCalibration
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33784)),
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33844)),
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33904))});
-			this.sizeComboBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32502);
-			this.sizeComboBox.SelectedIndexChanged += new System.EventHandler(this.cbbPrinterSpeed_SelectedIndexChanged);
+			this.sensorGainComboBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32502);
+			this.sensorGainComboBox.SelectedIndexChanged += new System.EventHandler(this.sensorGainComboBox_SelectedIndexChanged);
 			// 
 			// imageLabel2
 			// 
 			componentResourceManager.ApplyResources(this.imageLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33964));
 			this.imageLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33964);
 			// 
-			// imageTextBox
+			// labelLengthTextBox
 			// 
-			componentResourceManager.ApplyResources(this.imageTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33980));
-			this.imageTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33980);
-			this.imageTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtNumber_KeyPress);
+			componentResourceManager.ApplyResources(this.labelLengthTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33980));
+			this.labelLengthTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33980);
+			this.labelLengthTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtNumber_KeyPress);
 			// 
 			// imageLabel3
 			// 
 			componentResourceManager.ApplyResources(this.imageLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34018));
 			this.imageLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34018);
 			// 
-			// imageLabel4
+			// sensorRangeLabel
 			// 
-			componentResourceManager.ApplyResources(this.imageLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34034));
-			this.imageLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34034);
+			componentResourceManager.ApplyResources(this.sensorRangeLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34034));
+			this.sensorRangeLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34034);
 			// 
 			// saveTextButton
 			// 

@@ -19,7 +19,7 @@ namespace RFIDCalibration
       {
         // int.Parse throws on empty or non-numeric text; the catch below shows that message
         // instead of sending anything.
-        int count = int.Parse(this.imageTextBox.Text);
+        int count = int.Parse(this.labelLengthTextBox.Text);
         string message;
         if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
           message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28766) + count.ToString() + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(26962);
@@ -70,24 +70,24 @@ namespace RFIDCalibration
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private void cbbPrinterSpeed_SelectedIndexChanged(object sender, EventArgs e)
+    private void sensorGainComboBox_SelectedIndexChanged(object sender, EventArgs e)
     {
-      // Every item in the speed list must parse as an integer; a null SelectedItem or a
+      // Every item in the gain list must parse as an integer; a null SelectedItem or a
       // non-numeric entry throws here, and this handler has no catch.
-      int speed = int.Parse(this.sizeComboBox.SelectedItem.ToString());
+      int gain = int.Parse(this.sensorGainComboBox.SelectedItem.ToString());
       string message;
       if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
-        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28958) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28982);
+        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28958) + gain.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28982);
       else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
-        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28990) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28982);
+        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28990) + gain.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(28982);
       else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
-        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29014) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29036);
+        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29014) + gain.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29036);
       else
-        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29058) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29122);
-      // Only Yes sends the speed command; the else branch puts the previous selection back.
+        message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29058) + gain.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29122);
+      // Only Yes sends the gain command; the else branch puts the previous selection back.
       if (MessageBox.Show(message, DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
       {
-        string command = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29128) + speed.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+        string command = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29128) + gain.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908)) + DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
         byte[] bytes = Encoding.Default.GetBytes(command);
         bool sent = false;
         if (!string.IsNullOrEmpty(this.usbPath))
@@ -110,7 +110,7 @@ namespace RFIDCalibration
         }
         else
         {
-          this.sensorGain = speed;
+          this.sensorGain = gain;
           if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
             message = DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29324);
           else if (CommonClass.LabelSoftLanguage.StartsWith(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
@@ -127,11 +127,11 @@ namespace RFIDCalibration
         // Detach the handler before restoring the old selection: setting SelectedItem raises
         // SelectedIndexChanged again, which would otherwise reopen the confirmation dialog for the
         // restored value.
-        this.sizeComboBox.SelectedIndexChanged -= new EventHandler(this.cbbPrinterSpeed_SelectedIndexChanged);
-        // Reverts the combo box to the stored speed so the display matches what the printer was
+        this.sensorGainComboBox.SelectedIndexChanged -= new EventHandler(this.sensorGainComboBox_SelectedIndexChanged);
+        // Reverts the combo box to the stored gain so the display matches what the printer was
         // last told. If that string is not among the items, SelectedItem is left unchanged.
-        this.sizeComboBox.SelectedItem = this.sensorGain.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908));
-        this.sizeComboBox.SelectedIndexChanged += new EventHandler(this.cbbPrinterSpeed_SelectedIndexChanged);
+        this.sensorGainComboBox.SelectedItem = this.sensorGain.ToString(DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908));
+        this.sensorGainComboBox.SelectedIndexChanged += new EventHandler(this.sensorGainComboBox_SelectedIndexChanged);
       }
     }
 

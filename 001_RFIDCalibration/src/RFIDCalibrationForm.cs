@@ -125,16 +125,16 @@ namespace RFIDCalibration
         private Button actionButton1;
         private OpenFileDialog openFileDialog;
         private CheckBox settingsCheckBox;
-        private Label imageLabel4;
+        private Label sensorRangeLabel;
         private TextBox stopDotTextBox;
         private Label dataLabel12;
         private Button actionButton2;
         private Label imageLabel2;
-        private Button imageButton;
+        private Button labelLengthButton;
         private Label imageLabel3;
-        private TextBox imageTextBox;
+        private TextBox labelLengthTextBox;
         private Label imageLabel5;
-        private ComboBox sizeComboBox;
+        private ComboBox sensorGainComboBox;
         private Label optionLabel;
         private Label typeLabel;
         private TabPage infoTabPage;
@@ -233,10 +233,10 @@ namespace RFIDCalibration
                                 // The handler is detached while the selection is set from printer
                                 // data, so the combo box doesn't raise its change event and send
                                 // the gain back to the printer. It is reattached right after.
-                                sizeComboBox.SelectedIndexChanged -= cbbPrinterSpeed_SelectedIndexChanged;
-                                sizeComboBox.SelectedItem = sensorGain.ToString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908));
-                                sizeComboBox.SelectedIndexChanged += cbbPrinterSpeed_SelectedIndexChanged;
-                                sizeComboBox.Enabled = true;
+                                sensorGainComboBox.SelectedIndexChanged -= sensorGainComboBox_SelectedIndexChanged;
+                                sensorGainComboBox.SelectedItem = sensorGain.ToString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908));
+                                sensorGainComboBox.SelectedIndexChanged += sensorGainComboBox_SelectedIndexChanged;
+                                sensorGainComboBox.Enabled = true;
                                 thresholdValue = Convert.ToInt32(values[1]);
                             }
                             if (sections[0].IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6916)) != -1)
@@ -277,10 +277,10 @@ namespace RFIDCalibration
                                     // the float division gives infinity and the int cast yields an
                                     // undefined value rather than throwing.
                                     lengthMm = (int)(pointCount / (printerDpi / 25.4f) + 0.5f);
-                                    imageLabel4.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6922) + maxSensorValue + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6934) + minSensorValue + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6950) + thresholdValue;
-                                    imageTextBox.Text = lengthMm.ToString();
-                                    imageTextBox.Enabled = true;
-                                    imageButton.Enabled = true;
+                                    sensorRangeLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6922) + maxSensorValue + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6934) + minSensorValue + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6950) + thresholdValue;
+                                    labelLengthTextBox.Text = lengthMm.ToString();
+                                    labelLengthTextBox.Enabled = true;
+                                    labelLengthButton.Enabled = true;
                                 }
                                 catch { }
 

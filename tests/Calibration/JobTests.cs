@@ -196,7 +196,7 @@ namespace Tests.Calibration
             using (new Dialogs(DialogResult.Yes))
             {
                 Set(form, "usbPath", printer.DevicePath);
-                Get<ComboBox>(form, "sizeComboBox").SelectedItem = "5";
+                Get<ComboBox>(form, "sensorGainComboBox").SelectedItem = "5";
                 Assert.Equal(5, Get<int>(form, "sensorGain"));
                 Get<ComboBox>(form, "modeComboBox").SelectedIndex = 2;
                 Get<ComboBox>(form, "speedComboBox").SelectedIndex = 1;

@@ -36,7 +36,7 @@ namespace Tests.Calibration
                 Assert.Equal(Color.Black.ToArgb(), curve.GetPixel(50, curve.Height - 2).ToArgb());
                 Assert.Equal(500, Get<int>(form, "thresholdValue"));
                 // 332 dots at 203 dpi are 41.5 mm, shown rounded.
-                Assert.Equal("42", Get<System.Windows.Forms.TextBox>(form, "imageTextBox").Text);
+                Assert.Equal("42", Get<System.Windows.Forms.TextBox>(form, "labelLengthTextBox").Text);
                 // 80 dots of label are 10.0 mm and 24 dots of gap 3.0 mm; the crossings count a
                 // dot or two more on each side.
                 Assert.InRange(Get<float>(form, "labelLength"), 10.0f, 10.4f);
