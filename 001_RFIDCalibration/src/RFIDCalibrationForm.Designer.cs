@@ -22,15 +22,15 @@ namespace RFIDCalibration
 			this.printerComboBox = new System.Windows.Forms.ComboBox();
 			this.typeComboBox = new System.Windows.Forms.ComboBox();
 			this.typeLabel = new System.Windows.Forms.Label();
-			this.settingsButton1 = new System.Windows.Forms.Button();
+			this.setRegisterButton = new System.Windows.Forms.Button();
 			this.powerModeLabel = new System.Windows.Forms.Label();
-			this.settingsButton2 = new System.Windows.Forms.Button();
+			this.writeSettingsButton = new System.Windows.Forms.Button();
 			this.powerModeNumeric = new System.Windows.Forms.NumericUpDown();
 			this.writePowerLabel = new System.Windows.Forms.Label();
 			this.writePowerNumeric = new System.Windows.Forms.NumericUpDown();
 			this.readPowerLabel = new System.Windows.Forms.Label();
 			this.readPowerNumeric = new System.Windows.Forms.NumericUpDown();
-			this.settingsButton3 = new System.Windows.Forms.Button();
+			this.burnButton = new System.Windows.Forms.Button();
 			this.writePowerUnitLabel = new System.Windows.Forms.Label();
 			this.readPowerUnitLabel = new System.Windows.Forms.Label();
 			this.firmwareLabel = new System.Windows.Forms.Label();
@@ -63,11 +63,11 @@ namespace RFIDCalibration
 			this.infoLabel2 = new System.Windows.Forms.Label();
 			this.infoTextBox2 = new System.Windows.Forms.TextBox();
 			this.infoLabel3 = new System.Windows.Forms.Label();
-			this.infoTextBox3 = new System.Windows.Forms.TextBox();
+			this.feedTextBox = new System.Windows.Forms.TextBox();
 			this.infoLabel4 = new System.Windows.Forms.Label();
-			this.infoTextBox4 = new System.Windows.Forms.TextBox();
+			this.downTextBox = new System.Windows.Forms.TextBox();
 			this.infoLabel5 = new System.Windows.Forms.Label();
-			this.infoTextBox5 = new System.Windows.Forms.TextBox();
+			this.rightTextBox = new System.Windows.Forms.TextBox();
 			this.commandTabPage = new System.Windows.Forms.TabPage();
 			this.loadFileButton = new System.Windows.Forms.Button();
 			this.statusLabel = new System.Windows.Forms.Label();
@@ -109,7 +109,7 @@ namespace RFIDCalibration
 			this.passCountLabel = new System.Windows.Forms.Label();
 			this.failCountLabel = new System.Windows.Forms.Label();
 			this.dataLabel12 = new System.Windows.Forms.Label();
-			this.actionButton2 = new System.Windows.Forms.Button();
+			this.importSettingButton = new System.Windows.Forms.Button();
 			this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 			this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
 			this.uhfPanel = new System.Windows.Forms.Panel();
@@ -176,15 +176,15 @@ namespace RFIDCalibration
 			this.settingsGroupBox.Controls.Add(this.printerComboBox);
 			this.settingsGroupBox.Controls.Add(this.typeComboBox);
 			this.settingsGroupBox.Controls.Add(this.typeLabel);
-			this.settingsGroupBox.Controls.Add(this.settingsButton1);
+			this.settingsGroupBox.Controls.Add(this.setRegisterButton);
 			this.settingsGroupBox.Controls.Add(this.powerModeLabel);
-			this.settingsGroupBox.Controls.Add(this.settingsButton2);
+			this.settingsGroupBox.Controls.Add(this.writeSettingsButton);
 			this.settingsGroupBox.Controls.Add(this.powerModeNumeric);
 			this.settingsGroupBox.Controls.Add(this.writePowerLabel);
 			this.settingsGroupBox.Controls.Add(this.writePowerNumeric);
 			this.settingsGroupBox.Controls.Add(this.readPowerLabel);
 			this.settingsGroupBox.Controls.Add(this.readPowerNumeric);
-			this.settingsGroupBox.Controls.Add(this.settingsButton3);
+			this.settingsGroupBox.Controls.Add(this.burnButton);
 			this.settingsGroupBox.Controls.Add(this.writePowerUnitLabel);
 			this.settingsGroupBox.Controls.Add(this.readPowerUnitLabel);
 			this.settingsGroupBox.Controls.Add(this.firmwareLabel);
@@ -301,24 +301,24 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.typeLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30112));
 			this.typeLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30112);
 			// 
-			// settingsButton1
+			// setRegisterButton
 			// 
-			componentResourceManager.ApplyResources(this.settingsButton1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144));
-			this.settingsButton1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144);
-			this.settingsButton1.UseVisualStyleBackColor = true;
-			this.settingsButton1.Click += new System.EventHandler(this.btnSetReg_Click);
+			componentResourceManager.ApplyResources(this.setRegisterButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144));
+			this.setRegisterButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144);
+			this.setRegisterButton.UseVisualStyleBackColor = true;
+			this.setRegisterButton.Click += new System.EventHandler(this.btnSetReg_Click);
 			// 
 			// powerModeLabel
 			// 
 			componentResourceManager.ApplyResources(this.powerModeLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192));
 			this.powerModeLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192);
 			// 
-			// settingsButton2
+			// writeSettingsButton
 			// 
-			componentResourceManager.ApplyResources(this.settingsButton2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30228));
-			this.settingsButton2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30228);
-			this.settingsButton2.UseVisualStyleBackColor = true;
-			this.settingsButton2.Click += new System.EventHandler(this.QueryButton_Click);
+			componentResourceManager.ApplyResources(this.writeSettingsButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30228));
+			this.writeSettingsButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30228);
+			this.writeSettingsButton.UseVisualStyleBackColor = true;
+			this.writeSettingsButton.Click += new System.EventHandler(this.WriteSettingsButton_Click);
 			// 
 			// powerModeNumeric
 			// 
@@ -361,12 +361,12 @@ namespace RFIDCalibration
             0});
 			this.readPowerNumeric.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30438);
 			// 
-			// settingsButton3
+			// burnButton
 			// 
-			componentResourceManager.ApplyResources(this.settingsButton3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30488));
-			this.settingsButton3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30488);
-			this.settingsButton3.UseVisualStyleBackColor = true;
-			this.settingsButton3.Click += new System.EventHandler(this.BurnButtonOnClick);
+			componentResourceManager.ApplyResources(this.burnButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30488));
+			this.burnButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30488);
+			this.burnButton.UseVisualStyleBackColor = true;
+			this.burnButton.Click += new System.EventHandler(this.BurnButtonOnClick);
 			// 
 			// writePowerUnitLabel
 			// 
@@ -550,11 +550,11 @@ namespace RFIDCalibration
 			this.infoGroupBox.Controls.Add(this.infoLabel2);
 			this.infoGroupBox.Controls.Add(this.infoTextBox2);
 			this.infoGroupBox.Controls.Add(this.infoLabel3);
-			this.infoGroupBox.Controls.Add(this.infoTextBox3);
+			this.infoGroupBox.Controls.Add(this.feedTextBox);
 			this.infoGroupBox.Controls.Add(this.infoLabel4);
-			this.infoGroupBox.Controls.Add(this.infoTextBox4);
+			this.infoGroupBox.Controls.Add(this.downTextBox);
 			this.infoGroupBox.Controls.Add(this.infoLabel5);
-			this.infoGroupBox.Controls.Add(this.infoTextBox5);
+			this.infoGroupBox.Controls.Add(this.rightTextBox);
 			componentResourceManager.ApplyResources(this.infoGroupBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31786));
 			this.infoGroupBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31786);
 			this.infoGroupBox.TabStop = false;
@@ -586,30 +586,30 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.infoLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31942));
 			this.infoLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31942);
 			// 
-			// infoTextBox3
+			// feedTextBox
 			// 
-			componentResourceManager.ApplyResources(this.infoTextBox3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31960));
-			this.infoTextBox3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31960);
+			componentResourceManager.ApplyResources(this.feedTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31960));
+			this.feedTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31960);
 			// 
 			// infoLabel4
 			// 
 			componentResourceManager.ApplyResources(this.infoLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32010));
 			this.infoLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32010);
 			// 
-			// infoTextBox4
+			// downTextBox
 			// 
-			componentResourceManager.ApplyResources(this.infoTextBox4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32028));
-			this.infoTextBox4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32028);
+			componentResourceManager.ApplyResources(this.downTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32028));
+			this.downTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32028);
 			// 
 			// infoLabel5
 			// 
 			componentResourceManager.ApplyResources(this.infoLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32078));
 			this.infoLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32078);
 			// 
-			// infoTextBox5
+			// rightTextBox
 			// 
-			componentResourceManager.ApplyResources(this.infoTextBox5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32096));
-			this.infoTextBox5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32096);
+			componentResourceManager.ApplyResources(this.rightTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32096));
+			this.rightTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32096);
 			// 
 			// commandTabPage
 			// 
@@ -918,12 +918,12 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.dataLabel12, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798));
 			this.dataLabel12.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798);
 			// 
-			// actionButton2
+			// importSettingButton
 			// 
-			componentResourceManager.ApplyResources(this.actionButton2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34834));
-			this.actionButton2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34834);
-			this.actionButton2.UseVisualStyleBackColor = true;
-			this.actionButton2.Click += new System.EventHandler(this.ImportSettingButtonOnClick);
+			componentResourceManager.ApplyResources(this.importSettingButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34834));
+			this.importSettingButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34834);
+			this.importSettingButton.UseVisualStyleBackColor = true;
+			this.importSettingButton.Click += new System.EventHandler(this.ImportSettingButtonOnClick);
 			// 
 			// openFileDialog
 			// 
@@ -934,7 +934,7 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8184));
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.Controls.Add(this.actionButton1);
-			this.Controls.Add(this.actionButton2);
+			this.Controls.Add(this.importSettingButton);
 			this.Controls.Add(this.mainTabControl);
 			this.Controls.Add(this.previewGroupBox);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;

@@ -561,7 +561,7 @@ namespace RFIDCalibration
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)] 
-        private void QueryButton_Click(object sender, EventArgs e)
+        private void WriteSettingsButton_Click(object sender, EventArgs e)
         {
             if (!this.fillcalibrationUseLabelBitmap())
             {

@@ -240,10 +240,10 @@ namespace RFIDCalibration
             // These controls are disabled while the printer exchange runs, so the user cannot
             // start another command in the middle of it. The finally block re-enables them on
             // every exit path, including the early returns below.
-            this.settingsButton1.Enabled = false;
-            this.settingsButton2.Enabled = false;
+            this.setRegisterButton.Enabled = false;
+            this.writeSettingsButton.Enabled = false;
             this.calibrationButton.Enabled = false;
-            this.settingsButton3.Enabled = false;
+            this.burnButton.Enabled = false;
             try
             {
                 string feedback = "";
@@ -389,8 +389,8 @@ namespace RFIDCalibration
             }
             finally
             {
-                this.settingsButton1.Enabled = true;
-                this.settingsButton2.Enabled = true;
+                this.setRegisterButton.Enabled = true;
+                this.writeSettingsButton.Enabled = true;
                 if (isReading)
                 {
                     this.dataButton3.Enabled = true;
@@ -400,7 +400,7 @@ namespace RFIDCalibration
                     this.dataButton3.Enabled = false;
                 }
                 this.calibrationButton.Enabled = true;
-                this.settingsButton3.Enabled = true;
+                this.burnButton.Enabled = true;
             }
         }
 

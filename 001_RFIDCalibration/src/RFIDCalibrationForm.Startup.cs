@@ -352,30 +352,30 @@ namespace RFIDCalibration
             
             // Fields are validated feed, down, right, and the first bad one gets focus. Only the
             // first error is shown.
-            if (!checkNum(infoTextBox3.Text))
+            if (!checkNum(feedTextBox.Text))
             {
-                infoTextBox3.Focus();
-                infoTextBox3.SelectAll();
+                feedTextBox.Focus();
+                feedTextBox.SelectAll();
                 MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("zh") ? "请输入数字！" : "Please enter a number!", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            if (!checkNum(infoTextBox4.Text))
+            if (!checkNum(downTextBox.Text))
             {
-                infoTextBox4.Focus();
-                infoTextBox4.SelectAll();
+                downTextBox.Focus();
+                downTextBox.SelectAll();
                 MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("zh") ? "请输入数字！" : "Please enter a number!", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            if (!checkNum(infoTextBox5.Text))
+            if (!checkNum(rightTextBox.Text))
             {
-                infoTextBox5.Focus();
-                infoTextBox5.SelectAll();
+                rightTextBox.Focus();
+                rightTextBox.SelectAll();
                 MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("zh") ? "请输入数字！" : "Please enter a number!", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            string numberValue_Lines = infoTextBox3.Text;
-            string numberValue_right = infoTextBox5.Text;
-            string numberValue_Down = infoTextBox4.Text;
+            string numberValue_Lines = feedTextBox.Text;
+            string numberValue_right = rightTextBox.Text;
+            string numberValue_Down = downTextBox.Text;
 
             // The inputs are inserted verbatim into the command text. For example, feed 5, right
             // 3, down 2 yields "FEED 5", "CALRIGHT 3" and "CALDOWN 2" lines. Each command ends

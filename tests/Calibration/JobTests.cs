@@ -152,13 +152,13 @@ namespace Tests.Calibration
             using (var dialogs = new Dialogs(DialogResult.OK))
             {
                 Set(form, "usbPath", printer.DevicePath);
-                Get<TextBox>(form, "infoTextBox3").Text = "5";
-                Get<TextBox>(form, "infoTextBox4").Text = "2";
-                Get<TextBox>(form, "infoTextBox5").Text = "3";
+                Get<TextBox>(form, "feedTextBox").Text = "5";
+                Get<TextBox>(form, "downTextBox").Text = "2";
+                Get<TextBox>(form, "rightTextBox").Text = "3";
                 Call(form, "nextBtn_Click", null, EventArgs.Empty);
                 Assert.EndsWith("SETNUM 0,0,0,0,0,0\nFEED 5\nDISPLAY 3\nCALRIGHT 3\nDISPLAY 3\nCALDOWN 2\n", printer.Received);
 
-                Get<TextBox>(form, "infoTextBox4").Text = "-2";
+                Get<TextBox>(form, "downTextBox").Text = "-2";
                 int sent = printer.Received.Length;
                 Call(form, "nextBtn_Click", null, EventArgs.Empty);
                 Assert.Equal("~HQES", printer.Received.Substring(sent));
