@@ -882,14 +882,14 @@ namespace RFIDCalibration
                     if (PrinterClass.OpenPrinter (printername, out printerHandle, IntPtr.Zero)) {
                         // The first DocumentProperties call with mode 0 returns the size of the
                         // full DEVMODE, driver-private part included, which sets the buffer size.
-                        handlen=Marshal.AllocHGlobal(PrinterClass.DocumentProperties(IntPtr.Zero, printerHandle, printername, IntPtr.Zero, IntPtr.Zero, (int)0));
+                        handlen=Marshal.AllocHGlobal(PrinterClass.DocumentProperties(IntPtr.Zero, printerHandle, printername, IntPtr.Zero, IntPtr.Zero, 0));
                         // Mode 2 asks the driver to write its current DEVMODE into the buffer;
                         // only a return of 1 means the buffer is filled.
                         if(PrinterClass.DocumentProperties(IntPtr.Zero , printerHandle, printername, handlen, IntPtr.Zero, enddevmode)==1){
                             PrinterClass.DEVMODE dm = (PrinterClass.DEVMODE)Marshal.PtrToStructure(handlen, typeof(PrinterClass.DEVMODE));
                             printerdpi=dm.dmPrintQuality;
                             // A dmColor of 2 means the driver reports color output.
-                            if(dm.dmColor==(short)2){
+                            if(dm.dmColor==2){
                                 thisisColorPrinter=true;
                             }
                         }

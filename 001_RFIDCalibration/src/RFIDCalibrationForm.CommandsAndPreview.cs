@@ -176,7 +176,7 @@ namespace RFIDCalibration
                 // This is the first of the two commands in this handler. Like the command text, it
                 // ends in CR LF.
                 byte[] sendbytes = new byte[]{
-                        0x23,0x55,0x4D,0x3E,0x49,0x46,(byte)0x0D,(byte)0x0A};
+                        0x23,0x55,0x4D,0x3E,0x49,0x46,0x0D,0x0A};
 
                 bool issend = false;
                 if (!String.IsNullOrEmpty(usbPath))//如果连接USB
@@ -236,7 +236,7 @@ namespace RFIDCalibration
                 if (mr1 == DialogResult.Yes)
                 {
                     byte[] printbytes = new byte[]{
-                        0x5E,0x40,(byte)0x0D,(byte)0x0A};
+                        0x5E,0x40,0x0D,0x0A};
                     issend = false;
                     if (!String.IsNullOrEmpty(usbPath))//如果连接USB
                     {
@@ -388,8 +388,7 @@ namespace RFIDCalibration
                         using (FileStream fs = new FileStream(filename, FileMode.Open))
                         {
                             filebytes = new byte[fs.Length];
-                            int filelength = (int)fs.Length;
-                            fs.Read(filebytes, 0, filelength);
+                            fs.Read(filebytes, 0, (int)fs.Length);
                         }
                         // An empty file sends nothing and shows no message.
                         if (filebytes != null && filebytes.Length != 0)
@@ -560,7 +559,7 @@ namespace RFIDCalibration
 
                     // The parameterless EncoderParameters constructor allocates one slot, so
                     // Param[0] exists.
-                    encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)imgQuality);
+                    encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, imgQuality);
                     sensorBitmap.Save(filename, jpegInformation, encoderParameters);
                 }
             }

@@ -422,7 +422,7 @@ namespace RFIDCalibration
 									// Example: 300 dpi gives 11.81 dots/mm, so 236 dots (19.98 mm)
 									// becomes 20 mm. A reply that will not parse leaves the tag
 									// distance controls hidden.
-									tagDistanceMm = (int)(float.Parse(tcheckresult) / (float)(printerDpi / 25.4f) + 0.5f);
+									tagDistanceMm = (int)(float.Parse(tcheckresult) / (printerDpi / 25.4f) + 0.5f);
 									tagDistanceTextBox.Text = tagDistanceMm.ToString();
 									tagDistanceLabel.Visible = true;
 									tagDistanceUnitLabel.Visible = true;

@@ -301,7 +301,7 @@ namespace RFIDCalibration
             else
             {
                 //这代表安装过了，就直接去加载
-                if (_tempReadData.ToString().StartsWith("zh"))
+                if (_tempReadData.StartsWith("zh"))
                 {
                     SetLang("zh", this, typeof(RFIDCalibrationForm));
                     CommonClass.LabelSoftLanguage = "zh";
@@ -373,9 +373,6 @@ namespace RFIDCalibration
                 MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("zh") ? "请输入数字！" : "Please enter a number!", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            string numberValue_Lines = feedTextBox.Text;
-            string numberValue_right = rightTextBox.Text;
-            string numberValue_Down = downTextBox.Text;
 
             // The inputs are inserted verbatim into the command text. For example, feed 5, right
             // 3, down 2 yields "FEED 5", "CALRIGHT 3" and "CALDOWN 2" lines. Each command ends
@@ -387,11 +384,11 @@ namespace RFIDCalibration
                 + "DISPLAY 3\n"
                 + "CALEND 1\n"
                 + "SETNUM 0,0,0,0,0,0\n"
-                + "FEED " + numberValue_Lines + "\n"
+                + "FEED " + feedTextBox.Text + "\n"
                 + "DISPLAY 3\n"
-                + "CALRIGHT " + numberValue_right + "\n"
+                + "CALRIGHT " + rightTextBox.Text + "\n"
                 + "DISPLAY 3\n"
-                + "CALDOWN " + numberValue_Down + "\n";
+                + "CALDOWN " + downTextBox.Text + "\n";
 
             byte[] _databyte;
             // The encoding must match the one the printer side expects. The text is ASCII apart

@@ -466,8 +466,8 @@ namespace RFIDCalibration
                     // NumericUpDown.Value throws ArgumentOutOfRangeException when the value is
                     // outside the control's Minimum and Maximum. The catch below then shows that
                     // message, and the rest of the update is skipped.
-                    writePowerNumeric.Value = (decimal)writePower;
-                    powerModeNumeric.Value = (decimal)powerMode;
+                    writePowerNumeric.Value = writePower;
+                    powerModeNumeric.Value = powerMode;
                     // Only 1 selects the first direction item. Any other value selects the second.
                     if (offsetDirection == 1)
                     {
@@ -575,8 +575,7 @@ namespace RFIDCalibration
                             // nothing.
                             if (!string.IsNullOrEmpty(feedback))
                             {
-                                string rfidChipname = CommonClass.getRfidChipname(feedback);
-                                chipNameLabel.Text = rfidChipname;
+                                chipNameLabel.Text = CommonClass.getRfidChipname(feedback);
                                 // A setting command is sent only when the chip name differs from
                                 // the last one sent, so repeated RSSI updates for the same tag
                                 // don't resend it. lastChipName starts as null, so the first chip

@@ -107,7 +107,7 @@ namespace RFIDCalibration
                 }
                 // Height is divided into 24 steps. For example, a 480-pixel image gives 20 pixels
                 // per step.
-                float num = ((float) this.calibrationImage.Height) / 24f;
+                float num = this.calibrationImage.Height / 24f;
                 // Adding 0.5 before the truncating cast rounds to the nearest step, counted from
                 // the bottom. With 20 px/step, Y=100 gives 24-5=19, Y=0 gives 24, and Y=479 gives
                 // 0.
@@ -140,7 +140,7 @@ namespace RFIDCalibration
             {
                 string str = "";
                 int num = 12;
-                float num2 = ((float) this.calibrationImage.Height) / 24f;
+                float num2 = this.calibrationImage.Height / 24f;
                 // Same conversion as the single click, so the value confirmed here matches the
                 // "Black Height" label.
                 num = 0x18 - ((int) ((e.Y / num2) + 0.5f));

@@ -141,9 +141,8 @@ namespace RFIDCalibration
             {
                 ((Socket) result.AsyncState).EndConnect(result);
             }
-            catch(Exception exception)
+            catch(Exception)
             {
-                string message = exception.Message;
             }
             finally
             {
