@@ -59,7 +59,7 @@ namespace RFIDCalibration
                     while (CommonClass.isPortOccuped(this.callBackPort))
                     {
                         this.callBackPort++;
-                        if (this.callBackPort > 65535)
+                        if (this.callBackPort > IPEndPoint.MaxPort)
                         {
                             this.callBackAddress = "";
                             if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
