@@ -22,7 +22,7 @@ namespace RFIDCalibration
 			this.printerComboBox = new System.Windows.Forms.ComboBox();
 			this.typeComboBox = new System.Windows.Forms.ComboBox();
 			this.typeLabel = new System.Windows.Forms.Label();
-			this.setRegisterButton = new System.Windows.Forms.Button();
+			this.refreshButton = new System.Windows.Forms.Button();
 			this.powerModeLabel = new System.Windows.Forms.Label();
 			this.writeSettingsButton = new System.Windows.Forms.Button();
 			this.powerModeNumeric = new System.Windows.Forms.NumericUpDown();
@@ -75,7 +75,7 @@ namespace RFIDCalibration
 			this.testPageButton = new System.Windows.Forms.Button();
 			this.sendButton = new System.Windows.Forms.Button();
 			this.commandLabel = new System.Windows.Forms.Label();
-			this.actionButton1 = new System.Windows.Forms.Button();
+			this.helpButton = new System.Windows.Forms.Button();
 			this.previewGroupBox = new System.Windows.Forms.GroupBox();
 			this.imagePanel = new System.Windows.Forms.Panel();
 			this.labelLengthButton = new System.Windows.Forms.Button();
@@ -99,7 +99,7 @@ namespace RFIDCalibration
 			this.rfidModuleVersionLabel = new System.Windows.Forms.Label();
 			this.rfidRegionLabel = new System.Windows.Forms.Label();
 			this.rfidFrequencyLabel = new System.Windows.Forms.Label();
-			this.dataButton3 = new System.Windows.Forms.Button();
+			this.dataFlashButton = new System.Windows.Forms.Button();
 			this.dataTextBox = new System.Windows.Forms.TextBox();
 			this.dataLabel6 = new System.Windows.Forms.Label();
 			this.chipNameLabel = new System.Windows.Forms.Label();
@@ -176,7 +176,7 @@ namespace RFIDCalibration
 			this.settingsGroupBox.Controls.Add(this.printerComboBox);
 			this.settingsGroupBox.Controls.Add(this.typeComboBox);
 			this.settingsGroupBox.Controls.Add(this.typeLabel);
-			this.settingsGroupBox.Controls.Add(this.setRegisterButton);
+			this.settingsGroupBox.Controls.Add(this.refreshButton);
 			this.settingsGroupBox.Controls.Add(this.powerModeLabel);
 			this.settingsGroupBox.Controls.Add(this.writeSettingsButton);
 			this.settingsGroupBox.Controls.Add(this.powerModeNumeric);
@@ -301,12 +301,12 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.typeLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30112));
 			this.typeLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30112);
 			// 
-			// setRegisterButton
+			// refreshButton
 			// 
-			componentResourceManager.ApplyResources(this.setRegisterButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144));
-			this.setRegisterButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144);
-			this.setRegisterButton.UseVisualStyleBackColor = true;
-			this.setRegisterButton.Click += new System.EventHandler(this.btnSetReg_Click);
+			componentResourceManager.ApplyResources(this.refreshButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144));
+			this.refreshButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144);
+			this.refreshButton.UseVisualStyleBackColor = true;
+			this.refreshButton.Click += new System.EventHandler(this.btnSetReg_Click);
 			// 
 			// powerModeLabel
 			// 
@@ -660,12 +660,12 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.commandLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32314));
 			this.commandLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32314);
 			// 
-			// actionButton1
+			// helpButton
 			// 
-			componentResourceManager.ApplyResources(this.actionButton1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32332));
-			this.actionButton1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32332);
-			this.actionButton1.UseVisualStyleBackColor = true;
-			this.actionButton1.Click += new System.EventHandler(this.ClearImageButton_Click);
+			componentResourceManager.ApplyResources(this.helpButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32332));
+			this.helpButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32332);
+			this.helpButton.UseVisualStyleBackColor = true;
+			this.helpButton.Click += new System.EventHandler(this.HelpButton_Click);
 			// 
 			// previewGroupBox
 			// 
@@ -796,7 +796,7 @@ namespace RFIDCalibration
 			this.dataPanel.Controls.Add(this.rfidModuleVersionLabel);
 			this.dataPanel.Controls.Add(this.rfidRegionLabel);
 			this.dataPanel.Controls.Add(this.rfidFrequencyLabel);
-			this.dataPanel.Controls.Add(this.dataButton3);
+			this.dataPanel.Controls.Add(this.dataFlashButton);
 			this.dataPanel.Controls.Add(this.dataTextBox);
 			this.dataPanel.Controls.Add(this.dataLabel6);
 			this.dataPanel.Controls.Add(this.chipNameLabel);
@@ -860,12 +860,12 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.rfidFrequencyLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476));
 			this.rfidFrequencyLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476);
 			// 
-			// dataButton3
+			// dataFlashButton
 			// 
-			componentResourceManager.ApplyResources(this.dataButton3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34504));
-			this.dataButton3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34504);
-			this.dataButton3.UseVisualStyleBackColor = true;
-			this.dataButton3.Click += new System.EventHandler(this.Data_Button_Click);
+			componentResourceManager.ApplyResources(this.dataFlashButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34504));
+			this.dataFlashButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34504);
+			this.dataFlashButton.UseVisualStyleBackColor = true;
+			this.dataFlashButton.Click += new System.EventHandler(this.Data_Button_Click);
 			// 
 			// dataTextBox
 			// 
@@ -933,7 +933,7 @@ namespace RFIDCalibration
 			// 
 			componentResourceManager.ApplyResources(this, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8184));
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.Controls.Add(this.actionButton1);
+			this.Controls.Add(this.helpButton);
 			this.Controls.Add(this.importSettingButton);
 			this.Controls.Add(this.mainTabControl);
 			this.Controls.Add(this.previewGroupBox);

@@ -631,7 +631,7 @@ namespace RFIDCalibration
             
         }
         [MethodImpl(MethodImplOptions.NoInlining)] 
-        private void ClearImageButton_Click(object sender, EventArgs e)
+        private void HelpButton_Click(object sender, EventArgs e)
         {
             string info = "";
             if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))

@@ -240,7 +240,7 @@ namespace RFIDCalibration
             // These controls are disabled while the printer exchange runs, so the user cannot
             // start another command in the middle of it. The finally block re-enables them on
             // every exit path, including the early returns below.
-            this.setRegisterButton.Enabled = false;
+            this.refreshButton.Enabled = false;
             this.writeSettingsButton.Enabled = false;
             this.calibrationButton.Enabled = false;
             this.burnButton.Enabled = false;
@@ -287,7 +287,7 @@ namespace RFIDCalibration
                 }
 
                 // The chip check and the RSSI read happen only when isReading is true. That same
-                // flag decides whether dataButton3 is enabled afterwards.
+                // flag decides whether dataFlashButton is enabled afterwards.
                 if (isReading)
                 {
                     // The backscatter check runs only when the label text ends in "CHIP". Other
@@ -389,15 +389,15 @@ namespace RFIDCalibration
             }
             finally
             {
-                this.setRegisterButton.Enabled = true;
+                this.refreshButton.Enabled = true;
                 this.writeSettingsButton.Enabled = true;
                 if (isReading)
                 {
-                    this.dataButton3.Enabled = true;
+                    this.dataFlashButton.Enabled = true;
                 }
                 else
                 {
-                    this.dataButton3.Enabled = false;
+                    this.dataFlashButton.Enabled = false;
                 }
                 this.calibrationButton.Enabled = true;
                 this.burnButton.Enabled = true;

@@ -56,7 +56,7 @@ namespace RFIDCalibration
         private TabControl mainTabControl;
         private TabPage settingsTabPage;
         private GroupBox settingsGroupBox;
-        private Button setRegisterButton;
+        private Button refreshButton;
         private Label powerModeLabel;
         private Button writeSettingsButton;
         private NumericUpDown powerModeNumeric;
@@ -113,7 +113,7 @@ namespace RFIDCalibration
         private Label measureResultLabel;
         private Label passCountLabel;
         private Label failCountLabel;
-        private Button dataButton3;
+        private Button dataFlashButton;
         private Label commandLabel;
         private SaveFileDialog saveFileDialog;
         private ComboBox printerComboBox;
@@ -122,7 +122,7 @@ namespace RFIDCalibration
         private ComboBox typeComboBox;
         private ComboBox optionComboBox;
         private Label dataLabel8;
-        private Button actionButton1;
+        private Button helpButton;
         private OpenFileDialog openFileDialog;
         private CheckBox settingsCheckBox;
         private Label sensorRangeLabel;
