@@ -212,8 +212,8 @@ namespace RFIDCalibration
         /// </summary>
         void comboBoxI2CReg_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Same index selection as the Set button, so changing the selection writes
-            // immediately.
+            // Same index selection as btnSetReg_Click (refreshButton), so changing the selection
+            // writes immediately.
             if (calibrationMode == 0)
             {
                 selectedPrinterIndex = printerComboBox.SelectedIndex;
