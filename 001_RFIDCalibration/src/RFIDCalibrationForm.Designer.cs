@@ -108,7 +108,7 @@ namespace RFIDCalibration
 			this.measureResultLabel = new System.Windows.Forms.Label();
 			this.passCountLabel = new System.Windows.Forms.Label();
 			this.failCountLabel = new System.Windows.Forms.Label();
-			this.dataLabel12 = new System.Windows.Forms.Label();
+			this.inkErrorLabel = new System.Windows.Forms.Label();
 			this.importSettingButton = new System.Windows.Forms.Button();
 			this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 			this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
@@ -805,7 +805,7 @@ namespace RFIDCalibration
 			this.dataPanel.Controls.Add(this.measureResultLabel);
 			this.dataPanel.Controls.Add(this.passCountLabel);
 			this.dataPanel.Controls.Add(this.failCountLabel);
-			this.dataPanel.Controls.Add(this.dataLabel12);
+			this.dataPanel.Controls.Add(this.inkErrorLabel);
 			componentResourceManager.ApplyResources(this.dataPanel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34224));
 			this.dataPanel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34224);
 			// 
@@ -913,10 +913,10 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.failCountLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762));
 			this.failCountLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762);
 			// 
-			// dataLabel12
+			// inkErrorLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel12, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798));
-			this.dataLabel12.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798);
+			componentResourceManager.ApplyResources(this.inkErrorLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798));
+			this.inkErrorLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798);
 			// 
 			// importSettingButton
 			// 

@@ -458,7 +458,7 @@ namespace RFIDCalibration
                 {
                     info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20046);
                 }
-                this.dataLabel12.Text = info + lestInkErrorDots.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                this.inkErrorLabel.Text = info + lestInkErrorDots.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
             }
 
             // The pink marker is drawn after the red one, so it covers the red one where they

@@ -127,7 +127,7 @@ namespace RFIDCalibration
         private CheckBox settingsCheckBox;
         private Label sensorRangeLabel;
         private TextBox stopDotTextBox;
-        private Label dataLabel12;
+        private Label inkErrorLabel;
         private Button importSettingButton;
         private Label imageLabel2;
         private Button labelLengthButton;
