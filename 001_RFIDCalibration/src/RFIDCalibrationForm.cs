@@ -28,11 +28,11 @@ namespace RFIDCalibration
         private bool isConnected;
         private int calibrationMode;
         private string usbPath;
-        private int usbIndex;
+        private int selectedPrinterIndex;
         private string netAddress;
         private int netPort;
-        private string driverName;
-        private int driverIndex;
+        private string callBackAddress;
+        private int callBackPort;
         private string lastChipName;
         private bool isReading;
         private bool stopRequested;
@@ -41,9 +41,9 @@ namespace RFIDCalibration
         private byte[] receiveBuffer;
         private int readPower;
         private int writePower;
-        private int rfidOffset;
+        private int powerMode;
         private int offsetDirection;
-        private int rfidRetries;
+        private int tagDistanceMm;
         private string exportContent;
         private float firmwareVersion;
         private bool rfidSupported;
@@ -56,22 +56,22 @@ namespace RFIDCalibration
         private TabControl mainTabControl;
         private TabPage settingsTabPage;
         private GroupBox settingsGroupBox;
-        private Button settingsButton1;
-        private Label settingsLabel1;
-        private Button settingsButton2;
-        private NumericUpDown numericUpDown1;
-        private Label settingsLabel2;
-        private NumericUpDown numericUpDown2;
-        private Label settingsLabel3;
-        private NumericUpDown numericUpDown3;
-        private Button settingsButton3;
-        private Label settingsLabel4;
-        private Label settingsLabel5;
-        private Label settingsLabel6;
-        private Label settingsLabel7;
-        private Label settingsLabel8;
-        private Label settingsLabel9;
-        private Label settingsLabel10;
+        private Button refreshButton;
+        private Label powerModeLabel;
+        private Button writeSettingsButton;
+        private NumericUpDown powerModeNumeric;
+        private Label writePowerLabel;
+        private NumericUpDown writePowerNumeric;
+        private Label readPowerLabel;
+        private NumericUpDown readPowerNumeric;
+        private Button burnButton;
+        private Label writePowerUnitLabel;
+        private Label readPowerUnitLabel;
+        private Label firmwareLabel;
+        private Label dpiLabel;
+        private Label sensorTitleLabel;
+        private Label rfidInstalledLabel;
+        private Label rfidStateLabel;
         private TabPage calibrationTabPage;
         private GroupBox calibrationGroupBox;
         private Label calibrationLabel1;
@@ -81,10 +81,10 @@ namespace RFIDCalibration
         private Button printSettingsButton;
         private Label calibrationLabel3;
         private Button calibrationButton;
-        private Label calibrationLabel4;
-        private Label calibrationLabel5;
-        private Label calibrationLabel6;
-        private Label calibrationLabel7;
+        private Label firmwareLabel2;
+        private Label dpiLabel2;
+        private Label rfidInstalledLabel2;
+        private Label rfidStateLabel2;
         private Label calibrationLabel8;
         private TabPage commandTabPage;
         private Button loadFileButton;
@@ -99,21 +99,21 @@ namespace RFIDCalibration
         private Button saveImageButton;
         private PictureBox calibrationPictureBox;
         private Panel dataPanel;
-        private Button dataButton1;
+        private Button startDotButton;
         private Label dataLabel1;
-        private TextBox dataInputTextBox1;
-        private Label dataLabel2;
-        private Button dataButton2;
+        private TextBox startDotTextBox;
+        private Label rfidModuleTypeLabel;
+        private Button stopDotButton;
         private TextBox dataTextBox;
-        private Label dataLabel3;
-        private Label dataLabel7;
-        private Label dataLabel4;
+        private Label rfidModuleVersionLabel;
+        private Label chipNameLabel;
+        private Label rfidRegionLabel;
         private PictureBox previewPictureBox;
-        private Label dataLabel5;
-        private Label dataLabel9;
-        private Label dataLabel10;
-        private Label dataLabel11;
-        private Button dataButton3;
+        private Label rfidFrequencyLabel;
+        private Label measureResultLabel;
+        private Label passCountLabel;
+        private Label failCountLabel;
+        private Button dataFlashButton;
         private Label commandLabel;
         private SaveFileDialog saveFileDialog;
         private ComboBox printerComboBox;
@@ -122,19 +122,19 @@ namespace RFIDCalibration
         private ComboBox typeComboBox;
         private ComboBox optionComboBox;
         private Label dataLabel8;
-        private Button actionButton1;
+        private Button helpButton;
         private OpenFileDialog openFileDialog;
         private CheckBox settingsCheckBox;
-        private Label imageLabel4;
-        private TextBox dataInputTextBox2;
-        private Label dataLabel12;
-        private Button actionButton2;
+        private Label sensorRangeLabel;
+        private TextBox stopDotTextBox;
+        private Label inkErrorLabel;
+        private Button importSettingButton;
         private Label imageLabel2;
-        private Button imageButton;
+        private Button labelLengthButton;
         private Label imageLabel3;
-        private TextBox imageTextBox;
+        private TextBox labelLengthTextBox;
         private Label imageLabel5;
-        private ComboBox sizeComboBox;
+        private ComboBox sensorGainComboBox;
         private Label optionLabel;
         private Label typeLabel;
         private TabPage infoTabPage;
@@ -147,11 +147,11 @@ namespace RFIDCalibration
         private Label infoLabel2;
         private TextBox infoTextBox2;
         private Label infoLabel3;
-        private TextBox infoTextBox3;
+        private TextBox feedTextBox;
         private Label infoLabel4;
-        private TextBox infoTextBox4;
+        private TextBox downTextBox;
         private Label infoLabel5;
-        private TextBox infoTextBox5;
+        private TextBox rightTextBox;
         private Panel uhfPanel;
         private Panel hfPanel;
         private ComboBox rfidModuleComboBox;
@@ -233,10 +233,10 @@ namespace RFIDCalibration
                                 // The handler is detached while the selection is set from printer
                                 // data, so the combo box doesn't raise its change event and send
                                 // the gain back to the printer. It is reattached right after.
-                                sizeComboBox.SelectedIndexChanged -= cbbPrinterSpeed_SelectedIndexChanged;
-                                sizeComboBox.SelectedItem = sensorGain.ToString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908));
-                                sizeComboBox.SelectedIndexChanged += cbbPrinterSpeed_SelectedIndexChanged;
-                                sizeComboBox.Enabled = true;
+                                sensorGainComboBox.SelectedIndexChanged -= sensorGainComboBox_SelectedIndexChanged;
+                                sensorGainComboBox.SelectedItem = sensorGain.ToString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6908));
+                                sensorGainComboBox.SelectedIndexChanged += sensorGainComboBox_SelectedIndexChanged;
+                                sensorGainComboBox.Enabled = true;
                                 thresholdValue = Convert.ToInt32(values[1]);
                             }
                             if (sections[0].IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6916)) != -1)
@@ -277,10 +277,10 @@ namespace RFIDCalibration
                                     // the float division gives infinity and the int cast yields an
                                     // undefined value rather than throwing.
                                     lengthMm = (int)(pointCount / (printerDpi / 25.4f) + 0.5f);
-                                    imageLabel4.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6922) + maxSensorValue + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6934) + minSensorValue + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6950) + thresholdValue;
-                                    imageTextBox.Text = lengthMm.ToString();
-                                    imageTextBox.Enabled = true;
-                                    imageButton.Enabled = true;
+                                    sensorRangeLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6922) + maxSensorValue + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6934) + minSensorValue + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(6950) + thresholdValue;
+                                    labelLengthTextBox.Text = lengthMm.ToString();
+                                    labelLengthTextBox.Enabled = true;
+                                    labelLengthButton.Enabled = true;
                                 }
                                 catch { }
 
@@ -376,7 +376,7 @@ namespace RFIDCalibration
                                     font2.Dispose();
                                     font2 = new Font(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7010), titleSize);
                                 }
-                                graphics.DrawString(settingsLabel8.Text, font2, Brushes.Black, new PointF(50f, sensorBitmap.Height - titleSize - 20));
+                                graphics.DrawString(sensorTitleLabel.Text, font2, Brushes.Black, new PointF(50f, sensorBitmap.Height - titleSize - 20));
                                 font2.Dispose();
                                 graphics.Dispose();
                                 calibrationPictureBox.Image = sensorBitmap;
@@ -388,19 +388,19 @@ namespace RFIDCalibration
                                 {
                                     if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                                     {
-                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7018) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
+                                        measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7018) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
                                     else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                                     {
-                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7056) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
+                                        measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7056) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
                                     else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
                                     {
-                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7086) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
+                                        measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7086) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
                                     else
                                     {
-                                        dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7112) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
+                                        measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7112) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7040) + gapLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7046);
                                     }
                                 }
                             }
@@ -462,12 +462,12 @@ namespace RFIDCalibration
                     {
                         previous.Dispose();
                     }
-                    numericUpDown3.Value = readPower;
+                    readPowerNumeric.Value = readPower;
                     // NumericUpDown.Value throws ArgumentOutOfRangeException when the value is
                     // outside the control's Minimum and Maximum. The catch below then shows that
                     // message, and the rest of the update is skipped.
-                    numericUpDown2.Value = (decimal)writePower;
-                    numericUpDown1.Value = (decimal)rfidOffset;
+                    writePowerNumeric.Value = writePower;
+                    powerModeNumeric.Value = powerMode;
                     // Only 1 selects the first direction item. Any other value selects the second.
                     if (offsetDirection == 1)
                     {
@@ -477,12 +477,12 @@ namespace RFIDCalibration
                     {
                         optionComboBox.SelectedItem = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7166);
                     }
-                    dataInputTextBox2.Text = rfidRetries.ToString();
+                    stopDotTextBox.Text = tagDistanceMm.ToString();
                     if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                     {
                         if (gapLength <= .08f)
                         {
-                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7180) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                            measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7180) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             // The warning appears only when the gap is between 0 and 0.08
                             // inclusive. A negative gap still switches to sample-count length, but
                             // without the warning.
@@ -491,74 +491,74 @@ namespace RFIDCalibration
                                 MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7212), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7272) + positiveCount.ToString();
-                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7294) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                        passCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7272) + positiveCount.ToString();
+                        failCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7294) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
                     else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                     {
                         if (gapLength <= .08f)
                         {
-                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7316) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                            measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7316) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             if (gapLength >= 0)
                             {
                                 MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7340), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7382) + positiveCount.ToString();
-                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7404) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                        passCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7382) + positiveCount.ToString();
+                        failCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7404) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
                     else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
                     {
                         if (gapLength <= .08f)
                         {
-                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7426) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                            measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7426) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             if (gapLength >= 0)
                             {
                                 MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7464), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7544) + positiveCount.ToString();
-                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7566) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                        passCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7544) + positiveCount.ToString();
+                        failCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7566) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
                     else
                     {
                         if (gapLength <= .08f)
                         {
-                            dataLabel9.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7590) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                            measureResultLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7590) + labelLength.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                             if (gapLength >= 0)
                             {
                                 MessageBox.Show(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7642), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7254), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                             }
                         }
-                        dataLabel10.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7840) + positiveCount.ToString();
-                        dataLabel11.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7870) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                        passCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7840) + positiveCount.ToString();
+                        failCountLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7870) + negativeCount.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
                     }
                     // Chip identification runs only in calibration mode 0. Other modes clear the
                     // chip name.
                     if (calibrationMode == 0)
                     {
-                        // With an offset of 0, a fixed localized text is shown and the printer is
+                        // With a power mode of 0, a fixed localized text is shown and the printer is
                         // not queried.
-                        if (rfidOffset == 0)
+                        if (powerMode == 0)
                         {
                             if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                             {
-                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7916);
+                                chipNameLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7916);
                             }
                             else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
                             {
-                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7940);
+                                chipNameLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7940);
                             }
                             else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
                             {
-                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7964);
+                                chipNameLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7964);
                             }
                             else
                             {
-                                dataLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8002);
+                                chipNameLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8002);
                             }
                         }
-                        else if (dataLabel7.Visible)
+                        else if (chipNameLabel.Visible)
                         {
                             string feedback = "";
                             if (!string.IsNullOrEmpty(usbPath))
@@ -575,18 +575,17 @@ namespace RFIDCalibration
                             // nothing.
                             if (!string.IsNullOrEmpty(feedback))
                             {
-                                string rfidChipname = CommonClass.getRfidChipname(feedback);
-                                dataLabel7.Text = rfidChipname;
+                                chipNameLabel.Text = CommonClass.getRfidChipname(feedback);
                                 // A setting command is sent only when the chip name differs from
                                 // the last one sent, so repeated RSSI updates for the same tag
                                 // don't resend it. lastChipName starts as null, so the first chip
                                 // identified always triggers a send.
-                                if (string.Compare(lastChipName, dataLabel7.Text) != 0)
+                                if (string.Compare(lastChipName, chipNameLabel.Text) != 0)
                                 {
                                     string command = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8094);
                                     // Chip names containing any of the three markers get the
                                     // alternate command. All other chips get the default one.
-                                    if (dataLabel7.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8116)) != -1 || dataLabel7.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(3566)) != -1 || dataLabel7.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8140)) != -1)
+                                    if (chipNameLabel.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8116)) != -1 || chipNameLabel.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(3566)) != -1 || chipNameLabel.Text.IndexOf(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8140)) != -1)
                                     {
                                         command = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8162);
                                     }
@@ -603,14 +602,14 @@ namespace RFIDCalibration
                                     }
                                     // The chip name is recorded even if the send fails, so a
                                     // failed send is not retried for the same chip.
-                                    lastChipName = dataLabel7.Text;
+                                    lastChipName = chipNameLabel.Text;
                                 }
                             }
                         }
                     }
                     else
                     {
-                        dataLabel7.Text = "";
+                        chipNameLabel.Text = "";
                     }
                     return;
                 }

@@ -29,8 +29,8 @@ namespace Tests.Calibration
                 // then the trailer that is not a row.
                 form.ShowCalibraRSSI(string.Join(H(1624), "0", "1", "1", "0", "200", "200", "200", "0", "end"));
 
-                Assert.Equal(H(7840) + "2", Get<System.Windows.Forms.Label>(form, "dataLabel10").Text);
-                Assert.Equal(H(7870) + "3" + H(7204), Get<System.Windows.Forms.Label>(form, "dataLabel11").Text);
+                Assert.Equal(H(7840) + "2", Get<System.Windows.Forms.Label>(form, "passCountLabel").Text);
+                Assert.Equal(H(7870) + "3" + H(7204), Get<System.Windows.Forms.Label>(form, "failCountLabel").Text);
                 Assert.Equal(Get<PictureBox>(form, "previewPictureBox").Height / 8f, Get<float>(form, "displayScale"));
                 // No gap was measured, so the media counts as continuous and the user is warned.
                 Assert.Equal(new[] { H(7642) }, dialogs.Texts);
@@ -68,7 +68,7 @@ namespace Tests.Calibration
 
                 Assert.Equal(printer.DevicePath, Get<string>(form, "usbPath"));
                 Assert.Equal(300, Get<int>(form, "printerDpi"));
-                Assert.Equal(H(11722) + "300", Get<System.Windows.Forms.Label>(form, "settingsLabel7").Text);
+                Assert.Equal(H(11722) + "300", Get<System.Windows.Forms.Label>(form, "dpiLabel").Text);
                 // 236 dots at 300 dpi are 19.98 mm.
                 Assert.Equal("20", Get<TextBox>(form, "tagDistanceTextBox").Text);
                 // The RFID state reply ("none") has no fields, so the query stops with its message.
@@ -88,10 +88,10 @@ namespace Tests.Calibration
             using (var form = new RFIDCalibrationForm())
             using (var dialogs = new Dialogs(DialogResult.OK))
             {
-                string moduleType = Get<System.Windows.Forms.Label>(form, "dataLabel2").Text;
+                string moduleType = Get<System.Windows.Forms.Label>(form, "rfidModuleTypeLabel").Text;
                 Assert.True((bool)Call(form, "InitPrinterInfo"));
                 Assert.Empty(dialogs.Texts);
-                Assert.Equal(moduleType, Get<System.Windows.Forms.Label>(form, "dataLabel2").Text);
+                Assert.Equal(moduleType, Get<System.Windows.Forms.Label>(form, "rfidModuleTypeLabel").Text);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Tests.Calibration
             using (var dialogs = new Dialogs(DialogResult.Yes))
             {
                 Set(form, "usbPath", printer.DevicePath);
-                Get<TextBox>(form, "dataInputTextBox1").Text = "150";
+                Get<TextBox>(form, "startDotTextBox").Text = "150";
                 Call(form, "btnPrintStartDot_Click", null, EventArgs.Empty);
 
                 Assert.Equal("~HQES~S,ECHO,1\r\nM,177,D1,0000150\r\n^01\r\nQ,0\r\nq203\r\nZB\r\nE\r\n", printer.Received);
@@ -152,13 +152,13 @@ namespace Tests.Calibration
             using (var dialogs = new Dialogs(DialogResult.OK))
             {
                 Set(form, "usbPath", printer.DevicePath);
-                Get<TextBox>(form, "infoTextBox3").Text = "5";
-                Get<TextBox>(form, "infoTextBox4").Text = "2";
-                Get<TextBox>(form, "infoTextBox5").Text = "3";
+                Get<TextBox>(form, "feedTextBox").Text = "5";
+                Get<TextBox>(form, "downTextBox").Text = "2";
+                Get<TextBox>(form, "rightTextBox").Text = "3";
                 Call(form, "nextBtn_Click", null, EventArgs.Empty);
                 Assert.EndsWith("SETNUM 0,0,0,0,0,0\nFEED 5\nDISPLAY 3\nCALRIGHT 3\nDISPLAY 3\nCALDOWN 2\n", printer.Received);
 
-                Get<TextBox>(form, "infoTextBox4").Text = "-2";
+                Get<TextBox>(form, "downTextBox").Text = "-2";
                 int sent = printer.Received.Length;
                 Call(form, "nextBtn_Click", null, EventArgs.Empty);
                 Assert.Equal("~HQES", printer.Received.Substring(sent));
@@ -196,7 +196,7 @@ namespace Tests.Calibration
             using (new Dialogs(DialogResult.Yes))
             {
                 Set(form, "usbPath", printer.DevicePath);
-                Get<ComboBox>(form, "sizeComboBox").SelectedItem = "5";
+                Get<ComboBox>(form, "sensorGainComboBox").SelectedItem = "5";
                 Assert.Equal(5, Get<int>(form, "sensorGain"));
                 Get<ComboBox>(form, "modeComboBox").SelectedIndex = 2;
                 Get<ComboBox>(form, "speedComboBox").SelectedIndex = 1;
@@ -228,7 +228,7 @@ namespace Tests.Calibration
             using (var dialogs = new Dialogs(DialogResult.OK))
             {
                 Set(form, "usbPath", printer.DevicePath);
-                Get<System.Windows.Forms.Label>(form, "dataLabel2").Text = "UHF CHIP";
+                Get<System.Windows.Forms.Label>(form, "rfidModuleTypeLabel").Text = "UHF CHIP";
                 Call(form, "WriteI2CRegister");
                 Assert.EndsWith("4", dialogs.Texts.Single());
                 Assert.DoesNotContain("80,12,6", printer.Received);
@@ -245,7 +245,7 @@ namespace Tests.Calibration
                 new Thread(() => { try { while (true) printer.AcceptTcpClient().Close(); } catch (Exception) { } }) { IsBackground = true }.Start();
                 using (var form = new RFIDCalibrationForm())
                 {
-                    Set(form, "driverName", IPAddress.Loopback.ToString());
+                    Set(form, "callBackAddress", IPAddress.Loopback.ToString());
                     var watch = Stopwatch.StartNew();
                     Assert.Equal("", Call(form, "QueryPrinterByNetCallBack", IPAddress.Loopback.ToString(), "query", 500));
                     Assert.InRange(watch.ElapsedMilliseconds, 400, 5000);

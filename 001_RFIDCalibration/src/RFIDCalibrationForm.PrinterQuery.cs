@@ -36,14 +36,14 @@ namespace RFIDCalibration
 				typeLabel.Visible = false;
 				typeComboBox.Visible = false;
 				settingsCheckBox.Visible = false;
-				settingsLabel3.Enabled = false;
-				numericUpDown3.Enabled = false;
-				settingsLabel5.Enabled = false;
-				settingsLabel2.Enabled = false;
-				numericUpDown2.Enabled = false;
-				settingsLabel4.Enabled = false;
-				settingsLabel1.Enabled = false;
-				numericUpDown1.Enabled = false;
+				readPowerLabel.Enabled = false;
+				readPowerNumeric.Enabled = false;
+				readPowerUnitLabel.Enabled = false;
+				writePowerLabel.Enabled = false;
+				writePowerNumeric.Enabled = false;
+				writePowerUnitLabel.Enabled = false;
+				powerModeLabel.Enabled = false;
+				powerModeNumeric.Enabled = false;
 				applyRfidSettingsButton.Enabled = false;
 				optionLabel.Visible = false;
 				optionComboBox.Visible = false;
@@ -57,7 +57,7 @@ namespace RFIDCalibration
 				readButton.Enabled = false;
 				saveButton.Enabled = false;
 				applyButton.Enabled = false;
-				dataLabel7.Visible = false;
+				chipNameLabel.Visible = false;
 				advancedLabel.Visible = false;
 				advancedNumeric.Visible = false;
 				advancedUnitLabel.Visible = false;
@@ -157,7 +157,7 @@ namespace RFIDCalibration
 						// that would otherwise lose the trimmed name.
 						usbPrinters[i1] = pInfo;
 						// Both combo boxes get identical items in the same order as usbPrinters or
-						// driverPrinters. usbIndex is used as an index into all of
+						// driverPrinters. selectedPrinterIndex is used as an index into all of
 						// these lists, so their order must stay in step.
 						printerComboBox.Items.Add(pInfo.printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printerport + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printermbsn);
 						calibrationPrinterComboBox.Items.Add(pInfo.printername + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printerport + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + pInfo.printermbsn);
@@ -177,7 +177,7 @@ namespace RFIDCalibration
 
 				// The previously used printer is looked up by name only on the first pass, when no
 				// index has been chosen yet. After that, the index the user chose is kept.
-				if (printerInfo != null && usbIndex == (-1))
+				if (printerInfo != null && selectedPrinterIndex == (-1))
 				{
 					if (usbPrinters.Count > 0)
 					{
@@ -200,7 +200,7 @@ namespace RFIDCalibration
 								}
 								if (string.Compare(usbPrinters[i1].printername, lqname) == 0)
 								{
-									usbIndex = i1;
+									selectedPrinterIndex = i1;
 									break;
 								}
 							}
@@ -212,7 +212,7 @@ namespace RFIDCalibration
 						{
 							if (printerInfo.printername.Length > 0 && string.Compare(driverPrinters[i1].printername, printerInfo.printername) == 0)
 							{
-								usbIndex = i1;
+								selectedPrinterIndex = i1;
 								break;
 							}
 						}
@@ -220,32 +220,32 @@ namespace RFIDCalibration
 				}
 				// An index that was never found, or that is out of range after a printer
 				// disappeared, falls back to the first entry.
-				if (usbIndex == (-1) || usbIndex >= printerComboBox.Items.Count)
+				if (selectedPrinterIndex == (-1) || selectedPrinterIndex >= printerComboBox.Items.Count)
 				{
-					usbIndex = 0;
+					selectedPrinterIndex = 0;
 				}
-				printerComboBox.SelectedIndex = usbIndex;
-				calibrationPrinterComboBox.SelectedIndex = usbIndex;
+				printerComboBox.SelectedIndex = selectedPrinterIndex;
+				calibrationPrinterComboBox.SelectedIndex = selectedPrinterIndex;
 
 				// USB takes precedence over the network. Each query below uses the device path
 				// when it is set and the IP address only otherwise, and sends nothing if both are
 				// empty.
 				if (usbPrinters.Count > 0)
 				{
-					usbPath = usbPrinters[usbIndex].printerdevpath;
+					usbPath = usbPrinters[selectedPrinterIndex].printerdevpath;
 				}
 				else if (driverPrinters.Count > 0)
 				{
 					// For a port with the prefix, the address is the port name with the prefix
 					// removed. For any other port, the address comes from the port configuration,
 					// and an empty result leaves the printer unreachable.
-					if (driverPrinters[usbIndex].printerport.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660)))
+					if (driverPrinters[selectedPrinterIndex].printerport.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660)))
 					{
-						netAddress = driverPrinters[usbIndex].printerport.Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660), "").Trim();
+						netAddress = driverPrinters[selectedPrinterIndex].printerport.Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(660), "").Trim();
 					}
 					else
 					{
-						string pp = CommonClass.GetPortIPaddress(driverPrinters[usbIndex].printerport);
+						string pp = CommonClass.GetPortIPaddress(driverPrinters[selectedPrinterIndex].printerport);
 						if (string.IsNullOrEmpty(pp))
 						{
 							netAddress = "";
@@ -357,8 +357,8 @@ namespace RFIDCalibration
 						}
 					}
 
-					settingsLabel6.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11492) + res_array[1].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11516), "").Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11530), "");
-					calibrationLabel4.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11492) + res_array[1].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11516), "").Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11530), "");
+					firmwareLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11492) + res_array[1].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11516), "").Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11530), "");
+					firmwareLabel2.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11492) + res_array[1].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11516), "").Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11530), "");
 					// Convert.ToInt32 throws on a resolution that is not numeric. The outer catch
 					// then shows the message and returns false.
 					printerDpi = Convert.ToInt32(res_array[3].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(908), ""));
@@ -422,8 +422,8 @@ namespace RFIDCalibration
 									// Example: 300 dpi gives 11.81 dots/mm, so 236 dots (19.98 mm)
 									// becomes 20 mm. A reply that will not parse leaves the tag
 									// distance controls hidden.
-									rfidRetries = (int)(float.Parse(tcheckresult) / (float)(printerDpi / 25.4f) + 0.5f);
-									tagDistanceTextBox.Text = rfidRetries.ToString();
+									tagDistanceMm = (int)(float.Parse(tcheckresult) / (printerDpi / 25.4f) + 0.5f);
+									tagDistanceTextBox.Text = tagDistanceMm.ToString();
 									tagDistanceLabel.Visible = true;
 									tagDistanceUnitLabel.Visible = true;
 									tagDistanceTextBox.Visible = true;
@@ -438,23 +438,23 @@ namespace RFIDCalibration
 
 					if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
 					{
-						settingsLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11664) + res_array[3];
-						calibrationLabel5.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11664) + res_array[3];
+						dpiLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11664) + res_array[3];
+						dpiLabel2.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11664) + res_array[3];
 					}
 					else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
 					{
-						settingsLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11682) + res_array[3];
-						calibrationLabel5.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11682) + res_array[3];
+						dpiLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11682) + res_array[3];
+						dpiLabel2.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11682) + res_array[3];
 					}
 					else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
 					{
-						settingsLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11700) + res_array[3];
-						calibrationLabel5.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11700) + res_array[3];
+						dpiLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11700) + res_array[3];
+						dpiLabel2.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11700) + res_array[3];
 					}
 					else
 					{
-						settingsLabel7.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11722) + res_array[3];
-						calibrationLabel5.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11722) + res_array[3];
+						dpiLabel.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11722) + res_array[3];
+						dpiLabel2.Text = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11722) + res_array[3];
 					}
 				}
 				else
@@ -498,31 +498,31 @@ namespace RFIDCalibration
 					rfidModuleState = int.Parse(res_array[1]);
 					if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
 					{
-						settingsLabel9.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12268) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12250);
-						calibrationLabel6.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12268) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12250);
-						settingsLabel10.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12310) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12288);
-						calibrationLabel7.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12310) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12288);
+						rfidInstalledLabel.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12268) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12250);
+						rfidInstalledLabel2.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12268) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12250);
+						rfidStateLabel.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12310) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12288);
+						rfidStateLabel2.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12310) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12288);
 					}
 					else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7000)))
 					{
-						settingsLabel9.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12350) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12332);
-						calibrationLabel6.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12350) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12332);
-						settingsLabel10.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12392) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12370);
-						calibrationLabel7.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12392) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12370);
+						rfidInstalledLabel.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12350) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12332);
+						rfidInstalledLabel2.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12350) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12332);
+						rfidStateLabel.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12392) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12370);
+						rfidStateLabel2.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12392) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12370);
 					}
 					else if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7078)))
 					{
-						settingsLabel9.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12438) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12414);
-						calibrationLabel6.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12438) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12414);
-						settingsLabel10.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12486) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12460);
-						calibrationLabel7.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12486) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12460);
+						rfidInstalledLabel.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12438) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12414);
+						rfidInstalledLabel2.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12438) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12414);
+						rfidStateLabel.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12486) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12460);
+						rfidStateLabel2.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12486) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12460);
 					}
 					else
 					{
-						settingsLabel9.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12574) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12518);
-						calibrationLabel6.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12574) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12518);
-						settingsLabel10.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12690) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12634);
-						calibrationLabel7.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12690) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12634);
+						rfidInstalledLabel.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12574) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12518);
+						rfidInstalledLabel2.Text = res_array[0] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12574) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12518);
+						rfidStateLabel.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12690) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12634);
+						rfidStateLabel2.Text = res_array[1] == dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(11474) ? dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12690) : dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(12634);
 					}
 				}
 				else
@@ -561,9 +561,9 @@ namespace RFIDCalibration
 				if (!string.IsNullOrEmpty(res) && res.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.RemoveEmptyEntries).Length > 4)
 				{
 					string[] res_array = res.Split(new string[] { dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) }, StringSplitOptions.RemoveEmptyEntries);
-					dataLabel2.Text = res_array[0];
-					dataLabel3.Text = res_array[1];
-					dataLabel4.Text = res_array[2];
+					rfidModuleTypeLabel.Text = res_array[0];
+					rfidModuleVersionLabel.Text = res_array[1];
+					rfidRegionLabel.Text = res_array[2];
 					// The frequency list is displayed with its separator replaced, and one
 					// trailing copy of the new separator is removed.
 					string frequency = res_array[4].Replace(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1096), dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13018));
@@ -571,7 +571,7 @@ namespace RFIDCalibration
 					{
 						frequency = frequency.Substring(0, frequency.Length - 1);
 					}
-					dataLabel5.Text = frequency;
+					rfidFrequencyLabel.Text = frequency;
 				}
 
 				if (!string.IsNullOrEmpty(usbPath))
@@ -593,7 +593,7 @@ namespace RFIDCalibration
 					// Firmware with this suffix uses the alternate position and power combo boxes
 					// instead of the read and write power numerics. Negative positions are clamped
 					// to 0.
-					if (calibrationLabel4.Text.EndsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13060)))
+					if (firmwareLabel2.Text.EndsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13060)))
 					{
 						int indleft = int.Parse(res_array[1]);
 						if (indleft < 0)
@@ -652,7 +652,7 @@ namespace RFIDCalibration
 						{
 							writePower = 0;
 						}
-						numericUpDown2.Value = writePower;
+						writePowerNumeric.Value = writePower;
 						if (res_array.Length > 4)
 						{
 							readPower = int.Parse(res_array[4]);
@@ -663,16 +663,16 @@ namespace RFIDCalibration
 						}
 						if (res_array.Length > 7)
 						{
-							rfidOffset = int.Parse(res_array[7]);
-							if (rfidOffset == 2)
+							powerMode = int.Parse(res_array[7]);
+							if (powerMode == 2)
 							{
 								readPower = int.Parse(res_array[5]);
 								writePower = int.Parse(res_array[6]);
 							}
 						}
-						numericUpDown3.Value = readPower;
-						numericUpDown2.Value = writePower;
-						numericUpDown1.Value = rfidOffset;
+						readPowerNumeric.Value = readPower;
+						writePowerNumeric.Value = writePower;
+						powerModeNumeric.Value = powerMode;
 
 						// The tag type query exists only from firmware 2.366 on. It accepts a
 						// two-field reply, or a five-field reply whose first field matches. Any
@@ -740,13 +740,13 @@ namespace RFIDCalibration
 				applyButton.Enabled = true;
 				// The firmware suffix decides which module panel is active. This must agree with
 				// the branch taken in the settings parse above.
-				if (calibrationLabel4.Text.EndsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13060)))
+				if (firmwareLabel2.Text.EndsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(13060)))
 				{
 					rfidModuleKind = 1;
 					rfidModuleComboBox.SelectedIndex = 1;
 					uhfPanel.Enabled = false;
 					hfPanel.Enabled = true;
-					dataLabel7.Visible = false;
+					chipNameLabel.Visible = false;
 					altPositionLabel.Enabled = true;
 					altPositionComboBox.Enabled = true;
 					altPositionUnitLabel.Enabled = true;
@@ -762,23 +762,23 @@ namespace RFIDCalibration
 					hfPanel.Enabled = false;
 					if (rfidSupported)
 					{
-						settingsLabel3.Enabled = true;
-						numericUpDown3.Enabled = true;
-						settingsLabel5.Enabled = true;
-						settingsLabel2.Enabled = true;
-						numericUpDown2.Enabled = true;
-						settingsLabel4.Enabled = true;
-						settingsLabel1.Enabled = true;
-						numericUpDown1.Enabled = true;
+						readPowerLabel.Enabled = true;
+						readPowerNumeric.Enabled = true;
+						readPowerUnitLabel.Enabled = true;
+						writePowerLabel.Enabled = true;
+						writePowerNumeric.Enabled = true;
+						writePowerUnitLabel.Enabled = true;
+						powerModeLabel.Enabled = true;
+						powerModeNumeric.Enabled = true;
 						applyRfidSettingsButton.Enabled = true;
 						calibrationButton.Enabled = true;
 						if (!CommonClass.rfidshowchipname)
 						{
-							dataLabel7.Visible = false;
+							chipNameLabel.Visible = false;
 						}
 						else
 						{
-							dataLabel7.Visible = true;
+							chipNameLabel.Visible = true;
 						}
 					}
 					else

@@ -49,11 +49,11 @@ namespace RFIDCalibration
             driverPrinters = new List<CommonClass.PrinterDriverINFO>();//获取已经安装的驱动
             printerDpi = 203;
             usbPath = "";
-            usbIndex = -1;
+            selectedPrinterIndex = -1;
             netAddress = "";
             netPort = 9100;
-            driverName = "";
-            driverIndex = 9210;
+            callBackAddress = "";
+            callBackPort = 9210;
             lastChipName = "";
             isReading = true;
             // The event starts unsignaled, so any wait on it blocks until Set is called.
@@ -62,9 +62,9 @@ namespace RFIDCalibration
             receiveBuffer = new byte[1024];
             readPower = 22;//标签宽度mm
             writePower = 22;//标签长度mm
-            rfidOffset = 1;//第一个标签格式
+            powerMode = 1;//第一个标签格式
             offsetDirection = 9;//第9个标签模板
-            rfidRetries = 12;//标签长:12mm
+            tagDistanceMm = 12;//标签长:12mm
             InitializeComponent();
         }
         #endregion
@@ -301,7 +301,7 @@ namespace RFIDCalibration
             else
             {
                 //这代表安装过了，就直接去加载
-                if (_tempReadData.ToString().StartsWith("zh"))
+                if (_tempReadData.StartsWith("zh"))
                 {
                     SetLang("zh", this, typeof(RFIDCalibrationForm));
                     CommonClass.LabelSoftLanguage = "zh";
@@ -352,30 +352,27 @@ namespace RFIDCalibration
             
             // Fields are validated feed, down, right, and the first bad one gets focus. Only the
             // first error is shown.
-            if (!checkNum(infoTextBox3.Text))
+            if (!checkNum(feedTextBox.Text))
             {
-                infoTextBox3.Focus();
-                infoTextBox3.SelectAll();
+                feedTextBox.Focus();
+                feedTextBox.SelectAll();
                 MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("zh") ? "请输入数字！" : "Please enter a number!", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            if (!checkNum(infoTextBox4.Text))
+            if (!checkNum(downTextBox.Text))
             {
-                infoTextBox4.Focus();
-                infoTextBox4.SelectAll();
+                downTextBox.Focus();
+                downTextBox.SelectAll();
                 MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("zh") ? "请输入数字！" : "Please enter a number!", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            if (!checkNum(infoTextBox5.Text))
+            if (!checkNum(rightTextBox.Text))
             {
-                infoTextBox5.Focus();
-                infoTextBox5.SelectAll();
+                rightTextBox.Focus();
+                rightTextBox.SelectAll();
                 MessageBox.Show(CommonClass.LabelSoftLanguage.StartsWith("zh") ? "请输入数字！" : "Please enter a number!", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            string numberValue_Lines = infoTextBox3.Text;
-            string numberValue_right = infoTextBox5.Text;
-            string numberValue_Down = infoTextBox4.Text;
 
             // The inputs are inserted verbatim into the command text. For example, feed 5, right
             // 3, down 2 yields "FEED 5", "CALRIGHT 3" and "CALDOWN 2" lines. Each command ends
@@ -387,11 +384,11 @@ namespace RFIDCalibration
                 + "DISPLAY 3\n"
                 + "CALEND 1\n"
                 + "SETNUM 0,0,0,0,0,0\n"
-                + "FEED " + numberValue_Lines + "\n"
+                + "FEED " + feedTextBox.Text + "\n"
                 + "DISPLAY 3\n"
-                + "CALRIGHT " + numberValue_right + "\n"
+                + "CALRIGHT " + rightTextBox.Text + "\n"
                 + "DISPLAY 3\n"
-                + "CALDOWN " + numberValue_Down + "\n";
+                + "CALDOWN " + downTextBox.Text + "\n";
 
             byte[] _databyte;
             // The encoding must match the one the printer side expects. The text is ASCII apart

@@ -26,10 +26,10 @@ namespace RFIDCalibration
                 string info = "";
                 // The callback address and port are looked up once and kept in fields, so later
                 // queries reuse them without searching again.
-                if (string.IsNullOrEmpty(this.driverName))
+                if (string.IsNullOrEmpty(this.callBackAddress))
                 {
-                    this.driverName = CommonClass.getHostIPaddress(printerIP);
-                    if (string.IsNullOrEmpty(this.driverName))
+                    this.callBackAddress = CommonClass.getHostIPaddress(printerIP);
+                    if (string.IsNullOrEmpty(this.callBackAddress))
                     {
                         if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                         {
@@ -56,12 +56,12 @@ namespace RFIDCalibration
                     }
 
                     //look for a free port for the printer call back
-                    while (CommonClass.isPortOccuped(this.driverIndex))
+                    while (CommonClass.isPortOccuped(this.callBackPort))
                     {
-                        this.driverIndex++;
-                        if (this.driverIndex > 65535)
+                        this.callBackPort++;
+                        if (this.callBackPort > IPEndPoint.MaxPort)
                         {
-                            this.driverName = "";
+                            this.callBackAddress = "";
                             if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                             {
                                 info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19374) + this.netPort;
@@ -89,9 +89,9 @@ namespace RFIDCalibration
                 ZMNetClass netClass = new ZMNetClass();
                 // The listener must be started before the printer is told where to call back, or
                 // the printer's connection could arrive with nobody listening.
-                listener = new TcpListener(IPAddress.Parse(this.driverName), this.driverIndex);
+                listener = new TcpListener(IPAddress.Parse(this.callBackAddress), this.callBackPort);
                 listener.Start();
-                string callBackCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19512) + this.driverIndex + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.driverName + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19520);
+                string callBackCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19512) + this.callBackPort + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.callBackAddress + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19520);
                 // The callback target is sent first, then the query, so the printer already knows
                 // the port to answer on when the query arrives.
                 if (!netClass.SendBytestoPrinterByNet(printerIP, CommonClass.softwareEncoding.GetBytes(callBackCommand), timeOut))
@@ -206,7 +206,7 @@ namespace RFIDCalibration
             
             // This value is stored again here even though SendSetCommand already stores it from
             // the same control.
-            this.rfidOffset = System.Convert.ToInt32(this.numericUpDown1.Value);
+            this.powerMode = System.Convert.ToInt32(this.powerModeNumeric.Value);
             try
             {
                 if (!this.fillcalibrationUseLabelBitmap())
@@ -441,7 +441,7 @@ namespace RFIDCalibration
                 int lestInkErrorDots = int.Parse(lastPoint);
                 g.FillRectangle(Brushes.Red, 0, (byteLength - lestInkErrorDots) * stepLength,
                    bitmap2.Width, stepLength);
-                this.dataInputTextBox1.Text = lestInkErrorDots.ToString();
+                this.startDotTextBox.Text = lestInkErrorDots.ToString();
                 if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))
                 {
                     info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(19990);
@@ -458,16 +458,16 @@ namespace RFIDCalibration
                 {
                     info = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20046);
                 }
-                this.dataLabel12.Text = info + lestInkErrorDots.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
+                this.inkErrorLabel.Text = info + lestInkErrorDots.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(7204);
             }
 
             // The pink marker is drawn after the red one, so it covers the red one where they
-            // overlap. It also overwrites dataInputTextBox1 whenever calibratedLength is positive.
+            // overlap. It also overwrites startDotTextBox whenever calibratedLength is positive.
             if(calibratedLength > 0)
             {
                  g.FillRectangle(Brushes.Pink, 0, (byteLength - calibratedLength) * stepLength,
                    bitmap2.Width, stepLength);
-                this.dataInputTextBox1.Text = calibratedLength.ToString();
+                this.startDotTextBox.Text = calibratedLength.ToString();
             }
             g.Dispose();
             return bitmap2;
@@ -486,12 +486,12 @@ namespace RFIDCalibration
         [MethodImpl(MethodImplOptions.NoInlining)] 
         private bool SendSetCommand()
         {
-            string setCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20092) + this.numericUpDown3.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.numericUpDown2.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+            string setCommand = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20092) + this.readPowerNumeric.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.writePowerNumeric.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
 
-            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20100) + this.numericUpDown3.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.numericUpDown2.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20100) + this.readPowerNumeric.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1624) + this.writePowerNumeric.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
 
-            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20108) + this.numericUpDown1.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
-            this.rfidOffset = System.Convert.ToInt32(this.numericUpDown1.Value);
+            setCommand = setCommand + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(20108) + this.powerModeNumeric.Value.ToString() + dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(1004);
+            this.powerMode = System.Convert.ToInt32(this.powerModeNumeric.Value);
 
             // Mode settings are added only while this control is visible. An index outside 0..2
             // adds nothing.
@@ -561,7 +561,7 @@ namespace RFIDCalibration
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)] 
-        private void QueryButton_Click(object sender, EventArgs e)
+        private void WriteSettingsButton_Click(object sender, EventArgs e)
         {
             if (!this.fillcalibrationUseLabelBitmap())
             {
@@ -631,7 +631,7 @@ namespace RFIDCalibration
             
         }
         [MethodImpl(MethodImplOptions.NoInlining)] 
-        private void ClearImageButton_Click(object sender, EventArgs e)
+        private void HelpButton_Click(object sender, EventArgs e)
         {
             string info = "";
             if (CommonClass.LabelSoftLanguage.StartsWith(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(482)))

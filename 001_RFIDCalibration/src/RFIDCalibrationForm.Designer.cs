@@ -22,22 +22,22 @@ namespace RFIDCalibration
 			this.printerComboBox = new System.Windows.Forms.ComboBox();
 			this.typeComboBox = new System.Windows.Forms.ComboBox();
 			this.typeLabel = new System.Windows.Forms.Label();
-			this.settingsButton1 = new System.Windows.Forms.Button();
-			this.settingsLabel1 = new System.Windows.Forms.Label();
-			this.settingsButton2 = new System.Windows.Forms.Button();
-			this.numericUpDown1 = new System.Windows.Forms.NumericUpDown();
-			this.settingsLabel2 = new System.Windows.Forms.Label();
-			this.numericUpDown2 = new System.Windows.Forms.NumericUpDown();
-			this.settingsLabel3 = new System.Windows.Forms.Label();
-			this.numericUpDown3 = new System.Windows.Forms.NumericUpDown();
-			this.settingsButton3 = new System.Windows.Forms.Button();
-			this.settingsLabel4 = new System.Windows.Forms.Label();
-			this.settingsLabel5 = new System.Windows.Forms.Label();
-			this.settingsLabel6 = new System.Windows.Forms.Label();
-			this.settingsLabel7 = new System.Windows.Forms.Label();
-			this.settingsLabel8 = new System.Windows.Forms.Label();
-			this.settingsLabel9 = new System.Windows.Forms.Label();
-			this.settingsLabel10 = new System.Windows.Forms.Label();
+			this.refreshButton = new System.Windows.Forms.Button();
+			this.powerModeLabel = new System.Windows.Forms.Label();
+			this.writeSettingsButton = new System.Windows.Forms.Button();
+			this.powerModeNumeric = new System.Windows.Forms.NumericUpDown();
+			this.writePowerLabel = new System.Windows.Forms.Label();
+			this.writePowerNumeric = new System.Windows.Forms.NumericUpDown();
+			this.readPowerLabel = new System.Windows.Forms.Label();
+			this.readPowerNumeric = new System.Windows.Forms.NumericUpDown();
+			this.burnButton = new System.Windows.Forms.Button();
+			this.writePowerUnitLabel = new System.Windows.Forms.Label();
+			this.readPowerUnitLabel = new System.Windows.Forms.Label();
+			this.firmwareLabel = new System.Windows.Forms.Label();
+			this.dpiLabel = new System.Windows.Forms.Label();
+			this.sensorTitleLabel = new System.Windows.Forms.Label();
+			this.rfidInstalledLabel = new System.Windows.Forms.Label();
+			this.rfidStateLabel = new System.Windows.Forms.Label();
 			this.calibrationTabPage = new System.Windows.Forms.TabPage();
 			this.calibrationGroupBox = new System.Windows.Forms.GroupBox();
 			this.modeComboBox = new System.Windows.Forms.ComboBox();
@@ -48,10 +48,10 @@ namespace RFIDCalibration
 			this.printSettingsButton = new System.Windows.Forms.Button();
 			this.calibrationLabel3 = new System.Windows.Forms.Label();
 			this.calibrationButton = new System.Windows.Forms.Button();
-			this.calibrationLabel4 = new System.Windows.Forms.Label();
-			this.calibrationLabel5 = new System.Windows.Forms.Label();
-			this.calibrationLabel6 = new System.Windows.Forms.Label();
-			this.calibrationLabel7 = new System.Windows.Forms.Label();
+			this.firmwareLabel2 = new System.Windows.Forms.Label();
+			this.dpiLabel2 = new System.Windows.Forms.Label();
+			this.rfidInstalledLabel2 = new System.Windows.Forms.Label();
+			this.rfidStateLabel2 = new System.Windows.Forms.Label();
 			this.calibrationLabel8 = new System.Windows.Forms.Label();
 			this.infoTabPage = new System.Windows.Forms.TabPage();
 			this.infoStatusLabel = new System.Windows.Forms.Label();
@@ -63,11 +63,11 @@ namespace RFIDCalibration
 			this.infoLabel2 = new System.Windows.Forms.Label();
 			this.infoTextBox2 = new System.Windows.Forms.TextBox();
 			this.infoLabel3 = new System.Windows.Forms.Label();
-			this.infoTextBox3 = new System.Windows.Forms.TextBox();
+			this.feedTextBox = new System.Windows.Forms.TextBox();
 			this.infoLabel4 = new System.Windows.Forms.Label();
-			this.infoTextBox4 = new System.Windows.Forms.TextBox();
+			this.downTextBox = new System.Windows.Forms.TextBox();
 			this.infoLabel5 = new System.Windows.Forms.Label();
-			this.infoTextBox5 = new System.Windows.Forms.TextBox();
+			this.rightTextBox = new System.Windows.Forms.TextBox();
 			this.commandTabPage = new System.Windows.Forms.TabPage();
 			this.loadFileButton = new System.Windows.Forms.Button();
 			this.statusLabel = new System.Windows.Forms.Label();
@@ -75,41 +75,41 @@ namespace RFIDCalibration
 			this.testPageButton = new System.Windows.Forms.Button();
 			this.sendButton = new System.Windows.Forms.Button();
 			this.commandLabel = new System.Windows.Forms.Label();
-			this.actionButton1 = new System.Windows.Forms.Button();
+			this.helpButton = new System.Windows.Forms.Button();
 			this.previewGroupBox = new System.Windows.Forms.GroupBox();
 			this.imagePanel = new System.Windows.Forms.Panel();
-			this.imageButton = new System.Windows.Forms.Button();
+			this.labelLengthButton = new System.Windows.Forms.Button();
 			this.imageLabel1 = new System.Windows.Forms.Label();
-			this.sizeComboBox = new System.Windows.Forms.ComboBox();
+			this.sensorGainComboBox = new System.Windows.Forms.ComboBox();
 			this.imageLabel2 = new System.Windows.Forms.Label();
-			this.imageTextBox = new System.Windows.Forms.TextBox();
+			this.labelLengthTextBox = new System.Windows.Forms.TextBox();
 			this.imageLabel3 = new System.Windows.Forms.Label();
-			this.imageLabel4 = new System.Windows.Forms.Label();
+			this.sensorRangeLabel = new System.Windows.Forms.Label();
 			this.saveTextButton = new System.Windows.Forms.Button();
 			this.imageLabel5 = new System.Windows.Forms.Label();
 			this.saveImageButton = new System.Windows.Forms.Button();
 			this.calibrationPictureBox = new System.Windows.Forms.PictureBox();
 			this.dataPanel = new System.Windows.Forms.Panel();
 			this.dataLabel1 = new System.Windows.Forms.Label();
-			this.dataButton1 = new System.Windows.Forms.Button();
-			this.dataButton2 = new System.Windows.Forms.Button();
-			this.dataInputTextBox1 = new System.Windows.Forms.TextBox();
-			this.dataInputTextBox2 = new System.Windows.Forms.TextBox();
-			this.dataLabel2 = new System.Windows.Forms.Label();
-			this.dataLabel3 = new System.Windows.Forms.Label();
-			this.dataLabel4 = new System.Windows.Forms.Label();
-			this.dataLabel5 = new System.Windows.Forms.Label();
-			this.dataButton3 = new System.Windows.Forms.Button();
+			this.startDotButton = new System.Windows.Forms.Button();
+			this.stopDotButton = new System.Windows.Forms.Button();
+			this.startDotTextBox = new System.Windows.Forms.TextBox();
+			this.stopDotTextBox = new System.Windows.Forms.TextBox();
+			this.rfidModuleTypeLabel = new System.Windows.Forms.Label();
+			this.rfidModuleVersionLabel = new System.Windows.Forms.Label();
+			this.rfidRegionLabel = new System.Windows.Forms.Label();
+			this.rfidFrequencyLabel = new System.Windows.Forms.Label();
+			this.dataFlashButton = new System.Windows.Forms.Button();
 			this.dataTextBox = new System.Windows.Forms.TextBox();
 			this.dataLabel6 = new System.Windows.Forms.Label();
-			this.dataLabel7 = new System.Windows.Forms.Label();
+			this.chipNameLabel = new System.Windows.Forms.Label();
 			this.dataLabel8 = new System.Windows.Forms.Label();
 			this.previewPictureBox = new System.Windows.Forms.PictureBox();
-			this.dataLabel9 = new System.Windows.Forms.Label();
-			this.dataLabel10 = new System.Windows.Forms.Label();
-			this.dataLabel11 = new System.Windows.Forms.Label();
-			this.dataLabel12 = new System.Windows.Forms.Label();
-			this.actionButton2 = new System.Windows.Forms.Button();
+			this.measureResultLabel = new System.Windows.Forms.Label();
+			this.passCountLabel = new System.Windows.Forms.Label();
+			this.failCountLabel = new System.Windows.Forms.Label();
+			this.inkErrorLabel = new System.Windows.Forms.Label();
+			this.importSettingButton = new System.Windows.Forms.Button();
 			this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 			this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
 			this.uhfPanel = new System.Windows.Forms.Panel();
@@ -136,9 +136,9 @@ namespace RFIDCalibration
 			this.mainTabControl.SuspendLayout();
 			this.settingsTabPage.SuspendLayout();
 			this.settingsGroupBox.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown1)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown2)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown3)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.powerModeNumeric)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.writePowerNumeric)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.readPowerNumeric)).BeginInit();
 			this.calibrationTabPage.SuspendLayout();
 			this.calibrationGroupBox.SuspendLayout();
 			this.infoTabPage.SuspendLayout();
@@ -176,22 +176,22 @@ namespace RFIDCalibration
 			this.settingsGroupBox.Controls.Add(this.printerComboBox);
 			this.settingsGroupBox.Controls.Add(this.typeComboBox);
 			this.settingsGroupBox.Controls.Add(this.typeLabel);
-			this.settingsGroupBox.Controls.Add(this.settingsButton1);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel1);
-			this.settingsGroupBox.Controls.Add(this.settingsButton2);
-			this.settingsGroupBox.Controls.Add(this.numericUpDown1);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel2);
-			this.settingsGroupBox.Controls.Add(this.numericUpDown2);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel3);
-			this.settingsGroupBox.Controls.Add(this.numericUpDown3);
-			this.settingsGroupBox.Controls.Add(this.settingsButton3);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel4);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel5);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel6);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel7);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel8);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel9);
-			this.settingsGroupBox.Controls.Add(this.settingsLabel10);
+			this.settingsGroupBox.Controls.Add(this.refreshButton);
+			this.settingsGroupBox.Controls.Add(this.powerModeLabel);
+			this.settingsGroupBox.Controls.Add(this.writeSettingsButton);
+			this.settingsGroupBox.Controls.Add(this.powerModeNumeric);
+			this.settingsGroupBox.Controls.Add(this.writePowerLabel);
+			this.settingsGroupBox.Controls.Add(this.writePowerNumeric);
+			this.settingsGroupBox.Controls.Add(this.readPowerLabel);
+			this.settingsGroupBox.Controls.Add(this.readPowerNumeric);
+			this.settingsGroupBox.Controls.Add(this.burnButton);
+			this.settingsGroupBox.Controls.Add(this.writePowerUnitLabel);
+			this.settingsGroupBox.Controls.Add(this.readPowerUnitLabel);
+			this.settingsGroupBox.Controls.Add(this.firmwareLabel);
+			this.settingsGroupBox.Controls.Add(this.dpiLabel);
+			this.settingsGroupBox.Controls.Add(this.sensorTitleLabel);
+			this.settingsGroupBox.Controls.Add(this.rfidInstalledLabel);
+			this.settingsGroupBox.Controls.Add(this.rfidStateLabel);
 			componentResourceManager.ApplyResources(this.settingsGroupBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29628));
 			this.settingsGroupBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(29628);
 			this.settingsGroupBox.TabStop = false;
@@ -301,107 +301,107 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.typeLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30112));
 			this.typeLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30112);
 			// 
-			// settingsButton1
+			// refreshButton
 			// 
-			componentResourceManager.ApplyResources(this.settingsButton1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144));
-			this.settingsButton1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144);
-			this.settingsButton1.UseVisualStyleBackColor = true;
-			this.settingsButton1.Click += new System.EventHandler(this.btnSetReg_Click);
+			componentResourceManager.ApplyResources(this.refreshButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144));
+			this.refreshButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30144);
+			this.refreshButton.UseVisualStyleBackColor = true;
+			this.refreshButton.Click += new System.EventHandler(this.btnSetReg_Click);
 			// 
-			// settingsLabel1
+			// powerModeLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192));
-			this.settingsLabel1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192);
+			componentResourceManager.ApplyResources(this.powerModeLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192));
+			this.powerModeLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30192);
 			// 
-			// settingsButton2
+			// writeSettingsButton
 			// 
-			componentResourceManager.ApplyResources(this.settingsButton2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30228));
-			this.settingsButton2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30228);
-			this.settingsButton2.UseVisualStyleBackColor = true;
-			this.settingsButton2.Click += new System.EventHandler(this.QueryButton_Click);
+			componentResourceManager.ApplyResources(this.writeSettingsButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30228));
+			this.writeSettingsButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30228);
+			this.writeSettingsButton.UseVisualStyleBackColor = true;
+			this.writeSettingsButton.Click += new System.EventHandler(this.WriteSettingsButton_Click);
 			// 
-			// numericUpDown1
+			// powerModeNumeric
 			// 
-			componentResourceManager.ApplyResources(this.numericUpDown1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30266));
-			this.numericUpDown1.Maximum = new decimal(new int[] {
+			componentResourceManager.ApplyResources(this.powerModeNumeric, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30266));
+			this.powerModeNumeric.Maximum = new decimal(new int[] {
             2,
             0,
             0,
             0});
-			this.numericUpDown1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30266);
-			this.numericUpDown1.ValueChanged += new System.EventHandler(this.IgnoreClick);
+			this.powerModeNumeric.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30266);
+			this.powerModeNumeric.ValueChanged += new System.EventHandler(this.IgnoreClick);
 			// 
-			// settingsLabel2
+			// writePowerLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30312));
-			this.settingsLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30312);
+			componentResourceManager.ApplyResources(this.writePowerLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30312));
+			this.writePowerLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30312);
 			// 
-			// numericUpDown2
+			// writePowerNumeric
 			// 
-			componentResourceManager.ApplyResources(this.numericUpDown2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30350));
-			this.numericUpDown2.Maximum = new decimal(new int[] {
+			componentResourceManager.ApplyResources(this.writePowerNumeric, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30350));
+			this.writePowerNumeric.Maximum = new decimal(new int[] {
             33,
             0,
             0,
             0});
-			this.numericUpDown2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30350);
+			this.writePowerNumeric.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30350);
 			// 
-			// settingsLabel3
+			// readPowerLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30402));
-			this.settingsLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30402);
+			componentResourceManager.ApplyResources(this.readPowerLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30402));
+			this.readPowerLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30402);
 			// 
-			// numericUpDown3
+			// readPowerNumeric
 			// 
-			componentResourceManager.ApplyResources(this.numericUpDown3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30438));
-			this.numericUpDown3.Maximum = new decimal(new int[] {
+			componentResourceManager.ApplyResources(this.readPowerNumeric, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30438));
+			this.readPowerNumeric.Maximum = new decimal(new int[] {
             33,
             0,
             0,
             0});
-			this.numericUpDown3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30438);
+			this.readPowerNumeric.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30438);
 			// 
-			// settingsButton3
+			// burnButton
 			// 
-			componentResourceManager.ApplyResources(this.settingsButton3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30488));
-			this.settingsButton3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30488);
-			this.settingsButton3.UseVisualStyleBackColor = true;
-			this.settingsButton3.Click += new System.EventHandler(this.BurnButtonOnClick);
+			componentResourceManager.ApplyResources(this.burnButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30488));
+			this.burnButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30488);
+			this.burnButton.UseVisualStyleBackColor = true;
+			this.burnButton.Click += new System.EventHandler(this.BurnButtonOnClick);
 			// 
-			// settingsLabel4
+			// writePowerUnitLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30542));
-			this.settingsLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30542);
+			componentResourceManager.ApplyResources(this.writePowerUnitLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30542));
+			this.writePowerUnitLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30542);
 			// 
-			// settingsLabel5
+			// readPowerUnitLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572));
-			this.settingsLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572);
+			componentResourceManager.ApplyResources(this.readPowerUnitLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572));
+			this.readPowerUnitLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30572);
 			// 
-			// settingsLabel6
+			// firmwareLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel6, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30606));
-			this.settingsLabel6.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30606);
+			componentResourceManager.ApplyResources(this.firmwareLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30606));
+			this.firmwareLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30606);
 			// 
-			// settingsLabel7
+			// dpiLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel7, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30622));
-			this.settingsLabel7.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30622);
+			componentResourceManager.ApplyResources(this.dpiLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30622));
+			this.dpiLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30622);
 			// 
-			// settingsLabel8
+			// sensorTitleLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel8, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30654));
-			this.settingsLabel8.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30654);
+			componentResourceManager.ApplyResources(this.sensorTitleLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30654));
+			this.sensorTitleLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30654);
 			// 
-			// settingsLabel9
+			// rfidInstalledLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel9, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30692));
-			this.settingsLabel9.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30692);
+			componentResourceManager.ApplyResources(this.rfidInstalledLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30692));
+			this.rfidInstalledLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30692);
 			// 
-			// settingsLabel10
+			// rfidStateLabel
 			// 
-			componentResourceManager.ApplyResources(this.settingsLabel10, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30728));
-			this.settingsLabel10.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30728);
+			componentResourceManager.ApplyResources(this.rfidStateLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30728));
+			this.rfidStateLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30728);
 			// 
 			// calibrationTabPage
 			// 
@@ -420,10 +420,10 @@ namespace RFIDCalibration
 			this.calibrationGroupBox.Controls.Add(this.printSettingsButton);
 			this.calibrationGroupBox.Controls.Add(this.calibrationLabel3);
 			this.calibrationGroupBox.Controls.Add(this.calibrationButton);
-			this.calibrationGroupBox.Controls.Add(this.calibrationLabel4);
-			this.calibrationGroupBox.Controls.Add(this.calibrationLabel5);
-			this.calibrationGroupBox.Controls.Add(this.calibrationLabel6);
-			this.calibrationGroupBox.Controls.Add(this.calibrationLabel7);
+			this.calibrationGroupBox.Controls.Add(this.firmwareLabel2);
+			this.calibrationGroupBox.Controls.Add(this.dpiLabel2);
+			this.calibrationGroupBox.Controls.Add(this.rfidInstalledLabel2);
+			this.calibrationGroupBox.Controls.Add(this.rfidStateLabel2);
 			this.calibrationGroupBox.Controls.Add(this.calibrationLabel8);
 			componentResourceManager.ApplyResources(this.calibrationGroupBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30786));
 			this.calibrationGroupBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(30786);
@@ -490,25 +490,25 @@ namespace RFIDCalibration
 			this.calibrationButton.UseVisualStyleBackColor = true;
 			this.calibrationButton.Click += new System.EventHandler(this.CalibrationButtonOnClick);
 			// 
-			// calibrationLabel4
+			// firmwareLabel2
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31526));
-			this.calibrationLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31526);
+			componentResourceManager.ApplyResources(this.firmwareLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31526));
+			this.firmwareLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31526);
 			// 
-			// calibrationLabel5
+			// dpiLabel2
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31564));
-			this.calibrationLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31564);
+			componentResourceManager.ApplyResources(this.dpiLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31564));
+			this.dpiLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31564);
 			// 
-			// calibrationLabel6
+			// rfidInstalledLabel2
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel6, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31582));
-			this.calibrationLabel6.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31582);
+			componentResourceManager.ApplyResources(this.rfidInstalledLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31582));
+			this.rfidInstalledLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31582);
 			// 
-			// calibrationLabel7
+			// rfidStateLabel2
 			// 
-			componentResourceManager.ApplyResources(this.calibrationLabel7, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31618));
-			this.calibrationLabel7.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31618);
+			componentResourceManager.ApplyResources(this.rfidStateLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31618));
+			this.rfidStateLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31618);
 			// 
 			// calibrationLabel8
 			// 
@@ -550,11 +550,11 @@ namespace RFIDCalibration
 			this.infoGroupBox.Controls.Add(this.infoLabel2);
 			this.infoGroupBox.Controls.Add(this.infoTextBox2);
 			this.infoGroupBox.Controls.Add(this.infoLabel3);
-			this.infoGroupBox.Controls.Add(this.infoTextBox3);
+			this.infoGroupBox.Controls.Add(this.feedTextBox);
 			this.infoGroupBox.Controls.Add(this.infoLabel4);
-			this.infoGroupBox.Controls.Add(this.infoTextBox4);
+			this.infoGroupBox.Controls.Add(this.downTextBox);
 			this.infoGroupBox.Controls.Add(this.infoLabel5);
-			this.infoGroupBox.Controls.Add(this.infoTextBox5);
+			this.infoGroupBox.Controls.Add(this.rightTextBox);
 			componentResourceManager.ApplyResources(this.infoGroupBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31786));
 			this.infoGroupBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31786);
 			this.infoGroupBox.TabStop = false;
@@ -586,30 +586,30 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.infoLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31942));
 			this.infoLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31942);
 			// 
-			// infoTextBox3
+			// feedTextBox
 			// 
-			componentResourceManager.ApplyResources(this.infoTextBox3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31960));
-			this.infoTextBox3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31960);
+			componentResourceManager.ApplyResources(this.feedTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31960));
+			this.feedTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(31960);
 			// 
 			// infoLabel4
 			// 
 			componentResourceManager.ApplyResources(this.infoLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32010));
 			this.infoLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32010);
 			// 
-			// infoTextBox4
+			// downTextBox
 			// 
-			componentResourceManager.ApplyResources(this.infoTextBox4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32028));
-			this.infoTextBox4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32028);
+			componentResourceManager.ApplyResources(this.downTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32028));
+			this.downTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32028);
 			// 
 			// infoLabel5
 			// 
 			componentResourceManager.ApplyResources(this.infoLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32078));
 			this.infoLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32078);
 			// 
-			// infoTextBox5
+			// rightTextBox
 			// 
-			componentResourceManager.ApplyResources(this.infoTextBox5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32096));
-			this.infoTextBox5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32096);
+			componentResourceManager.ApplyResources(this.rightTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32096));
+			this.rightTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32096);
 			// 
 			// commandTabPage
 			// 
@@ -660,12 +660,12 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.commandLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32314));
 			this.commandLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32314);
 			// 
-			// actionButton1
+			// helpButton
 			// 
-			componentResourceManager.ApplyResources(this.actionButton1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32332));
-			this.actionButton1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32332);
-			this.actionButton1.UseVisualStyleBackColor = true;
-			this.actionButton1.Click += new System.EventHandler(this.ClearImageButton_Click);
+			componentResourceManager.ApplyResources(this.helpButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32332));
+			this.helpButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32332);
+			this.helpButton.UseVisualStyleBackColor = true;
+			this.helpButton.Click += new System.EventHandler(this.HelpButton_Click);
 			// 
 			// previewGroupBox
 			// 
@@ -677,13 +677,13 @@ namespace RFIDCalibration
 			// 
 			// imagePanel
 			// 
-			this.imagePanel.Controls.Add(this.imageButton);
+			this.imagePanel.Controls.Add(this.labelLengthButton);
 			this.imagePanel.Controls.Add(this.imageLabel1);
-			this.imagePanel.Controls.Add(this.sizeComboBox);
+			this.imagePanel.Controls.Add(this.sensorGainComboBox);
 			this.imagePanel.Controls.Add(this.imageLabel2);
-			this.imagePanel.Controls.Add(this.imageTextBox);
+			this.imagePanel.Controls.Add(this.labelLengthTextBox);
 			this.imagePanel.Controls.Add(this.imageLabel3);
-			this.imagePanel.Controls.Add(this.imageLabel4);
+			this.imagePanel.Controls.Add(this.sensorRangeLabel);
 			this.imagePanel.Controls.Add(this.saveTextButton);
 			this.imagePanel.Controls.Add(this.imageLabel5);
 			this.imagePanel.Controls.Add(this.saveImageButton);
@@ -691,24 +691,24 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.imagePanel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32424));
 			this.imagePanel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32424);
 			// 
-			// imageButton
+			// labelLengthButton
 			// 
-			componentResourceManager.ApplyResources(this.imageButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32450));
-			this.imageButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32450);
-			this.imageButton.UseVisualStyleBackColor = true;
-			this.imageButton.Click += new System.EventHandler(this.btnPrintAdj_Click);
+			componentResourceManager.ApplyResources(this.labelLengthButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32450));
+			this.labelLengthButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32450);
+			this.labelLengthButton.UseVisualStyleBackColor = true;
+			this.labelLengthButton.Click += new System.EventHandler(this.btnPrintAdj_Click);
 			// 
 			// imageLabel1
 			// 
 			componentResourceManager.ApplyResources(this.imageLabel1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32486));
 			this.imageLabel1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32486);
 			// 
-			// sizeComboBox
+			// sensorGainComboBox
 			// 
-			this.sizeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			componentResourceManager.ApplyResources(this.sizeComboBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32502));
-			this.sizeComboBox.FormattingEnabled = true;
-			this.sizeComboBox.Items.AddRange(new object[] {
+			this.sensorGainComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			componentResourceManager.ApplyResources(this.sensorGainComboBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32502));
+			this.sensorGainComboBox.FormattingEnabled = true;
+			this.sensorGainComboBox.Items.AddRange(new object[] {
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32546)),
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32602)),
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32660)),
@@ -733,29 +733,29 @@ namespace RFIDCalibration
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33784)),
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33844)),
             componentResourceManager.GetString(dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33904))});
-			this.sizeComboBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32502);
-			this.sizeComboBox.SelectedIndexChanged += new System.EventHandler(this.cbbPrinterSpeed_SelectedIndexChanged);
+			this.sensorGainComboBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(32502);
+			this.sensorGainComboBox.SelectedIndexChanged += new System.EventHandler(this.sensorGainComboBox_SelectedIndexChanged);
 			// 
 			// imageLabel2
 			// 
 			componentResourceManager.ApplyResources(this.imageLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33964));
 			this.imageLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33964);
 			// 
-			// imageTextBox
+			// labelLengthTextBox
 			// 
-			componentResourceManager.ApplyResources(this.imageTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33980));
-			this.imageTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33980);
-			this.imageTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtNumber_KeyPress);
+			componentResourceManager.ApplyResources(this.labelLengthTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33980));
+			this.labelLengthTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(33980);
+			this.labelLengthTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtNumber_KeyPress);
 			// 
 			// imageLabel3
 			// 
 			componentResourceManager.ApplyResources(this.imageLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34018));
 			this.imageLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34018);
 			// 
-			// imageLabel4
+			// sensorRangeLabel
 			// 
-			componentResourceManager.ApplyResources(this.imageLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34034));
-			this.imageLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34034);
+			componentResourceManager.ApplyResources(this.sensorRangeLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34034));
+			this.sensorRangeLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34034);
 			// 
 			// saveTextButton
 			// 
@@ -788,24 +788,24 @@ namespace RFIDCalibration
 			// dataPanel
 			// 
 			this.dataPanel.Controls.Add(this.dataLabel1);
-			this.dataPanel.Controls.Add(this.dataButton1);
-			this.dataPanel.Controls.Add(this.dataButton2);
-			this.dataPanel.Controls.Add(this.dataInputTextBox1);
-			this.dataPanel.Controls.Add(this.dataInputTextBox2);
-			this.dataPanel.Controls.Add(this.dataLabel2);
-			this.dataPanel.Controls.Add(this.dataLabel3);
-			this.dataPanel.Controls.Add(this.dataLabel4);
-			this.dataPanel.Controls.Add(this.dataLabel5);
-			this.dataPanel.Controls.Add(this.dataButton3);
+			this.dataPanel.Controls.Add(this.startDotButton);
+			this.dataPanel.Controls.Add(this.stopDotButton);
+			this.dataPanel.Controls.Add(this.startDotTextBox);
+			this.dataPanel.Controls.Add(this.stopDotTextBox);
+			this.dataPanel.Controls.Add(this.rfidModuleTypeLabel);
+			this.dataPanel.Controls.Add(this.rfidModuleVersionLabel);
+			this.dataPanel.Controls.Add(this.rfidRegionLabel);
+			this.dataPanel.Controls.Add(this.rfidFrequencyLabel);
+			this.dataPanel.Controls.Add(this.dataFlashButton);
 			this.dataPanel.Controls.Add(this.dataTextBox);
 			this.dataPanel.Controls.Add(this.dataLabel6);
-			this.dataPanel.Controls.Add(this.dataLabel7);
+			this.dataPanel.Controls.Add(this.chipNameLabel);
 			this.dataPanel.Controls.Add(this.dataLabel8);
 			this.dataPanel.Controls.Add(this.previewPictureBox);
-			this.dataPanel.Controls.Add(this.dataLabel9);
-			this.dataPanel.Controls.Add(this.dataLabel10);
-			this.dataPanel.Controls.Add(this.dataLabel11);
-			this.dataPanel.Controls.Add(this.dataLabel12);
+			this.dataPanel.Controls.Add(this.measureResultLabel);
+			this.dataPanel.Controls.Add(this.passCountLabel);
+			this.dataPanel.Controls.Add(this.failCountLabel);
+			this.dataPanel.Controls.Add(this.inkErrorLabel);
 			componentResourceManager.ApplyResources(this.dataPanel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34224));
 			this.dataPanel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34224);
 			// 
@@ -814,58 +814,58 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.dataLabel1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34248));
 			this.dataLabel1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34248);
 			// 
-			// dataButton1
+			// startDotButton
 			// 
-			componentResourceManager.ApplyResources(this.dataButton1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34276));
-			this.dataButton1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34276);
-			this.dataButton1.UseVisualStyleBackColor = true;
-			this.dataButton1.Click += new System.EventHandler(this.btnPrintStartDot_Click);
+			componentResourceManager.ApplyResources(this.startDotButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34276));
+			this.startDotButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34276);
+			this.startDotButton.UseVisualStyleBackColor = true;
+			this.startDotButton.Click += new System.EventHandler(this.btnPrintStartDot_Click);
 			// 
-			// dataButton2
+			// stopDotButton
 			// 
-			componentResourceManager.ApplyResources(this.dataButton2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34304));
-			this.dataButton2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34304);
-			this.dataButton2.UseVisualStyleBackColor = true;
-			this.dataButton2.Click += new System.EventHandler(this.btnPrintStopDot_Click);
+			componentResourceManager.ApplyResources(this.stopDotButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34304));
+			this.stopDotButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34304);
+			this.stopDotButton.UseVisualStyleBackColor = true;
+			this.stopDotButton.Click += new System.EventHandler(this.btnPrintStopDot_Click);
 			// 
-			// dataInputTextBox1
+			// startDotTextBox
 			// 
-			componentResourceManager.ApplyResources(this.dataInputTextBox1, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34332));
-			this.dataInputTextBox1.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34332);
-			this.dataInputTextBox1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtStartDot_KeyPress);
+			componentResourceManager.ApplyResources(this.startDotTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34332));
+			this.startDotTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34332);
+			this.startDotTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtStartDot_KeyPress);
 			// 
-			// dataInputTextBox2
+			// stopDotTextBox
 			// 
-			componentResourceManager.ApplyResources(this.dataInputTextBox2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34362));
-			this.dataInputTextBox2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34362);
-			this.dataInputTextBox2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtStopDot_KeyPress);
+			componentResourceManager.ApplyResources(this.stopDotTextBox, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34362));
+			this.stopDotTextBox.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34362);
+			this.stopDotTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtStopDot_KeyPress);
 			// 
-			// dataLabel2
+			// rfidModuleTypeLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34392));
-			this.dataLabel2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34392);
+			componentResourceManager.ApplyResources(this.rfidModuleTypeLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34392));
+			this.rfidModuleTypeLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34392);
 			// 
-			// dataLabel3
+			// rfidModuleVersionLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34420));
-			this.dataLabel3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34420);
+			componentResourceManager.ApplyResources(this.rfidModuleVersionLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34420));
+			this.rfidModuleVersionLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34420);
 			// 
-			// dataLabel4
+			// rfidRegionLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel4, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34448));
-			this.dataLabel4.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34448);
+			componentResourceManager.ApplyResources(this.rfidRegionLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34448));
+			this.rfidRegionLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34448);
 			// 
-			// dataLabel5
+			// rfidFrequencyLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel5, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476));
-			this.dataLabel5.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476);
+			componentResourceManager.ApplyResources(this.rfidFrequencyLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476));
+			this.rfidFrequencyLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34476);
 			// 
-			// dataButton3
+			// dataFlashButton
 			// 
-			componentResourceManager.ApplyResources(this.dataButton3, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34504));
-			this.dataButton3.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34504);
-			this.dataButton3.UseVisualStyleBackColor = true;
-			this.dataButton3.Click += new System.EventHandler(this.Data_Button_Click);
+			componentResourceManager.ApplyResources(this.dataFlashButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34504));
+			this.dataFlashButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34504);
+			this.dataFlashButton.UseVisualStyleBackColor = true;
+			this.dataFlashButton.Click += new System.EventHandler(this.Data_Button_Click);
 			// 
 			// dataTextBox
 			// 
@@ -878,10 +878,10 @@ namespace RFIDCalibration
 			componentResourceManager.ApplyResources(this.dataLabel6, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34574));
 			this.dataLabel6.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34574);
 			// 
-			// dataLabel7
+			// chipNameLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel7, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34592));
-			this.dataLabel7.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34592);
+			componentResourceManager.ApplyResources(this.chipNameLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34592));
+			this.chipNameLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34592);
 			// 
 			// dataLabel8
 			// 
@@ -898,32 +898,32 @@ namespace RFIDCalibration
 			this.previewPictureBox.MouseClick += new System.Windows.Forms.MouseEventHandler(this.PreviewLineFromMouse);
 			this.previewPictureBox.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.ClearPreviewOnMouse);
 			// 
-			// dataLabel9
+			// measureResultLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel9, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34682));
-			this.dataLabel9.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34682);
+			componentResourceManager.ApplyResources(this.measureResultLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34682));
+			this.measureResultLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34682);
 			// 
-			// dataLabel10
+			// passCountLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel10, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34724));
-			this.dataLabel10.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34724);
+			componentResourceManager.ApplyResources(this.passCountLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34724));
+			this.passCountLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34724);
 			// 
-			// dataLabel11
+			// failCountLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel11, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762));
-			this.dataLabel11.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762);
+			componentResourceManager.ApplyResources(this.failCountLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762));
+			this.failCountLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34762);
 			// 
-			// dataLabel12
+			// inkErrorLabel
 			// 
-			componentResourceManager.ApplyResources(this.dataLabel12, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798));
-			this.dataLabel12.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798);
+			componentResourceManager.ApplyResources(this.inkErrorLabel, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798));
+			this.inkErrorLabel.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34798);
 			// 
-			// actionButton2
+			// importSettingButton
 			// 
-			componentResourceManager.ApplyResources(this.actionButton2, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34834));
-			this.actionButton2.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34834);
-			this.actionButton2.UseVisualStyleBackColor = true;
-			this.actionButton2.Click += new System.EventHandler(this.ImportSettingButtonOnClick);
+			componentResourceManager.ApplyResources(this.importSettingButton, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34834));
+			this.importSettingButton.Name = dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(34834);
+			this.importSettingButton.UseVisualStyleBackColor = true;
+			this.importSettingButton.Click += new System.EventHandler(this.ImportSettingButtonOnClick);
 			// 
 			// openFileDialog
 			// 
@@ -933,8 +933,8 @@ namespace RFIDCalibration
 			// 
 			componentResourceManager.ApplyResources(this, dTAca9wpnoQ6gAK728.DGMV4bMhMPCwIDqekF.JpFhAV4OD2(8184));
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.Controls.Add(this.actionButton1);
-			this.Controls.Add(this.actionButton2);
+			this.Controls.Add(this.helpButton);
+			this.Controls.Add(this.importSettingButton);
 			this.Controls.Add(this.mainTabControl);
 			this.Controls.Add(this.previewGroupBox);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -945,9 +945,9 @@ namespace RFIDCalibration
 			this.settingsTabPage.ResumeLayout(false);
 			this.settingsGroupBox.ResumeLayout(false);
 			this.settingsGroupBox.PerformLayout();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown1)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown2)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.numericUpDown3)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.powerModeNumeric)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.writePowerNumeric)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.readPowerNumeric)).EndInit();
 			this.calibrationTabPage.ResumeLayout(false);
 			this.calibrationGroupBox.ResumeLayout(false);
 			this.calibrationGroupBox.PerformLayout();

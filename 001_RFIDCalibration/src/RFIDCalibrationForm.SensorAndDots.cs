@@ -24,7 +24,7 @@ namespace RFIDCalibration
             {
                 // int.Parse throws on an empty or over-long entry, and the catch below shows the
                 // exception text. The key handler keeps the field to digits only.
-                int startDot = int.Parse(dataInputTextBox1.Text);
+                int startDot = int.Parse(startDotTextBox.Text);
                 string message = "";
                 if (CommonClass.LabelSoftLanguage.StartsWith("System-Simplified"))
                 {
@@ -43,7 +43,7 @@ namespace RFIDCalibration
                     message = "Kleide dauber hat ein Anlockkontrolle？" + startDot.ToString() + "？";
                 }
 
-                if (MessageBox.Show(message, CommonClass.sSqwXBDvO7Wi, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
+                if (MessageBox.Show(message, CommonClass.warningCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
                     // The dot value is zero-padded to seven digits. For example, 150 becomes
                     // "0000150". Values of eight or more digits go in unpadded.
@@ -87,12 +87,12 @@ namespace RFIDCalibration
                     {
                         message = "Kleide dauber hat ein Anlockkontrolle!";
                     }
-                    MessageBox.Show(message, CommonClass.sTAebdNosm, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(message, CommonClass.informationCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -118,7 +118,7 @@ namespace RFIDCalibration
 
             try
             {
-                int stopDot = int.Parse(dataInputTextBox2.Text);
+                int stopDot = int.Parse(stopDotTextBox.Text);
                 string message = "";
                 if (CommonClass.LabelSoftLanguage.StartsWith("System-Simplified"))
                 {
@@ -137,7 +137,7 @@ namespace RFIDCalibration
                     message = "Kleide dauber hat ein Anlockkontrolle？" + stopDot.ToString() + "？";
                 }
 
-                if (MessageBox.Show(message, CommonClass.sSqwXBDvO7Wi, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
+                if (MessageBox.Show(message, CommonClass.warningCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
                     // Zero-padded to seven digits, the same as the start dot.
                     string command = "~S,ECHO,1\r\nM,177,D1," + stopDot.ToString("0000000") + "\r\n^01\r\nQ,0\r\nq203\r\nZB\r\nE\r\n";
@@ -173,12 +173,12 @@ namespace RFIDCalibration
                     {
                         message = "Kleide dauber hat ein Anlockkontrolle!";
                     }
-                    MessageBox.Show(message, CommonClass.sTAebdNosm, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(message, CommonClass.informationCaption, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -191,11 +191,11 @@ namespace RFIDCalibration
             // before InitPrinterInfo runs, because the guard may depend on it.
             if (calibrationMode == 0)
             {
-                usbIndex = printerComboBox.SelectedIndex;
+                selectedPrinterIndex = printerComboBox.SelectedIndex;
             }
             else
             {
-                usbIndex = calibrationPrinterComboBox.SelectedIndex;
+                selectedPrinterIndex = calibrationPrinterComboBox.SelectedIndex;
             }
 
             // The register write is skipped when InitPrinterInfo returns false.
@@ -212,15 +212,15 @@ namespace RFIDCalibration
         /// </summary>
         void comboBoxI2CReg_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Same index selection as the Set button, so changing the selection writes
-            // immediately.
+            // Same index selection as btnSetReg_Click (refreshButton), so changing the selection
+            // writes immediately.
             if (calibrationMode == 0)
             {
-                usbIndex = printerComboBox.SelectedIndex;
+                selectedPrinterIndex = printerComboBox.SelectedIndex;
             }
             else
             {
-                usbIndex = calibrationPrinterComboBox.SelectedIndex;
+                selectedPrinterIndex = calibrationPrinterComboBox.SelectedIndex;
             }
 
             if (!InitPrinterInfo())
@@ -240,10 +240,10 @@ namespace RFIDCalibration
             // These controls are disabled while the printer exchange runs, so the user cannot
             // start another command in the middle of it. The finally block re-enables them on
             // every exit path, including the early returns below.
-            this.settingsButton1.Enabled = false;
-            this.settingsButton2.Enabled = false;
+            this.refreshButton.Enabled = false;
+            this.writeSettingsButton.Enabled = false;
             this.calibrationButton.Enabled = false;
-            this.settingsButton3.Enabled = false;
+            this.burnButton.Enabled = false;
             try
             {
                 string feedback = "";
@@ -283,16 +283,16 @@ namespace RFIDCalibration
                         message = "Failed to execute the printer command, unable to read the printer's register information, Return ";
                     }
 
-                    MessageBox.Show(message + feedback, CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(message + feedback, CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
                 // The chip check and the RSSI read happen only when isReading is true. That same
-                // flag decides whether dataButton3 is enabled afterwards.
+                // flag decides whether dataFlashButton is enabled afterwards.
                 if (isReading)
                 {
                     // The backscatter check runs only when the label text ends in "CHIP". Other
                     // types skip straight to the RSSI read.
-                    if (dataLabel2.Text.EndsWith("CHIP"))
+                    if (rfidModuleTypeLabel.Text.EndsWith("CHIP"))
                     {
                         if (!string.IsNullOrEmpty(usbPath))
                         {
@@ -335,7 +335,7 @@ namespace RFIDCalibration
                                     {
                                         message = "Kleide dauber hat ein Anlockkontrolle!";
                                     }
-                                    MessageBox.Show(message + (savedValue <= offsetNames.Length ? offsetNames[savedValue - 1] : savedValue.ToString()), CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                    MessageBox.Show(message + (savedValue <= offsetNames.Length ? offsetNames[savedValue - 1] : savedValue.ToString()), CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     // Returning here skips the RSSI read, but the finally block
                                     // still re-enables the controls.
                                     return;
@@ -360,7 +360,7 @@ namespace RFIDCalibration
                             {
                                 message = "Prüfen Sie, ob Backscatter failed ist deaktiviert, wenn nicht, bitte Neujustierung, Rückabdeckung: ";
                             }
-                            MessageBox.Show(message + feedback, CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show(message + feedback, CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return;
                         }
                     }
@@ -389,18 +389,18 @@ namespace RFIDCalibration
             }
             finally
             {
-                this.settingsButton1.Enabled = true;
-                this.settingsButton2.Enabled = true;
+                this.refreshButton.Enabled = true;
+                this.writeSettingsButton.Enabled = true;
                 if (isReading)
                 {
-                    this.dataButton3.Enabled = true;
+                    this.dataFlashButton.Enabled = true;
                 }
                 else
                 {
-                    this.dataButton3.Enabled = false;
+                    this.dataFlashButton.Enabled = false;
                 }
                 this.calibrationButton.Enabled = true;
-                this.settingsButton3.Enabled = true;
+                this.burnButton.Enabled = true;
             }
         }
 
@@ -754,7 +754,7 @@ namespace RFIDCalibration
             // The message is written to the RFID log before it is shown, so a failure is recorded
             // even if the dialog is dismissed unread.
             CommonClass.saveToRFIDlogFile(message);
-            MessageBox.Show(message, CommonClass.b4qeYQCZRIbss, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(message, CommonClass.errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
